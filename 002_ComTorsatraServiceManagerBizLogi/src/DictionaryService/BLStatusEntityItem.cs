@@ -1,0 +1,17 @@
+using Com.Torsatra.ServiceManager.TransportLayer;
+
+namespace Com.Torsatra.ServiceManager.BizLogic.DictionaryService
+{
+    public abstract class BLStatusEntityItem : BLEntityItem
+    {
+        protected BLStatusEntityItem(TEntityItem entityItem, IServer server)
+            : base(entityItem, server)
+        {
+        }
+
+        /// <summary>
+        /// Only derived classes can set this; it defaults to false.
+        /// </summary>
+        public bool Editable { get; protected set; }
+    }
+}

@@ -1,0 +1,12 @@
+using Com.Torsatra.ServiceManager.Reports.Reports.Common.TimeZone;
+
+namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.View.Schedule.Periods {
+  /// <summary>
+  /// Monthly schedule: base behavior with MonthlyPeriod boundaries.
+  /// </summary>
+  internal class MonthlyViewModel : PeriodicalViewModel {
+    public MonthlyViewModel(TimeZoneViewModel timeZoneViewModel)
+      : base(timeZoneViewModel, ContestSchedulePeriod.Monthly, new MonthlyPeriod()) {
+    }
+  }
+}

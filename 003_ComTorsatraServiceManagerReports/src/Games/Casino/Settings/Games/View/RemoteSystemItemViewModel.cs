@@ -1,0 +1,34 @@
+using Com.Torsatra.ServiceManager.BizLogic;
+using Com.Torsatra.ServiceManager.UIComponents.WPF;
+
+namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Games.View
+{
+    /// <summary>
+    /// One choice in the remote system picker; Id is matched with Equals against settings.
+    /// </summary>
+    public class RemoteSystemItemViewModel : BaseViewModel
+    {
+        private string name;
+        private string face;
+        public RemoteSystemItemViewModel(BLBaseGUID? id, string name, string face)
+        {
+            Name = name;
+            Id = id;
+            Face = face;
+        }
+
+        public BLBaseGUID? Id { get; }
+
+        public string Name
+        {
+            get => name;
+            set => SetPropertyValue(ref name, value);
+        }
+
+        public string Face
+        {
+            get=> face;
+            set => SetPropertyValue(ref face, value);
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Settings.LiveTournaments.View.Prizes {
+	/// <summary>
+	///     Interaction logic for PrizesView.xaml
+	/// </summary>
+	public partial class PrizesView : UserControl {
+		/// <summary>
+		/// Code-behind for the prizes view; it only loads the XAML.
+		/// </summary>
+		public PrizesView() {
+			InitializeComponent();
+		}
+	}
+}

@@ -1,0 +1,16 @@
+namespace ServiceManagerReports.Reports.Global.Tools.News.View
+{
+using ServiceManagerUIComponents.BaseUIC;
+
+internal partial class NewsWindow : BaseWindow
+{
+    /// <summary>
+    /// The view model goes to the base window before the XAML loads.
+    /// </summary>
+    public NewsWindow(NewsViewModel viewModel)
+        : base(viewModel)
+    {
+        InitializeComponent();
+    }
+}
+}

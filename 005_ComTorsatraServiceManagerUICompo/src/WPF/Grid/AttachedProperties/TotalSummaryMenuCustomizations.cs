@@ -1,0 +1,31 @@
+using DevExpress.Xpf.Bars;
+using DevExpress.Xpf.Grid;
+using System.Windows;
+
+namespace Com.Torsatra.ServiceManager.UIComponents.WPF.Grid.AttachedProperties
+{
+    public static class TotalSummaryMenuCustomizations
+    {
+        public static readonly DependencyProperty ActionsProperty = DependencyProperty.RegisterAttached(
+            "Actions", typeof(object), typeof(TotalSummaryMenuCustomizations),
+            new UIPropertyMetadata(null, OnActionsChanged));
+        /// <summary>
+        /// The sender must be a TableView and the new value a BarManagerActionContainer; a null
+        /// value throws. Setting the property again appends to the earlier actions.
+        /// </summary>
+        private static void OnActionsChanged(DependencyObject sender, DependencyPropertyChangedEventArgs e)
+        {
+            TableView view = (TableView)sender;
+            foreach (IBarManagerControllerAction item in ((BarManagerActionContainer)e.NewValue).Actions)
+                view.TotalSummaryMenuCustomizations.Add(item);
+        }
+        public static object GetActions(DependencyObject obj)
+        {
+            return obj.GetValue(ActionsProperty);
+        }
+        public static void SetActions(DependencyObject obj, object value)
+        {
+            obj.SetValue(ActionsProperty, value);
+        }
+    }
+}
