@@ -1,0 +1,52 @@
+using System;
+
+using Com.Torsatra.ServiceManager.TransportLayer;
+
+namespace Com.Torsatra.ServiceManager.BizLogic
+{
+    /// <summary>
+    /// The id of a server object. Two ids are equal when they are of the same type and hold the same value,
+    /// so a BLGUID never equals the plain BLBaseGUID of the same value.
+    /// </summary>
+    [Serializable]
+    public class BLBaseGUID : IEquatable<BLBaseGUID>
+    {
+        private readonly string value;
+
+        public BLBaseGUID(string value)
+        {
+            this.value = value ?? throw new ArgumentNullException(nameof(value));
+        }
+
+        /// <summary>
+        /// Copies the value of another id, of whatever type, into a plain BLBaseGUID.
+        /// </summary>
+        public BLBaseGUID(BLBaseGUID guid)
+            : this(guid.value)
+        {
+        }
+
+        public BLBaseGUID(TGuid guid)
+            : this(guid.value)
+        {
+        }
+
+        public string Value => value;
+
+        public bool Equals(BLBaseGUID other)
+        {
+            if (ReferenceEquals(other, null))
+            {
+                return false;
+            }
+
+            return other.GetType() == GetType() && string.Equals(value, other.value, StringComparison.OrdinalIgnoreCase);
+        }
+
+        public override bool Equals(object obj) => Equals(obj as BLBaseGUID);
+
+        public override int GetHashCode() => StringComparer.OrdinalIgnoreCase.GetHashCode(value);
+
+        public override string ToString() => value;
+    }
+}
