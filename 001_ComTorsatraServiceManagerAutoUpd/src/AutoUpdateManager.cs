@@ -149,7 +149,7 @@ namespace Com.Torsatra.ServiceManager.AutoUpdater {
 			Check();
 		}
 
-		private void StartUpdate(AutoUpdateViewModel autoUpdateViewModel) {
+		internal void StartUpdate(AutoUpdateViewModel autoUpdateViewModel) {
 			ServerClientUpdateInfo infoNewVersion = serversManager.GetLastVersion();
 			if(infoNewVersion == null) {
 				if(autoUpdateViewModel != null) {
@@ -290,7 +290,7 @@ namespace Com.Torsatra.ServiceManager.AutoUpdater {
 			return systemFolders.Select(folder => Environment.GetFolderPath(folder).ToLower()).Any(appDir.Contains);
 		}
 
-		private async Task DownloadAndInstallUpdate(ServerClientUpdateInfo updateInfo, bool isInstallerUpdate) {
+		internal async Task DownloadAndInstallUpdate(ServerClientUpdateInfo updateInfo, bool isInstallerUpdate) {
 			var newVersionString = updateInfo.ApplicationVersion;
 
 			if(isInstallerUpdate) {
@@ -363,7 +363,7 @@ namespace Com.Torsatra.ServiceManager.AutoUpdater {
 			Update(autoUpdateViewModel.ServerClientUpdateInfo, autoUpdateViewModel.IsInstallerUpdate);
 		}
 
-		private void OnAutoUpdateDialogClosed(BaseViewModel viewModel) {
+		internal void OnAutoUpdateDialogClosed(BaseViewModel viewModel) {
 			var autoUpdateViewModel = (AutoUpdateViewModel)viewModel;
 			ClearAutoUpdateViewModel(autoUpdateViewModel);
 
@@ -593,7 +593,7 @@ namespace Com.Torsatra.ServiceManager.AutoUpdater {
 			LogTrace("Started 'Update' copying to file: '" + filePath + "'");
 
 			try {
-				using(FileStream fileStream = new FileStream(zipFileName, FileMode.Create)) {
+				using(FileStream fileStream = new FileStream(filePath, FileMode.Create)) {
 					update.CopyTo(fileStream);
 				}
 				update.Position = 0;

@@ -19,5 +19,13 @@ namespace Com.Torsatra.ServiceManager.BizLogic
         {
             return guids?.Select(PrepareGuid).ToArray();
         }
+
+        /// <summary>
+        /// One message per line, for showing a list of errors in one message box.
+        /// </summary>
+        public static string GetStringFromList(this ICollection<string> list)
+        {
+            return string.Join("\n", list);
+        }
     }
 }

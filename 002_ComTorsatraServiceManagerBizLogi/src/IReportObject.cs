@@ -8,5 +8,10 @@ namespace Com.Torsatra.ServiceManager.BizLogic
     public interface IReportObject : IViewObject
     {
         string GetCaption();
+
+        /// <summary>
+        /// The object's id as text, the value of the report's "GuidString" column.
+        /// </summary>
+        string GuidString { get; }
     }
 }

@@ -5,5 +5,9 @@ namespace Com.Torsatra.ServiceManager.BaseUI
     /// </summary>
     public interface ILinkValue
     {
+        /// <summary>
+        /// Whether the value is shown as a link; a link without a target is shown as plain text.
+        /// </summary>
+        bool Showlink { get; }
     }
 }

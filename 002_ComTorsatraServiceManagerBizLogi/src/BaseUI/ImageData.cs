@@ -8,5 +8,14 @@ namespace Com.Torsatra.ServiceManager.BaseUI
     [Serializable]
     public class ImageData
     {
+        public ImageData(byte[] content)
+        {
+            Content = content;
+        }
+
+        /// <summary>
+        /// The image file's bytes.
+        /// </summary>
+        public byte[] Content { get; }
     }
 }

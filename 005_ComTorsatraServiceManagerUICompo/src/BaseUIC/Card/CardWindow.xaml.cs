@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Input;
-using Com.Torsatra.ServiceManager.BaseUI.UIViewsAdapter;
 using DevExpress.Mvvm.UI.Interactivity;
 
 namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.Card

@@ -6,7 +6,6 @@ using Com.Torsatra.ServiceManager.BaseUI;
 using Com.Torsatra.ServiceManager.BaseUI.Property;
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.BizLogic.Interfaces;
-using Com.Torsatra.ServiceManager.BizLogic.Permissions;
 using Com.Torsatra.ServiceManager.Helpers;
 using System;
 

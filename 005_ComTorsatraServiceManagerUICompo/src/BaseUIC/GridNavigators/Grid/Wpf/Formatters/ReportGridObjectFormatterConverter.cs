@@ -5,7 +5,6 @@ using System.Globalization;
 using System.Windows.Data;
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.Formatters.Converters.Object;
-using Com.Torsatra.ServiceManager.UIComponents.Resources;
 
 namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.GridNavigators.Grid.Wpf.Formatters
 {

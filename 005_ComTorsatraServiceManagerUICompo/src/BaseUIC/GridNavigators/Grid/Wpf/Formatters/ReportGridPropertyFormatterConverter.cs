@@ -9,7 +9,6 @@ using Com.Torsatra.ServiceManager.BaseUI.Formatters;
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.Formatters;
 using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.Formatters.Converters.Property;
-using Com.Torsatra.ServiceManager.UIComponents.Resources;
 
 namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.GridNavigators.Grid.Wpf.Formatters
 {

@@ -1,0 +1,27 @@
+using System;
+using System.ComponentModel;
+
+namespace Com.Torsatra.ServiceManager.BizLogic
+{
+    /// <summary>
+    /// The base of every business object that reports, cards and actions show.
+    /// </summary>
+    [Serializable]
+    public abstract class BLBase
+    {
+        protected BLBase()
+        {
+        }
+
+        protected BLBase(IServer server)
+        {
+            Server = server;
+        }
+
+        /// <summary>
+        /// The server the object was loaded from; not a column of reports and cards.
+        /// </summary>
+        [Browsable(false)]
+        public IServer Server { get; }
+    }
+}

@@ -1,0 +1,38 @@
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+
+namespace Com.Torsatra.ServiceManager.UIComponents.WPF {
+    /// <summary>
+    /// Base of every view model: property change notification and a read-only flag.
+    /// </summary>
+    public abstract class BaseViewModel : INotifyPropertyChanged {
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        private bool isReadOnly;
+
+        /// <summary>
+        /// Whether the view shows the values without letting them be edited.
+        /// </summary>
+        public bool IsReadOnly {
+            get => isReadOnly;
+            set => SetPropertyValue(ref isReadOnly, value);
+        }
+
+        /// <summary>
+        /// Stores the value and raises PropertyChanged; an equal value changes nothing and gives false.
+        /// </summary>
+        protected virtual bool SetPropertyValue<T>(ref T currentValue, T value, [CallerMemberName] string propertyName = null) {
+            if (EqualityComparer<T>.Default.Equals(currentValue, value)) {
+                return false;
+            }
+            currentValue = value;
+            OnPropertyChanged(propertyName);
+            return true;
+        }
+
+        protected void OnPropertyChanged([CallerMemberName] string propertyName = null) {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
+    }
+}

@@ -1,0 +1,44 @@
+using System;
+
+namespace Com.Torsatra.ServiceManager.TransportLayer
+{
+    /// <summary>
+    /// The arguments of the login call: the administrator's login name and password.
+    /// </summary>
+    [Serializable]
+    public class TLoginArgs : TBaseTransportObject
+    {
+        public string login;
+
+        public string password;
+    }
+
+    /// <summary>
+    /// The logged-in administrator as the server sends it: the sites (faces) a faces administrator
+    /// is limited to, and the permissions granted.
+    /// </summary>
+    [Serializable]
+    public class TAdminLogin : TBaseTransportObject
+    {
+        public TGuid guid;
+
+        public string login;
+
+        public bool facesAdmin;
+
+        public string[] faces;
+
+        public string[] permissions;
+    }
+
+    /// <summary>
+    /// The server's answer to a successful login: the server's name and the administrator.
+    /// </summary>
+    [Serializable]
+    public class TLoginResult : TBaseTransportObject
+    {
+        public string serverName;
+
+        public TAdminLogin admin;
+    }
+}

@@ -1,0 +1,81 @@
+namespace Com.Torsatra.ServiceManager.CommManagers
+{
+    /// <summary>
+    /// The methods of the server's main service that the client calls.
+    /// </summary>
+    public static class MethodIdCM
+    {
+        /// <summary>
+        /// Logs an administrator in: TLoginArgs in, TLoginResult or a logic error out.
+        /// </summary>
+        public static readonly MethodId LOGIN = new MethodId(nameof(LOGIN));
+
+        public static readonly MethodId ANALYZE_JACKPOT_USAGES_IN_TOURNAMENTS = new MethodId(nameof(ANALYZE_JACKPOT_USAGES_IN_TOURNAMENTS));
+
+        public static readonly MethodId ARCHIVE_NEWS = new MethodId(nameof(ARCHIVE_NEWS));
+
+        public static readonly MethodId CREATE_BAD_BEAT_JACKPOT = new MethodId(nameof(CREATE_BAD_BEAT_JACKPOT));
+
+        public static readonly MethodId CREATE_BOUNTY_JACKPOT = new MethodId(nameof(CREATE_BOUNTY_JACKPOT));
+
+        public static readonly MethodId CREATE_MEDAL = new MethodId(nameof(CREATE_MEDAL));
+
+        public static readonly MethodId CREATE_RAKE_STRUCTURE = new MethodId(nameof(CREATE_RAKE_STRUCTURE));
+
+        public static readonly MethodId CREATE_TOURNAMENT_JACKPOT = new MethodId(nameof(CREATE_TOURNAMENT_JACKPOT));
+
+        public static readonly MethodId DELETE_MEDAL = new MethodId(nameof(DELETE_MEDAL));
+
+        public static readonly MethodId DELETE_NEWS = new MethodId(nameof(DELETE_NEWS));
+
+        public static readonly MethodId DELETE_PSEUDONYMS = new MethodId(nameof(DELETE_PSEUDONYMS));
+
+        public static readonly MethodId GET_ADVERTISEMENTS = new MethodId(nameof(GET_ADVERTISEMENTS));
+
+        public static readonly MethodId GET_ADVERTISEMENT_IMAGES = new MethodId(nameof(GET_ADVERTISEMENT_IMAGES));
+
+        public static readonly MethodId GET_BAD_BEAT_MIN_COMBINATION_CONFIGS = new MethodId(nameof(GET_BAD_BEAT_MIN_COMBINATION_CONFIGS));
+
+        public static readonly MethodId GET_COMMON_GAME_CONFIG = new MethodId(nameof(GET_COMMON_GAME_CONFIG));
+
+        public static readonly MethodId GET_DEFAULT_BOUNTY_JACKPOT_SETTINGS = new MethodId(nameof(GET_DEFAULT_BOUNTY_JACKPOT_SETTINGS));
+
+        public static readonly MethodId GET_JACKPOT = new MethodId(nameof(GET_JACKPOT));
+
+        public static readonly MethodId GET_MEDAL = new MethodId(nameof(GET_MEDAL));
+
+        public static readonly MethodId GET_NEWS = new MethodId(nameof(GET_NEWS));
+
+        public static readonly MethodId GET_RAKE_STRUCTURE = new MethodId(nameof(GET_RAKE_STRUCTURE));
+
+        public static readonly MethodId GET_SUSPICION_SETTINGS = new MethodId(nameof(GET_SUSPICION_SETTINGS));
+
+        public static readonly MethodId PUBLISH_NEWS = new MethodId(nameof(PUBLISH_NEWS));
+
+        public static readonly MethodId SET_ADVERTISEMENTS = new MethodId(nameof(SET_ADVERTISEMENTS));
+
+        public static readonly MethodId SET_COMMON_GAME_CONFIG = new MethodId(nameof(SET_COMMON_GAME_CONFIG));
+
+        public static readonly MethodId SET_GOLD_JACKPOT_ADJUSTMENT = new MethodId(nameof(SET_GOLD_JACKPOT_ADJUSTMENT));
+
+        public static readonly MethodId SET_JACKPOT = new MethodId(nameof(SET_JACKPOT));
+
+        public static readonly MethodId SET_JACKPOT_STATUS = new MethodId(nameof(SET_JACKPOT_STATUS));
+
+        public static readonly MethodId SET_NEWS = new MethodId(nameof(SET_NEWS));
+
+        public static readonly MethodId SET_POKER_TABLE_GROUP_STATUS = new MethodId(nameof(SET_POKER_TABLE_GROUP_STATUS));
+
+        public static readonly MethodId SET_PSEUDONYM = new MethodId(nameof(SET_PSEUDONYM));
+
+        public static readonly MethodId SET_PSEUDONYMS_CONFIG = new MethodId(nameof(SET_PSEUDONYMS_CONFIG));
+
+        public static readonly MethodId SET_SUSPICION_SETTINGS = new MethodId(nameof(SET_SUSPICION_SETTINGS));
+
+        public static readonly MethodId SET_WEBMASTER_ADJUSTMENT = new MethodId(nameof(SET_WEBMASTER_ADJUSTMENT));
+
+        public static readonly MethodId UPDATE_MEDAL = new MethodId(nameof(UPDATE_MEDAL));
+
+        public static readonly MethodId UPDATE_RAKE_STRUCTURE = new MethodId(nameof(UPDATE_RAKE_STRUCTURE));
+    }
+}

@@ -1,0 +1,95 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+
+using Com.Torsatra.ServiceManager.AutoUpdater;
+using Com.Torsatra.ServiceManager.BizLogic;
+using Com.Torsatra.ServiceManager.CommManagers;
+using Com.Torsatra.ServiceManager.Config.Settings;
+using Com.Torsatra.ServiceManager.General;
+using Com.Torsatra.ServiceManager.Stubs.Server;
+
+namespace Com.Torsatra.ServiceManager
+{
+    /// <summary>
+    /// The program: reads the settings, logs in to the configured server and shows the main window
+    /// with the server connected to. The server stand-in answers for the configured URL. After the
+    /// login the update checks start; a login refused for the client's version looks for a compatible
+    /// version on that server.
+    /// </summary>
+    public class App : Application
+    {
+        [STAThread]
+        public static void Main()
+        {
+            new App().Run();
+        }
+
+        protected override async void OnStartup(StartupEventArgs e)
+        {
+            base.OnStartup(e);
+            AutoUpdateManager.Instance.NeedRestart += OnNeedRestart;
+
+            var settings = ClientSettingsConfig.Instance;
+            var url = settings.ServerUrl ?? string.Empty;
+            if (!new UrlValidator().Validate(url))
+            {
+                Stop($"The server URL '{url}' in the settings is not valid.");
+                return;
+            }
+
+            ServerManager.Instance.SetChannel(url, new GameServer());
+            try
+            {
+                var server = await ServerManager.Instance.Login(url, settings.Login, settings.Password);
+                MainWindow = new MainWindow(server);
+                MainWindow.Show();
+
+                await AutoUpdateManager.Instance.Check(server);
+                AutoUpdateManager.Instance.CheckStatus();
+            }
+            catch (LoginException exception) when (exception.LogicErrors.Any(error => error.Code == LoginException.INCOMPATIBLE_VERSION))
+            {
+                // The update dialog needs a shown main window as its owner; this one tells why the
+                // login failed while the dialog offers a compatible version.
+                MainWindow = new Window { Title = "ServiceManager", Width = 640, Height = 400, Content = new TextBlock { Text = exception.Message, Margin = new Thickness(12) } };
+                MainWindow.Show();
+                await AutoUpdateManager.Instance.CheckOnLoginError(exception.Server);
+            }
+            catch (TorsatraException exception)
+            {
+                Stop(exception.Message);
+            }
+        }
+
+        /// <summary>
+        /// Leaving the servers drops what their update checks found.
+        /// </summary>
+        protected override void OnExit(ExitEventArgs e)
+        {
+            foreach (var server in ServerManager.Instance.GetAllActiveServers())
+            {
+                AutoUpdateManager.Instance.ClearServerUpdateInfo(server);
+            }
+            base.OnExit(e);
+        }
+
+        /// <summary>
+        /// An installed update takes effect in a new process: the launcher starts again with the
+        /// probing path that the update set.
+        /// </summary>
+        private void OnNeedRestart(object sender, EventArgs e)
+        {
+            Process.Start(Process.GetCurrentProcess().MainModule.FileName);
+            Shutdown();
+        }
+
+        private void Stop(string message)
+        {
+            MessageBox.Show(message, "ServiceManager", MessageBoxButton.OK, MessageBoxImage.Error);
+            Shutdown(1);
+        }
+    }
+}

@@ -1,0 +1,135 @@
+// Stands in for the operator's game server: answers the client's calls in-process.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+using Com.Torsatra.ServiceManager.CommManagers;
+using Com.Torsatra.ServiceManager.CommManagers.DictionaryService;
+using Com.Torsatra.ServiceManager.TransportLayer;
+
+using Newtonsoft.Json.Linq;
+
+namespace Com.Torsatra.ServiceManager.Stubs.Server
+{
+    /// <summary>
+    /// A game server in the client's own process, reached as the channel of a server URL. It answers
+    /// each method it knows from its Store, which starts from data/server.json and keeps what the
+    /// clients save; a method it does not know fails the call. It grants no licensed feature.
+    /// </summary>
+    public class GameServer : IServerChannel
+    {
+        /// <summary>
+        /// Refuses a login whose name is unknown or whose password is wrong.
+        /// </summary>
+        public const string WRONG_LOGIN_OR_PASSWORD = "WRONG_LOGIN_OR_PASSWORD";
+
+        private readonly Store store;
+
+        private readonly string serverName;
+
+        private readonly Dictionary<string, Func<object[], ServerCallReply>> methods = new Dictionary<string, Func<object[], ServerCallReply>>();
+
+        private readonly Dictionary<string, Func<object[], ServerCallReply>> dictionaryMethods = new Dictionary<string, Func<object[], ServerCallReply>>();
+
+        /// <summary>
+        /// A server holding the data of data/server.json.
+        /// </summary>
+        public GameServer()
+        {
+            var data = ReadData();
+            serverName = (string)data["server"]?["name"];
+            store = new Store(data);
+
+            methods.Add(MethodIdCM.LOGIN.Name, Login);
+        }
+
+        public ServerCallReply Call(MethodId methodId, object[] arguments)
+        {
+            return Answer(methods, methodId.Name, arguments);
+        }
+
+        public ServerCallReply CallDictionary(DictionaryServiceMethodId methodId, object[] arguments)
+        {
+            return Answer(dictionaryMethods, methodId.Name, arguments);
+        }
+
+        private ServerCallReply Answer(Dictionary<string, Func<object[], ServerCallReply>> known, string method, object[] arguments)
+        {
+            if (!known.TryGetValue(method, out var answer))
+            {
+                throw new NotSupportedException($"The server stand-in does not answer {method}.");
+            }
+
+            lock (store)
+            {
+                return answer(arguments);
+            }
+        }
+
+        /// <summary>
+        /// Finds the admin by login name (any case) and password (exact) in the "admins" table.
+        /// </summary>
+        private ServerCallReply Login(object[] arguments)
+        {
+            var args = (TLoginArgs)arguments[0];
+            var admin = store.Rows("admins").FirstOrDefault(row =>
+                string.Equals((string)row["login"], args.login, StringComparison.OrdinalIgnoreCase)
+                && (string)row["password"] == args.password);
+            if (admin == null)
+            {
+                return Refuse(WRONG_LOGIN_OR_PASSWORD);
+            }
+
+            var result = new TLoginResult { serverName = serverName, admin = admin.ToObject<TAdminLogin>() };
+            return new ServerCallReply(new object[] { result });
+        }
+
+        /// <summary>
+        /// Answers a method by storing its one transport argument in table; the stored row comes back
+        /// as the changed object. For the save methods the later issues add.
+        /// </summary>
+        private void AnswerSave<T>(MethodId method, string table) where T : TBaseTransportObject
+        {
+            methods.Add(method.Name, args => new ServerCallReply(changedObjects: new object[] { store.Save(table, (T)args[0]) }));
+        }
+
+        /// <summary>
+        /// Answers a method by the row of table whose guid is its one argument; NOT_FOUND when there is none.
+        /// </summary>
+        private void AnswerGet<T>(MethodId method, string table) where T : TBaseTransportObject
+        {
+            methods.Add(method.Name, args =>
+            {
+                var row = store.Get<T>(table, (TGuid)args[0]);
+                return row == null ? Refuse("NOT_FOUND") : new ServerCallReply(new object[] { row });
+            });
+        }
+
+        /// <summary>
+        /// Answers a method by the rows of table that match its filter argument (all rows without one).
+        /// </summary>
+        private void AnswerList<T>(MethodId method, string table) where T : TBaseTransportObject
+        {
+            methods.Add(method.Name, args =>
+            {
+                var rows = store.List<T>(table, args.FirstOrDefault());
+                return new ServerCallReply(rows.ToList<object>(), totalRecords: rows.Count);
+            });
+        }
+
+        private static ServerCallReply Refuse(string code)
+        {
+            return new ServerCallReply(logicErrors: new[] { new TLogicError { code = code } });
+        }
+
+        private static JObject ReadData()
+        {
+            using (var stream = typeof(GameServer).Assembly.GetManifestResourceStream("ServerStandIn.data.server.json"))
+            using (var reader = new StreamReader(stream))
+            {
+                return JObject.Parse(reader.ReadToEnd());
+            }
+        }
+    }
+}
