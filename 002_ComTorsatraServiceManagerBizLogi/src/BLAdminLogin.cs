@@ -13,11 +13,14 @@ namespace Com.Torsatra.ServiceManager.BizLogic
     {
         private readonly string[] faces;
 
+        private readonly string[] permissions;
+
         protected BLAdminLogin(TAdminLogin admin, IServer server)
         {
             Login = admin.login;
             IsFacesAdmin = admin.facesAdmin;
             faces = admin.faces ?? new string[0];
+            permissions = admin.permissions ?? new string[0];
         }
 
         /// <summary>
@@ -34,6 +37,11 @@ namespace Com.Torsatra.ServiceManager.BizLogic
         /// The sites of a faces administrator; empty for one who is not limited.
         /// </summary>
         public IReadOnlyCollection<string> Faces => faces;
+
+        /// <summary>
+        /// The names of the permissions the server granted the administrator.
+        /// </summary>
+        public IReadOnlyCollection<string> Permissions => permissions;
 
         /// <summary>
         /// True when the administrator may work with at least one of the given sites: always for an

@@ -23,5 +23,12 @@ namespace Com.Torsatra.ServiceManager.BizLogic
         /// </summary>
         [Browsable(false)]
         public IServer Server { get; }
+
+        /// <summary>
+        /// Whether the object is as loaded, changed, new or deleted on the server; deleted objects
+        /// take no actions.
+        /// </summary>
+        [Browsable(false)]
+        public ObjectStatus StatusState { get; protected set; }
     }
 }

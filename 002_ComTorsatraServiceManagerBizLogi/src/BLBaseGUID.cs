@@ -11,6 +11,11 @@ namespace Com.Torsatra.ServiceManager.BizLogic
     [Serializable]
     public class BLBaseGUID : IEquatable<BLBaseGUID>
     {
+        /// <summary>
+        /// The empty id, for what stands for no object, such as a default entry.
+        /// </summary>
+        public static readonly BLBaseGUID EmptyGuid = new BLBaseGUID(Guid.Empty.ToString());
+
         private readonly string value;
 
         public BLBaseGUID(string value)

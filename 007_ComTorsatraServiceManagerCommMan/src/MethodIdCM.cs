@@ -10,6 +10,18 @@ namespace Com.Torsatra.ServiceManager.CommManagers
         /// </summary>
         public static readonly MethodId LOGIN = new MethodId(nameof(LOGIN));
 
+        /// <summary>
+        /// Loads the rows of a report: the report filter's transport in, the rows that match it out.
+        /// No file of the program names the report-list calls, so all reports share this one.
+        /// </summary>
+        public static readonly MethodId GET_REPORT = new MethodId(nameof(GET_REPORT));
+
+        /// <summary>
+        /// Saves an object edited in its card: the object's transport in, the stored object out as
+        /// the changed object.
+        /// </summary>
+        public static readonly MethodId SAVE_OBJECT = new MethodId(nameof(SAVE_OBJECT));
+
         public static readonly MethodId ANALYZE_JACKPOT_USAGES_IN_TOURNAMENTS = new MethodId(nameof(ANALYZE_JACKPOT_USAGES_IN_TOURNAMENTS));
 
         public static readonly MethodId ARCHIVE_NEWS = new MethodId(nameof(ARCHIVE_NEWS));
@@ -45,6 +57,11 @@ namespace Com.Torsatra.ServiceManager.CommManagers
         public static readonly MethodId GET_MEDAL = new MethodId(nameof(GET_MEDAL));
 
         public static readonly MethodId GET_NEWS = new MethodId(nameof(GET_NEWS));
+
+        /// <summary>
+        /// The session data of the logged-in administrator: no arguments, TSessionData out.
+        /// </summary>
+        public static readonly MethodId GET_SESSION_DATA = new MethodId(nameof(GET_SESSION_DATA));
 
         public static readonly MethodId GET_RAKE_STRUCTURE = new MethodId(nameof(GET_RAKE_STRUCTURE));
 

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.TransportLayer;
@@ -29,6 +31,11 @@ namespace Com.Torsatra.ServiceManager.CommManagers
         /// </summary>
         public BLAdminLogin Admin { get; private set; }
 
+        /// <summary>
+        /// The licensed features the server reported at the login.
+        /// </summary>
+        public IReadOnlyList<BLFeatureConfigItem> Features { get; private set; } = new BLFeatureConfigItem[0];
+
         internal IServerChannel Channel { get; }
 
         /// <summary>
@@ -49,6 +56,9 @@ namespace Com.Torsatra.ServiceManager.CommManagers
         {
             ServerName = login.serverName;
             Admin = (BLAdminLogin)ResultFactory.Build(login.admin, new[] { typeof(BLAdminLogin) }, this);
+            Features = (login.features ?? new TFeatureConfigItem[0])
+                .Select(feature => (BLFeatureConfigItem)ResultFactory.Build(feature, new[] { typeof(BLFeatureConfigItem) }, this))
+                .ToList();
         }
 
         public override string ToString() => ServerName ?? Url;

@@ -9,13 +9,16 @@ using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.CommManagers;
 using Com.Torsatra.ServiceManager.Config.Settings;
 using Com.Torsatra.ServiceManager.General;
+using Com.Torsatra.ServiceManager.ReportsBase;
 using Com.Torsatra.ServiceManager.Stubs.Server;
+using Com.Torsatra.ServiceManager.UIComponents.BaseUIC;
 
 namespace Com.Torsatra.ServiceManager
 {
     /// <summary>
-    /// The program: reads the settings, logs in to the configured server and shows the main window
-    /// with the server connected to. The server stand-in answers for the configured URL. After the
+    /// The program: reads the settings, registers the explorers and reports, logs in to the
+    /// configured server (its licensed features go to FeatureManager) and shows the main window
+    /// with the default explorer. The server stand-in answers for the configured URL. After the
     /// login the update checks start; a login refused for the client's version looks for a compatible
     /// version on that server.
     /// </summary>
@@ -40,12 +43,20 @@ namespace Com.Torsatra.ServiceManager
                 return;
             }
 
+            Registration.RegisterAll();
             ServerManager.Instance.SetChannel(url, new GameServer());
+            // The wait window stays until the next window is shown, so that the program does not
+            // end with its last window.
+            var waitWindow = new WaitWindow();
             try
             {
+                waitWindow.Show();
                 var server = await ServerManager.Instance.Login(url, settings.Login, settings.Password);
+                ServerFeatures.Add(server);
                 MainWindow = new MainWindow(server);
                 MainWindow.Show();
+                waitWindow.Close();
+                ControllersManager.Instance.NewDefaultController();
 
                 await AutoUpdateManager.Instance.Check(server);
                 AutoUpdateManager.Instance.CheckStatus();
@@ -56,6 +67,7 @@ namespace Com.Torsatra.ServiceManager
                 // login failed while the dialog offers a compatible version.
                 MainWindow = new Window { Title = "ServiceManager", Width = 640, Height = 400, Content = new TextBlock { Text = exception.Message, Margin = new Thickness(12) } };
                 MainWindow.Show();
+                waitWindow.Close();
                 await AutoUpdateManager.Instance.CheckOnLoginError(exception.Server);
             }
             catch (TorsatraException exception)

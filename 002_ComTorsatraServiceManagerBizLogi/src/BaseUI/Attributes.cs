@@ -108,4 +108,92 @@ namespace Com.Torsatra.ServiceManager.BaseUI
 
         public string LinkKey { get; }
     }
+
+    /// <summary>
+    /// Puts a property into the filter category of a filter's editor.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Property)]
+    public class FilterCategoryAttribute : CategoryAttribute
+    {
+        public FilterCategoryAttribute()
+            : base("Filter")
+        {
+        }
+    }
+
+    /// <summary>
+    /// Puts a property into the common category of a report row or card.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Property)]
+    public class CommonCategoryAttribute : CategoryAttribute
+    {
+        public CommonCategoryAttribute()
+            : base("Common")
+        {
+        }
+    }
+
+    /// <summary>
+    /// Shows a property only on servers licensed for the feature. The key is a value of the
+    /// program's feature enum.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field, AllowMultiple = true)]
+    public class FeatureAttribute : Attribute
+    {
+        public FeatureAttribute(object featureKey)
+        {
+            FeatureKey = (Enum)featureKey;
+        }
+
+        public Enum FeatureKey { get; }
+
+        /// <summary>
+        /// True: the feature must be there; false (FeatureNot): it must not.
+        /// </summary>
+        public virtual bool Visibility => true;
+    }
+
+    /// <summary>
+    /// Shows a property only on servers that are not licensed for the feature.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field, AllowMultiple = true)]
+    public class FeatureNotAttribute : FeatureAttribute
+    {
+        public FeatureNotAttribute(object featureKey)
+            : base(featureKey)
+        {
+        }
+
+        public override bool Visibility => false;
+    }
+
+    /// <summary>
+    /// A filter whose report the server sends page by page.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Class, Inherited = true)]
+    public class PagingAttribute : Attribute
+    {
+    }
+
+    /// <summary>
+    /// A filter whose report the server sends whole.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Class, Inherited = true)]
+    public class NoPagingAttribute : Attribute
+    {
+    }
+
+    /// <summary>
+    /// The version of a persisted class, as "major.minor"; VersionController appends it to the global version.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Class, Inherited = true)]
+    public class ClassVersionAttribute : Attribute
+    {
+        public ClassVersionAttribute(string version)
+        {
+            Version = version;
+        }
+
+        public string Version { get; }
+    }
 }

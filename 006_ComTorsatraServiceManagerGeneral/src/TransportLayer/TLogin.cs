@@ -32,7 +32,8 @@ namespace Com.Torsatra.ServiceManager.TransportLayer
     }
 
     /// <summary>
-    /// The server's answer to a successful login: the server's name and the administrator.
+    /// The server's answer to a successful login: the server's name, the administrator and the
+    /// server's licensed features.
     /// </summary>
     [Serializable]
     public class TLoginResult : TBaseTransportObject
@@ -40,5 +41,19 @@ namespace Com.Torsatra.ServiceManager.TransportLayer
         public string serverName;
 
         public TAdminLogin admin;
+
+        public TFeatureConfigItem[] features;
+    }
+
+    /// <summary>
+    /// A licensed feature of the server: its name and the sites (faces) it is licensed for, null
+    /// for every site.
+    /// </summary>
+    [Serializable]
+    public class TFeatureConfigItem : TBaseTransportObject
+    {
+        public string name;
+
+        public string[] faces;
     }
 }

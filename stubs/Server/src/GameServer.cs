@@ -17,7 +17,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
     /// each method it knows from its Store, which starts from data/server.json and keeps what the
     /// clients save; a method it does not know fails the call. It grants no licensed feature.
     /// </summary>
-    public class GameServer : IServerChannel
+    public partial class GameServer : IServerChannel
     {
         /// <summary>
         /// Refuses a login whose name is unknown or whose password is wrong.
@@ -32,6 +32,10 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
 
         private readonly Dictionary<string, Func<object[], ServerCallReply>> dictionaryMethods = new Dictionary<string, Func<object[], ServerCallReply>>();
 
+        private readonly Dictionary<Type, Func<object, IReadOnlyList<object>>> reports = new Dictionary<Type, Func<object, IReadOnlyList<object>>>();
+
+        private readonly Dictionary<Type, string> tablesByRowType = new Dictionary<Type, string>();
+
         /// <summary>
         /// A server holding the data of data/server.json.
         /// </summary>
@@ -42,6 +46,8 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             store = new Store(data);
 
             methods.Add(MethodIdCM.LOGIN.Name, Login);
+            methods.Add(MethodIdCM.GET_REPORT.Name, GetReport);
+            methods.Add(MethodIdCM.SAVE_OBJECT.Name, SaveObject);
         }
 
         public ServerCallReply Call(MethodId methodId, object[] arguments)
@@ -83,6 +89,49 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
 
             var result = new TLoginResult { serverName = serverName, admin = admin.ToObject<TAdminLogin>() };
             return new ServerCallReply(new object[] { result });
+        }
+
+        /// <summary>
+        /// Makes GET_REPORT answer a filter of type TFilter with the rows of table that match it, and
+        /// SAVE_OBJECT keep a TRow in that table. The reports the client shows add themselves here.
+        /// </summary>
+        public void AddReport<TFilter, TRow>(string table) where TFilter : TBaseTransportObject where TRow : TBaseTransportObject
+        {
+            lock (store)
+            {
+                reports.Add(typeof(TFilter), filter => store.List<TRow>(table, filter));
+                tablesByRowType.Add(typeof(TRow), table);
+            }
+        }
+
+        /// <summary>
+        /// The rows of the table that the filter's transport type names, filtered by its fields.
+        /// </summary>
+        private ServerCallReply GetReport(object[] arguments)
+        {
+            var filter = arguments.FirstOrDefault();
+            if (filter == null || !reports.TryGetValue(filter.GetType(), out var list))
+            {
+                throw new NotSupportedException($"The server stand-in has no report for the filter {filter?.GetType().Name}.");
+            }
+
+            var rows = list(filter);
+            return new ServerCallReply(rows, totalRecords: rows.Count);
+        }
+
+        /// <summary>
+        /// Keeps the object in the table of its transport type; the stored row comes back as the
+        /// changed object.
+        /// </summary>
+        private ServerCallReply SaveObject(object[] arguments)
+        {
+            var row = (TBaseTransportObject)arguments[0];
+            if (!tablesByRowType.TryGetValue(row.GetType(), out var table))
+            {
+                throw new NotSupportedException($"The server stand-in keeps no {row.GetType().Name}.");
+            }
+
+            return new ServerCallReply(changedObjects: new object[] { store.Save(table, row) });
         }
 
         /// <summary>

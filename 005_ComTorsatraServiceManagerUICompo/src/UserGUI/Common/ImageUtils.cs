@@ -11,7 +11,7 @@ namespace Com.Torsatra.ServiceManager.UIComponents.UserGUI.Common
 {
     public static class ImageUtils
     {
-        public static byte[] ToByteArray(Image image, ImageFormat imageFormat)
+        public static byte[] ToByteArray(this Image image, ImageFormat imageFormat)
         {
             using (var stream = new MemoryStream())
             {
@@ -24,7 +24,7 @@ namespace Com.Torsatra.ServiceManager.UIComponents.UserGUI.Common
         /// The stream is left open because GDI+ needs the source stream for the lifetime of the
         /// image.
         /// </summary>
-        public static Image ToImage(byte[] bytes)
+        public static Image ToImage(this byte[] bytes)
         {
             var ms = new MemoryStream(bytes);
             return Image.FromStream(ms);
@@ -125,7 +125,7 @@ namespace Com.Torsatra.ServiceManager.UIComponents.UserGUI.Common
         /// The chosen format only selects the dialog filter; the file is then saved by
         /// Image.Save(path), which takes its encoding from the image rather than from imageFormat.
         /// </summary>
-        public static void SaveDialogImage(Image image, ImageFormat imageFormat, string fileName = null)
+        public static void SaveDialogImage(this Image image, ImageFormat imageFormat, string fileName = null)
         {
             string defaultExt;
             if (imageFormat.Equals(ImageFormat.Jpeg))

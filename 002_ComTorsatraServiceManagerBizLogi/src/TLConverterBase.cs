@@ -1,0 +1,18 @@
+using Com.Torsatra.ServiceManager.TransportLayer;
+
+namespace Com.Torsatra.ServiceManager.BizLogic
+{
+    /// <summary>
+    /// Turns transport values into business values, for the parts below the reports.
+    /// </summary>
+    public static class TLConverterBase
+    {
+        /// <summary>
+        /// The id of a transport guid; null for none.
+        /// </summary>
+        public static BLBaseGUID GetBaseGUID(this TGuid guid)
+        {
+            return guid?.value == null ? null : new BLBaseGUID(guid);
+        }
+    }
+}
