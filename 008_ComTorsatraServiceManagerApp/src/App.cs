@@ -9,6 +9,7 @@ using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.CommManagers;
 using Com.Torsatra.ServiceManager.Config.Settings;
 using Com.Torsatra.ServiceManager.General;
+using Com.Torsatra.ServiceManager.Reports.Common;
 using Com.Torsatra.ServiceManager.ReportsBase;
 using Com.Torsatra.ServiceManager.Stubs.Server;
 using Com.Torsatra.ServiceManager.UIComponents.BaseUIC;
@@ -17,10 +18,10 @@ namespace Com.Torsatra.ServiceManager
 {
     /// <summary>
     /// The program: reads the settings, registers the explorers and reports, logs in to the
-    /// configured server (its licensed features go to FeatureManager) and shows the main window
-    /// with the default explorer. The server stand-in answers for the configured URL. After the
-    /// login the update checks start; a login refused for the client's version looks for a compatible
-    /// version on that server.
+    /// configured server (its licensed features go to FeatureManager, its session data to
+    /// SessionDataCache) and shows the main window with the default explorer. The server stand-in
+    /// answers for the configured URL. After the login the update checks start; a login refused for
+    /// the client's version looks for a compatible version on that server.
     /// </summary>
     public class App : Application
     {
@@ -53,6 +54,7 @@ namespace Com.Torsatra.ServiceManager
                 waitWindow.Show();
                 var server = await ServerManager.Instance.Login(url, settings.Login, settings.Password);
                 ServerFeatures.Add(server);
+                await SessionDataCache.Instance.Load(server);
                 MainWindow = new MainWindow(server);
                 MainWindow.Show();
                 waitWindow.Close();

@@ -1,3 +1,4 @@
+using Com.Torsatra.ServiceManager.Reports.Registrators;
 using Com.Torsatra.ServiceManager.ReportsBase;
 
 namespace Com.Torsatra.ServiceManager
@@ -13,6 +14,7 @@ namespace Com.Torsatra.ServiceManager
         public static void RegisterAll()
         {
             ControllersManager.Instance.RegisterController(ServerExplorer.NAME, typeof(ServerExplorer), true);
+            ReportsRegistrator.RegisterAll();
         }
     }
 }

@@ -14,6 +14,12 @@ namespace Com.Torsatra.ServiceManager.Reports.Common.Dictionaries
     {
         public const string SYNTH_COUNTRIES = "SYNTH_COUNTRIES";
 
+        /// <summary>
+        /// The languages, keyed by their codes, so a choice among them is made from the session
+        /// data's languages (TLConverter.GetTypesSelector), not from this.
+        /// </summary>
+        public const string SYNTH_LANGUAGES = "SYNTH_LANGUAGES";
+
         private readonly Dictionary<string, GUIDDictionary> dictionaries = new Dictionary<string, GUIDDictionary>();
 
         public ServerDictionaries(IServer server, IEnumerable<TDictionary> serverDictionaries, IEnumerable<TEntityItem> countries)

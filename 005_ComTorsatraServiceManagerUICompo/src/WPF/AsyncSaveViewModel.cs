@@ -19,6 +19,11 @@ namespace Com.Torsatra.ServiceManager.UIComponents.WPF {
         public DelegateCommand SaveCommand { get; }
 
         /// <summary>
+        /// Raised with the outcome of each save, before a successful one closes the screen.
+        /// </summary>
+        public event Action<bool> Saved;
+
+        /// <summary>
         /// Whether saving is allowed at all, for instance false for a read-only object.
         /// </summary>
         public bool SaveEnabled {
@@ -70,9 +75,10 @@ namespace Com.Torsatra.ServiceManager.UIComponents.WPF {
         protected abstract Task Save();
 
         /// <summary>
-        /// Called by Save with the server's answer; a successful save closes the screen.
+        /// Called by Save with the server's answer; Saved hears it, and a successful save closes the screen.
         /// </summary>
         protected void OnSave(bool saved) {
+            Saved?.Invoke(saved);
             if (saved) {
                 Close();
             }

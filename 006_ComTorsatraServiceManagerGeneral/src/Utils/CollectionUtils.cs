@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -32,6 +33,22 @@ namespace Com.Torsatra.ServiceManager.Utils
             }
 
             return first.SequenceEqual(second);
+        }
+
+        /// <summary>
+        /// The first element; default when there is none.
+        /// </summary>
+        public static T GetFirstElement<T>(this IEnumerable<T> collection)
+        {
+            return collection.FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The first element as a T, for a collection of objects; default when there is none.
+        /// </summary>
+        public static T GetFirstElement<T>(this IEnumerable collection)
+        {
+            return collection.Cast<T>().FirstOrDefault();
         }
     }
 }

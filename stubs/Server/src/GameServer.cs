@@ -48,6 +48,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             methods.Add(MethodIdCM.LOGIN.Name, Login);
             methods.Add(MethodIdCM.GET_REPORT.Name, GetReport);
             methods.Add(MethodIdCM.SAVE_OBJECT.Name, SaveObject);
+            methods.Add(MethodIdCM.GET_SESSION_DATA.Name, AnswerSessionData(data));
         }
 
         public ServerCallReply Call(MethodId methodId, object[] arguments)

@@ -3,6 +3,13 @@ namespace Com.Torsatra.ServiceManager.UIComponents.WPF.Validation {
     /// One validation message. ShowReadonly keeps it visible when the screen is read-only.
     /// </summary>
     public class ValidationError {
+        /// <summary>
+        /// An error that a read-only screen hides.
+        /// </summary>
+        public ValidationError(string error)
+            : this(error, false) {
+        }
+
         public ValidationError(string error, bool showReadonly)
             : this(error, showReadonly, ErrorType.Error) {
         }

@@ -1,0 +1,46 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Com.Torsatra.ServiceManager.BizLogic;
+using Com.Torsatra.ServiceManager.Reports.Common;
+
+namespace Com.Torsatra.ServiceManager.Reports.Reports.Common.CurrencyFilter
+{
+    /// <summary>
+    /// A choice of any of the server's general wallets (currencies); none chosen means all.
+    /// </summary>
+    [Serializable]
+    public class WalletGroupedMultiSelector
+    {
+        private readonly List<BLBaseGUID> walletIds;
+        private readonly List<BLBaseGUID> selected = new List<BLBaseGUID>();
+
+        public WalletGroupedMultiSelector(IServer server)
+        {
+            walletIds = SessionDataCache.Instance[server].GetWalletTypes(WalletAttributes.General).Keys.ToList();
+        }
+
+        public IReadOnlyList<BLBaseGUID> WalletIds => walletIds;
+
+        /// <summary>
+        /// Chooses the wallets; a wallet not offered throws.
+        /// </summary>
+        public void Select(IEnumerable<BLBaseGUID> ids)
+        {
+            var chosen = ids.ToList();
+            var unknown = chosen.FirstOrDefault(id => !walletIds.Contains(id));
+            if (unknown != null)
+            {
+                throw new ArgumentOutOfRangeException(nameof(ids), unknown, "The wallet is not offered.");
+            }
+
+            selected.Clear();
+            selected.AddRange(chosen);
+        }
+
+        public IReadOnlyList<BLBaseGUID> GetSelectedIds()
+        {
+            return selected.ToList();
+        }
+    }
+}
