@@ -25,6 +25,12 @@ namespace Com.Torsatra.ServiceManager.BizLogic
         public IServer Server { get; }
 
         /// <summary>
+        /// The object's id on its server; null for an object not stored yet.
+        /// </summary>
+        [Browsable(false)]
+        public BLGUID Guid { get; protected set; }
+
+        /// <summary>
         /// Whether the object is as loaded, changed, new or deleted on the server; deleted objects
         /// take no actions.
         /// </summary>

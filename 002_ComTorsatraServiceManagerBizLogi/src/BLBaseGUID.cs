@@ -38,6 +38,11 @@ namespace Com.Torsatra.ServiceManager.BizLogic
 
         public string Value => value;
 
+        /// <summary>
+        /// True for an id that names no object: an empty value or the empty guid.
+        /// </summary>
+        public bool IsEmpty => value.Length == 0 || Equals(EmptyGuid);
+
         public bool Equals(BLBaseGUID other)
         {
             if (ReferenceEquals(other, null))

@@ -17,5 +17,13 @@ namespace Com.Torsatra.ServiceManager.BizLogic
         }
 
         public IServer Server { get; }
+
+        /// <summary>
+        /// The bare id, without its server.
+        /// </summary>
+        public BLBaseGUID GetBase()
+        {
+            return new BLBaseGUID(Value);
+        }
     }
 }

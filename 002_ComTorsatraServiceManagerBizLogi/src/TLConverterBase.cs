@@ -1,3 +1,4 @@
+using System;
 using Com.Torsatra.ServiceManager.TransportLayer;
 
 namespace Com.Torsatra.ServiceManager.BizLogic
@@ -13,6 +14,14 @@ namespace Com.Torsatra.ServiceManager.BizLogic
         public static BLBaseGUID GetBaseGUID(this TGuid guid)
         {
             return guid?.value == null ? null : new BLBaseGUID(guid);
+        }
+
+        /// <summary>
+        /// The date and time of a transport date field; DateTime.MinValue for none.
+        /// </summary>
+        public static DateTime GetDateTime(this DateTime? value)
+        {
+            return value ?? DateTime.MinValue;
         }
     }
 }

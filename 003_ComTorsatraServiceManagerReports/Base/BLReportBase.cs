@@ -1,6 +1,10 @@
 using System;
 using System.ComponentModel;
 using Com.Torsatra.ServiceManager.BizLogic;
+using Com.Torsatra.ServiceManager.BizLogic.Interfaces;
+using Com.Torsatra.ServiceManager.Reports.Common;
+using Com.Torsatra.ServiceManager.Reports.Common.Dictionaries;
+using Com.Torsatra.ServiceManager.Reports.Common.ServerConstants;
 using Com.Torsatra.ServiceManager.TransportLayer;
 
 namespace Com.Torsatra.ServiceManager.Reports.Base
@@ -10,7 +14,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Base
     /// guid, with the caption and property order reports and cards show it with.
     /// </summary>
     [Serializable]
-    public abstract class BLReportBase : BLBase, IReportObject
+    public abstract class BLReportBase : BLBase, IReportObject, IExplorable
     {
         protected BLReportBase()
         {
@@ -27,14 +31,24 @@ namespace Com.Torsatra.ServiceManager.Reports.Base
             Guid = transport.guid?.value == null ? null : new BLGUID(server, transport.guid);
         }
 
-        /// <summary>
-        /// The row's id on its server; null for a row not stored yet.
-        /// </summary>
-        [Browsable(false)]
-        public BLGUID Guid { get; protected set; }
-
         [Browsable(false)]
         public string GuidString => Guid?.Value;
+
+        /// <summary>
+        /// The constants of the row's server.
+        /// </summary>
+        protected BLConstants Constants => SessionDataCache.Instance[Server].Constants;
+
+        /// <summary>
+        /// The dictionaries of the row's server.
+        /// </summary>
+        protected ServerDictionaries ServerDictionaries => SessionDataCache.Instance[Server].Dictionaries;
+
+        /// <summary>
+        /// The property whose link a row opens its explorer by; empty for none.
+        /// </summary>
+        [Browsable(false)]
+        public virtual string DefaultExplorer => string.Empty;
 
         public abstract string GetCaption();
 

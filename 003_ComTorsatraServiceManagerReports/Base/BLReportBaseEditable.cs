@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Com.Torsatra.ServiceManager.BaseUI;
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.BizLogic.Interfaces;
 using Com.Torsatra.ServiceManager.TransportLayer;
@@ -44,11 +47,34 @@ namespace Com.Torsatra.ServiceManager.Reports.Base
         }
 
         /// <summary>
-        /// The problems that keep the values from being saved; empty for none.
+        /// The problems that keep the values from being saved; empty for none. By default: a
+        /// [Required] property without a value, an [ASCII] one with other characters.
         /// </summary>
         public virtual ICollection<string> Verify()
         {
-            return new List<string>();
+            var problems = new List<string>();
+            foreach (var property in GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public))
+            {
+                var required = property.IsDefined(typeof(RequiredAttribute), true);
+                var ascii = property.IsDefined(typeof(ASCIIAttribute), true);
+                if (!required && !ascii)
+                {
+                    continue;
+                }
+
+                var value = property.GetValue(this);
+                var caption = property.GetCustomAttribute<DisplayTextAttribute>(true)?.Text ?? property.Name;
+                if (required && (value == null || value is string text && string.IsNullOrWhiteSpace(text)))
+                {
+                    problems.Add($"{caption} can't be empty.");
+                }
+                else if (ascii && value is string asciiText && asciiText.Any(c => c > 127))
+                {
+                    problems.Add($"{caption} may hold only English letters, digits and punctuation marks.");
+                }
+            }
+
+            return problems;
         }
 
         protected abstract T ConverToTransport();

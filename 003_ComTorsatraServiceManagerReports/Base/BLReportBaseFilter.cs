@@ -8,6 +8,7 @@ using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.BizLogic.Interfaces;
 using Com.Torsatra.ServiceManager.CommManagers;
 using Com.Torsatra.ServiceManager.Reports.Common;
+using Com.Torsatra.ServiceManager.Reports.Common.UploadFilter;
 using Com.Torsatra.ServiceManager.Reports.Reports.Common.Filters.Initiator;
 using Com.Torsatra.ServiceManager.ReportsBase.Selectors;
 using Com.Torsatra.ServiceManager.TransportLayer;
@@ -103,6 +104,14 @@ namespace Com.Torsatra.ServiceManager.Reports.Base
         /// </summary>
         protected virtual TBaseFilter InitFilter(TBaseFilter baseFilter)
         {
+            return InitBaseFilter(baseFilter);
+        }
+
+        /// <summary>
+        /// The common fields alone, for a filter whose InitFilter fills only its own.
+        /// </summary>
+        protected TBaseFilter InitBaseFilter(TBaseFilter baseFilter)
+        {
             if (GetType().IsDefined(typeof(PagingAttribute), true))
             {
                 baseFilter.firstResult = PageStart;
@@ -110,6 +119,31 @@ namespace Com.Torsatra.ServiceManager.Reports.Base
             }
 
             return baseFilter;
+        }
+
+        /// <summary>
+        /// Fills the condition of an upload filter field: the uploaded values, or else the typed
+        /// one (a text trimmed, a blank one left out).
+        /// </summary>
+        protected void SetUploadFilterData<T>(UploadFilterData<T> data, TUploadFilterValues<T> condition)
+        {
+            if (data == null || condition == null)
+            {
+                return;
+            }
+
+            if (data.IsUploaded)
+            {
+                condition.values = data.Uploaded.ToArray();
+            }
+            else if (data.Value is string text)
+            {
+                condition.value = (T)(object)TLConverter.PrepareString(text);
+            }
+            else
+            {
+                condition.value = data.Value;
+            }
         }
 
         /// <summary>

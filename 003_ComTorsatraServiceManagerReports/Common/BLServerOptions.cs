@@ -14,6 +14,8 @@ namespace Com.Torsatra.ServiceManager.Reports.Common
             DefaultLanguageCode = string.IsNullOrEmpty(transport?.defaultLanguageCode) ? null : new LanguageCode(transport.defaultLanguageCode);
             DefaultCountryId = transport?.defaultCountryId.GetBaseGUID();
             DefaultWalletId = transport?.defaultWalletId.GetBaseGUID();
+            PlayerEmailConfirmationNewPlayerTemplateId = transport?.playerEmailConfirmationNewPlayerTemplateId.GetBaseGUID();
+            PlayerEmailConfirmationExistingPlayerTemplateId = transport?.playerEmailConfirmationExistingPlayerTemplateId.GetBaseGUID();
         }
 
         public LanguageCode DefaultLanguageCode { get; }
@@ -21,5 +23,15 @@ namespace Com.Torsatra.ServiceManager.Reports.Common
         public BLBaseGUID DefaultCountryId { get; }
 
         public BLBaseGUID DefaultWalletId { get; }
+
+        /// <summary>
+        /// The email template a new player confirms his email with.
+        /// </summary>
+        public BLBaseGUID PlayerEmailConfirmationNewPlayerTemplateId { get; }
+
+        /// <summary>
+        /// The email template an existing player confirms a changed email with.
+        /// </summary>
+        public BLBaseGUID PlayerEmailConfirmationExistingPlayerTemplateId { get; }
     }
 }

@@ -15,13 +15,14 @@ namespace Com.Torsatra.ServiceManager.Reports.Common
     /// What a server told the client after the login: its constants, options, languages, wallet
     /// types, time zones, sites (faces), accounting config, statistics groups and dictionaries.
     /// </summary>
-    public class BLSessionData
+    public partial class BLSessionData
     {
         private readonly IReadOnlyDictionary<BLBaseGUID, BLWalletType> walletTypes;
 
         protected BLSessionData(TSessionData transport, IServer server)
         {
             Server = server;
+            Transport = transport;
             Constants = new BLConstants(transport.constants);
             Options = new BLServerOptions(transport.options);
             Languages = (transport.languages ?? new TLanguage[0])
@@ -43,11 +44,28 @@ namespace Com.Torsatra.ServiceManager.Reports.Common
                         .Select(entry => new SessionStatisticsFilterGroupEntry(entry.name, entry.percents))
                         .ToList());
             Dictionaries = new ServerDictionaries(server, transport.dictionaries, transport.countries);
+            RemoteSystemsConfig = new BLRemoteSystemsConfig(transport.remoteSystems);
+            GamesConfig = new BLGamesConfig(transport.gamesConfig);
         }
 
         public IServer Server { get; }
 
+        /// <summary>
+        /// The session data as the server sent it, for the parts that read more of it.
+        /// </summary>
+        protected TSessionData Transport { get; }
+
         public BLConstants Constants { get; }
+
+        /// <summary>
+        /// The game types the server runs.
+        /// </summary>
+        public BLGamesConfig GamesConfig { get; }
+
+        /// <summary>
+        /// The remote systems (game aggregators) the server is joined to.
+        /// </summary>
+        public BLRemoteSystemsConfig RemoteSystemsConfig { get; }
 
         public BLServerOptions Options { get; }
 
@@ -63,7 +81,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Common
         /// <summary>
         /// The server's sites (faces) by name, each with its domain.
         /// </summary>
-        public IReadOnlyDictionary<string, string> FacesDictionary { get; }
+        public Dictionary<string, string> FacesDictionary { get; }
 
         public BLFacesConfig FaceConfig { get; }
 

@@ -54,6 +54,12 @@ namespace Com.Torsatra.ServiceManager.Reports.Common
 
         public WalletAttributes Attributes { get; }
 
+        /// <summary>
+        /// The kind of money the wallet holds: play money for a wallet of free money, else the
+        /// operator's own.
+        /// </summary>
+        public WalletAttribute WalletAttribute => Has(WalletAttributes.Free) ? WalletAttribute.PlayMoney : WalletAttribute.Internal;
+
         public bool Has(WalletAttributes attributes)
         {
             return (Attributes & attributes) == attributes;

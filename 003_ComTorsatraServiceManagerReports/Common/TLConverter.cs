@@ -5,6 +5,7 @@ using Com.Torsatra.ServiceManager.BaseUI;
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.Reports.Common.Dictionaries;
 using Com.Torsatra.ServiceManager.Reports.Reports.Common.CurrencyFilter;
+using Com.Torsatra.ServiceManager.Reports.Reports.Users.Common;
 using Com.Torsatra.ServiceManager.ReportsBase.Selectors;
 using Com.Torsatra.ServiceManager.TransportLayer;
 
@@ -14,7 +15,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Common
     /// Turns the reports' business values into their transport form and back. An unset value
     /// (null, a blank text, an empty choice) goes as null, so the server leaves that field out.
     /// </summary>
-    public static class TLConverter
+    public static partial class TLConverter
     {
         public static TGuid PrepareGuid(this BLBaseGUID guid)
         {
@@ -41,6 +42,14 @@ namespace Com.Torsatra.ServiceManager.Reports.Common
         }
 
         /// <summary>
+        /// The ids as an array; null for none or no ids.
+        /// </summary>
+        public static TGuid[] PrepareGuidArray(IEnumerable<BLBaseGUID> guids)
+        {
+            return PrepareGUIDArray(guids);
+        }
+
+        /// <summary>
         /// The ids chosen in the selector; null for none.
         /// </summary>
         public static TGuid[] PrepareGUIDArray(this ListSelector selector)
@@ -56,12 +65,17 @@ namespace Com.Torsatra.ServiceManager.Reports.Common
             return string.IsNullOrWhiteSpace(value) ? null : value.Trim();
         }
 
-        public static decimal GetDecimal(TDecimal value)
+        public static decimal GetDecimal(this TDecimal value)
         {
             return decimal.Parse(value.value, NumberStyles.Number, CultureInfo.InvariantCulture);
         }
 
-        public static TDecimal PrepareDecimal(decimal? value)
+        public static TDecimal PrepareDecimal(this decimal value)
+        {
+            return PrepareDecimal((decimal?)value);
+        }
+
+        public static TDecimal PrepareDecimal(this decimal? value)
         {
             return value.HasValue ? new TDecimal { value = value.Value.ToString(CultureInfo.InvariantCulture) } : null;
         }
@@ -91,6 +105,30 @@ namespace Com.Torsatra.ServiceManager.Reports.Common
             }
 
             return new TDateTimeRange { from = range.From?.Date, to = range.To?.Date.AddDays(1).AddTicks(-1) };
+        }
+
+        /// <summary>
+        /// The range with its set ends; null for no range or one with neither end set.
+        /// </summary>
+        public static TIntRange PrepareInRangeFilter(BLIntRangeFilter range)
+        {
+            return range == null || range.IsEmpty ? null : new TIntRange { from = range.From, to = range.To };
+        }
+
+        /// <summary>
+        /// The object id of the transport on the server; null for none.
+        /// </summary>
+        public static BLGUID GetGUID(IServer server, TGuid guid)
+        {
+            return guid?.value == null ? null : new BLGUID(server, guid);
+        }
+
+        /// <summary>
+        /// The image for display; null when there are no bytes.
+        /// </summary>
+        public static ImageData GetImageData(byte[] bytes)
+        {
+            return bytes == null ? null : new ImageData(bytes);
         }
 
         /// <summary>
@@ -154,6 +192,129 @@ namespace Com.Torsatra.ServiceManager.Reports.Common
         public static TKey PrepareSelected<TKey>(TypesSelector selector)
         {
             return selector?.Selected == null ? default : (TKey)selector.Selected;
+        }
+
+        /// <summary>
+        /// The money of the transport; zero for none. showWallet: whether its text names the wallet.
+        /// </summary>
+        public static Money GetMoney(TMoney money, bool showWallet = true)
+        {
+            return money == null ? Money.ZERO : new Money(GetDecimal(money.value), money.walletType.GetBaseGUID(), showWallet);
+        }
+
+        public static TMoney PrepareMoney(Money money)
+        {
+            return new TMoney { value = PrepareDecimal(money.Value), walletType = PrepareGuid(money.WalletId) };
+        }
+
+        /// <summary>
+        /// The player of the transport; null for none.
+        /// </summary>
+        public static BLPlayer GetPlayer(TPlayer player, IServer server)
+        {
+            return player == null ? null : new BLPlayer(player, server);
+        }
+
+        /// <summary>
+        /// The public info of the player of the transport; null for none.
+        /// </summary>
+        public static BLPublicPlayerInfo GetPublicPlayerInfo(TPublicPlayerInfo player, IServer server)
+        {
+            return player == null ? null : new BLPublicPlayerInfo(player, server);
+        }
+
+        /// <summary>
+        /// The affiliate of the transport; null for none.
+        /// </summary>
+        public static BLWebmaster GetWebmaster(TWebmaster webmaster, IServer server)
+        {
+            return webmaster == null ? null : new BLWebmaster(webmaster, server);
+        }
+
+        /// <summary>
+        /// The local date and time of the transport; null for none.
+        /// </summary>
+        public static System.DateTime? GetDateTimeNullable(this TLocalDateTime dateTime)
+        {
+            return dateTime == null ? null : new System.DateTime(dateTime.year, dateTime.month, dateTime.day, dateTime.hour, dateTime.minute, dateTime.second).AddTicks(dateTime.nano / 100);
+        }
+
+        public static TLocalDateTime PrepareLocalDateTime(this System.DateTime? dateTime)
+        {
+            return dateTime == null ? null : new TLocalDateTime
+            {
+                year = dateTime.Value.Year,
+                month = (short)dateTime.Value.Month,
+                day = (short)dateTime.Value.Day,
+                hour = (sbyte)dateTime.Value.Hour,
+                minute = (sbyte)dateTime.Value.Minute,
+                second = (sbyte)dateTime.Value.Second,
+                nano = (int)(dateTime.Value.Ticks % System.TimeSpan.TicksPerSecond) * 100
+            };
+        }
+
+        /// <summary>
+        /// The local time of day of the transport; zero for none.
+        /// </summary>
+        public static System.TimeSpan GetTimeSpan(this TLocalTime time)
+        {
+            return time == null ? System.TimeSpan.Zero : new System.TimeSpan(time.hour, time.minute, time.second).Add(System.TimeSpan.FromTicks(time.nano / 100));
+        }
+
+        public static TLocalTime PrepareLocalTime(this System.TimeSpan? time)
+        {
+            return time == null ? null : time.Value.PrepareLocalTime();
+        }
+
+        public static TLocalTime PrepareLocalTime(this System.TimeSpan time)
+        {
+            return new TLocalTime
+            {
+                hour = (sbyte)time.Hours,
+                minute = (sbyte)time.Minutes,
+                second = (sbyte)time.Seconds,
+                nano = (int)(time.Ticks % System.TimeSpan.TicksPerSecond) * 100
+            };
+        }
+
+        /// <summary>
+        /// The duration of a transport count of milliseconds.
+        /// </summary>
+        public static System.TimeSpan GetTimeSpan(this long millis)
+        {
+            return System.TimeSpan.FromMilliseconds(millis);
+        }
+
+        /// <summary>
+        /// The duration of a transport count of milliseconds; null for none.
+        /// </summary>
+        public static System.TimeSpan? GetTimeSpan(long? millis)
+        {
+            return millis == null ? null : GetTimeSpan(millis.Value);
+        }
+
+        /// <summary>
+        /// The duration of a transport count of minutes; null for none.
+        /// </summary>
+        public static System.TimeSpan? GetTimeSpanFromMinutes(int? minutes)
+        {
+            return minutes == null ? null : System.TimeSpan.FromMinutes(minutes.Value);
+        }
+
+        /// <summary>
+        /// The duration as whole milliseconds for the transport.
+        /// </summary>
+        public static long PrepareMilliseconds(this System.TimeSpan time)
+        {
+            return (long)time.TotalMilliseconds;
+        }
+
+        /// <summary>
+        /// The duration as whole milliseconds for the transport; null for none.
+        /// </summary>
+        public static long? PrepareMilliseconds(System.TimeSpan? time)
+        {
+            return time == null ? null : PrepareMilliseconds(time.Value);
         }
     }
 }

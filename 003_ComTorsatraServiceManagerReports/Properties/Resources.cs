@@ -87,6 +87,11 @@ namespace Com.Torsatra.ServiceManager.Reports.Properties
 
         public const string MUST_BE_GREATER_THAN_START_DATE = "Must be greater than start date";
 
+        /// <summary>
+        /// A property, as validation attributes read their messages by resource name.
+        /// </summary>
+        public static string NAME_CANT_BE_EMPTY => "Name can't be empty";
+
         public const string NO_NEW_TOURNAMENTS_WITH_END_DATE = "No new tournaments will start after the end date";
 
         public const string PAYOUT_TABLE_CANT_BE_EMPTY = "Payout table can't be empty";

@@ -7,6 +7,8 @@ namespace Com.Torsatra.ServiceManager.Reports.Registrators
     /// </summary>
     public enum FeatureKeys
     {
+        AVATARS,
+
         BAD_BEAT_JACKPOT,
 
         BLACK_LIST,
@@ -50,6 +52,10 @@ namespace Com.Torsatra.ServiceManager.Reports.Registrators
         SEX,
 
         SHORT_ID,
+
+        SMS_NOTIFICATION,
+
+        SMS_TEMPLATE_ID,
 
         SSN,
 

@@ -13,6 +13,11 @@ namespace Com.Torsatra.ServiceManager.Reports.Registrators
         public static void RegisterAll()
         {
             ServerFeatures.RegisterKeys(typeof(FeatureKeys));
+            GlobalRegistrator.Register();
+            ContestsRegistrator.Register();
+            ClubGamesRegistrator.Register();
+            UsersRegistrator.Register();
+            CasinoRegistrator.Register();
         }
     }
 }

@@ -110,10 +110,22 @@ namespace Com.Torsatra.ServiceManager.ReportsBase
             CurrentServer = server;
             CurrentNode = node;
             CurrentFilter = node.IsReport ? node.CreateFilter(server) : null;
+            if (CurrentFilter != null)
+            {
+                InitFilter(CurrentFilter);
+            }
             ReportData = null;
             Rows = NoObjects;
             selectedObjects = NoObjects;
             await LoadReport();
+        }
+
+        /// <summary>
+        /// Narrows a new filter of the open node to what the explorer is opened for; by default it
+        /// stays as made.
+        /// </summary>
+        protected virtual void InitFilter(BLBaseFilter filter)
+        {
         }
 
         /// <summary>

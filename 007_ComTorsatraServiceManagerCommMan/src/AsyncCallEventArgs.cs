@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 using Com.Torsatra.ServiceManager.BizLogic;
 
@@ -35,6 +36,25 @@ namespace Com.Torsatra.ServiceManager.CommManagers
         /// A call that failed on the way.
         /// </summary>
         internal static AsyncCallEventArgs Failed => new AsyncCallEventArgs();
+
+        /// <summary>
+        /// The same outcome with its objects and changed objects taken on by the selector (e.g. the
+        /// values of the converters the call built).
+        /// </summary>
+        public AsyncCallEventArgs SelectObjects(Func<object, object> selector)
+        {
+            return new AsyncCallEventArgs(Objects.Select(selector).ToList(), ChangedObjects.Select(selector).ToList(), LogicErrors, TotalRecords, IsLoaded);
+        }
+
+        private AsyncCallEventArgs(IReadOnlyList<object> objects, IReadOnlyList<object> changedObjects,
+                                   IReadOnlyList<BLLogicError> logicErrors, long totalRecords, bool isLoaded)
+        {
+            Objects = objects;
+            ChangedObjects = changedObjects;
+            LogicErrors = logicErrors;
+            TotalRecords = totalRecords;
+            IsLoaded = isLoaded;
+        }
 
         /// <summary>
         /// True when the server ran the call without a logic error.

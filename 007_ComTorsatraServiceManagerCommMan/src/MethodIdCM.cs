@@ -22,6 +22,11 @@ namespace Com.Torsatra.ServiceManager.CommManagers
         /// </summary>
         public static readonly MethodId SAVE_OBJECT = new MethodId(nameof(SAVE_OBJECT));
 
+        /// <summary>
+        /// Activates or deactivates a medal: its guid and the new state (true for active) in.
+        /// </summary>
+        public static readonly MethodId ACTIVATE_DEACTIVATE_MEDAL = new MethodId(nameof(ACTIVATE_DEACTIVATE_MEDAL));
+
         public static readonly MethodId ANALYZE_JACKPOT_USAGES_IN_TOURNAMENTS = new MethodId(nameof(ANALYZE_JACKPOT_USAGES_IN_TOURNAMENTS));
 
         public static readonly MethodId ARCHIVE_NEWS = new MethodId(nameof(ARCHIVE_NEWS));
@@ -46,9 +51,13 @@ namespace Com.Torsatra.ServiceManager.CommManagers
 
         public static readonly MethodId GET_ADVERTISEMENT_IMAGES = new MethodId(nameof(GET_ADVERTISEMENT_IMAGES));
 
+        public static readonly MethodId GET_AVATARS_PACK = new MethodId(nameof(GET_AVATARS_PACK));
+
         public static readonly MethodId GET_BAD_BEAT_MIN_COMBINATION_CONFIGS = new MethodId(nameof(GET_BAD_BEAT_MIN_COMBINATION_CONFIGS));
 
         public static readonly MethodId GET_COMMON_GAME_CONFIG = new MethodId(nameof(GET_COMMON_GAME_CONFIG));
+
+        public static readonly MethodId GET_CONTEST_SETTING = new MethodId(nameof(GET_CONTEST_SETTING));
 
         public static readonly MethodId GET_DEFAULT_BOUNTY_JACKPOT_SETTINGS = new MethodId(nameof(GET_DEFAULT_BOUNTY_JACKPOT_SETTINGS));
 
@@ -57,6 +66,12 @@ namespace Com.Torsatra.ServiceManager.CommManagers
         public static readonly MethodId GET_MEDAL = new MethodId(nameof(GET_MEDAL));
 
         public static readonly MethodId GET_NEWS = new MethodId(nameof(GET_NEWS));
+
+        public static readonly MethodId GET_PLAYER_GAME_RESTRICTIONS = new MethodId(nameof(GET_PLAYER_GAME_RESTRICTIONS));
+
+        public static readonly MethodId GET_PLAYER_PERSONAL = new MethodId(nameof(GET_PLAYER_PERSONAL));
+
+        public static readonly MethodId GET_REGISTRATION_SETTINGS = new MethodId(nameof(GET_REGISTRATION_SETTINGS));
 
         /// <summary>
         /// The session data of the logged-in administrator: no arguments, TSessionData out.
@@ -67,13 +82,21 @@ namespace Com.Torsatra.ServiceManager.CommManagers
 
         public static readonly MethodId GET_SUSPICION_SETTINGS = new MethodId(nameof(GET_SUSPICION_SETTINGS));
 
+        public static readonly MethodId PUBLISH_AVATARS_PACKS = new MethodId(nameof(PUBLISH_AVATARS_PACKS));
+
         public static readonly MethodId PUBLISH_NEWS = new MethodId(nameof(PUBLISH_NEWS));
 
+        public static readonly MethodId SAVE_CONTEST_SETTING = new MethodId(nameof(SAVE_CONTEST_SETTING));
+
         public static readonly MethodId SET_ADVERTISEMENTS = new MethodId(nameof(SET_ADVERTISEMENTS));
+
+        public static readonly MethodId SET_AVATARS_PACK = new MethodId(nameof(SET_AVATARS_PACK));
 
         public static readonly MethodId SET_COMMON_GAME_CONFIG = new MethodId(nameof(SET_COMMON_GAME_CONFIG));
 
         public static readonly MethodId SET_GOLD_JACKPOT_ADJUSTMENT = new MethodId(nameof(SET_GOLD_JACKPOT_ADJUSTMENT));
+
+        public static readonly MethodId SET_IOVATION_SETTINGS = new MethodId(nameof(SET_IOVATION_SETTINGS));
 
         public static readonly MethodId SET_JACKPOT = new MethodId(nameof(SET_JACKPOT));
 
@@ -81,18 +104,48 @@ namespace Com.Torsatra.ServiceManager.CommManagers
 
         public static readonly MethodId SET_NEWS = new MethodId(nameof(SET_NEWS));
 
+        public static readonly MethodId SET_PLAYER_GAME_RESTRICTIONS = new MethodId(nameof(SET_PLAYER_GAME_RESTRICTIONS));
+
+        public static readonly MethodId SET_PLAYER_PERSONAL = new MethodId(nameof(SET_PLAYER_PERSONAL));
+
         public static readonly MethodId SET_POKER_TABLE_GROUP_STATUS = new MethodId(nameof(SET_POKER_TABLE_GROUP_STATUS));
 
         public static readonly MethodId SET_PSEUDONYM = new MethodId(nameof(SET_PSEUDONYM));
 
         public static readonly MethodId SET_PSEUDONYMS_CONFIG = new MethodId(nameof(SET_PSEUDONYMS_CONFIG));
 
+        public static readonly MethodId SET_REGISTRATION_SETTINGS = new MethodId(nameof(SET_REGISTRATION_SETTINGS));
+
         public static readonly MethodId SET_SUSPICION_SETTINGS = new MethodId(nameof(SET_SUSPICION_SETTINGS));
+
+        public static readonly MethodId SET_SYSTEM_AVATARS_PACK = new MethodId(nameof(SET_SYSTEM_AVATARS_PACK));
 
         public static readonly MethodId SET_WEBMASTER_ADJUSTMENT = new MethodId(nameof(SET_WEBMASTER_ADJUSTMENT));
 
         public static readonly MethodId UPDATE_MEDAL = new MethodId(nameof(UPDATE_MEDAL));
 
         public static readonly MethodId UPDATE_RAKE_STRUCTURE = new MethodId(nameof(UPDATE_RAKE_STRUCTURE));
+
+        public static readonly MethodId VERIFY_PLAYER = new MethodId(nameof(VERIFY_PLAYER));
+
+        public static readonly MethodId GET_EXTERNAL_REMOTE_GAME_SETTINGS = new MethodId(nameof(GET_EXTERNAL_REMOTE_GAME_SETTINGS));
+        public static readonly MethodId GET_REMOTE_GAME_SETTINGS = new MethodId(nameof(GET_REMOTE_GAME_SETTINGS));
+        public static readonly MethodId GET_SLOT_POOL_TIMEOUTS_SETTINGS = new MethodId(nameof(GET_SLOT_POOL_TIMEOUTS_SETTINGS));
+        public static readonly MethodId SET_EXTERNAL_REMOTE_GAME_SETTINGS = new MethodId(nameof(SET_EXTERNAL_REMOTE_GAME_SETTINGS));
+        public static readonly MethodId SET_REMOTE_GAME_SETTINGS = new MethodId(nameof(SET_REMOTE_GAME_SETTINGS));
+        public static readonly MethodId SET_SLOT_POOL_TIMEOUTS_SETTINGS = new MethodId(nameof(SET_SLOT_POOL_TIMEOUTS_SETTINGS));
+        public static readonly MethodId SET_PLAYER_TOURNAMENT_MONEY_ADJUSTMENT = new MethodId(nameof(SET_PLAYER_TOURNAMENT_MONEY_ADJUSTMENT));
+        public static readonly MethodId GET_PAYOUT_TABLE = new MethodId(nameof(GET_PAYOUT_TABLE));
+        public static readonly MethodId GET_PAYOUT_TABLE_ITEMS = new MethodId(nameof(GET_PAYOUT_TABLE_ITEMS));
+        public static readonly MethodId CREATE_PAYOUT_TABLE = new MethodId(nameof(CREATE_PAYOUT_TABLE));
+        public static readonly MethodId UPDATE_PAYOUT_TABLE = new MethodId(nameof(UPDATE_PAYOUT_TABLE));
+        public static readonly MethodId GET_CANCELED_TOURNAMENT_STATE = new MethodId(nameof(GET_CANCELED_TOURNAMENT_STATE));
+        public static readonly MethodId DISTRIBUTE_CANCELED_TOURNAMENT_PRIZES = new MethodId(nameof(DISTRIBUTE_CANCELED_TOURNAMENT_PRIZES));
+        public static readonly MethodId CALCULATE_PRIZE_DISTRIBUTION_RULE_PARAMETERS = new MethodId(nameof(CALCULATE_PRIZE_DISTRIBUTION_RULE_PARAMETERS));
+        public static readonly MethodId FIND_TOURNAMENT = new MethodId(nameof(FIND_TOURNAMENT));
+        public static readonly MethodId FIND_TOURNAMENT_BY_IDS = new MethodId(nameof(FIND_TOURNAMENT_BY_IDS));
+        public static readonly MethodId GET_SHOW_CANCELED_TOURNAMENTS_TIMEOUT = new MethodId(nameof(GET_SHOW_CANCELED_TOURNAMENTS_TIMEOUT));
+        public static readonly MethodId GET_TOURNAMENT_SETTING = new MethodId(nameof(GET_TOURNAMENT_SETTING));
+        public static readonly MethodId SAVE_TOURNAMENT_SETTING = new MethodId(nameof(SAVE_TOURNAMENT_SETTING));
     }
 }

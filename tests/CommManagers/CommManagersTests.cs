@@ -144,7 +144,7 @@ namespace Com.Torsatra.ServiceManager.Tests.CommManagers
         {
             var server = await ServerManager.Instance.Login(Url, "admin", "admin");
 
-            var unanswered = await SimplifiedServiceCall.AsyncCallTask(MethodIdCM.GET_MEDAL, server, new TGuid { value = "m1" }, typeof(LoginInfo));
+            var unanswered = await SimplifiedServiceCall.AsyncCallTask(new MethodId("NOT_ANSWERED_BY_THE_STAND_IN"), server, new TGuid { value = "m1" }, typeof(LoginInfo));
             var unbuildable = await SimplifiedServiceCall.AsyncCallTask(MethodIdCM.LOGIN, server, LoginArgs("admin", "admin"), typeof(BLAdminLogin));
 
             Assert.False(unanswered.IsLoaded);

@@ -204,7 +204,9 @@ namespace Com.Torsatra.ServiceManager.Tests.ReportsBase
             Assert.Contains(server, explorer.Servers);
             // The tickets node needs a feature that the stand-in grants no server.
             Assert.Empty(server.Features);
-            Assert.Equal(new[] { rowsNode }, explorer.GetNodes(server));
+            // The areas' registrators may add their own nodes beside these.
+            Assert.Contains(rowsNode, explorer.GetNodes(server));
+            Assert.DoesNotContain(ticketsNode, explorer.GetNodes(server));
         }
 
         [Fact]

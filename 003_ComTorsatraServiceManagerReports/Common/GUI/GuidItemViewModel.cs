@@ -17,5 +17,19 @@ namespace Com.Torsatra.ServiceManager.Reports.Common.GUI
             : base(key, value, isSelected, isEnabled)
         {
         }
+
+        /// <summary>
+        /// Whether the object the item stands for may be edited; true unless its list says otherwise.
+        /// </summary>
+        public bool IsEditable { get; set; } = true;
+
+        /// <summary>
+        /// Shows the item under a new name, after the object was renamed.
+        /// </summary>
+        public void Rename(string value)
+        {
+            Value = value;
+            OnPropertyChanged(nameof(Value));
+        }
     }
 }

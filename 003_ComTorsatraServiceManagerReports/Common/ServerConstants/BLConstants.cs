@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.TransportLayer;
 
@@ -12,9 +14,105 @@ namespace Com.Torsatra.ServiceManager.Reports.Common.ServerConstants
         public BLConstants(TConstants transport)
         {
             InitiatorTypes = new BLInitiatorTypes(transport?.initiatorTypes);
+            JackpotTypeIds = new JackpotTypeIds(transport?.jackpotTypeIds);
+            JackpotStatus = new BLJackpotStatus(transport?.jackpotStatus);
+            TourneyTypes = new BLTourneyTypes(transport?.tourneyTypes);
+            CasinoGameMathGui = new BLCasinoGameMathGui(transport?.casinoGameMathGui);
+            SlotMachineAvailabilityTypes = new BLSlotMachineAvailabilityTypes(transport?.slotMachineAvailabilityTypes);
+            RemoteGameTypes = new BLRemoteGameTypes(transport?.remoteGameTypes);
+            ClubGameTypes = new BLClubGameTypes(transport?.clubGameTypes);
+            LeaderboardSchedulePeriodIds = new BLLeaderboardSchedulePeriodIds(transport?.leaderboardSchedulePeriodIds);
+            ContestTypeIds = new BLContestTypeIds(transport?.contestTypeIds);
+            CashDropPayoutDateType = new BLCashDropPayoutDateType(transport?.cashDropPayoutDateType);
+            CashDropPrizeTypeIds = new CashDropPrizeTypeIds(transport?.cashDropPrizeTypeIds);
+            MedalTypes = new BLMedalTypes(transport?.medalTypes);
+            UserAccessAreas = new BLUserAccessAreas(transport?.userAccessAreas);
+            ContentFormats = new ContentFormats(transport?.contentFormats);
+            MessageInternalLinkTypes = new BLMessageInternalLinkTypes(transport?.messageInternalLinkTypes);
+            UserStatuses = new BLUserStatuses(transport?.userStatuses);
+            UserTypes = new BLUserTypes(transport?.userTypes);
+            RegistrationFieldStatusIds = new BLRegistrationFieldStatusIds(transport?.registrationFieldStatusIds);
+            AvatarsPackStatusIds = new BLAvatarsPackStatusIds(transport?.avatarsPackStatusIds);
+            ScheduleTypes = new BLScheduleTypes(transport?.scheduleTypes);
+            DayOfMonthTypes = new BLDayOfMonthTypes(transport?.dayOfMonthTypes);
+            PayoutStructureTypes = new BLPayoutStructureTypes(transport?.payoutStructureTypes);
+            PayoutTicketTypes = new BLPayoutTicketTypes(transport?.payoutTicketTypes);
+            PrizesDistributionRules = new BLPrizesDistributionRules(transport?.prizesDistributionRules);
+            TourneySettingsStatuses = new BLTourneySettingsStatuses(transport?.tourneySettingsStatuses);
+            TournamentStatuses = new BLTournamentStatuses(transport?.tournamentStatuses);
+            KnockoutType = new BLKnockoutTypes(transport?.knockoutTypes);
+            PasswordTypes = new BLPasswordTypes(transport?.passwordTypes);
+            TournamentResultNotificationType = new BLTournamentResultNotificationType(transport?.tournamentResultNotificationTypes);
+            DatePeriodIds = new BLDatePeriodIds(transport?.datePeriodIds);
+            ExpValCheck = (transport?.expValCheck ?? new TExpressionValidity[0]).Select(check => new BLExpressionsValidityCheck(check.key, check.regExpMask)).ToList();
         }
 
         public BLInitiatorTypes InitiatorTypes { get; }
+
+        public JackpotTypeIds JackpotTypeIds { get; }
+
+        public BLJackpotStatus JackpotStatus { get; }
+
+        public BLTourneyTypes TourneyTypes { get; }
+
+        public BLCasinoGameMathGui CasinoGameMathGui { get; }
+
+        public BLSlotMachineAvailabilityTypes SlotMachineAvailabilityTypes { get; }
+
+        public BLRemoteGameTypes RemoteGameTypes { get; }
+
+        public BLClubGameTypes ClubGameTypes { get; }
+
+        public BLLeaderboardSchedulePeriodIds LeaderboardSchedulePeriodIds { get; }
+
+        public BLContestTypeIds ContestTypeIds { get; }
+
+        public BLCashDropPayoutDateType CashDropPayoutDateType { get; }
+
+        public CashDropPrizeTypeIds CashDropPrizeTypeIds { get; }
+
+        public BLMedalTypes MedalTypes { get; }
+
+        public BLDatePeriodIds DatePeriodIds { get; }
+
+        public BLUserAccessAreas UserAccessAreas { get; }
+
+        public ContentFormats ContentFormats { get; }
+
+        public BLMessageInternalLinkTypes MessageInternalLinkTypes { get; }
+
+        public BLUserStatuses UserStatuses { get; }
+
+        public BLUserTypes UserTypes { get; }
+
+        public BLRegistrationFieldStatusIds RegistrationFieldStatusIds { get; }
+
+        public BLAvatarsPackStatusIds AvatarsPackStatusIds { get; }
+
+        public BLScheduleTypes ScheduleTypes { get; }
+
+        public BLDayOfMonthTypes DayOfMonthTypes { get; }
+
+        public BLPayoutStructureTypes PayoutStructureTypes { get; }
+
+        public BLPayoutTicketTypes PayoutTicketTypes { get; }
+
+        public BLPrizesDistributionRules PrizesDistributionRules { get; }
+
+        public BLTourneySettingsStatuses TourneySettingsStatuses { get; }
+
+        public BLTournamentStatuses TournamentStatuses { get; }
+
+        public BLKnockoutTypes KnockoutType { get; }
+
+        public BLPasswordTypes PasswordTypes { get; }
+
+        public BLTournamentResultNotificationType TournamentResultNotificationType { get; }
+
+        /// <summary>
+        /// The masks the server checks the values of fields with, by kind of field.
+        /// </summary>
+        public IReadOnlyList<BLExpressionsValidityCheck> ExpValCheck { get; }
     }
 
     /// <summary>
@@ -34,5 +132,25 @@ namespace Com.Torsatra.ServiceManager.Reports.Common.ServerConstants
         public BLBaseGUID Player { get; }
 
         public BLBaseGUID System { get; }
+    }
+
+    /// <summary>
+    /// The ids of the kinds of medal: an icon on the player's balloon, a medal in the tooltip, a
+    /// medal only its owner sees.
+    /// </summary>
+    public class BLMedalTypes
+    {
+        public BLMedalTypes(TMedalTypes transport)
+        {
+            Icon = transport?.icon.GetBaseGUID();
+            Medal = transport?.medal.GetBaseGUID();
+            PrivateMedal = transport?.privateMedal.GetBaseGUID();
+        }
+
+        public BLBaseGUID Icon { get; }
+
+        public BLBaseGUID Medal { get; }
+
+        public BLBaseGUID PrivateMedal { get; }
     }
 }

@@ -52,6 +52,11 @@ namespace Com.Torsatra.ServiceManager.ReportsBase.Selectors
         /// </summary>
         public string Value => selected == null ? null : items.TryGetValue(selected, out var name) ? name : selected.ToString();
 
+        /// <summary>
+        /// The name of the chosen value, as Value gives it.
+        /// </summary>
+        public string GetCurrentItemText => Value;
+
         public object Clone()
         {
             return new TypesSelector(items, selected, AllowEmpty);

@@ -1,5 +1,9 @@
 using System.Drawing;
+using System.Globalization;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
+using Com.Torsatra.ServiceManager.BaseUI;
+using DevExpress.XtraEditors;
 
 namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC
 {
@@ -18,6 +22,26 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC
             {
                 control.Font = new Font(control.Font, style);
             }
+        }
+
+        /// <summary>
+        /// Lets the editor keep only text the mask accepts: other text is refused when the editor
+        /// is left. A numeric mask takes any number.
+        /// </summary>
+        public static void SetTextEditMask(TextEdit textEdit, ValidityData mask)
+        {
+            if (mask == null)
+            {
+                return;
+            }
+
+            textEdit.Validating += (sender, args) =>
+            {
+                var text = textEdit.Text ?? string.Empty;
+                args.Cancel = mask.RegEx
+                    ? !Regex.IsMatch(text, ValidityData.AddBeginAndEndSymbols(mask.RegExpMask))
+                    : !decimal.TryParse(text, NumberStyles.Number, CultureInfo.CurrentCulture, out _);
+            };
         }
     }
 }

@@ -31,6 +31,13 @@ namespace Com.Torsatra.ServiceManager.UIComponents.WPF {
             return true;
         }
 
+        /// <summary>
+        /// The name of the property the expression reads, e.g. ExtractPropertyName(() => Name) gives "Name".
+        /// </summary>
+        protected string ExtractPropertyName<T>(System.Linq.Expressions.Expression<System.Func<T>> propertyExpression) {
+            return ((System.Linq.Expressions.MemberExpression)propertyExpression.Body).Member.Name;
+        }
+
         protected void OnPropertyChanged([CallerMemberName] string propertyName = null) {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }

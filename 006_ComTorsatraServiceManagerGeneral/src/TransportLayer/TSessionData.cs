@@ -28,6 +28,14 @@ namespace Com.Torsatra.ServiceManager.TransportLayer
         public TSessionStatisticsFilterGroup[] sessionStatisticsFilterGroups;
 
         public TDictionary[] dictionaries;
+
+        public TRemoteSystem[] remoteSystems;
+
+        public TGamesConfig gamesConfig;
+
+        public TNewsType[] newsTypes;
+
+        public TNewsTextParameter[] newsParameters;
     }
 
     /// <summary>
@@ -37,6 +45,68 @@ namespace Com.Torsatra.ServiceManager.TransportLayer
     public class TConstants : TBaseTransportObject
     {
         public TInitiatorTypes initiatorTypes;
+
+        public TJackpotTypeIds jackpotTypeIds;
+
+        public TJackpotStatus jackpotStatus;
+
+        public TTourneyTypeIds tourneyTypes;
+
+        public TCasinoGameMathGui casinoGameMathGui;
+
+        public TSlotMachineAvailabilityTypes slotMachineAvailabilityTypes;
+
+        public TRemoteGameTypes remoteGameTypes;
+
+        public TClubGameTypes clubGameTypes;
+
+        public TLeaderboardSchedulePeriodIds leaderboardSchedulePeriodIds;
+
+        public TContestTypeIds contestTypeIds;
+
+        public TCashDropPayoutDateType cashDropPayoutDateType;
+
+        public TCashDropPrizeTypeIds cashDropPrizeTypeIds;
+
+        public TMedalTypes medalTypes;
+
+        public TUserAccessAreas userAccessAreas;
+
+        public TContentFormats contentFormats;
+
+        public TMessageInternalLinkTypes messageInternalLinkTypes;
+
+        public TUserStatuses userStatuses;
+
+        public TUserTypes userTypes;
+
+        public TRegistrationFieldStatusIds registrationFieldStatusIds;
+
+        public TAvatarsPackStatusIds avatarsPackStatusIds;
+
+        public TScheduleTypes scheduleTypes;
+
+        public TDayOfMonthTypes dayOfMonthTypes;
+
+        public TPayoutStructureTypes payoutStructureTypes;
+
+        public TPayoutTicketTypes payoutTicketTypes;
+
+        public TPrizesDistributionRules prizesDistributionRules;
+
+        public TTourneySettingsStatuses tourneySettingsStatuses;
+
+        public TTournamentStatuses tournamentStatuses;
+
+        public TKnockoutTypes knockoutTypes;
+
+        public TPasswordTypes passwordTypes;
+
+        public TTournamentResultNotificationTypes tournamentResultNotificationTypes;
+
+        public TDatePeriodIds datePeriodIds;
+
+        public TExpressionValidity[] expValCheck;
     }
 
     /// <summary>
@@ -53,6 +123,19 @@ namespace Com.Torsatra.ServiceManager.TransportLayer
     }
 
     /// <summary>
+    /// The ids of the kinds of medal.
+    /// </summary>
+    [Serializable]
+    public class TMedalTypes : TBaseTransportObject
+    {
+        public TGuid icon;
+
+        public TGuid medal;
+
+        public TGuid privateMedal;
+    }
+
+    /// <summary>
     /// The server's defaults: the language, country and wallet new objects start with.
     /// </summary>
     [Serializable]
@@ -63,6 +146,10 @@ namespace Com.Torsatra.ServiceManager.TransportLayer
         public TGuid defaultCountryId;
 
         public TGuid defaultWalletId;
+
+        public TGuid playerEmailConfirmationNewPlayerTemplateId;
+
+        public TGuid playerEmailConfirmationExistingPlayerTemplateId;
     }
 
     /// <summary>

@@ -1,3 +1,4 @@
+using System.Linq;
 using System;
 using System.Collections.Generic;
 
@@ -14,6 +15,30 @@ namespace Com.Torsatra.ServiceManager.Utils
         public static string GetMultiLineString(this IEnumerable<string> values)
         {
             return string.Join(Environment.NewLine, values);
+        }
+
+        /// <summary>
+        /// The text with its first character in upper case, as a sentence starts.
+        /// </summary>
+        public static string FirstCharToUpper(this string value)
+        {
+            return string.IsNullOrEmpty(value) ? value : char.ToUpper(value[0]) + value.Substring(1);
+        }
+
+        /// <summary>
+        /// Whether the text is null, empty or only blanks.
+        /// </summary>
+        public static bool IsTrimmedEmptyString(string value)
+        {
+            return string.IsNullOrWhiteSpace(value);
+        }
+
+        /// <summary>
+        /// The parts of the text between the separators, each trimmed; empty parts are kept.
+        /// </summary>
+        public static string[] SplitAndTrim(string text, params char[] separators)
+        {
+            return text.Split(separators).Select(part => part.Trim()).ToArray();
         }
     }
 }

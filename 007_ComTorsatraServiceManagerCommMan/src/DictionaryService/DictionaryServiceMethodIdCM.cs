@@ -5,6 +5,11 @@ namespace Com.Torsatra.ServiceManager.CommManagers.DictionaryService
     /// </summary>
     public static class DictionaryServiceMethodIdCM
     {
+        /// <summary>
+        /// The access rules: a user type and access area ids, or the rules' own ids, in; TAccessRuleItem out.
+        /// </summary>
+        public static readonly DictionaryServiceMethodId GET_ACCESS_RULES = new DictionaryServiceMethodId(nameof(GET_ACCESS_RULES));
+
         public static readonly DictionaryServiceMethodId GET_ACTIVE_AND_COMPLETED_TOURNAMENTS_BY_SETTINGS = new DictionaryServiceMethodId(nameof(GET_ACTIVE_AND_COMPLETED_TOURNAMENTS_BY_SETTINGS));
 
         public static readonly DictionaryServiceMethodId GET_BOUNTY_JACKPOT_NAME_LIST = new DictionaryServiceMethodId(nameof(GET_BOUNTY_JACKPOT_NAME_LIST));

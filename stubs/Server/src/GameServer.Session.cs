@@ -41,6 +41,14 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
                     faces = store.Rows("sites").Select(row => row.ToObject<TFace>()).ToArray(),
                     accCoarseningConfig = store.Rows("accCoarseningConfig").FirstOrDefault()?.ToObject<TAccCoarseningConfig>(),
                     sessionStatisticsFilterGroups = store.Rows("sessionStatisticsGroups").Select(row => row.ToObject<TSessionStatisticsFilterGroup>()).ToArray(),
+                    newsTypes = store.Rows("newsTypes").Select(row => row.ToObject<TNewsType>()).ToArray(),
+                    newsParameters = store.Rows("newsParameters").Select(row => row.ToObject<TNewsTextParameter>()).ToArray(),
+                    gamesConfig = new TGamesConfig
+                    {
+                        pokerGameTypes = store.Rows("pokerGameTypes").Select(row => row.ToObject<TEntityItem>()).ToArray(),
+                        bbjGameTypes = store.Rows("bbjGameTypes").Select(row => row.ToObject<TEntityItem>()).ToArray()
+                    },
+                    remoteSystems = store.Rows("remoteSystems").Select(row => row.ToObject<TRemoteSystem>()).ToArray(),
                     dictionaries = dictionaryIds.Select(id => new TDictionary
                     {
                         id = id,

@@ -49,6 +49,13 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             methods.Add(MethodIdCM.GET_REPORT.Name, GetReport);
             methods.Add(MethodIdCM.SAVE_OBJECT.Name, SaveObject);
             methods.Add(MethodIdCM.GET_SESSION_DATA.Name, AnswerSessionData(data));
+            AnswerGlobal();
+            AnswerClubGames();
+            AnswerContests();
+            AnswerPoker();
+            AnswerTournaments();
+            AnswerUsers();
+            AnswerCasino();
         }
 
         public ServerCallReply Call(MethodId methodId, object[] arguments)
@@ -175,7 +182,21 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
 
         private static JObject ReadData()
         {
-            using (var stream = typeof(GameServer).Assembly.GetManifestResourceStream("ServerStandIn.data.server.json"))
+            var data = ReadResource("ServerStandIn.data.server.json");
+            // The areas' own data files add their tables and rows (arrays are joined) to it.
+            foreach (var name in typeof(GameServer).Assembly.GetManifestResourceNames()
+                         .Where(name => name.StartsWith("ServerStandIn.data.") && name != "ServerStandIn.data.server.json")
+                         .OrderBy(name => name, StringComparer.Ordinal))
+            {
+                data.Merge(ReadResource(name), new JsonMergeSettings { MergeArrayHandling = MergeArrayHandling.Concat });
+            }
+
+            return data;
+        }
+
+        private static JObject ReadResource(string name)
+        {
+            using (var stream = typeof(GameServer).Assembly.GetManifestResourceStream(name))
             using (var reader = new StreamReader(stream))
             {
                 return JObject.Parse(reader.ReadToEnd());

@@ -16,8 +16,16 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Common.CurrencyFilter
         private readonly List<BLBaseGUID> selected = new List<BLBaseGUID>();
 
         public WalletGroupedMultiSelector(IServer server)
+            : this(server, WalletAttributes.General)
         {
-            walletIds = SessionDataCache.Instance[server].GetWalletTypes(WalletAttributes.General).Keys.ToList();
+        }
+
+        /// <summary>
+        /// A choice of the server's wallets that have any of the attributes.
+        /// </summary>
+        public WalletGroupedMultiSelector(IServer server, WalletAttributes attributes)
+        {
+            walletIds = SessionDataCache.Instance[server].GetWalletTypes(attributes).Keys.ToList();
         }
 
         public IReadOnlyList<BLBaseGUID> WalletIds => walletIds;

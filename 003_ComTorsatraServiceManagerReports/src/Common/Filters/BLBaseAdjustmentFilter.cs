@@ -52,7 +52,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Common.Filters
         [DisplayText("Initiator")]
         [EditMaskString(EditMaskKeys.MANY_SINGLE_LOGINS_CASH_ADMIN)]
         [InitiatorTypes(InitiatorType.Admin)]
-        public InitiatorFilters InitiatorFilters
+        public virtual InitiatorFilters InitiatorFilters
         {
             get { return initiatorFilters; }
             set { initiatorFilters = value; }

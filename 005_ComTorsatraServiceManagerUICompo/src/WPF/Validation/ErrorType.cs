@@ -4,6 +4,7 @@ namespace Com.Torsatra.ServiceManager.UIComponents.WPF.Validation {
     /// </summary>
     public enum ErrorType {
         Error,
-        Warning
+        Warning,
+        Info
     }
 }

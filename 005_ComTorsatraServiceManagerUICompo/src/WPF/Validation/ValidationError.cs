@@ -14,6 +14,21 @@ namespace Com.Torsatra.ServiceManager.UIComponents.WPF.Validation {
             : this(error, showReadonly, ErrorType.Error) {
         }
 
+        /// <summary>
+        /// A message of the given type that a read-only screen hides.
+        /// </summary>
+        public ValidationError(ErrorType errorType, string error)
+            : this(error, false, errorType) {
+        }
+
+        /// <summary>
+        /// A message of the given type. The last flag is taken for the callers' signature; no rule
+        /// of this layer reads it.
+        /// </summary>
+        public ValidationError(ErrorType errorType, string error, bool showReadonly, bool flag)
+            : this(error, showReadonly, errorType) {
+        }
+
         public ValidationError(string error, bool showReadonly, ErrorType errorType) {
             Error = error;
             ShowReadonly = showReadonly;
@@ -21,6 +36,11 @@ namespace Com.Torsatra.ServiceManager.UIComponents.WPF.Validation {
         }
 
         public string Error { get; }
+
+        /// <summary>
+        /// The error as the content a WPF validation shows.
+        /// </summary>
+        public object ErrorContent => Error;
 
         public bool ShowReadonly { get; }
 

@@ -5,10 +5,35 @@ using System.Windows;
 namespace DevExpress.Mvvm.UI.Interactivity
 {
     /// <summary>
+    /// A behaviour as Interaction.Behaviors holds it. It is a Freezable so that bindings on its
+    /// properties find the DataContext of the element it is attached to.
+    /// </summary>
+    public abstract class Behavior : Freezable
+    {
+        /// <summary>
+        /// Attaches the behaviour to an object.
+        /// </summary>
+        public abstract void Attach(DependencyObject obj);
+
+        /// <summary>
+        /// Detaches the behaviour from its object.
+        /// </summary>
+        public abstract void Detach();
+
+        /// <summary>
+        /// Creates a new behaviour of the same type, as Freezable copies need.
+        /// </summary>
+        protected override Freezable CreateInstanceCore()
+        {
+            return (Freezable)Activator.CreateInstance(GetType());
+        }
+    }
+
+    /// <summary>
     /// A behaviour attached to one object of type T; derived classes hook its events in OnAttached
     /// and unhook them in OnDetaching.
     /// </summary>
-    public abstract class Behavior<T> : DependencyObject
+    public abstract class Behavior<T> : Behavior
         where T : DependencyObject
     {
         /// <summary>
@@ -19,7 +44,7 @@ namespace DevExpress.Mvvm.UI.Interactivity
         /// <summary>
         /// Attaches the behaviour to an object of type T.
         /// </summary>
-        public void Attach(DependencyObject obj)
+        public override void Attach(DependencyObject obj)
         {
             if (ReferenceEquals(obj, AssociatedObject))
             {
@@ -36,7 +61,7 @@ namespace DevExpress.Mvvm.UI.Interactivity
         /// <summary>
         /// Detaches the behaviour from its object.
         /// </summary>
-        public void Detach()
+        public override void Detach()
         {
             if (AssociatedObject == null)
             {

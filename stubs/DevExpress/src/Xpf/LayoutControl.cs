@@ -16,14 +16,46 @@ namespace DevExpress.Xpf.LayoutControl
     }
 
     /// <summary>
-    /// A group of layout items, stacked one below the other.
+    /// A group of layout items, stacked one below the other, under its Header if it has one.
     /// </summary>
     public class LayoutGroup : StackPanel
     {
         /// <summary>
+        /// The header shown above the group's items.
+        /// </summary>
+        public static readonly DependencyProperty HeaderProperty =
+            DependencyProperty.Register(nameof(Header), typeof(object), typeof(LayoutGroup), new PropertyMetadata(null, OnHeaderChanged));
+
+        private ContentPresenter headerPresenter;
+
+        /// <summary>
         /// How the labels of the group's items are aligned.
         /// </summary>
         public LayoutItemLabelsAlignment ItemLabelsAlignment { get; set; }
+
+        /// <summary>
+        /// The header shown above the group's items.
+        /// </summary>
+        public object Header
+        {
+            get => GetValue(HeaderProperty);
+            set => SetValue(HeaderProperty, value);
+        }
+
+        /// <summary>
+        /// The header is shown by a presenter kept as the group's first child.
+        /// </summary>
+        private static void OnHeaderChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var group = (LayoutGroup)d;
+            if (group.headerPresenter == null)
+            {
+                group.headerPresenter = new ContentPresenter();
+                group.Children.Insert(0, group.headerPresenter);
+            }
+
+            group.headerPresenter.Content = e.NewValue;
+        }
     }
 
     /// <summary>

@@ -48,6 +48,7 @@ internal static class ContestScheduleTransportConverter
 
         var activityPeriodTo = schedule.ActivityPeriodTo;
         transport.activityPeriodTo = activityPeriodTo == null ? null : activityPeriodTo.Value.ExtendsTimeSpan().PrepareLocalTime();
+        transport.periodsCount = schedule.PeriodsCount;
 
         return transport;
     }

@@ -58,6 +58,17 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Global.Tools.News
         /// </summary>
         private NewsViewModel Show()
         {
+            var newsViewModel = CreateViewModel();
+            var newsWindow = new NewsWindow(newsViewModel);
+            newsWindow.Show();
+            return newsViewModel;
+        }
+
+        /// <summary>
+        /// The editor's view model with the server's lookups, before any window shows it.
+        /// </summary>
+        internal NewsViewModel CreateViewModel()
+        {
             var newsViewModel = new NewsViewModel
             (
                 this.newsService,
@@ -69,8 +80,6 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Global.Tools.News
             );
             var bean = CreateNewsBean();
             newsViewModel.Init(bean);
-            var newsWindow = new NewsWindow(newsViewModel);
-            newsWindow.Show();
             return newsViewModel;
         }
 

@@ -32,6 +32,15 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Users.Player.FraudControl.
             new EditSuspicionSettingsActionLogic(selectedObject.Server, controller.CurrentReportContext).Call();
         }
 
+        /// <summary>
+        /// The action needs the controller for its report context, so the overload without one is
+        /// rejected.
+        /// </summary>
+        protected override void Execute(BLBase selectedObject)
+        {
+            throw new System.NotSupportedException();
+        }
+
         #endregion
     }
 

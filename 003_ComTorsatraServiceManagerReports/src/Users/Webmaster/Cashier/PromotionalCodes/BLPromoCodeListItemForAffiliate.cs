@@ -1,5 +1,6 @@
 namespace Com.Torsatra.ServiceManager.Reports.Reports.Users.Webmaster.Cashier.PromotionalCodes
 {
+    using BaseUI;
     using BizLogic;
     using Com.Torsatra.ServiceManager.Reports.Reports.Global.Cashier.Settings.PromotionalCodes;
     using TransportLayer;

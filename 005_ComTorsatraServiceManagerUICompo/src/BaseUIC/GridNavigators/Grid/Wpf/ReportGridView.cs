@@ -1,6 +1,7 @@
 using System.Windows.Controls;
 using System.Windows.Data;
 using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.GridNavigators.Base;
+using DevExpress.Mvvm.UI;
 using DevExpress.Xpf.Grid;
 
 namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.GridNavigators.Grid.Wpf
@@ -19,6 +20,10 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.GridNavigators.Grid.W
             gridControl = new GridControl { View = new TableView() };
             gridControl.SetBinding(DataControlBase.ItemsSourceProperty, new Binding(nameof(ReportGridViewModel.Rows)));
             gridControl.SetBinding(DataControlBase.SelectedItemsProperty, new Binding(nameof(ReportGridViewModel.SelectedRows)));
+            var behaviors = Interaction.GetBehaviors(gridControl);
+            behaviors.Add(new BestFitColumnsBehavior());
+            behaviors.Add(new CustomColumnDisplayTextBehavior());
+            behaviors.Add(new CopyingToClipboardBehavior());
             DataContextChanged += OnDataContextChanged;
             Content = gridControl;
         }

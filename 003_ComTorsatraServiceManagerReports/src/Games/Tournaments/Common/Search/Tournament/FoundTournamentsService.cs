@@ -2,7 +2,7 @@ using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.CommManagers;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.History;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.History.Common;
-using Com.Torsatra.ServiceManager.Reports.Reports.Poker.Tournaments.Tournament;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament;
 using Com.Torsatra.ServiceManager.General;
 using System;
 using System.Collections.Generic;

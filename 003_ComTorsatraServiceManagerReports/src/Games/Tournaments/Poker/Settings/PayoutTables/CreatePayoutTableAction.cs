@@ -1,5 +1,4 @@
 using System.Windows;
-using Com.Torsatra.ServiceManager.BaseUI.Renderers;
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.Reports.Base;
 using Com.Torsatra.ServiceManager.Reports.Common;

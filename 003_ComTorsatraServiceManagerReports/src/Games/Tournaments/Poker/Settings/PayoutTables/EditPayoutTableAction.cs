@@ -1,4 +1,3 @@
-using Com.Torsatra.ServiceManager.BaseUI.Renderers;
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.Reports.Base;
 using Com.Torsatra.ServiceManager.Reports.Common;

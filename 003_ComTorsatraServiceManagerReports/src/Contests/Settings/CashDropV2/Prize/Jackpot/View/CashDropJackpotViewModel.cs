@@ -173,8 +173,8 @@ class CashDropJackpotViewModel : CashDropPrizeViewModel
 
         var result = new CashDropJackpotPrize(
             IsDifferByStakes
-                ? CashDropPrizeType.DifferByStakes
-                : CashDropPrizeType.TableTotal)
+                ? CashDropPrizeType.JackpotDifferByStakes
+                : CashDropPrizeType.Jackpot)
         {
             Amount = jackpotAmount.HasValue
                 ? settingAmount

@@ -4,7 +4,6 @@ using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.Reports.Common;
 using Com.Torsatra.ServiceManager.Reports.Common.GUI;
 using Com.Torsatra.ServiceManager.Reports.Reports.Common.CurrencyFilter.View;
-using Com.Torsatra.ServiceManager.Reports.Reports.Common.GUI;
 using Com.Torsatra.ServiceManager.Reports.Reports.Common.WalletTabs;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDropV2.Prize.Multipliers;
 using Com.Torsatra.ServiceManager.UIComponents.WPF.Validation;
@@ -94,7 +93,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDrop
 
         public override CashDropPrize Save()
         {
-            var type = IsDifferByStakes ? CashDropPrizeType.BonusDifferByStakes : CashDropPrizeType.PrizePool;
+            var type = IsDifferByStakes ? CashDropPrizeType.PrizePoolDifferByStakes : CashDropPrizeType.PrizePool;
             var prize = new CashDropPrizePoolPrize(type) { PrizePool = new Money(Amount, WalletId, false) };
 
             // Multipliers are written only when prizes differ by stakes. Otherwise any edits in

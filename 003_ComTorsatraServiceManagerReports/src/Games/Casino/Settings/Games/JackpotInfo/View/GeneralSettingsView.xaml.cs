@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using Com.Torsatra.ServiceManager.UIComponents.WPF.AutoGenerateControls.ViewFactories;
+using Com.Torsatra.ServiceManager.UIComponents.WPF;
 using DevExpress.Xpf.LayoutControl;
 
 namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Games.JackpotInfo.View;

@@ -10,7 +10,6 @@ using Com.Torsatra.ServiceManager.Helpers;
 using Com.Torsatra.ServiceManager.Reports.Common.GUI;
 using Com.Torsatra.ServiceManager.Reports.Properties;
 using Com.Torsatra.ServiceManager.ReportsBase.Permissions;
-using Com.Torsatra.ServiceManager.UIComponents.WPF.Grid.Converters;
 using Com.Torsatra.ServiceManager.UIComponents.WPF.LinkedRanges.MinMax;
 using Com.Torsatra.ServiceManager.UIComponents.WPF.ToolBar;
 using DevExpress.Mvvm;

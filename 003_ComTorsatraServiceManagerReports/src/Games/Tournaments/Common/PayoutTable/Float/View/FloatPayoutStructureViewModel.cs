@@ -17,13 +17,13 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.P
     using BizLogic;
     using BizLogic.LinkedRanges;
     using UIComponents.WPF;
-    using UIComponents.WPF.Documentation;
     using UIComponents.WPF.LinkedRanges;
     using UIComponents.WPF.LinkedRanges.MinInfinity;
     using UIComponents.WPF.LinkedRanges.MinOptional;
     using UIComponents.WPF.ToolBar;
     using UIComponents.WPF.Validation;
     using PayoutTable.View;
+    using ValidationError = UIComponents.WPF.Validation.ValidationError;
 
     internal class FloatPayoutStructureViewModel : BaseValidateViewModel, IPayoutStructureItemsViewModel, IEnableExportViewModel {
 
@@ -386,7 +386,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.P
             foreach (FloatPayoutStructureColumn column in columns) {
 
                 LinkedRange playersRange = ConvertRange(column.PlayersRange);
-                var columnViewModel = new FloatPayoutStructureColumnViewModel(isHeader: true) { Range = playersRange };
+                var columnViewModel = new FloatPayoutStructureColumnViewModel(isPlayersRange: true) { Range = playersRange };
                 // The column is added before its percentages are set. The add handler gives the
                 // row a default value for that column only when the row already exists, and those
                 // defaults are overwritten just below.

@@ -1,6 +1,6 @@
-namespace ServiceManagerReports.Reports.Global.Tools.News.View
+namespace Com.Torsatra.ServiceManager.Reports.Reports.Global.Tools.News.View
 {
-using ServiceManagerUIComponents.BaseUIC;
+using Com.Torsatra.ServiceManager.UIComponents.BaseUIC;
 
 internal partial class NewsWindow : BaseWindow
 {

@@ -115,7 +115,7 @@ class AppearanceViewModel : BaseValidateViewModel
     {
         if (!base.SetPropertyValue(ref currentValue, value, propertyName)) return false;
 
-        return GetErrors(propertyName).Cast<ValidationErrors>().All(error => error.ErrorType == ValidationErrorType.None);
+        return GetErrors(propertyName).Cast<ValidationErrors>().All(error => error.ErrorType != ErrorType.Error);
     }
 
     #region validation

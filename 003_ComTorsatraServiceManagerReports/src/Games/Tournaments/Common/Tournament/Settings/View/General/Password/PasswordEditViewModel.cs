@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Windows.Input;
 using DevExpress.Mvvm;
-using Com.Torsatra.ServiceManager.Common;
 using Com.Torsatra.ServiceManager.Reports.Properties;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.General.PauseOnFinalTable;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Settings.Common;

@@ -1,6 +1,5 @@
 using System.Windows.Input;
 using DevExpress.Mvvm;
-using Com.Torsatra.ServiceManager.Common;
 using Com.Torsatra.ServiceManager.Helpers;
 using Com.Torsatra.ServiceManager.Reports.Common.GUI.EditTextDialog;
 

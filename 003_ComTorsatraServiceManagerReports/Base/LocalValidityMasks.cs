@@ -1,0 +1,30 @@
+using Com.Torsatra.ServiceManager.BaseUI;
+
+namespace Com.Torsatra.ServiceManager.Reports.Base
+{
+    /// <summary>
+    /// The input masks the reports' editors share.
+    /// </summary>
+    public static class LocalValidityMasks
+    {
+        /// <summary>
+        /// An amount of money: up to two decimals, negative allowed.
+        /// </summary>
+        public static readonly ValidityData Currency = new ValidityData("-?[0-9]{1,15}([.,][0-9]{1,2})?", true);
+
+        /// <summary>
+        /// A whole number, negative allowed.
+        /// </summary>
+        public static readonly ValidityData Integer = new ValidityData("-?[0-9]{1,9}", true);
+
+        /// <summary>
+        /// A percent from 0 to 100 with up to two decimals.
+        /// </summary>
+        public static readonly ValidityData Percent = new ValidityData("(100([.,]0{1,2})?|[0-9]{1,2}([.,][0-9]{1,2})?)", true);
+
+        /// <summary>
+        /// A promotional code: letters and digits.
+        /// </summary>
+        public static readonly ValidityData PromoCode = new ValidityData("[A-Za-z0-9]{1,32}", true);
+    }
+}

@@ -1,0 +1,248 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Com.Torsatra.ServiceManager.BizLogic;
+using Com.Torsatra.ServiceManager.Helpers;
+using Com.Torsatra.ServiceManager.Reports.Common;
+using Com.Torsatra.ServiceManager.Reports.Common.GUI;
+using Com.Torsatra.ServiceManager.Reports.Reports.Common.CurrencyFilter;
+using Com.Torsatra.ServiceManager.Reports.Reports.Common.CurrencyFilter.View;
+using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDrop.View;
+using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDropV2;
+using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDropV2.Prize.Jackpot.View;
+using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDropV2.Prize.PrizePool.View;
+using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDropV2.View;
+using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.UacFilters;
+using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.View;
+using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.View.Parameters;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.History.Leaderboards.PaytableTemplates;
+using Com.Torsatra.ServiceManager.Reports.Reports.Users.Common.Rules;
+using Com.Torsatra.ServiceManager.ReportsBase;
+using Com.Torsatra.ServiceManager.UIComponents.WPF.GroupedMultiSelectorControl;
+using DevExpress.Mvvm;
+
+namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings
+{
+    /// <summary>
+    /// Opens the contest setting editor to create a setting, or to edit or clone a stored one:
+    /// fills its bean from the session data, the access rules and the paytable templates, loads the
+    /// setting, and saves it through ContestSettingRepository. The editor offers the contest types
+    /// that have a parameters editor in this build: cash drop and cash drop V2.
+    /// </summary>
+    internal class ContestSettingActionLogic
+    {
+        /// <summary>
+        /// The server's dictionary of the final prizes' paytable templates.
+        /// </summary>
+        public const string PAYTABLE_TEMPLATES_DICTIONARY = "DYID_CONTEST_PAYTABLE_TEMPLATES";
+
+        private readonly IServer server;
+        private readonly ILinksManager linksManager;
+        private readonly ContestSettingRepository repository;
+        private readonly SessionContext context;
+        private ContestSettingBean bean;
+
+        public ContestSettingActionLogic(IServer server, ILinksManager linksManager)
+        {
+            this.server = server;
+            this.linksManager = linksManager;
+            repository = new ContestSettingRepository(server);
+            context = new SessionContext(server);
+        }
+
+        /// <summary>
+        /// The report row the editor was opened from; the cash drop notices after a save jump from it
+        /// to the contests list. None when opened from the tree.
+        /// </summary>
+        public ContestSettingsReport Report { get; set; }
+
+        public Task Create()
+        {
+            return Open(OperationType.Create, null, null);
+        }
+
+        /// <summary>
+        /// Opens the stored setting for editing as a setting of the given type. The schedule type
+        /// is taken from the stored setting.
+        /// </summary>
+        public Task Edit(BLBaseGUID settingId, ContestType contestType, ContestSchedulePeriod scheduleType)
+        {
+            return Open(OperationType.Edit, settingId, contestType);
+        }
+
+        /// <summary>
+        /// Opens a copy of the stored setting, saved as a new setting.
+        /// </summary>
+        public Task Clone(BLBaseGUID settingId)
+        {
+            return Open(OperationType.Clone, settingId, null);
+        }
+
+        /// <summary>
+        /// Shows the editor; the window opens before the setting is loaded and shows the loading state.
+        /// </summary>
+        protected virtual void Show(ContestSettingsViewModel viewModel)
+        {
+            new ContestSettingsWindow(viewModel).Show();
+        }
+
+        private async Task Open(OperationType operationType, BLBaseGUID settingId, ContestType? contestType)
+        {
+            try
+            {
+                bean = await CreateBean(operationType, contestType);
+                ContestSettingsViewModel viewModel = CreateViewModel(new Messenger());
+                viewModel.Init(bean);
+                bean.RaiseOnPaytableTemplatesLoaded(true);
+                viewModel.Load();
+                Show(viewModel);
+                await Load(settingId);
+            }
+            catch (Exception e)
+            {
+                MessageHelper.ProcessError(e);
+            }
+        }
+
+        private async Task Load(BLBaseGUID settingId)
+        {
+            if (bean.OperationType == OperationType.Create)
+            {
+                bean.ContestSetting = new ContestSetting();
+                bean.RaiseOnLoad(true);
+                return;
+            }
+
+            var result = await repository.GetContestSetting(settingId);
+            if (result.IsLoaded && bean.OperationType == OperationType.Clone)
+            {
+                // The copy is a new setting: no id, no contests of its own.
+                result.Value.Id = null;
+                result.Value.CurrentContest = null;
+                result.Value.HasContests = false;
+                result.Value.ConvertedTotalPaid = null;
+            }
+
+            bean.ContestSetting = result.Value;
+            bean.RaiseOnLoad(result.IsLoaded);
+        }
+
+        private async Task<ContestSettingBean> CreateBean(OperationType operationType, ContestType? contestType)
+        {
+            BLSessionData sessionData = context.SessionData;
+            IReadOnlyDictionary<BLBaseGUID, BLWalletType> wallets = sessionData.GetWalletTypes(WalletAttributes.General);
+            var rules = await new AccessRuleRepository(server).LoadRules(null, null);
+            var contestBean = new ContestSettingBean
+            {
+                OperationType = operationType,
+                ContestType = contestType,
+                ContestGroups = new Dictionary<string, IReadOnlyDictionary<ContestType, string>>
+                {
+                    ["Cash drop"] = new Dictionary<ContestType, string>
+                    {
+                        [ContestType.CashDrop] = "Cash Drop",
+                        [ContestType.CashDropV2] = "Cash Drop V2"
+                    }
+                },
+                ContestEditorConfig = new ContestEditorConfig(new Dictionary<BLBaseGUID, AccumulateLbpParameters.HclGameTypeConfig>()),
+                ContestStatusesDictionary = new Dictionary<ContestSettingStatus, string>
+                {
+                    [ContestSettingStatus.Enabled] = "Enabled",
+                    [ContestSettingStatus.Disabled] = "Disabled"
+                },
+                ShowContestPeriodTypes = new Dictionary<ShowInactiveContestsPeriodType, string>
+                {
+                    [ShowInactiveContestsPeriodType.Hours] = "hours",
+                    [ShowInactiveContestsPeriodType.Days] = "days"
+                },
+                Languages = sessionData.Languages,
+                TablesAccessRules = rules.IsLoaded ? rules.Objects : new BLAccessRuleItem[0],
+                ClubGameTypes = sessionData.Constants.ClubGameTypes,
+                DefaultWalletId = wallets.Keys.FirstOrDefault(),
+                CashTokenWalletCurrencyCodes = wallets.ToDictionary(pair => pair.Key, pair => sessionData.GetWalletCurrencyCode(pair.Key)),
+                CurrencyWallets = new Dictionary<string, IReadOnlyList<BLWalletType>> { ["Wallets"] = wallets.Values.ToList() },
+                FormatProvider = sessionData.ServerFormatProvider,
+                WalletFormatProvider = sessionData.ServerFormatProvider,
+                PaytableTemplates = sessionData.Dictionaries.GetDictionary(PAYTABLE_TEMPLATES_DICTIONARY).ToDictionary(item => item.Key, item => item.Value),
+                WebDocPageUrl = context.WebDocPageUrl
+            };
+            contestBean.Save = Save;
+            return contestBean;
+        }
+
+        private ContestSettingsViewModel CreateViewModel(IMessenger messenger)
+        {
+            AccessRuleSingleSelectionViewModel playersFilter = CreateRulesViewModel();
+            playersFilter.PropertyChanged += (sender, e) =>
+            {
+                if (e.PropertyName == nameof(AccessRuleSingleSelectionViewModel.SelectedKey))
+                {
+                    messenger.Send(new AccessRuleChangedMessage(playersFilter.SelectedKey));
+                }
+            };
+
+            var currency = new CurrencySingleSelectViewModel();
+            currency.SetPocketWallets(PocketWalletCategories.Create(bean.CurrencyWallets.Values.SelectMany(wallets => wallets), bean.FormatProvider, false));
+            var parameters = new Dictionary<ContestType, ContestParametersViewModel>
+            {
+                [ContestType.CashDrop] = new CashDropViewModel(currency, CreateRulesViewModel(), new GamesFilterViewModel(CreateRulesViewModel()), playersFilter, context),
+                [ContestType.CashDropV2] = new CashDropV2ViewModel(new CashDropJackpotViewModel(context), new CashDropPrizePoolViewModel(context),
+                    new GamesFilterViewModel(CreateRulesViewModel()), playersFilter)
+            };
+
+            var faces = new GroupedMultiSelectViewModel<string>();
+            faces.Init(new Dictionary<string, IReadOnlyList<string>> { ["Sites"] = context.SessionData.FacesDictionary.Keys.ToList() });
+            var finalPrizes = new FinalPrizesViewModel(new ContestPaytableTemplateViewModel(messenger), messenger);
+            return new ContestSettingsViewModel(finalPrizes, faces, parameters, context.SessionData.TimeZoneIds.ToList(), messenger);
+        }
+
+        /// <summary>
+        /// A choice among the bean's access rules, with the empty choice first.
+        /// </summary>
+        private AccessRuleSingleSelectionViewModel CreateRulesViewModel()
+        {
+            var viewModel = new AccessRuleSingleSelectionViewModel(new PlayerAccessRuleNavigationService(server, new BLBaseGUID[0], null))
+            {
+                AllowNullItem = true
+            };
+            viewModel.SetData(bean.TablesAccessRules);
+            return viewModel;
+        }
+
+        /// <summary>
+        /// This is async void, so errors are caught here. After a saved cash drop V2 setting opened
+        /// from its report row, tells of a changed number of drops and of a start in the past.
+        /// </summary>
+        private async void Save()
+        {
+            try
+            {
+                var result = await repository.SaveContestSetting(bean.ContestSetting);
+                if (result.IsLoaded)
+                {
+                    bean.ContestSetting = result.Value;
+                }
+
+                bean.RaiseOnSave(result.IsLoaded);
+                if (result.IsLoaded && Report != null && result.Value.ContestType == ContestType.CashDropV2)
+                {
+                    var infoShower = new CashDropInfoShower(linksManager, Report);
+                    if (bean.IsPrizeDropNumberChanged)
+                    {
+                        infoShower.ShowDropNumberChanged();
+                    }
+
+                    if (result.Value.Schedule.StartDate < DateTime.Now)
+                    {
+                        infoShower.ShowStartDateInPast();
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                MessageHelper.ProcessError(e);
+            }
+        }
+    }
+}

@@ -1,0 +1,44 @@
+using System.Linq;
+using System.Threading.Tasks;
+using Com.Torsatra.ServiceManager.BizLogic;
+using Com.Torsatra.ServiceManager.CommManagers;
+using Com.Torsatra.ServiceManager.Reports.Common;
+using Com.Torsatra.ServiceManager.Reports.Reports.Common;
+using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.Transport;
+using Com.Torsatra.ServiceManager.TransportLayer;
+
+namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings
+{
+    /// <summary>
+    /// Reads and saves contest settings on the server.
+    /// </summary>
+    internal class ContestSettingRepository : BaseRepository
+    {
+        public ContestSettingRepository(IServer server)
+            : base(server)
+        {
+        }
+
+        /// <summary>
+        /// The setting with the id; not loaded when the server refuses.
+        /// </summary>
+        public async Task<CallResult<ContestSetting>> GetContestSetting(BLBaseGUID settingId)
+        {
+            var result = await SimplifiedServiceCall.AsyncCallTask(MethodIdCM.GET_CONTEST_SETTING, server, new object[] { settingId.PrepareGuid() });
+            return result.IsLoaded
+                ? new CallResult<ContestSetting>(result.Objects.Cast<TContestSetting>().Single().Create(server))
+                : CallResult<ContestSetting>.Empty;
+        }
+
+        /// <summary>
+        /// Saves the setting, a new one when it has no id; gives the setting as the server stored it.
+        /// </summary>
+        public async Task<CallResult<ContestSetting>> SaveContestSetting(ContestSetting setting)
+        {
+            var result = await SimplifiedServiceCall.AsyncCallTask(MethodIdCM.SAVE_CONTEST_SETTING, server, new object[] { setting.CreateTransport(server) });
+            return result.IsLoaded
+                ? new CallResult<ContestSetting>(result.ChangedObjects.Cast<TContestSetting>().Single().Create(server))
+                : CallResult<ContestSetting>.Empty;
+        }
+    }
+}

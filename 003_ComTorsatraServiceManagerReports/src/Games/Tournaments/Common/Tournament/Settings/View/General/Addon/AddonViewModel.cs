@@ -1,0 +1,44 @@
+using DevExpress.Mvvm;
+
+namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.General.Addon
+{
+    /// <summary>
+    /// The add-on option of a tournament setting; other panels hear when it is checked.
+    /// </summary>
+    internal class AddonViewModel : BaseTournamentSettingOptionViewModel
+    {
+        private readonly IMessenger messenger;
+
+        public AddonViewModel(IMessenger messenger)
+            : base(TounamentSettingOptionType.Addon)
+        {
+            this.messenger = messenger;
+        }
+
+        public override void SetDefault()
+        {
+            OptionChecked = false;
+        }
+
+        /// <summary>
+        /// The setting keeps no values of the option, so it starts unchecked.
+        /// </summary>
+        protected override bool CalcCheckOption(BLBaseTournamentSetting tournamentSetting)
+        {
+            return false;
+        }
+
+        protected override void OnCheckOption(bool optionChecked)
+        {
+            messenger.Send(new AddonCheckedMessage(optionChecked));
+        }
+
+        protected override void SaveInternal()
+        {
+        }
+
+        protected override void Reset()
+        {
+        }
+    }
+}

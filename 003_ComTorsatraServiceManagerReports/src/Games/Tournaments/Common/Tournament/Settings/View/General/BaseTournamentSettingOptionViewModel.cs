@@ -1,0 +1,63 @@
+using Com.Torsatra.ServiceManager.Reports.Common.CheckOption;
+
+namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.General
+{
+    /// <summary>
+    /// An option of a tournament setting's editor: checked when the setting has it on, its fields
+    /// filled from the setting then, and written back (or reset) on saving.
+    /// </summary>
+    internal abstract class BaseTournamentSettingOptionViewModel : BaseOptionViewModel
+    {
+        protected TournamentSettingsBean bean;
+        protected BLBaseTournamentSetting tournamentSetting;
+
+        protected BaseTournamentSettingOptionViewModel(TounamentSettingOptionType optionType)
+        {
+            OptionType = optionType;
+        }
+
+        public TounamentSettingOptionType OptionType { get; }
+
+        public virtual void Load(TournamentSettingsBean bean)
+        {
+            this.bean = bean;
+            IsReadOnly = bean.IsGeneralSettingsReadOnly;
+        }
+
+        public abstract void SetDefault();
+
+        /// <summary>
+        /// Checks the option when the setting has it on, and then fills its fields from the setting.
+        /// </summary>
+        public void Init(BLBaseTournamentSetting tournamentSetting)
+        {
+            OptionChecked = CalcCheckOption(tournamentSetting);
+            if (OptionChecked)
+            {
+                InitCheckedOption(tournamentSetting);
+            }
+        }
+
+        /// <summary>
+        /// The setting Save writes into.
+        /// </summary>
+        public void SetTournamentSetting(BLBaseTournamentSetting tournamentSetting)
+        {
+            this.tournamentSetting = tournamentSetting;
+        }
+
+        /// <summary>
+        /// Whether the setting has the option on.
+        /// </summary>
+        protected abstract bool CalcCheckOption(BLBaseTournamentSetting tournamentSetting);
+
+        protected virtual void InitCheckedOption(BLBaseTournamentSetting tournamentSetting)
+        {
+        }
+
+        protected override void OnOpenDocLink()
+        {
+            DocPage?.Open(bean.WebDocPageUrl);
+        }
+    }
+}

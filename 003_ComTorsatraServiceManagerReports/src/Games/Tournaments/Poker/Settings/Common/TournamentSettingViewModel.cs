@@ -1,0 +1,47 @@
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.General;
+
+namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Settings.Common
+{
+    /// <summary>
+    /// The editor of a poker tournament or Sit'n'Go setting; its captions name the kind of setting.
+    /// </summary>
+    internal class TournamentSettingViewModel : BaseStiNGoSettingViewModel
+    {
+        private readonly string settingKind;
+        private readonly TournamentSettingsBean bean;
+
+        public TournamentSettingViewModel(TournamentSettingGeneralViewModel tournamentSettingGeneralViewModel, TournamentSettingsBean bean, string settingKind)
+            : base(tournamentSettingGeneralViewModel, bean)
+        {
+            this.settingKind = settingKind;
+            this.bean = bean;
+        }
+
+        /// <summary>
+        /// The setting the editor edits; a new one gets its id once saved.
+        /// </summary>
+        public BLBaseTournamentSetting Setting => bean.TournamentSetting;
+
+        protected override string GetCreateCaption(bool isSatellite)
+        {
+            return isSatellite ? $"Create satellite {settingKind} setting" : $"Create {settingKind} setting";
+        }
+
+        protected override string GetEditCaption(bool isSatellite)
+        {
+            return isSatellite ? $"Edit satellite {settingKind} setting" : $"Edit {settingKind} setting";
+        }
+
+        protected override string GetViewCaption(bool isSatellite)
+        {
+            return isSatellite ? $"View satellite {settingKind} setting" : $"View {settingKind} setting";
+        }
+
+        protected override string GetCloneCaption()
+        {
+            return $"Clone {settingKind} setting";
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using System;
+using System.Runtime.Serialization;
+using Com.Torsatra.ServiceManager.BaseUI;
+using Com.Torsatra.ServiceManager.BizLogic;
+using Com.Torsatra.ServiceManager.Reports.Base;
+using Com.Torsatra.ServiceManager.TransportLayer;
+
+namespace Com.Torsatra.ServiceManager.Reports.Reports.Users.Player.FraudControl.SuspicionSettings
+{
+    /// <summary>
+    /// The filter of the suspicion settings report, which has the server's one row of settings.
+    /// </summary>
+    [Serializable]
+    [ClassVersion("1.0")]
+    [NoPaging]
+    internal class BLSuspicionSettingsFilter : BLReportBaseFilter
+    {
+        protected BLSuspicionSettingsFilter()
+        {
+        }
+
+        protected BLSuspicionSettingsFilter(IServer server) : base(server)
+        {
+        }
+
+        protected BLSuspicionSettingsFilter(SerializationInfo si, StreamingContext ctx) : base(si, ctx)
+        {
+        }
+
+        public override object GetTransport()
+        {
+            return InitFilter(new TSuspicionSettingsFilter());
+        }
+    }
+}

@@ -1,0 +1,45 @@
+namespace Com.Torsatra.ServiceManager.Reports.Reports.Users.Webmaster.PersonalInfo
+{
+    using System;
+    using System.Runtime.Serialization;
+    using BaseUI;
+    using BizLogic;
+    using TransportLayer;
+    using Com.Torsatra.ServiceManager.Reports.Base;
+    using Com.Torsatra.ServiceManager.Reports.Common;
+
+    /// <summary>
+    /// The affiliates' personal data report's filter; in the affiliate explorer Ids narrows it to the explorer's affiliates.
+    /// </summary>
+    [Serializable]
+    [ClassVersion("1.0")]
+    [NoPaging]
+    class BLWebmasterPersonalFilter : BLReportBaseFilter, IGUIDListFilter
+    {
+        [NonSerialized]
+        private BLGUIDList webmasters;
+
+        protected BLWebmasterPersonalFilter()
+        {
+        }
+
+        protected BLWebmasterPersonalFilter(IServer server) : base(server)
+        {
+        }
+
+        protected BLWebmasterPersonalFilter(SerializationInfo si, StreamingContext ctx) : base(si, ctx)
+        {
+        }
+
+        public BLGUIDList Ids
+        {
+            get => webmasters;
+            set => webmasters = value;
+        }
+
+        public override object GetTransport()
+        {
+            return InitFilter(new TWebmasterPersonalFilter { webmasters = TLConverter.PrepareGUIDArray(webmasters) });
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace Com.Torsatra.ServiceManager.TransportLayer
+{
+    /// <summary>
+    /// A private tables setting as a report row: the rake structure it links to, if any.
+    /// </summary>
+    [Serializable]
+    public class TPokerPrivateTablesSetting : TIdentifiableTransportObject
+    {
+        public TGuid rakeStructureId;
+    }
+}

@@ -1,0 +1,93 @@
+using System;
+
+namespace Com.Torsatra.ServiceManager.TransportLayer
+{
+    /// <summary>
+    /// The parameters of a cash drop V2 contest on the wire.
+    /// </summary>
+    [Serializable]
+    public class TCashDropV2Parameters : TBaseTransportObject
+    {
+        public TMoney generatedRake;
+
+        public int prizeDropsNumber;
+
+        public TAbstractCashDropPrizes prizeSettings;
+
+        public int? rakedHands;
+
+        public bool closeAfterLastDrop;
+    }
+
+    /// <summary>
+    /// The base of the cash drop V2 prize settings; prizeTypes names the kind.
+    /// </summary>
+    [Serializable]
+    public abstract class TAbstractCashDropPrizes : TBaseTransportObject
+    {
+        public TGuid prizeTypes;
+    }
+
+    /// <summary>
+    /// A jackpot prize: a fee from each pot up to a maximum feeds the jackpot.
+    /// </summary>
+    [Serializable]
+    public class TCashDropJackpotPrizes : TAbstractCashDropPrizes
+    {
+        public TDecimal jackpotAmount;
+
+        public TDecimal jackpotFee;
+
+        public TDecimal jackpotMaxFee;
+
+        public TDecimal jackpotPartOfPot;
+
+        public TGuid jackpotWalletType;
+
+        public TPointsMultipliers[] multipliers;
+    }
+
+    /// <summary>
+    /// A fixed prize pool.
+    /// </summary>
+    [Serializable]
+    public class TCashDropPrizePoolPrizes : TAbstractCashDropPrizes
+    {
+        public TMoney prizePool;
+
+        public TPointsMultipliers[] multipliers;
+    }
+
+    /// <summary>
+    /// A cash drop prize shown in the contest paytable list: its kind, amount and whether a jackpot
+    /// is running.
+    /// </summary>
+    [Serializable]
+    public class TCashDropPaytable : TBaseTransportObject
+    {
+        public TGuid prizeType;
+
+        public TMoney amount;
+
+        public bool activeJackpot;
+    }
+
+    /// <summary>
+    /// The server's ids of the cash drop V2 prize kinds.
+    /// </summary>
+    [Serializable]
+    public class TCashDropPrizeTypeIds : TBaseTransportObject
+    {
+        public TGuid bonuses;
+
+        public TGuid bonusesDifferByStakes;
+
+        public TGuid jackpot;
+
+        public TGuid jackpotDifferByStakes;
+
+        public TGuid prizePool;
+
+        public TGuid prizePoolDifferByStakes;
+    }
+}

@@ -1,0 +1,327 @@
+// Stands in for the operator's game server: the casino (game session history, jackpots, chat
+// advertisements, slot reservation and timeouts, remote and external games).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+
+using Com.Torsatra.ServiceManager.CommManagers;
+using Com.Torsatra.ServiceManager.CommManagers.DictionaryService;
+using Com.Torsatra.ServiceManager.TransportLayer;
+
+using Newtonsoft.Json.Linq;
+
+namespace Com.Torsatra.ServiceManager.Stubs.Server
+{
+    public partial class GameServer
+    {
+        private const string JACKPOTS = "jackpots";
+
+        private const string GAME_SESSIONS = "gameSessions";
+
+        private const string ADVERTISEMENTS = "advertisements";
+
+        private const string SLOT_POOL_TIMEOUTS_SETTINGS = "slotPoolTimeoutsSettings";
+
+        private const string REMOTE_GAMES = "remoteGames";
+
+        private const string JACKPOT_STATUS_ACTIVE = "jackpot-status-active";
+
+        private const string JACKPOT_STATUS_DISABLED = "jackpot-status-disabled";
+
+        /// <summary>
+        /// Jackpots are kept in "jackpots" as TJackpot rows with their status and face beside them;
+        /// the jackpot list shows each with its current amount (period totals are not kept). A
+        /// jackpot whose row counts active table groups, opened tables, game sessions or tournament
+        /// settings cannot be disabled. Game sessions are the rows of "gameSessions" (with the ids of
+        /// their "players"), advertisements of "advertisements", pool settings of
+        /// "slotPoolTimeoutsSettings" and remote and external games of "remoteGames"
+        /// (data/casino.json).
+        /// </summary>
+        private void AnswerCasino()
+        {
+            reports.Add(typeof(TGameSessionFilter), filter => ListGameSessions((TGameSessionFilter)filter));
+            reports.Add(typeof(TJackpotsListFilter), filter => ListJackpots((TJackpotsListFilter)filter));
+            AnswerGet<TJackpot>(MethodIdCM.GET_JACKPOT, JACKPOTS);
+            methods.Add(MethodIdCM.SET_JACKPOT.Name, args => SetJackpot((TSetJackpotArgs)args[0]));
+            methods.Add(MethodIdCM.SET_JACKPOT_STATUS.Name, args => SetJackpotStatus((TGuid)args[0], (bool)args[1]));
+            methods.Add(MethodIdCM.SET_GOLD_JACKPOT_ADJUSTMENT.Name, args => AdjustJackpot((TSetGoldJackpotAdjustmentArgs)args[0]));
+            methods.Add(MethodIdCM.CREATE_BAD_BEAT_JACKPOT.Name, args => CreateJackpot((TJackpot)args[0]));
+            methods.Add(MethodIdCM.CREATE_BOUNTY_JACKPOT.Name, args => CreateJackpot((TJackpot)args[0]));
+            methods.Add(MethodIdCM.CREATE_TOURNAMENT_JACKPOT.Name, args => CreateJackpot((TJackpot)args[0]));
+            AnswerList<TBadBeatMinCombinationConfig>(MethodIdCM.GET_BAD_BEAT_MIN_COMBINATION_CONFIGS, "badBeatMinCombinationConfigs");
+            AnswerList<TDefaultBjpSettings>(MethodIdCM.GET_DEFAULT_BOUNTY_JACKPOT_SETTINGS, "defaultBountyJackpotSettings");
+            methods.Add(MethodIdCM.ANALYZE_JACKPOT_USAGES_IN_TOURNAMENTS.Name, args => AnalyzeJackpotUsages((TAnalyzeJackpotUsagesInTournamentsArgs)args[0]));
+            dictionaryMethods.Add(DictionaryServiceMethodIdCM.GET_JACKPOT_NAME_LIST.Name, args => GetJackpotNames((TJackpotNameListFilter)args.FirstOrDefault()));
+            dictionaryMethods.Add(DictionaryServiceMethodIdCM.GET_BOUNTY_JACKPOT_NAME_LIST.Name, args => GetBountyJackpotNames());
+            methods.Add(MethodIdCM.GET_ADVERTISEMENTS.Name, args => GetAdvertisements());
+            methods.Add(MethodIdCM.GET_ADVERTISEMENT_IMAGES.Name, args => GetAdvertisementImages((TGuid)args[0]));
+            methods.Add(MethodIdCM.SET_ADVERTISEMENTS.Name, args => SetAdvertisements((TSetAdvertisementArgs)args[0]));
+            AnswerGet<TSlotPoolTimeoutsSettings>(MethodIdCM.GET_SLOT_POOL_TIMEOUTS_SETTINGS, SLOT_POOL_TIMEOUTS_SETTINGS);
+            AnswerSave<TSlotPoolTimeoutsSettings>(MethodIdCM.SET_SLOT_POOL_TIMEOUTS_SETTINGS, SLOT_POOL_TIMEOUTS_SETTINGS);
+            AnswerGet<TRemoteGameSettings>(MethodIdCM.GET_REMOTE_GAME_SETTINGS, REMOTE_GAMES);
+            AnswerGet<TRemoteGameSettings>(MethodIdCM.GET_EXTERNAL_REMOTE_GAME_SETTINGS, REMOTE_GAMES);
+            methods.Add(MethodIdCM.SET_REMOTE_GAME_SETTINGS.Name, args => SetRemoteGame((TRemoteGameSettings)args[0], false));
+            methods.Add(MethodIdCM.SET_EXTERNAL_REMOTE_GAME_SETTINGS.Name, args => SetRemoteGame((TRemoteGameSettings)args[0], true));
+        }
+
+        /// <summary>
+        /// The sessions of the filter's players and games (all when none is given), and the one
+        /// session of its session id.
+        /// </summary>
+        private IReadOnlyList<object> ListGameSessions(TGameSessionFilter filter)
+        {
+            var players = filter.players?.Select(player => player.value).ToList();
+            var games = filter.gameNames?.Length > 0 ? filter.gameNames : null;
+            return store.Rows(GAME_SESSIONS)
+                        .Where(row => players == null || (row["players"] as JArray)?.Any(player => players.Contains((string)player["value"])) == true)
+                        .Where(row => games == null || games.Contains((string)row["gameName"]))
+                        .Where(row => filter.gameSessionId == null || (string)row["guid"]?["value"] == filter.gameSessionId.value)
+                        .Select(row => row.ToObject<TPlayerGameSession>())
+                        .ToList<object>();
+        }
+
+        /// <summary>
+        /// The jackpots whose name contains the filter's, in its wallets, types, statuses and faces.
+        /// </summary>
+        private IReadOnlyList<object> ListJackpots(TJackpotsListFilter filter)
+        {
+            return store.Rows(JACKPOTS)
+                        .Where(row => filter.name == null || ((string)row["name"] ?? "").IndexOf(filter.name, StringComparison.OrdinalIgnoreCase) >= 0)
+                        .Where(row => In(filter.wallets, row["moneyType"]) && In(filter.jackpotTypes, row["jackpotType"]) && In(filter.statuses, row["status"]))
+                        .Where(row => filter.faceNames == null || filter.faceNames.Contains((string)row["face"]))
+                        .Select(JackpotListItem)
+                        .ToList<object>();
+        }
+
+        private static bool In(TGuid[] ids, JToken id)
+        {
+            return ids == null || ids.Any(item => item.value == (string)id?["value"]);
+        }
+
+        private static TJackpotListItem JackpotListItem(JObject row)
+        {
+            // The row's settings are read by the store alone, which knows their kinds.
+            return new TJackpotListItem
+            {
+                guid = row["guid"]?.ToObject<TGuid>(),
+                name = (string)row["name"],
+                face = (string)row["face"],
+                jackpotType = row["jackpotType"]?.ToObject<TGuid>(),
+                moneyType = row["moneyType"]?.ToObject<TGuid>(),
+                status = row["status"]?.ToObject<TGuid>(),
+                currentAmount = row["currentAmount"]?.ToObject<TMoney>()
+            };
+        }
+
+        private JObject JackpotRow(TGuid guid)
+        {
+            return store.Rows(JACKPOTS).FirstOrDefault(row => (string)row["guid"]?["value"] == guid?.value);
+        }
+
+        /// <summary>
+        /// Keeps the jackpot's new values; a null current amount keeps the kept one. The list row
+        /// comes back as the changed properties.
+        /// </summary>
+        private ServerCallReply SetJackpot(TSetJackpotArgs args)
+        {
+            var row = JackpotRow(args.jackpot.guid);
+            if (row == null)
+            {
+                return Refuse("NOT_FOUND");
+            }
+
+            var jackpot = args.jackpot;
+            jackpot.currentAmount ??= row["currentAmount"]?.ToObject<TMoney>();
+            return new ServerCallReply(changedObjects: new object[] { new ChangedPropertyContainer(JackpotListItem(Keep(jackpot, row))) });
+        }
+
+        /// <summary>
+        /// Stores the jackpot with the status, face and usage counts of its kept row.
+        /// </summary>
+        private JObject Keep(TJackpot jackpot, JObject kept)
+        {
+            store.Save(JACKPOTS, jackpot);
+            var row = JackpotRow(jackpot.guid);
+            foreach (var property in kept.Properties().Where(property => row[property.Name] == null))
+            {
+                row[property.Name] = property.Value.DeepClone();
+            }
+
+            return row;
+        }
+
+        /// <summary>
+        /// A new jackpot, active; its list row comes back as the changed object.
+        /// </summary>
+        private ServerCallReply CreateJackpot(TJackpot jackpot)
+        {
+            jackpot.guid = null;
+            jackpot.currentAmount ??= jackpot.initialAmount;
+            var stored = store.Save(JACKPOTS, jackpot);
+            var row = JackpotRow(stored.guid);
+            row["status"] = JObject.FromObject(new TGuid { value = JACKPOT_STATUS_ACTIVE });
+            return new ServerCallReply(changedObjects: new object[] { JackpotListItem(row) });
+        }
+
+        /// <summary>
+        /// Activates or disables the jackpot. Disabling a jackpot still in use is refused with
+        /// CANNOT_DISABLE_JACKPOT, whose parameters count the uses.
+        /// </summary>
+        private ServerCallReply SetJackpotStatus(TGuid guid, bool enabled)
+        {
+            var row = JackpotRow(guid);
+            if (row == null)
+            {
+                return Refuse("NOT_FOUND");
+            }
+
+            var uses = new[] { "activeTableGroups", "openedTables", "activeGameSessions", "openedTournamentSettings", "disabledTournamentSettings" };
+            if (!enabled && uses.Any(use => (long?)row[use] > 0))
+            {
+                var parameters = uses.Select(use => new TLogicErrorParameter { name = use, value = ((long?)row[use] ?? 0).ToString(CultureInfo.InvariantCulture) }).ToArray();
+                return new ServerCallReply(logicErrors: new[] { new TLogicError { code = "CANNOT_DISABLE_JACKPOT", parameters = parameters } });
+            }
+
+            row["status"] = JObject.FromObject(new TGuid { value = enabled ? JACKPOT_STATUS_ACTIVE : JACKPOT_STATUS_DISABLED });
+            return new ServerCallReply(changedObjects: new object[] { new ChangedPropertyContainer(JackpotListItem(row)) });
+        }
+
+        /// <summary>
+        /// Adds the amount (negative takes money away) to the jackpot's current amount.
+        /// </summary>
+        private ServerCallReply AdjustJackpot(TSetGoldJackpotAdjustmentArgs args)
+        {
+            var row = JackpotRow(args.guid);
+            if (row == null)
+            {
+                return Refuse("NOT_FOUND");
+            }
+
+            var current = row["currentAmount"]?.ToObject<TMoney>() ?? new TMoney { walletType = row["moneyType"]?.ToObject<TGuid>() };
+            var amount = Number(current.value) + Number(args.amount?.value);
+            current.value = new TDecimal { value = amount.ToString(CultureInfo.InvariantCulture) };
+            row["currentAmount"] = JObject.FromObject(current);
+            return new ServerCallReply(changedObjects: new object[] { JackpotListItem(row) });
+        }
+
+        private static decimal Number(TDecimal value)
+        {
+            return value?.value == null ? 0m : decimal.Parse(value.value, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// The tournament types (the jackpot row's "tournamentTypes") whose settings use the jackpot.
+        /// </summary>
+        private ServerCallReply AnalyzeJackpotUsages(TAnalyzeJackpotUsagesInTournamentsArgs args)
+        {
+            var types = JackpotRow(args.jackpotGuid)?["tournamentTypes"]?.ToObject<TGuid[]>() ?? new TGuid[0];
+            return new ServerCallReply(new object[] { new TJackpotUsagesInTournaments { tournamentTypes = types } });
+        }
+
+        /// <summary>
+        /// The jackpots the filter names (by id, types and statuses), as items with their type and
+        /// status.
+        /// </summary>
+        private ServerCallReply GetJackpotNames(TJackpotNameListFilter filter)
+        {
+            var items = store.Rows(JACKPOTS)
+                             .Where(row => filter?.guid == null || (string)row["guid"]?["value"] == filter.guid.value)
+                             .Where(row => In(filter?.jackpotTypes, row["jackpotType"]) && In(filter?.statuses, row["status"]))
+                             .Select(row => new TJackpotItem
+                             {
+                                 guid = row["guid"].ToObject<TGuid>(),
+                                 name = (string)row["name"],
+                                 status = row["status"]?.ToObject<TGuid>(),
+                                 type = row["jackpotType"]?.ToObject<TGuid>()
+                             })
+                             .ToList<object>();
+            return new ServerCallReply(items);
+        }
+
+        private ServerCallReply GetBountyJackpotNames()
+        {
+            var items = store.List<TJackpot>(JACKPOTS, null)
+                             .Select(jackpot => new { jackpot, settings = jackpot.settings?.OfType<TBountyJackpotSettings>().FirstOrDefault() })
+                             .Where(item => item.settings != null)
+                             .Select(item => new TBountyJackpotItem { guid = item.jackpot.guid, name = item.jackpot.name, prizesByBuyIn = item.settings.prizesByBuyIn })
+                             .ToList<object>();
+            return new ServerCallReply(items);
+        }
+
+        /// <summary>
+        /// The advertisements without their images, which are asked for one by one.
+        /// </summary>
+        private ServerCallReply GetAdvertisements()
+        {
+            var advertisements = store.List<TAdvertisement>(ADVERTISEMENTS, null).ToList();
+            foreach (var advertisement in advertisements)
+            {
+                advertisement.image = null;
+                advertisement.previewImage = null;
+            }
+
+            return new ServerCallReply(advertisements.ToList<object>());
+        }
+
+        private ServerCallReply GetAdvertisementImages(TGuid guid)
+        {
+            var advertisement = store.Get<TAdvertisement>(ADVERTISEMENTS, guid);
+            return advertisement == null
+                ? Refuse("NOT_FOUND")
+                : new ServerCallReply(new object[] { new TAdvertisementImages { guid = guid, image = advertisement.image, previewImage = advertisement.previewImage } });
+        }
+
+        /// <summary>
+        /// Keeps the list as sent: advertisements left out are removed, new ones added; one whose
+        /// images did not change keeps its stored images.
+        /// </summary>
+        private ServerCallReply SetAdvertisements(TSetAdvertisementArgs args)
+        {
+            var sent = args.advertisements ?? new TAdvertisement[0];
+            var kept = store.List<TAdvertisement>(ADVERTISEMENTS, null).ToDictionary(item => item.guid.value);
+            foreach (var removed in kept.Values.Where(item => sent.All(advertisement => advertisement.guid?.value != item.guid.value)))
+            {
+                store.Delete(ADVERTISEMENTS, removed.guid);
+            }
+
+            var saved = new List<object>();
+            foreach (var advertisement in sent)
+            {
+                if (!advertisement.imagesChanged && advertisement.guid != null && kept.TryGetValue(advertisement.guid.value, out var old))
+                {
+                    advertisement.image = old.image;
+                    advertisement.previewImage = old.previewImage;
+                }
+
+                advertisement.imagesChanged = false;
+                saved.Add(store.Save(ADVERTISEMENTS, advertisement));
+            }
+
+            return new ServerCallReply(changedObjects: saved);
+        }
+
+        /// <summary>
+        /// Keeps a remote game's image (when one is sent) and enabled flag, or an external game whole
+        /// (a new one when it has no guid).
+        /// </summary>
+        private ServerCallReply SetRemoteGame(TRemoteGameSettings settings, bool external)
+        {
+            var kept = settings.guid == null ? null : store.Get<TRemoteGameSettings>(REMOTE_GAMES, settings.guid);
+            if (!external)
+            {
+                if (kept == null)
+                {
+                    return Refuse("NOT_FOUND");
+                }
+
+                kept.enable = settings.enable;
+                kept.image = settings.image ?? kept.image;
+                return new ServerCallReply(changedObjects: new object[] { store.Save(REMOTE_GAMES, kept) });
+            }
+
+            settings.image ??= kept?.image;
+            return new ServerCallReply(changedObjects: new object[] { store.Save(REMOTE_GAMES, settings) });
+        }
+    }
+}

@@ -1,0 +1,177 @@
+// Stands in for the operator's game server: the poker settings of the club games (rake structures,
+// table group status, the common game config).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+using Com.Torsatra.ServiceManager.CommManagers;
+using Com.Torsatra.ServiceManager.CommManagers.DictionaryService;
+using Com.Torsatra.ServiceManager.TransportLayer;
+
+using Newtonsoft.Json.Linq;
+
+namespace Com.Torsatra.ServiceManager.Stubs.Server
+{
+    public partial class GameServer
+    {
+        private const string RAKE_STRUCTURES = "rakeStructures";
+
+        private const string POKER_TABLE_GROUPS = "pokerTableGroups";
+
+        private const string COMMON_GAME_CONFIG = "commonGameConfig";
+
+        /// <summary>
+        /// Rake structures are kept in "rakeStructures"; a structure is used (active) while a table
+        /// group of "pokerTableGroups" names it as its settings' rakeStructureId. The common game
+        /// config is the row of "commonGameConfig" (data/clubgames.json), its default animation files
+        /// are served from the server URL's storage/ (stubs/Updates/storage).
+        /// </summary>
+        private void AnswerClubGames()
+        {
+            dictionaryMethods.Add(DictionaryServiceMethodIdCM.GET_RAKE_STRUCTURE_ITEMS.Name, GetRakeStructureItems);
+            AnswerGet<TRakeStructure>(MethodIdCM.GET_RAKE_STRUCTURE, RAKE_STRUCTURES);
+            methods.Add(MethodIdCM.CREATE_RAKE_STRUCTURE.Name, args => SaveRakeStructure((TRakeStructure)args[0], true));
+            methods.Add(MethodIdCM.UPDATE_RAKE_STRUCTURE.Name, args => SaveRakeStructure((TRakeStructure)args[0], false));
+            reports.Add(typeof(TRakeStructureFilter), filter => ListRakeStructures((TRakeStructureFilter)filter));
+            methods.Add(MethodIdCM.SET_POKER_TABLE_GROUP_STATUS.Name, args => SetPokerTableGroupStatus((TSetPokerTableGroupStatusArgs)args[0]));
+            methods.Add(MethodIdCM.GET_COMMON_GAME_CONFIG.Name, args => GetCommonGameConfig());
+            methods.Add(MethodIdCM.SET_COMMON_GAME_CONFIG.Name, args => SetCommonGameConfig((TCommonGameConfig)args[0]));
+        }
+
+        /// <summary>
+        /// The id and name of every rake structure, or of those whose ids the arguments list.
+        /// </summary>
+        private ServerCallReply GetRakeStructureItems(object[] arguments)
+        {
+            var ids = (arguments.FirstOrDefault() as TEntityItemArgs)?.guids?.Select(guid => guid.value).ToList();
+            var items = store.List<TRakeStructure>(RAKE_STRUCTURES, null)
+                             .Where(structure => ids == null || ids.Contains(structure.guid.value))
+                             .Select(structure => new TEntityItem { guid = structure.guid, name = structure.name })
+                             .ToList<object>();
+            return new ServerCallReply(items);
+        }
+
+        /// <summary>
+        /// Creates (always under a new guid) or replaces a structure; the changed object is its list
+        /// row. An update of a structure that is not kept is refused with NOT_FOUND.
+        /// </summary>
+        private ServerCallReply SaveRakeStructure(TRakeStructure structure, bool create)
+        {
+            if (create)
+            {
+                structure.guid = null;
+            }
+            else if (store.Get<TRakeStructure>(RAKE_STRUCTURES, structure.guid) == null)
+            {
+                return Refuse("NOT_FOUND");
+            }
+
+            var stored = store.Save(RAKE_STRUCTURES, structure);
+            return new ServerCallReply(changedObjects: new object[] { RakeStructureListItem(stored) });
+        }
+
+        /// <summary>
+        /// The rows of the rake structure list that match the filter's name part and use.
+        /// </summary>
+        private IReadOnlyList<object> ListRakeStructures(TRakeStructureFilter filter)
+        {
+            return store.List<TRakeStructure>(RAKE_STRUCTURES, null)
+                        .Where(structure => filter.name == null || (structure.name ?? "").IndexOf(filter.name, StringComparison.OrdinalIgnoreCase) >= 0)
+                        .Select(RakeStructureListItem)
+                        .Where(item => filter.active == null || item.active == filter.active)
+                        .ToList<object>();
+        }
+
+        private TRakeStructureListItem RakeStructureListItem(TRakeStructure structure)
+        {
+            var used = store.Rows(POKER_TABLE_GROUPS).Any(group => (string)group["settings"]?["rakeStructureId"]?["value"] == structure.guid.value);
+            return new TRakeStructureListItem { guid = structure.guid, name = structure.name, active = used };
+        }
+
+        /// <summary>
+        /// Sets the active flag in the settings of the table groups (or boost pools) with the ids;
+        /// refused with NOT_FOUND, changing nothing, when one of them is not kept.
+        /// </summary>
+        private ServerCallReply SetPokerTableGroupStatus(TSetPokerTableGroupStatusArgs args)
+        {
+            var groups = args.ids.Select(id => store.Rows(POKER_TABLE_GROUPS).FirstOrDefault(row => (string)row["guid"]?["value"] == id.value)).ToList();
+            if (groups.Any(group => group?["settings"] is not JObject))
+            {
+                return Refuse("NOT_FOUND");
+            }
+
+            foreach (var group in groups)
+            {
+                group["settings"]["active"] = args.active;
+            }
+
+            return new ServerCallReply();
+        }
+
+        /// <summary>
+        /// The row of "commonGameConfig" (the last kept); NOT_FOUND when the data holds none.
+        /// </summary>
+        private ServerCallReply GetCommonGameConfig()
+        {
+            var config = store.List<TCommonGameConfig>(COMMON_GAME_CONFIG, null).LastOrDefault();
+            return config == null ? Refuse("NOT_FOUND") : new ServerCallReply(new object[] { config });
+        }
+
+        /// <summary>
+        /// Keeps the sent config in place of the stored one; a value sent as null (a section whose
+        /// feature the client lacks) stays as stored. The animations keep their default files, which
+        /// the client never sends; a sent file with bytes is kept as a new stored file, a file sent
+        /// by guid stays the one stored, no file means the default plays.
+        /// </summary>
+        private ServerCallReply SetCommonGameConfig(TCommonGameConfig sent)
+        {
+            var stored = store.List<TCommonGameConfig>(COMMON_GAME_CONFIG, null).LastOrDefault();
+            if (stored == null)
+            {
+                return Refuse("NOT_FOUND");
+            }
+
+            var row = JObject.FromObject(sent);
+            KeepStoredWhereNull(row, JObject.FromObject(stored));
+            var config = row.ToObject<TCommonGameConfig>();
+
+            store.Delete(COMMON_GAME_CONFIG, store.Rows(COMMON_GAME_CONFIG).Last()["guid"]?.ToObject<TGuid>());
+            config.animationConfigs.bustedKo = KeepAnimation(stored.animationConfigs.bustedKo, config.animationConfigs.bustedKo);
+            config.animationConfigs.bustedNonKo = KeepAnimation(stored.animationConfigs.bustedNonKo, config.animationConfigs.bustedNonKo);
+            config.animationConfigs.bombPot = KeepAnimation(stored.animationConfigs.bombPot, config.animationConfigs.bombPot);
+            store.Save(COMMON_GAME_CONFIG, config);
+            return new ServerCallReply();
+        }
+
+        private static void KeepStoredWhereNull(JObject sent, JObject stored)
+        {
+            foreach (var property in sent.Properties().ToList())
+            {
+                if (property.Value.Type == JTokenType.Null)
+                {
+                    property.Value = stored[property.Name]?.DeepClone() ?? JValue.CreateNull();
+                }
+                else if (property.Value is JObject inner && stored[property.Name] is JObject storedInner && property.Name == "timeConfig")
+                {
+                    KeepStoredWhereNull(inner, storedInner);
+                }
+            }
+        }
+
+        private static TAnimationConfig KeepAnimation(TAnimationConfig stored, TAnimationConfig sent)
+        {
+            sent.defaultFile = stored.defaultFile;
+            if (sent.file?.bytes != null)
+            {
+                var id = Guid.NewGuid().ToString();
+                sent.file = new TFileStorageItem { guid = new TGuid { value = id }, clientFileId = id, fileName = sent.file.fileName };
+            }
+            else if (sent.file != null)
+            {
+                sent.file = stored.file?.guid?.value == sent.file.guid?.value ? stored.file : stored.defaultFile;
+            }
+
+            return sent;
+        }
+    }
+}

@@ -1,0 +1,44 @@
+// Stands in for the operator's game server: the contest settings of the Contests area.
+using System;
+using System.Linq;
+
+using Com.Torsatra.ServiceManager.CommManagers;
+using Com.Torsatra.ServiceManager.TransportLayer;
+
+namespace Com.Torsatra.ServiceManager.Stubs.Server
+{
+    public partial class GameServer
+    {
+        private const string CONTEST_SETTINGS = "contestSettings";
+
+        /// <summary>
+        /// Answers the Contests area's calls from the "contestSettings" table (TContestSetting): the
+        /// contest settings report by its filter (a name mask and the status), reading a setting by
+        /// its guid, and saving one.
+        /// </summary>
+        private void AnswerContests()
+        {
+            AddReport<TContestSettingsListFilter, TContestSettingsListItem>(CONTEST_SETTINGS);
+            AnswerGet<TContestSetting>(MethodIdCM.GET_CONTEST_SETTING, CONTEST_SETTINGS);
+            methods.Add(MethodIdCM.SAVE_CONTEST_SETTING.Name, args => new ServerCallReply(changedObjects: new object[] { SaveContestSetting((TContestSetting)args[0]) }));
+        }
+
+        /// <summary>
+        /// Stores the setting, a new one when it has no guid. The server's own fields stay as stored:
+        /// the current contest, whether it has contests and what they paid. The setting is named by
+        /// its content in the default language, else its first content.
+        /// </summary>
+        private TContestSetting SaveContestSetting(TContestSetting setting)
+        {
+            var stored = setting.guid == null ? null : store.Get<TContestSetting>(CONTEST_SETTINGS, setting.guid);
+            setting.currentContest = stored?.currentContest;
+            setting.hasContests = stored?.hasContests ?? false;
+            setting.convertedTotalPaid = stored?.convertedTotalPaid;
+            var language = (string)store.Rows("options").FirstOrDefault()?["defaultLanguageCode"];
+            var content = setting.content?.FirstOrDefault(item => string.Equals(item.languageCode, language, StringComparison.OrdinalIgnoreCase))
+                          ?? setting.content?.FirstOrDefault();
+            setting.name = content?.name;
+            return store.Save(CONTEST_SETTINGS, setting);
+        }
+    }
+}

@@ -1,0 +1,305 @@
+// Stands in for the operator's game server: the medals, the player awards and the news of the Global area.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+using Com.Torsatra.ServiceManager.CommManagers;
+using Com.Torsatra.ServiceManager.CommManagers.DictionaryService;
+using Com.Torsatra.ServiceManager.TransportLayer;
+
+namespace Com.Torsatra.ServiceManager.Stubs.Server
+{
+    public partial class GameServer
+    {
+        /// <summary>
+        /// Answers the Global area's calls from the "medals" (TMedal) and "playerAwards" (TPlayerAward)
+        /// tables: the medal list and the award list by their filters, and creating, reading,
+        /// changing, (de)activating and deleting a medal; from the "news" table the news list, and
+        /// keeping, publishing, archiving and deleting news; the access rules of "accessRules"; the
+        /// payment systems list of "paymentSystems".
+        /// </summary>
+        private void AnswerGlobal()
+        {
+            reports.Add(typeof(TMedalsListFilter), filter => ListMedals((TMedalsListFilter)filter));
+            reports.Add(typeof(TPlayerAwardListFilter), filter => ListPlayerAwards((TPlayerAwardListFilter)filter));
+            AnswerGet<TMedal>(MethodIdCM.GET_MEDAL, "medals");
+            methods.Add(MethodIdCM.CREATE_MEDAL.Name, args =>
+            {
+                var medal = (TMedal)args[0];
+                medal.guid = null;
+                return new ServerCallReply(changedObjects: new object[] { store.Save("medals", medal) });
+            });
+            methods.Add(MethodIdCM.UPDATE_MEDAL.Name, args =>
+            {
+                var medal = (TMedal)args[0];
+                return store.Get<TMedal>("medals", medal.guid) == null
+                    ? Refuse("NOT_FOUND")
+                    : new ServerCallReply(changedObjects: new object[] { store.Save("medals", medal) });
+            });
+            methods.Add(MethodIdCM.ACTIVATE_DEACTIVATE_MEDAL.Name, args =>
+            {
+                var medal = store.Get<TMedal>("medals", (TGuid)args[0]);
+                if (medal == null)
+                {
+                    return Refuse("NOT_FOUND");
+                }
+
+                medal.active = (bool)args[1];
+                return new ServerCallReply(changedObjects: new object[] { store.Save("medals", medal) });
+            });
+            methods.Add(MethodIdCM.DELETE_MEDAL.Name, args =>
+                store.Delete("medals", (TGuid)args[0]) ? new ServerCallReply() : Refuse("NOT_FOUND"));
+
+            reports.Add(typeof(TNewsListFilter), filter => ListNews((TNewsListFilter)filter));
+            methods.Add(MethodIdCM.GET_NEWS.Name, args =>
+            {
+                var news = store.Get<StoredNews>(NEWS, (TGuid)args[0]);
+                return news == null ? Refuse("NOT_FOUND") : new ServerCallReply(new object[] { news.ToNews() });
+            });
+            methods.Add(MethodIdCM.SET_NEWS.Name, args => SetNews((TNews)args[0]));
+            methods.Add(MethodIdCM.DELETE_NEWS.Name, args => ChangeNews((TGuid[])args[0], null));
+            methods.Add(MethodIdCM.ARCHIVE_NEWS.Name, args => ChangeNews((TGuid[])args[0], news =>
+            {
+                news.status = new TGuid { value = NEWS_ARCHIVED };
+                news.archivedDate = DateTime.UtcNow;
+            }));
+            methods.Add(MethodIdCM.PUBLISH_NEWS.Name, args =>
+            {
+                var publish = (TPublishNewsArgs)args[0];
+                return ChangeNews(publish.newsGuids, news =>
+                {
+                    news.status = new TGuid { value = NEWS_PUBLISHED };
+                    news.publishedDate = DateTime.UtcNow;
+                    if (publish.archiveDate != null)
+                    {
+                        news.schedule.archiveDate = publish.archiveDate;
+                        news.schedule.timezone = publish.archiveDateTimezone;
+                    }
+                });
+            });
+            dictionaryMethods.Add(DictionaryServiceMethodIdCM.GET_ACCESS_RULES.Name, GetAccessRules);
+            AddReport<TPaymentSystemSettingsFilter, TPaymentSystemSettingsRow>("paymentSystems");
+        }
+
+        private const string NEWS = "news";
+
+        private const string NEWS_DRAFT = "news-status-draft";
+
+        private const string NEWS_PUBLISHED = "news-status-published";
+
+        private const string NEWS_ARCHIVED = "news-status-archived";
+
+        /// <summary>
+        /// A news record as the server keeps it: the record with its status, when it was created and
+        /// by whom, and when it was published and archived.
+        /// </summary>
+        public class StoredNews : TNews
+        {
+            public TGuid status;
+
+            public DateTime? creationDate;
+
+            public string creatorName;
+
+            public DateTime? publishedDate;
+
+            public DateTime? archivedDate;
+
+            public TNews ToNews()
+            {
+                return new TNews
+                {
+                    guid = guid, name = name, category = category, sites = sites, uacRuleGuid = uacRuleGuid, uacRuleName = uacRuleName,
+                    schedule = schedule, contentFormat = contentFormat, content = content, priority = priority
+                };
+            }
+
+            /// <summary>
+            /// The list row: the actual publish and archive dates, or else the planned ones of the
+            /// schedule (taken as they are, without the time zone).
+            /// </summary>
+            public TNewsListItem ToListItem()
+            {
+                return new TNewsListItem
+                {
+                    guid = guid, newsName = name, category = category, status = status, priority = priority ?? 0, sites = sites,
+                    usersFilter = uacRuleName, schedule = schedule, creationDate = creationDate,
+                    creator = new TInitiator { name = creatorName },
+                    publishDate = publishedDate, plannedPublishDate = publishedDate == null ? Local(schedule?.publishDate) : null,
+                    archiveDate = archivedDate, plannedArchiveDate = archivedDate == null ? Local(schedule?.archiveDate) : null
+                };
+            }
+
+            private static DateTime? Local(TLocalDateTime date)
+            {
+                return date == null ? (DateTime?)null : new DateTime(date.year, date.month, date.day, date.hour, date.minute, date.second);
+            }
+        }
+
+        /// <summary>
+        /// The news rows by a name mask, categories and statuses.
+        /// </summary>
+        private IReadOnlyList<object> ListNews(TNewsListFilter filter)
+        {
+            return store.List<StoredNews>(NEWS, null)
+                .Where(news => GlobalContains(news.name, filter.newsName)
+                               && (filter.categories == null || filter.categories.Any(id => id.value == news.category?.value))
+                               && (filter.statuses == null || filter.statuses.Any(id => id.value == news.status?.value)))
+                .Select(news => news.ToListItem())
+                .ToList<object>();
+        }
+
+        /// <summary>
+        /// Keeps a record: a new one (no guid) as a draft created now (by the first administrator,
+        /// as the stand-in does not tell the logins apart), a known one in place of the stored one,
+        /// keeping its status and dates. The list row comes back as the changed object.
+        /// </summary>
+        private ServerCallReply SetNews(TNews news)
+        {
+            var stored = news.guid == null ? null : store.Get<StoredNews>(NEWS, news.guid);
+            if (news.guid != null && stored == null)
+            {
+                return Refuse("NOT_FOUND");
+            }
+
+            var row = new StoredNews
+            {
+                guid = news.guid, name = news.name, category = news.category, sites = news.sites, uacRuleGuid = news.uacRuleGuid,
+                uacRuleName = news.uacRuleGuid == null ? null : AccessRuleName(news.uacRuleGuid),
+                schedule = news.schedule, contentFormat = news.contentFormat, content = news.content, priority = news.priority,
+                status = stored?.status ?? new TGuid { value = NEWS_DRAFT },
+                creationDate = stored?.creationDate ?? DateTime.UtcNow,
+                creatorName = stored?.creatorName ?? (string)store.Rows("admins").FirstOrDefault()?["login"],
+                publishedDate = stored?.publishedDate,
+                archivedDate = stored?.archivedDate
+            };
+            return new ServerCallReply(changedObjects: new object[] { store.Save(NEWS, row).ToListItem() });
+        }
+
+        /// <summary>
+        /// Changes (or, without a change, deletes) the records with the guids; NOT_FOUND when one
+        /// is unknown. The changed list rows come back.
+        /// </summary>
+        private ServerCallReply ChangeNews(TGuid[] guids, Action<StoredNews> change)
+        {
+            var all = (guids ?? new TGuid[0]).Select(guid => store.Get<StoredNews>(NEWS, guid)).ToList();
+            if (all.Any(news => news == null))
+            {
+                return Refuse("NOT_FOUND");
+            }
+
+            var changed = new List<object>();
+            foreach (var news in all)
+            {
+                if (change == null)
+                {
+                    store.Delete(NEWS, news.guid);
+                    continue;
+                }
+
+                change(news);
+                changed.Add(store.Save(NEWS, news).ToListItem());
+            }
+
+            return new ServerCallReply(changedObjects: changed);
+        }
+
+        /// <summary>
+        /// The access rules of a user type for any of the areas, or those with the ids.
+        /// </summary>
+        private ServerCallReply GetAccessRules(object[] arguments)
+        {
+            var userType = arguments.ElementAtOrDefault(0) as TGuid;
+            var areas = arguments.ElementAtOrDefault(1) as TGuid[];
+            var ids = arguments.ElementAtOrDefault(2) as TGuid[];
+            var rules = store.List<TAccessRuleItem>("accessRules", null)
+                .Where(rule => ids != null
+                    ? ids.Any(id => id.value == rule.guid.value)
+                    : (userType == null || userType.value == rule.userType?.value)
+                      && (areas == null || areas.Any(area => rule.accessAreas?.Any(ruleArea => ruleArea.value == area.value) == true)))
+                .ToList<object>();
+            return new ServerCallReply(rules);
+        }
+
+        private string AccessRuleName(TGuid id)
+        {
+            return store.Get<TAccessRuleItem>("accessRules", id)?.name;
+        }
+
+        /// <summary>
+        /// The medals as list rows, named in the server's default language (else their first
+        /// name), with the number of awards of each; filtered by a name mask, types, weight range and
+        /// status.
+        /// </summary>
+        private IReadOnlyList<object> ListMedals(TMedalsListFilter filter)
+        {
+            var language = (string)store.Rows("options").FirstOrDefault()?["defaultLanguageCode"];
+            var awards = store.List<TPlayerAward>("playerAwards", null);
+            return store.List<TMedal>("medals", null)
+                .Select(medal => new TMedalsListItem
+                {
+                    guid = medal.guid,
+                    name = GlobalLocalized(medal.names, language),
+                    description = GlobalLocalized(medal.descriptions, language),
+                    smallImage = medal.smallImage,
+                    bigImage = medal.bigImage,
+                    active = medal.active,
+                    weight = medal.weight,
+                    medalType = medal.medalType,
+                    issuedCount = awards.Count(award => award.medalId?.value == medal.guid.value)
+                })
+                .Where(item => GlobalContains(item.name, filter.medalName)
+                               && (filter.types == null || filter.types.Any(type => type.value == item.medalType?.value))
+                               && GlobalInRange(item.weight, filter.weight)
+                               && (filter.status == null || filter.status == item.active))
+                .ToList<object>();
+        }
+
+        /// <summary>
+        /// The awards that match the filter: the date range, the player's login (a mask, or any of
+        /// the uploaded logins exactly) and short id, masks of the medal and grantee names, and the
+        /// player and medal id lists.
+        /// </summary>
+        private IReadOnlyList<object> ListPlayerAwards(TPlayerAwardListFilter filter)
+        {
+            return store.List<TPlayerAward>("playerAwards", null)
+                .Where(award => (filter.date?.from == null || award.date >= filter.date.from)
+                                && (filter.date?.to == null || award.date <= filter.date.to)
+                                && GlobalMatches(award.playerLogin, filter.login, (login, value) => GlobalContains(login, value))
+                                && GlobalMatches(award.playerShortId, filter.shortId, (shortId, value) => shortId == value)
+                                && GlobalContains(award.medalName, filter.medalNameMask)
+                                && GlobalContains(award.granteeName, filter.granteeNameMask)
+                                && (filter.concretePlayerIds == null || filter.concretePlayerIds.Any(id => id.value == award.playerId?.value))
+                                && (filter.concreteMedalIds == null || filter.concreteMedalIds.Any(id => id.value == award.medalId?.value)))
+                .ToList<object>();
+        }
+
+        private static string GlobalLocalized(TLocalizedString[] texts, string language)
+        {
+            return (texts?.FirstOrDefault(text => string.Equals(text.languageCode, language, StringComparison.OrdinalIgnoreCase)) ?? texts?.FirstOrDefault())?.text;
+        }
+
+        private static bool GlobalContains(string text, string mask)
+        {
+            return mask == null || (text != null && text.IndexOf(mask, StringComparison.OrdinalIgnoreCase) >= 0);
+        }
+
+        private static bool GlobalInRange(int value, TIntRange range)
+        {
+            return range == null || ((range.from == null || value >= range.from) && (range.to == null || value <= range.to));
+        }
+
+        /// <summary>
+        /// An uploaded list matches its values exactly; else a typed value matches as match says.
+        /// </summary>
+        private static bool GlobalMatches<T>(T field, TUploadFilterValues<T> condition, Func<T, T, bool> match)
+        {
+            if (condition?.values != null)
+            {
+                return condition.values.Contains(field);
+            }
+
+            return condition == null || condition.value == null || match(field, condition.value);
+        }
+    }
+}

@@ -1,0 +1,112 @@
+// Stands in for the operator's game server: the tournament money adjustments of the Games/Tournaments/Poker area.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+
+using Com.Torsatra.ServiceManager.CommManagers;
+using Com.Torsatra.ServiceManager.TransportLayer;
+
+namespace Com.Torsatra.ServiceManager.Stubs.Server
+{
+    public partial class GameServer
+    {
+        private const string TOURNAMENT_MONEY_ADJUSTMENTS = "tournamentMoneyAdjustments";
+
+        private const string TM_DEPOSIT = "tournament-money-change-type-deposit";
+
+        private const string TM_WITHDRAWAL = "tournament-money-change-type-withdrawal";
+
+        /// <summary>
+        /// Answers the Games/Tournaments/Poker area's calls: a tournament money adjustment of
+        /// players (one row per player in "tournamentMoneyAdjustments", a deposit for a positive
+        /// amount, a withdrawal for a negative one), and the adjustments list by its filter.
+        /// </summary>
+        private void AnswerPoker()
+        {
+            reports.Add(typeof(TTournamentMoneyAdjustmentFilter), filter => ListTournamentMoneyAdjustments((TTournamentMoneyAdjustmentFilter)filter));
+            methods.Add(MethodIdCM.SET_PLAYER_TOURNAMENT_MONEY_ADJUSTMENT.Name, args => AdjustTournamentMoney((TAdjustTournamentMoneyArgs)args[0]));
+        }
+
+        /// <summary>
+        /// Refuses an amount of zero, no players, or a player the store does not know (then no row
+        /// is kept); else keeps one adjustment per player.
+        /// </summary>
+        private ServerCallReply AdjustTournamentMoney(TAdjustTournamentMoneyArgs args)
+        {
+            var amount = DecimalOf(args.amount?.value);
+            if (amount == null || amount == 0 || args.playerGuids == null || args.playerGuids.Length == 0)
+            {
+                return Refuse("WRONG_AMOUNT_OR_PLAYERS");
+            }
+
+            var players = args.playerGuids.Select(guid => store.Get<TPlayer>("players", guid)).ToList();
+            if (players.Any(player => player == null))
+            {
+                return Refuse("PLAYER_NOT_FOUND");
+            }
+
+            var saved = players.Select(player => (object)store.Save(TOURNAMENT_MONEY_ADJUSTMENTS, new TTournamentMoneyAdjustment
+            {
+                player = player,
+                face = (string)store.Rows("players").First(row => (string)row["guid"]?["value"] == player.guid.value)["face"],
+                type = new TGuid { value = amount > 0 ? TM_DEPOSIT : TM_WITHDRAWAL },
+                amount = args.amount,
+                comment = args.comment,
+                date = DateTime.Now
+            })).ToArray();
+            return new ServerCallReply(changedObjects: saved);
+        }
+
+        /// <summary>
+        /// The adjustments that match the filter: the period, the players, the wallets, the kinds of change, the
+        /// amount range, the initiators' logins, the sites, and the player's login (a mask, or any of
+        /// the uploaded logins exactly) and short ID.
+        /// </summary>
+        private IReadOnlyList<object> ListTournamentMoneyAdjustments(TTournamentMoneyAdjustmentFilter filter)
+        {
+            return store.List<TTournamentMoneyAdjustment>(TOURNAMENT_MONEY_ADJUSTMENTS, null)
+                .Where(row => (filter.period?.from == null || row.date >= filter.period.from)
+                              && (filter.period?.to == null || row.date <= filter.period.to)
+                              && AnyOrAll(filter.players, row.player?.guid)
+                              && AnyOrAll(filter.wallets, row.amount?.walletType)
+                              && AnyOrAll(filter.type, row.type)
+                              && (filter.amount?.from == null || DecimalOf(row.amount?.value) >= DecimalOf(filter.amount.from))
+                              && (filter.amount?.to == null || DecimalOf(row.amount?.value) <= DecimalOf(filter.amount.to))
+                              && (filter.initiators == null || filter.initiators.Length == 0
+                                  || filter.initiators.Any(initiator => MaskMatches(row.initiator, initiator.login)))
+                              && (filter.faces == null || filter.faces.Length == 0 || filter.faces.Contains(row.face))
+                              && UploadMatches(row.player?.account, filter.login, MaskMatches)
+                              && UploadMatches(row.player?.shortId, filter.shortId, (shortId, value) => shortId == value))
+                .ToList<object>();
+        }
+
+        private static decimal? DecimalOf(TDecimal value)
+        {
+            return value?.value == null ? (decimal?)null : decimal.Parse(value.value, CultureInfo.InvariantCulture);
+        }
+
+        private static bool AnyOrAll(TGuid[] choice, TGuid value)
+        {
+            return choice == null || choice.Length == 0 || choice.Any(item => item?.value == value?.value);
+        }
+
+        private static bool MaskMatches(string text, string mask)
+        {
+            return string.IsNullOrEmpty(mask) || (text != null && text.IndexOf(mask, StringComparison.OrdinalIgnoreCase) >= 0);
+        }
+
+        /// <summary>
+        /// An uploaded list matches its values exactly; else a typed value matches as match says.
+        /// </summary>
+        private static bool UploadMatches<T>(T field, TUploadFilterValues<T> condition, Func<T, T, bool> match)
+        {
+            if (condition?.values != null)
+            {
+                return condition.values.Contains(field);
+            }
+
+            return condition == null || condition.value == null || match(field, condition.value);
+        }
+    }
+}

@@ -1,0 +1,110 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+
+using Com.Torsatra.ServiceManager.BizLogic;
+using Com.Torsatra.ServiceManager.CommManagers;
+using Com.Torsatra.ServiceManager.Reports.Common;
+using Com.Torsatra.ServiceManager.Reports.Registrators;
+using Com.Torsatra.ServiceManager.ReportsBase;
+using Com.Torsatra.ServiceManager.ReportsBase.Nodes;
+using Com.Torsatra.ServiceManager.Stubs.Server;
+using Com.Torsatra.ServiceManager.UIComponents.WPF;
+
+namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
+{
+    /// <summary>
+    /// The Users area's registration, done once, and a login (as the users admin) to a server
+    /// stand-in of its own for each test, so that what one test saves another does not see.
+    /// </summary>
+    internal static class UsersSession
+    {
+        static UsersSession()
+        {
+            UsersRegistrator.Register();
+        }
+
+        public static async Task<ServerConnect> Login()
+        {
+            var url = "http://users-" + Guid.NewGuid().ToString("N") + ".test/";
+            ServerManager.Instance.SetChannel(url, new GameServer());
+            var server = await ServerManager.Instance.Login(url, "usersadmin", "usersadmin");
+            await SessionDataCache.Instance.Load(server);
+            return server;
+        }
+
+        public static BLReportNode Node(string explorer, params string[] path)
+        {
+            var node = ReportNodesManager.Instance.GetNodes(explorer).First(n => n.Caption == path[0]);
+            foreach (var caption in path.Skip(1))
+            {
+                node = node.Children.Single(n => n.Caption == caption);
+            }
+
+            return node;
+        }
+
+        /// <summary>
+        /// Opens the node in the explorer (a new Server Explorer by default), as a click in the tree does.
+        /// </summary>
+        public static async Task<BLControllerBase> Open(IServer server, BLReportNode node, BLControllerBase explorer = null)
+        {
+            explorer = explorer ?? new ServerExplorer();
+            await explorer.OpenNode(server, node);
+            return explorer;
+        }
+
+        /// <summary>
+        /// An explorer opened for the objects, as a link opens it.
+        /// </summary>
+        public static T Explorer<T>(params string[] ids) where T : BLControllerBase, new()
+        {
+            var explorer = new T();
+            explorer.Load(new BLGUIDList(ids.Select(id => new BLBaseGUID(id))));
+            return explorer;
+        }
+
+        public static BLBaseGUID Id(string value) => new BLBaseGUID(value);
+
+        /// <summary>
+        /// Saves as the window's Save button does and waits for the outcome.
+        /// </summary>
+        public static Task<bool> Save(AsyncSaveViewModel viewModel)
+        {
+            var saved = new TaskCompletionSource<bool>();
+            viewModel.Saved += result => saved.TrySetResult(result);
+            viewModel.SaveCommand.Execute(null);
+            return saved.Task;
+        }
+
+        /// <summary>
+        /// Waits until the condition holds, as a window waits for its view model's changes.
+        /// </summary>
+        public static async Task Until(INotifyPropertyChanged viewModel, Func<bool> condition)
+        {
+            for (var i = 0; i < 500 && !condition(); i++)
+            {
+                await Task.Delay(10);
+            }
+        }
+
+        /// <summary>
+        /// A square image file of the size in a new folder.
+        /// </summary>
+        public static string Image(string folder, string name, int size, ImageFormat format)
+        {
+            Directory.CreateDirectory(folder);
+            var path = Path.Combine(folder, name);
+            using (var bitmap = new Bitmap(size, size))
+            {
+                bitmap.Save(path, format);
+            }
+
+            return path;
+        }
+    }
+}
