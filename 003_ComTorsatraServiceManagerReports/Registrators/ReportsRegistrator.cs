@@ -18,6 +18,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Registrators
             ClubGamesRegistrator.Register();
             UsersRegistrator.Register();
             CasinoRegistrator.Register();
+            PokerRegistrator.Register();
         }
     }
 }
