@@ -16,6 +16,8 @@ namespace Com.Torsatra.ServiceManager.Reports.Base
         /// A whole number, negative allowed.
         /// </summary>
         public static readonly ValidityData Integer = new ValidityData("-?[0-9]{1,9}", true);
+        public static readonly ValidityData Integer2 = new ValidityData("[0-9]{1,2}", true);
+        public static readonly ValidityData Integer3 = new ValidityData("[0-9]{1,3}", true);
 
         /// <summary>
         /// A percent from 0 to 100 with up to two decimals.

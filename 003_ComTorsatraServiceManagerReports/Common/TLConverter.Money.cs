@@ -54,7 +54,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Common
         /// <summary>
         /// The id as an array of one; null for none.
         /// </summary>
-        public static TGuid[] PrepareGUIDArray(BizLogic.BLBaseGUID guid)
+        public static TGuid[] PrepareGUIDArray(this BizLogic.BLBaseGUID guid)
         {
             return guid == null ? null : new[] { PrepareGuid(guid) };
         }

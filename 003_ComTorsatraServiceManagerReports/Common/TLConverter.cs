@@ -35,7 +35,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Common
         /// <summary>
         /// The ids as an array; null for none or no ids.
         /// </summary>
-        public static TGuid[] PrepareGUIDArray(IEnumerable<BLBaseGUID> guids)
+        public static TGuid[] PrepareGUIDArray(this IEnumerable<BLBaseGUID> guids)
         {
             var array = guids?.Where(guid => guid != null).Select(PrepareGuid).ToArray();
             return array == null || array.Length == 0 ? null : array;
@@ -197,7 +197,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Common
         /// <summary>
         /// The money of the transport; zero for none. showWallet: whether its text names the wallet.
         /// </summary>
-        public static Money GetMoney(TMoney money, bool showWallet = true)
+        public static Money GetMoney(this TMoney money, bool showWallet = true)
         {
             return money == null ? Money.ZERO : new Money(GetDecimal(money.value), money.walletType.GetBaseGUID(), showWallet);
         }

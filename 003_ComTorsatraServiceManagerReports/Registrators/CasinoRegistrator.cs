@@ -15,7 +15,8 @@ namespace Com.Torsatra.ServiceManager.Reports.Registrators
     /// <summary>
     /// Registers the Games/Casino area. In the Server Explorer the "Casino" folder: the game
     /// session history (with the detailed round history), the jackpots (with enable, disable and
-    /// adjustment, and the creation of bad-beat, bounty and tournament jackpots), and the tree
+    /// adjustment, and the creation of bad-beat, bounty and tournament jackpots), the remote games
+    /// and the chat advertisements (each with its edit row action), and the tree
     /// actions for chat advertisements, slot reservation and timeouts and external games. In the
     /// Player Explorer: the player's casino game sessions.
     /// </summary>
@@ -38,6 +39,12 @@ namespace Com.Torsatra.ServiceManager.Reports.Registrators
             jackpots.RowActionTypes.Add(typeof(DisableJackpotAction));
             jackpots.RowActionTypes.Add(typeof(JackpotAdjustmentAction));
             casino.Children.Add(jackpots);
+            var remoteGames = new BLReportNode("Remote games", typeof(RemoteGameReport), typeof(RemoteGameReportFilter));
+            remoteGames.RowActionTypes.Add(typeof(EditRemoteGameAction));
+            casino.Children.Add(remoteGames);
+            var advertisements = new BLReportNode("Chat advertisements", typeof(AdvertisementReport), typeof(AdvertisementReportFilter));
+            advertisements.RowActionTypes.Add(typeof(EditAdvertisementAction));
+            casino.Children.Add(advertisements);
             ReportNodesManager.Instance.RegisterNode(ServerExplorer.NAME, casino);
 
             var playerSessions = new BLReportNode("Casino game sessions", typeof(BLGameSessionForPlayer), typeof(PlayerCasinoGameSessionReportFilter));

@@ -1,4 +1,7 @@
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.History.TablesHistory;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Settings.PrivateTables;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Settings.RakeStructure;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Settings.TableGroups;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Settings.Timeouts;
 using Com.Torsatra.ServiceManager.ReportsBase;
 using Com.Torsatra.ServiceManager.ReportsBase.Nodes;
@@ -8,7 +11,9 @@ namespace Com.Torsatra.ServiceManager.Reports.Registrators
     /// <summary>
     /// Registers the club games area: in the Server Explorer the "Poker settings" folder, whose tree
     /// action opens the poker games settings (timeouts and delays), with the rake structure list
-    /// (create, edit and view rake structures).
+    /// (create, edit and view rake structures), the poker table list (enable and disable table
+    /// groups) and the private tables settings (open the linked rake structure); and the "Poker
+    /// history" folder with the poker table history.
     /// </summary>
     internal static class ClubGamesRegistrator
     {
@@ -24,7 +29,18 @@ namespace Com.Torsatra.ServiceManager.Reports.Registrators
             rakeStructures.RowActionTypes.Add(typeof(EditRakeStructureAction));
             rakeStructures.RowActionTypes.Add(typeof(ViewRakeStructureAction));
             pokerSettings.Children.Add(rakeStructures);
+            var pokerTables = new BLReportNode("Poker tables", typeof(PokerTableReport), typeof(PokerTableReportFilter));
+            pokerTables.RowActionTypes.Add(typeof(EnablePokerTableGroup));
+            pokerTables.RowActionTypes.Add(typeof(DisablePokerTableGroup));
+            pokerSettings.Children.Add(pokerTables);
+            var privateTables = new BLReportNode("Private tables settings", typeof(BLPokerPrivateTablesSetting), typeof(BLPokerPrivateTablesSettingFilter));
+            privateTables.RowActionTypes.Add(typeof(OpenRakeStructureAction));
+            pokerSettings.Children.Add(privateTables);
             ReportNodesManager.Instance.RegisterNode(ServerExplorer.NAME, pokerSettings);
+
+            var pokerHistory = new BLReportNode("Poker history");
+            pokerHistory.Children.Add(new BLReportNode("Poker table history", typeof(PokerTableGroupHistoryReport), typeof(PokerTableHistoryForServerReportFilter)));
+            ReportNodesManager.Instance.RegisterNode(ServerExplorer.NAME, pokerHistory);
         }
     }
 }

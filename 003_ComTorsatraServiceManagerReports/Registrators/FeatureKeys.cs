@@ -25,6 +25,10 @@ namespace Com.Torsatra.ServiceManager.Reports.Registrators
 
         DANISH_SLOT,
 
+        DEPOSIT_LIMITS,
+
+        DEPOSITS,
+
         EMAIL_NOTIFICATION,
 
         FACE_ACCOUNTING,
@@ -62,6 +66,8 @@ namespace Com.Torsatra.ServiceManager.Reports.Registrators
         SUSPICION_PLAYER_BETPAYOUT,
 
         TICKETS,
+
+        TRANSACTION_FEES_FROM_USERS,
 
         WINDFALL
     }

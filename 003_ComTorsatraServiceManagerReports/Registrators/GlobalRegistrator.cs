@@ -1,10 +1,15 @@
 using System.Collections.Generic;
 using System.Linq;
 using Com.Torsatra.ServiceManager.BizLogic;
+using Com.Torsatra.ServiceManager.Reports.Common.ExplorerLink;
 using Com.Torsatra.ServiceManager.Reports.Reports.Global.Cashier.Settings.PaymentSystemSettings;
+using Com.Torsatra.ServiceManager.Reports.Reports.Global.Cashier.Settings.PromotionalCodes;
+using Com.Torsatra.ServiceManager.Reports.Reports.Global.Clans.Common;
+using Com.Torsatra.ServiceManager.Reports.Reports.Global.Clans.Tables.History;
 using Com.Torsatra.ServiceManager.Reports.Reports.Global.PlayerAwards;
 using Com.Torsatra.ServiceManager.Reports.Reports.Global.Tools.News;
 using Com.Torsatra.ServiceManager.Reports.Reports.Users.Common.Explorers;
+using Com.Torsatra.ServiceManager.Reports.Reports.Users.Webmaster.Cashier.PromotionalCodes;
 using Com.Torsatra.ServiceManager.ReportsBase;
 using Com.Torsatra.ServiceManager.ReportsBase.Nodes;
 
@@ -35,7 +40,15 @@ namespace Com.Torsatra.ServiceManager.Reports.Registrators
             AddAll(news.RowActionTypes, typeof(EditNewsAction), typeof(CloneNewsAction), typeof(DeleteNewsAction),
                    typeof(PublishNewsAction), typeof(NewsArchiveAction));
             var cashier = new BLReportNode("Cashier");
-            cashier.Children.Add(new BLReportNode("Payment systems", typeof(BLPaymentSystemSettingsRow), typeof(BLPaymentSystemSettingsFilter)));
+            var paymentSystems = new BLReportNode("Payment systems", typeof(BLPaymentSystemSettingsRow), typeof(BLPaymentSystemSettingsFilter))
+            {
+                DefaultActionType = typeof(EditPaymentSystemSettingsAction)
+            };
+            paymentSystems.RowActionTypes.Add(typeof(EditPaymentSystemSettingsAction));
+            cashier.Children.Add(paymentSystems);
+            var promoCodes = new BLReportNode("Promotional codes", typeof(BLPromoCodeListItem), typeof(BLPromoCodeListFilter));
+            AddAll(promoCodes.RowActionTypes, typeof(ActivatePromotionalCodeAction), typeof(DeactivatePromotionalCodeAction));
+            cashier.Children.Add(promoCodes);
             ReportNodesManager.Instance.RegisterNode(ServerExplorer.NAME, cashier);
 
             var tools = new BLReportNode("Tools");
@@ -44,6 +57,20 @@ namespace Com.Torsatra.ServiceManager.Reports.Registrators
 
             // A player's awards, in the explorer a player link opens.
             ReportNodesManager.Instance.RegisterNode(PlayerExplorer.NAME, new BLReportNode("Awards", typeof(BLPlayerAwardForPlayer), typeof(BLPlayerAwardFilter)));
+
+            // An affiliate's promotional codes, in the Affiliate Explorer.
+            var affiliatePromoCodes = new BLReportNode("Promotional codes", typeof(BLPromoCodeListItemForAffiliate), typeof(BLPromoCodeListFilter));
+            AddAll(affiliatePromoCodes.RowActionTypes, typeof(ActivateAffiliatePromotionalCodeAction), typeof(DeactivateAffiliatePromotionalCodeAction));
+            ReportNodesManager.Instance.RegisterNode(AffiliateExplorer.NAME, affiliatePromoCodes);
+
+            // The clan tables: server-wide in the "Clans" folder, and one clan's in the explorer a
+            // clan link opens.
+            var clans = new BLReportNode("Clans");
+            clans.Children.Add(new BLReportNode("Tables history", typeof(ClanTablesHistoryReport), typeof(ClanTablesHistoryReportServerFilter)));
+            ReportNodesManager.Instance.RegisterNode(ServerExplorer.NAME, clans);
+            ControllersManager.Instance.RegisterController(ClanExplorer.NAME, typeof(ClanExplorer));
+            ActionManager.Instance.OpenExplorerAction.RegisterExplorer(typeof(InitiatorExplorerLink), ClanExplorer.NAME, link => ((ExplorerLink)link).Id);
+            ReportNodesManager.Instance.RegisterNode(ClanExplorer.NAME, new BLReportNode("Tables history", typeof(ClanTablesHistoryReport), typeof(ClanTablesHistoryReportClanFilter)));
 
             ControllersManager.Instance.RegisterController(MedalExplorer.NAME, typeof(MedalExplorer));
             ReportNodesManager.Instance.RegisterNode(MedalExplorer.NAME, new BLReportNode("Awarded players", typeof(BLPlayerAward), typeof(BLPlayerAwardFilter)));

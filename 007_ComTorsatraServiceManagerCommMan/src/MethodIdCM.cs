@@ -59,6 +59,8 @@ namespace Com.Torsatra.ServiceManager.CommManagers
 
         public static readonly MethodId GET_CONTEST_SETTING = new MethodId(nameof(GET_CONTEST_SETTING));
 
+        public static readonly MethodId GET_HCL_GAME_TYPE_CONFIGS = new MethodId(nameof(GET_HCL_GAME_TYPE_CONFIGS));
+
         public static readonly MethodId GET_DEFAULT_BOUNTY_JACKPOT_SETTINGS = new MethodId(nameof(GET_DEFAULT_BOUNTY_JACKPOT_SETTINGS));
 
         public static readonly MethodId GET_JACKPOT = new MethodId(nameof(GET_JACKPOT));
@@ -147,5 +149,17 @@ namespace Com.Torsatra.ServiceManager.CommManagers
         public static readonly MethodId GET_SHOW_CANCELED_TOURNAMENTS_TIMEOUT = new MethodId(nameof(GET_SHOW_CANCELED_TOURNAMENTS_TIMEOUT));
         public static readonly MethodId GET_TOURNAMENT_SETTING = new MethodId(nameof(GET_TOURNAMENT_SETTING));
         public static readonly MethodId SAVE_TOURNAMENT_SETTING = new MethodId(nameof(SAVE_TOURNAMENT_SETTING));
+        /// <summary>
+        /// Activates or deactivates a promotional code: its guid and the new state (true for active) in.
+        /// </summary>
+        public static readonly MethodId ACTIVATE_DEACTIVATE_PROMO_CODE = new MethodId(nameof(ACTIVATE_DEACTIVATE_PROMO_CODE));
+        /// <summary>
+        /// A payment system's settings: its guid in, TPaymentSystemSettings out.
+        /// </summary>
+        public static readonly MethodId GET_PAYMENT_SYSTEM_SETTINGS = new MethodId(nameof(GET_PAYMENT_SYSTEM_SETTINGS));
+        /// <summary>
+        /// Keeps a payment system's settings: TPaymentSystemSettings in, its list row changed.
+        /// </summary>
+        public static readonly MethodId SAVE_PAYMENT_SYSTEM_SETTINGS = new MethodId(nameof(SAVE_PAYMENT_SYSTEM_SETTINGS));
     }
 }

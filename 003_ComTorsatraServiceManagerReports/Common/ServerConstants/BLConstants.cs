@@ -26,6 +26,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Common.ServerConstants
             CashDropPayoutDateType = new BLCashDropPayoutDateType(transport?.cashDropPayoutDateType);
             CashDropPrizeTypeIds = new CashDropPrizeTypeIds(transport?.cashDropPrizeTypeIds);
             MedalTypes = new BLMedalTypes(transport?.medalTypes);
+            EmailTemplateTypes = new BLEmailTemplateTypes(transport?.emailTemplateTypes);
             UserAccessAreas = new BLUserAccessAreas(transport?.userAccessAreas);
             ContentFormats = new ContentFormats(transport?.contentFormats);
             MessageInternalLinkTypes = new BLMessageInternalLinkTypes(transport?.messageInternalLinkTypes);
@@ -72,6 +73,8 @@ namespace Com.Torsatra.ServiceManager.Reports.Common.ServerConstants
         public CashDropPrizeTypeIds CashDropPrizeTypeIds { get; }
 
         public BLMedalTypes MedalTypes { get; }
+
+        public BLEmailTemplateTypes EmailTemplateTypes { get; }
 
         public BLDatePeriodIds DatePeriodIds { get; }
 
@@ -152,5 +155,22 @@ namespace Com.Torsatra.ServiceManager.Reports.Common.ServerConstants
         public BLBaseGUID Medal { get; }
 
         public BLBaseGUID PrivateMedal { get; }
+    }
+
+    /// <summary>
+    /// The ids of the e-mail templates a payment system sends to the player: deposit approved,
+    /// deposit failed.
+    /// </summary>
+    public class BLEmailTemplateTypes
+    {
+        public BLEmailTemplateTypes(TEmailTemplateTypes transport)
+        {
+            PlayerDepositApproved = transport?.playerDepositApproved.GetBaseGUID();
+            PlayerDepositFailed = transport?.playerDepositFailed.GetBaseGUID();
+        }
+
+        public BLBaseGUID PlayerDepositApproved { get; }
+
+        public BLBaseGUID PlayerDepositFailed { get; }
     }
 }

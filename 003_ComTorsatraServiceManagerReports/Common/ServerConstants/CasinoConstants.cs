@@ -122,8 +122,11 @@ namespace Com.Torsatra.ServiceManager.Reports.Common.ServerConstants
         public BLClubGameTypes(TClubGameTypes transport)
         {
             TexasHoldem = transport?.texasHoldem.GetBaseGUID();
+            TeenPatti = transport?.teenPatti.GetBaseGUID();
         }
 
         public BLBaseGUID TexasHoldem { get; }
+
+        public BLBaseGUID TeenPatti { get; }
     }
 }

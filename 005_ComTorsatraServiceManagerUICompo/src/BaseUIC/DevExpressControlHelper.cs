@@ -25,6 +25,34 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC
         }
 
         /// <summary>
+        /// Makes every editor inside the control read-only (or editable again); check boxes and
+        /// sliders are disabled instead, as they have no read-only state.
+        /// </summary>
+        public static void SetReadonly(bool readOnly, Control control)
+        {
+            foreach (Control child in control.Controls)
+            {
+                if (child is TextBoxBase textBox)
+                {
+                    textBox.ReadOnly = readOnly;
+                }
+                else if (child is UpDownBase upDown)
+                {
+                    upDown.ReadOnly = readOnly;
+                }
+                else if (child is DataGridView grid)
+                {
+                    grid.ReadOnly = readOnly;
+                }
+                else if (child is CheckBox || child is TrackBar)
+                {
+                    child.Enabled = !readOnly;
+                }
+                SetReadonly(readOnly, child);
+            }
+        }
+
+        /// <summary>
         /// Lets the editor keep only text the mask accepts: other text is refused when the editor
         /// is left. A numeric mask takes any number.
         /// </summary>

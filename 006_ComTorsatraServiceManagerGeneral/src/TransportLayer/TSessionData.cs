@@ -33,6 +33,8 @@ namespace Com.Torsatra.ServiceManager.TransportLayer
 
         public TGamesConfig gamesConfig;
 
+        public TGameParametersWizardConfig[] gameParametersWizardConfigs;
+
         public TNewsType[] newsTypes;
 
         public TNewsTextParameter[] newsParameters;
@@ -44,6 +46,8 @@ namespace Com.Torsatra.ServiceManager.TransportLayer
     [Serializable]
     public class TConstants : TBaseTransportObject
     {
+        public TEmailTemplateTypes emailTemplateTypes;
+
         public TInitiatorTypes initiatorTypes;
 
         public TJackpotTypeIds jackpotTypeIds;
@@ -120,6 +124,17 @@ namespace Com.Torsatra.ServiceManager.TransportLayer
         public TGuid player;
 
         public TGuid system;
+    }
+
+    /// <summary>
+    /// The ids of the e-mail templates a payment system sends: deposit approved, deposit failed.
+    /// </summary>
+    [Serializable]
+    public class TEmailTemplateTypes : TBaseTransportObject
+    {
+        public TGuid playerDepositApproved;
+
+        public TGuid playerDepositFailed;
     }
 
     /// <summary>

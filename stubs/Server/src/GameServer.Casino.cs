@@ -42,6 +42,8 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         {
             reports.Add(typeof(TGameSessionFilter), filter => ListGameSessions((TGameSessionFilter)filter));
             reports.Add(typeof(TJackpotsListFilter), filter => ListJackpots((TJackpotsListFilter)filter));
+            reports.Add(typeof(TRemoteGamesListFilter), filter => ListRows<TRemoteGameSettings>(REMOTE_GAMES, "gameName", ((TRemoteGamesListFilter)filter).gameName));
+            reports.Add(typeof(TAdvertisementsListFilter), filter => ListRows<TAdvertisement>(ADVERTISEMENTS, "text", ((TAdvertisementsListFilter)filter).text));
             AnswerGet<TJackpot>(MethodIdCM.GET_JACKPOT, JACKPOTS);
             methods.Add(MethodIdCM.SET_JACKPOT.Name, args => SetJackpot((TSetJackpotArgs)args[0]));
             methods.Add(MethodIdCM.SET_JACKPOT_STATUS.Name, args => SetJackpotStatus((TGuid)args[0], (bool)args[1]));
@@ -91,6 +93,24 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
                         .Where(row => In(filter.wallets, row["moneyType"]) && In(filter.jackpotTypes, row["jackpotType"]) && In(filter.statuses, row["status"]))
                         .Where(row => filter.faceNames == null || filter.faceNames.Contains((string)row["face"]))
                         .Select(JackpotListItem)
+                        .ToList<object>();
+        }
+
+        /// <summary>
+        /// The rows of the table whose field contains the text (all when no text is given),
+        /// without their images.
+        /// </summary>
+        private IReadOnlyList<object> ListRows<T>(string table, string field, string text)
+        {
+            return store.Rows(table)
+                        .Where(row => string.IsNullOrEmpty(text) || ((string)row[field] ?? "").IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0)
+                        .Select(row => (JObject)row.DeepClone())
+                        .Select(row =>
+                        {
+                            row.Remove("image");
+                            row.Remove("previewImage");
+                            return (object)row.ToObject<T>();
+                        })
                         .ToList<object>();
         }
 

@@ -20,6 +20,10 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
 
         private const string COMMON_GAME_CONFIG = "commonGameConfig";
 
+        private const string POKER_TABLES = "pokerTables";
+
+        private const string POKER_PRIVATE_TABLES_SETTINGS = "pokerPrivateTablesSettings";
+
         /// <summary>
         /// Rake structures are kept in "rakeStructures"; a structure is used (active) while a table
         /// group of "pokerTableGroups" names it as its settings' rakeStructureId. The common game
@@ -34,6 +38,9 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             methods.Add(MethodIdCM.UPDATE_RAKE_STRUCTURE.Name, args => SaveRakeStructure((TRakeStructure)args[0], false));
             reports.Add(typeof(TRakeStructureFilter), filter => ListRakeStructures((TRakeStructureFilter)filter));
             methods.Add(MethodIdCM.SET_POKER_TABLE_GROUP_STATUS.Name, args => SetPokerTableGroupStatus((TSetPokerTableGroupStatusArgs)args[0]));
+            reports.Add(typeof(TPokerTableGroupFilter), filter => ListPokerTableGroups((TPokerTableGroupFilter)filter));
+            reports.Add(typeof(TPokerTableFilter), filter => ListPokerTables((TPokerTableFilter)filter));
+            reports.Add(typeof(TPokerPrivateTablesSettingFilter), filter => store.List<TPokerPrivateTablesSetting>(POKER_PRIVATE_TABLES_SETTINGS, null).ToList<object>());
             methods.Add(MethodIdCM.GET_COMMON_GAME_CONFIG.Name, args => GetCommonGameConfig());
             methods.Add(MethodIdCM.SET_COMMON_GAME_CONFIG.Name, args => SetCommonGameConfig((TCommonGameConfig)args[0]));
         }
@@ -106,6 +113,66 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             }
 
             return new ServerCallReply();
+        }
+
+        /// <summary>
+        /// The rows of the poker table group list built from the kept table groups' settings: the
+        /// table groups or the boost pools ("boost" in the settings), by a part of the name and the
+        /// status.
+        /// </summary>
+        private IReadOnlyList<object> ListPokerTableGroups(TPokerTableGroupFilter filter)
+        {
+            return store.Rows(POKER_TABLE_GROUPS)
+                        .Select(PokerTableGroupListItem)
+                        .Where(item => item.boost == filter.boost)
+                        .Where(item => filter.active == null || item.active == filter.active)
+                        .Where(item => filter.name == null || (item.name ?? "").IndexOf(filter.name, StringComparison.OrdinalIgnoreCase) >= 0)
+                        .ToList<object>();
+        }
+
+        private static TPokerTableGroupListItem PokerTableGroupListItem(JObject group)
+        {
+            var settings = group["settings"] as JObject ?? new JObject();
+            return new TPokerTableGroupListItem
+            {
+                guid = group["guid"]?.ToObject<TGuid>(),
+                name = (string)settings["name"],
+                gameName = (string)settings["gameName"],
+                moneyType = settings["moneyType"]?.ToObject<TGuid>(),
+                lowStake = settings["lowStake"]?.ToObject<TMoney>(),
+                highStake = settings["highStake"]?.ToObject<TMoney>(),
+                seats = (int?)settings["seats"] ?? 0,
+                active = (bool?)settings["active"] ?? false,
+                boost = (bool?)settings["boost"] ?? false,
+                tags = settings["tags"]?.ToObject<string[]>()
+            };
+        }
+
+        /// <summary>
+        /// The rows of "pokerTables" that match the filter: started in the period, in one of the
+        /// wallets and game types, by a part of the table name, opened or closed, by owner (name or
+        /// ids) and by creator name. The settings' status is the table group's as kept now.
+        /// </summary>
+        private IReadOnlyList<object> ListPokerTables(TPokerTableFilter filter)
+        {
+            bool In(TGuid[] ids, TGuid id) => ids == null || ids.Any(guid => guid.value == id?.value);
+            bool Contains(string text, string part) => part == null || (text ?? "").IndexOf(part, StringComparison.OrdinalIgnoreCase) >= 0;
+            var tables = store.List<TPokerTable>(POKER_TABLES, null)
+                              .Where(table => filter.period?.from == null || table.startDate?.value >= filter.period.from)
+                              .Where(table => filter.period?.to == null || table.startDate?.value <= filter.period.to)
+                              .Where(table => In(filter.wallets, table.moneyType) && In(filter.gameTypes, table.gameType))
+                              .Where(table => Contains(table.name, filter.tableName))
+                              .Where(table => filter.opened == null || table.opened == filter.opened)
+                              .Where(table => Contains(table.owner?.name, filter.owner) && In(filter.ownerGuids, table.owner?.guid))
+                              .Where(table => Contains(table.creator?.name, filter.creator))
+                              .ToList();
+            foreach (var table in tables)
+            {
+                var group = store.Rows(POKER_TABLE_GROUPS).FirstOrDefault(row => (string)row["guid"]?["value"] == table.settingsId?.value);
+                table.settingsActive = (bool?)group?["settings"]?["active"] ?? false;
+            }
+
+            return tables.ToList<object>();
         }
 
         /// <summary>

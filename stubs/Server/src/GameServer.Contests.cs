@@ -14,12 +14,14 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         /// <summary>
         /// Answers the Contests area's calls from the "contestSettings" table (TContestSetting): the
         /// contest settings report by its filter (a name mask and the status), reading a setting by
-        /// its guid, and saving one.
+        /// its guid, and saving one; and the game types of the high combination contests from the
+        /// "hclGameTypeConfigs" table.
         /// </summary>
         private void AnswerContests()
         {
             AddReport<TContestSettingsListFilter, TContestSettingsListItem>(CONTEST_SETTINGS);
             AnswerGet<TContestSetting>(MethodIdCM.GET_CONTEST_SETTING, CONTEST_SETTINGS);
+            AnswerList<THclGameTypeConfig>(MethodIdCM.GET_HCL_GAME_TYPE_CONFIGS, "hclGameTypeConfigs");
             methods.Add(MethodIdCM.SAVE_CONTEST_SETTING.Name, args => new ServerCallReply(changedObjects: new object[] { SaveContestSetting((TContestSetting)args[0]) }));
         }
 

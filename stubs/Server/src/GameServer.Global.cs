@@ -16,7 +16,9 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         /// tables: the medal list and the award list by their filters, and creating, reading,
         /// changing, (de)activating and deleting a medal; from the "news" table the news list, and
         /// keeping, publishing, archiving and deleting news; the access rules of "accessRules"; the
-        /// payment systems list of "paymentSystems".
+        /// payment systems list of "paymentSystems", and a payment system's settings of
+        /// "paymentSystemSettings" read and kept; the promotional codes of "promoCodes" (TPromoCodeListItem)
+        /// by their filter, and (de)activating one.
         /// </summary>
         private void AnswerGlobal()
         {
@@ -50,6 +52,20 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             methods.Add(MethodIdCM.DELETE_MEDAL.Name, args =>
                 store.Delete("medals", (TGuid)args[0]) ? new ServerCallReply() : Refuse("NOT_FOUND"));
 
+            reports.Add(typeof(TPromoCodeListFilter), filter => store.List<TPromoCodeListItem>("promoCodes", filter));
+            methods.Add(MethodIdCM.ACTIVATE_DEACTIVATE_PROMO_CODE.Name, args =>
+            {
+                var promoCode = store.Get<TPromoCodeListItem>("promoCodes", (TGuid)args[0]);
+                if (promoCode == null)
+                {
+                    return Refuse("NOT_FOUND");
+                }
+
+                promoCode.active = (bool)args[1];
+                promoCode.statusChangeDate = DateTime.UtcNow;
+                return new ServerCallReply(changedObjects: new object[] { store.Save("promoCodes", promoCode) });
+            });
+
             reports.Add(typeof(TNewsListFilter), filter => ListNews((TNewsListFilter)filter));
             methods.Add(MethodIdCM.GET_NEWS.Name, args =>
             {
@@ -79,6 +95,32 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             });
             dictionaryMethods.Add(DictionaryServiceMethodIdCM.GET_ACCESS_RULES.Name, GetAccessRules);
             AddReport<TPaymentSystemSettingsFilter, TPaymentSystemSettingsRow>("paymentSystems");
+            AnswerGet<TPaymentSystemSettings>(MethodIdCM.GET_PAYMENT_SYSTEM_SETTINGS, "paymentSystemSettings");
+            methods.Add(MethodIdCM.SAVE_PAYMENT_SYSTEM_SETTINGS.Name, args => SavePaymentSystemSettings((TPaymentSystemSettings)args[0]));
+        }
+
+        /// <summary>
+        /// Keeps a payment system's settings and brings its list row in line: name, logo, state,
+        /// currencies, and the faces where deposits and cashouts are on (the default face not
+        /// being one).
+        /// </summary>
+        private ServerCallReply SavePaymentSystemSettings(TPaymentSystemSettings settings)
+        {
+            var row = store.Get<TPaymentSystemSettingsRow>("paymentSystems", settings.guid);
+            if (row == null || store.Get<TPaymentSystemSettings>("paymentSystemSettings", settings.guid) == null)
+            {
+                return Refuse("NOT_FOUND");
+            }
+
+            store.Save("paymentSystemSettings", settings);
+            var faces = (settings.faceSettings ?? new TPaymentSystemFaceSettings[0]).Where(face => !face.isDefault).ToList();
+            row.paymentSystemName = settings.paymentSystemName;
+            row.logo = settings.logo;
+            row.enabled = settings.enabled;
+            row.currencies = settings.enabledCurrencies;
+            row.depositFaces = faces.Where(face => face.depositsEnabled).Select(face => face.face).ToArray();
+            row.cashoutFaces = faces.Where(face => face.cashoutsEnabled).Select(face => face.face).ToArray();
+            return new ServerCallReply(changedObjects: new object[] { store.Save("paymentSystems", row) });
         }
 
         private const string NEWS = "news";

@@ -20,11 +20,14 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         /// <summary>
         /// Answers the Games/Tournaments/Poker area's calls: a tournament money adjustment of
         /// players (one row per player in "tournamentMoneyAdjustments", a deposit for a positive
-        /// amount, a withdrawal for a negative one), and the adjustments list by its filter.
+        /// amount, a withdrawal for a negative one), the adjustments list by its filter, and the payout
+        /// tables list (the tables the Tournaments area keeps, by kind), and the Sit'n'Go settings list.
         /// </summary>
         private void AnswerPoker()
         {
             reports.Add(typeof(TTournamentMoneyAdjustmentFilter), filter => ListTournamentMoneyAdjustments((TTournamentMoneyAdjustmentFilter)filter));
+            reports.Add(typeof(TPayoutStructureItemsFilter), filter => store.List<TPayoutStructure>(PAYOUT_TABLES, filter).Select(ToPayoutTableItem).ToList<object>());
+            reports.Add(typeof(TSitNGoSettingsFilter), filter => ListSitNGoSettings((TSitNGoSettingsFilter)filter));
             methods.Add(MethodIdCM.SET_PLAYER_TOURNAMENT_MONEY_ADJUSTMENT.Name, args => AdjustTournamentMoney((TAdjustTournamentMoneyArgs)args[0]));
         }
 
@@ -78,6 +81,31 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
                               && (filter.faces == null || filter.faces.Length == 0 || filter.faces.Contains(row.face))
                               && UploadMatches(row.player?.account, filter.login, MaskMatches)
                               && UploadMatches(row.player?.shortId, filter.shortId, (shortId, value) => shortId == value))
+                .ToList<object>();
+        }
+
+        /// <summary>
+        /// The Sit'n'Go settings the Tournaments area keeps that match the filter's name and statuses,
+        /// each with its payout table's name.
+        /// </summary>
+        private IReadOnlyList<object> ListSitNGoSettings(TSitNGoSettingsFilter filter)
+        {
+            return store.List<TTournamentSetting>(TOURNAMENT_SETTINGS, new { filter.name, filter.status })
+                .Where(setting => setting.tourneyType?.value == "tourney-type-sit-and-go")
+                .Select(setting => new TPokerTournamentSettings
+                {
+                    guid = setting.guid,
+                    name = setting.name,
+                    status = setting.status,
+                    seriesId = setting.seriesId,
+                    walletType = setting.walletType,
+                    buyIn = setting.buyIn,
+                    fee = setting.fee,
+                    rebuyCost = setting.rebuyFee,
+                    guaranteedPrize = setting.guaranteedPrize,
+                    chipsPerPlayer = setting.chipsPerPlayer,
+                    payoutTableName = setting.payoutTableId == null ? null : store.Get<TPayoutStructure>(PAYOUT_TABLES, setting.payoutTableId)?.name
+                })
                 .ToList<object>();
         }
 

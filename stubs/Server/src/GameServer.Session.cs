@@ -46,8 +46,11 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
                     gamesConfig = new TGamesConfig
                     {
                         pokerGameTypes = store.Rows("pokerGameTypes").Select(row => row.ToObject<TEntityItem>()).ToArray(),
-                        bbjGameTypes = store.Rows("bbjGameTypes").Select(row => row.ToObject<TEntityItem>()).ToArray()
+                        bbjGameTypes = store.Rows("bbjGameTypes").Select(row => row.ToObject<TEntityItem>()).ToArray(),
+                        casinoGames = store.Rows("casinoGames").Select(row => row.ToObject<TCasinoGame>()).ToArray(),
+                        clubGames = store.Rows("clubGames").Select(row => row.ToObject<TClubGame>()).ToArray()
                     },
+                    gameParametersWizardConfigs = store.Rows("gameParametersWizardConfigs").Select(row => row.ToObject<TGameParametersWizardConfig>()).ToArray(),
                     remoteSystems = store.Rows("remoteSystems").Select(row => row.ToObject<TRemoteSystem>()).ToArray(),
                     dictionaries = dictionaryIds.Select(id => new TDictionary
                     {

@@ -210,6 +210,11 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
             await create.Load();
             Assert.Equal("game-names-texas-holdem", create.GameType.Value);
             Assert.Equal(2, create.MinActivePlayers);
+            // Another game type's combinations replace the chosen one without a null choice.
+            create.GameType = Id("game-names-omaha");
+            Assert.Equal("combination-four-of-a-kind", create.MinCombinationsViewModel.SelectedKey.Value);
+            Assert.False(create.CanSetPocketCardsInTop3ofFullHouse);
+            create.GameType = Id("game-names-texas-holdem");
             create.GeneralSettingsViewModel.Name = "Omaha bad beat";
             create.GeneralSettingsViewModel.InitialAmount = 300m;
             create.MinActivePlayers = 5;
@@ -335,8 +340,18 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
 
             Assert.True(await Save(create));
 
+            // Both games are listed; the row action opens each in its own editor.
+            var explorer = await Open(server, Node(ServerExplorer.NAME, "Casino", "Remote games"));
+            var rows = explorer.Rows.Cast<RemoteGameReport>().ToDictionary(row => row.GameName);
+            Assert.Equal("Game aggregator", rows["Aggregated Roulette"].RemoteSystem);
+            Assert.Equal("crash-1", rows["Crash"].ExternalGameId);
+            Assert.Equal(ActionState.Normal, State(typeof(EditRemoteGameAction), explorer, rows["Crash"]));
+            var external = Assert.IsType<ExternalGameSettingsViewModel>(EditRemoteGameAction.CreateViewModel(rows["Crash"]));
+            await external.Load();
+            Assert.Equal("Crash", external.GameName);
+
             var repository = new RemoteGamesRepository(server);
-            var remote = new RemoteGameSettingsViewModel(Id("remote-game-1"), repository, context);
+            var remote = Assert.IsType<RemoteGameSettingsViewModel>(EditRemoteGameAction.CreateViewModel(rows["Aggregated Roulette"]));
             await remote.Load();
             Assert.Equal("Game aggregator", remote.RemoteSystem);
             Assert.Equal("USD", remote.Currency);
@@ -344,6 +359,50 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
             remote.IsEnable = false;
             Assert.True(await Save(remote));
             Assert.False((await repository.GetRemoteGameSettings(Id("remote-game-1"))).Value.Enable);
+        }
+
+        [Fact]
+        public async Task ChatAdvertisementsAreListedByTextAndEditedFromTheirRow()
+        {
+            var server = await Login();
+            var explorer = await Open(server, Node(ServerExplorer.NAME, "Casino", "Chat advertisements"));
+            var row = Assert.Single(explorer.Rows.Cast<AdvertisementReport>());
+            Assert.Equal("casino", row.Faces);
+            Assert.Equal(ActionState.Normal, State(typeof(EditAdvertisementAction), explorer, row));
+            ((AdvertisementReportFilter)explorer.CurrentFilter).Text = "poker";
+            await explorer.LoadReport();
+            Assert.Empty(explorer.Rows);
+        }
+
+        [Fact]
+        public async Task AGamesWizardIsEditableAsItsSessionConfigSaysAndGoesBackAsReceived()
+        {
+            var server = await Login();
+            var sessionData = SessionDataCache.Instance[server];
+            var config = sessionData.GetCasinoGameWizardConfigs("Lucky Sevens");
+            Assert.True(config.AutocontrolEditable && config.ComfortPlayEditable && config.JackpotsEditable);
+            Assert.Equal(sessionData.Constants.CasinoGameMathGui.Empty, config.GuiVariantGuid);
+            Assert.False(sessionData.GetCasinoGameWizardConfigs("Token Slots").ComfortPlayEditable);
+            Assert.Equal("wallet-tokens", sessionData.GamesConfig.CasinoGamesDictionary["Token Slots"].Wallet.Value);
+            Assert.Throws<System.Collections.Generic.KeyNotFoundException>(() => sessionData.GetCasinoGameWizardConfigs("Poker"));
+
+            // Comfortable play takes its Supports flag from the game math.
+            var wizard = new BLGameParametersWizard(new TGameParametersWizard
+            {
+                gameMath = new TCasinoGameMath { payoutPercent = 95, supportsComfortablePlay = true, allowedPayoutPercents = new[] { 94d, 95d } },
+                autocontrol = new TAutocontrol { bankAvailableAmount = 500m.PrepareMoney(), bankReservedAmount = 20m.PrepareMoney(), controlled = true },
+                comfortablePlay = new TComfortablePlay { maxLossChain = 5 },
+                jackpots = new TJackpots { jackpots = new TJackpot[0], jackpotsPercent = 40 }
+            }, server);
+            Assert.True(wizard.ComfortablePlay.SupportsComfortablePlay);
+            wizard.ComfortablePlay.MaxLossChain = 0;
+            var sent = (TGameParametersWizard)wizard.CreateTransport();
+            Assert.Equal(0, sent.comfortablePlay.maxLossChain);
+            Assert.Equal(500m, sent.autocontrol.bankAvailableAmount.GetDecimal());
+            Assert.Equal(40, sent.jackpots.jackpotsPercent);
+            // The server's list of allowed percents is not sent back.
+            Assert.Equal(95, sent.gameMath.payoutPercent);
+            Assert.Null(((TCasinoGameMath)sent.gameMath).allowedPayoutPercents);
         }
 
         [Fact]

@@ -5,6 +5,8 @@ using System.Threading.Tasks;
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.Helpers;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings;
+using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.AccumulateLbpParameters;
+using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.AccumulateLbpParameters.View;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDrop;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDrop.View;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDropV2;
@@ -13,11 +15,15 @@ using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDropV2.P
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDropV2.Prize.Jackpot.View;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDropV2.Prize.PrizePool;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDropV2.View;
+using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.Lottery;
+using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.Lottery.View;
 using Com.Torsatra.ServiceManager.Reports.Common;
 using Com.Torsatra.ServiceManager.Reports.Common.GUI;
 using Com.Torsatra.ServiceManager.UIComponents.WPF.Validation;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.View;
 using Com.Torsatra.ServiceManager.ReportsBase;
+
+using DevExpress.Mvvm;
 
 using Xunit;
 
@@ -220,6 +226,73 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
         }
 
         [Fact]
+        public async Task C11_C12_ALotteryIsSavedWithItsTicketsDrawDayAndAZeroPointsTableOverTheCombinations()
+        {
+            var server = await ContestsSession.Login();
+            var logic = new TestContestSettingActionLogic(server);
+            await logic.Create();
+            var name = "Lottery " + Guid.NewGuid().ToString("N");
+            logic.ViewModel.LocalizedContentViewModel.SelectedLocalizedContent.Name = name;
+            logic.ViewModel.ContestTypeViewModel.SelectedKey = ContestType.Lottery;
+            var lottery = Assert.IsType<LotteryViewModel>(logic.ViewModel.ParametersViewModel);
+            Assert.Equal((0.01m, true, "AA"), (lottery.MinRake, lottery.ShouldBeTrusted, lottery.TicketNumberPrefix));
+
+            lottery.TicketNumberPrefix = "A";
+            lottery.MinRake = 0m;
+            Assert.True(lottery.HasErrors);
+            lottery.TicketNumberPrefix = "LT";
+            lottery.MinRake = 0.5m;
+            lottery.NearestWeekDay = lottery.WeekDays.Last().Key;
+            Assert.True(await logic.Save());
+
+            var stored = Assert.IsType<LotteryContestSettingParameters>((await Stored(server, (await FindByName(server, name)).Guid)).ContestSettingParameters);
+            Assert.Equal(("LT", 0.5m, lottery.WeekDays.Last().Key), (stored.TicketNumberPrefix, stored.MinRake, stored.DayOfTheWeekToDraw));
+            // C12: the points table starts with every combination at zero points, each row linked to the next.
+            Assert.Equal(9, stored.PointsTable.Count);
+            Assert.Equal("combination-pair", stored.PointsTable[0].CombinationId.Value);
+            Assert.Equal(new int?[] { 1, 2, 3, 4, 5, 6, 7, 8, null }, stored.PointsTable.Select(row => row.NextRowIndex));
+            Assert.All(stored.PointsTable, row => Assert.Equal(0, row.Points));
+            Assert.Equal(new[] { 1m }, stored.PointsMultipliers.SelectMany(m => m.Values.Select(v => v.Value)).Distinct());
+        }
+
+        [Fact]
+        public async Task C19_AHighCombinationLeaderboardIsSavedWithTheRewardsTableOfItsGameType()
+        {
+            var server = await ContestsSession.Login();
+            var logic = new TestContestSettingActionLogic(server);
+            await logic.Create();
+            var name = "HCL " + Guid.NewGuid().ToString("N");
+            logic.ViewModel.LocalizedContentViewModel.SelectedLocalizedContent.Name = name;
+            logic.ViewModel.ContestTypeViewModel.SelectedKey = ContestType.Hcl;
+            var hcl = Assert.IsType<HighCombinationViewModel>(logic.ViewModel.ParametersViewModel);
+            Assert.Equal(new[] { "Texas Hold'em", "Omaha" }, hcl.GameTypes.Select(type => type.Value));
+            Assert.Equal("game-names-texas-holdem", hcl.SelectedGameType.Value);
+            hcl.ChangeGameTypeCommand.Execute(null);
+            Assert.True(hcl.MustIncludeCardsVisible);
+            hcl.DifferRewardByTableStakes = false;
+            Assert.True(await logic.Save());
+
+            var stored = Assert.IsType<HighHandAccumulateLbpContestSettingParameters>((await Stored(server, (await FindByName(server, name)).Guid)).ContestSettingParameters);
+            Assert.Equal("game-names-texas-holdem", stored.GameType.Value);
+            // Default rewards score by position; the best combination cannot lose outside Teen Patti.
+            Assert.Equal(new[] { "combination-four-of-a-kind", "combination-straight-flush", "combination-royal-flush" }, stored.CombinationsAndRewards.Select(row => row.CombinationId.Value));
+            Assert.Equal(new int?[] { 1, 2, null }, stored.CombinationsAndRewards.Select(row => row.PointsForLoss));
+            Assert.Equal(new int?[] { 1, 2, 3 }, stored.CombinationsAndRewards.Select(row => row.PointsForWin));
+            Assert.Empty(stored.PointsMultipliers);
+
+            // The rewards form edits copies and hands them back by message only on save.
+            IMessenger messenger = new Messenger();
+            CombinationsAndRewardsChangedMessage sent = null;
+            messenger.Register<CombinationsAndRewardsChangedMessage>(this, message => sent = message);
+            var table = new CombinationsAndRewardsTableViewModel(messenger);
+            table.Init(stored.CombinationsAndRewards, new System.Collections.Generic.Dictionary<BLBaseGUID, string> { [stored.GameType] = "x" }, stored.GameType);
+            table.Rows[0].PointsForWin = 10;
+            Assert.Equal((1, (CombinationsAndRewardsChangedMessage)null, "combination-royal-flush"), (stored.CombinationsAndRewards[0].PointsForWin, sent, table.GetCombinationName(table.Rows[2])));
+            table.Save();
+            Assert.Equal(10, sent.CombinationsAndRewardsTableRows[0].PointsForWin);
+        }
+
+        [Fact]
         public async Task C9_JackpotSettingsDialogKeepsTheFeeWithinThePartOfPotAndTheMaximum()
         {
             var server = await ContestsSession.Login();
@@ -253,13 +326,23 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
         }
 
         [Fact]
-        public async Task AStoredCashDropV2SettingIsRefusedForItsParametersHaveNoConverterHere()
+        public async Task C8_C10_AStoredCashDropV2SettingOpensAndItsChangedDropCountIsSavedAndTold()
         {
             var server = await ContestsSession.Login();
+            var id = ContestsSession.Guid("contest-setting-weekly-drop");
+            var logic = new TestContestSettingActionLogic(server);
+            await logic.Edit(id, ContestType.CashDropV2, ContestSchedulePeriod.Weekly);
+            var cashDrop = Assert.IsType<CashDropV2ViewModel>(logic.ViewModel.ParametersViewModel);
+            Assert.Equal((CashDropPrizeType.PrizePool, false, 500m), (cashDrop.SelectedPrizeType, cashDrop.PrizePoolViewModel.IsDifferByStakes, cashDrop.PrizePoolViewModel.Amount));
 
-            var failure = await new ContestSettingRepository(server).GetContestSetting(ContestsSession.Guid("contest-setting-weekly-drop")).ContinueWith(task => task.Exception);
+            cashDrop.PrizeDropsNumber = 12;
+            // C10: a changed number of drops is what the editor tells of after the save.
+            Assert.True(cashDrop.IsPrizeDropNumberChanged);
+            Assert.True(await logic.Save());
 
-            Assert.IsType<ArgumentOutOfRangeException>(failure.InnerException);
+            var stored = (CashDropV2ContestSettingParameters)(await Stored(server, id)).ContestSettingParameters;
+            Assert.Equal(12, stored.PrizeDropsNumber);
+            Assert.Equal(500m, Assert.IsType<CashDropPrizePoolPrize>(stored.PrizeSettings).PrizePool.Value);
         }
 
         private static async Task<ContestSettingsReport> FindByName(IServer server, string name)

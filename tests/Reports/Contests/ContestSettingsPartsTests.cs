@@ -14,7 +14,10 @@ using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.AccumulateLb
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.AccumulateLbpParameters.Transport;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDrop;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDrop.Transport;
+using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDropV2;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDropV2.Prize;
+using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDropV2.Prize.Bonus;
+using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDropV2.Transport;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDropV2.Prize.Jackpot;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDropV2.Prize.Jackpot.Transport;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDropV2.Prize.PrizePool;
@@ -341,6 +344,17 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
             Assert.Equal(250m, poolBack.PrizePool.Value);
             Assert.Equal("wallet-usd", poolBack.PrizePool.WalletId.Value);
             Assert.Empty(poolBack.Multipliers);
+
+            var bonus = new CashDropBonusByStakesPrize();
+            var tab = new CashDropBonusTab { WalletId = ContestsSession.Guid("wallet-eur") };
+            tab.SetRows(new[] { new CashDropBonusTabRow { Threshold = 2m, MaxPrizes = 3 } });
+            bonus.SetTabs(new[] { tab });
+            var constants = SessionDataCache.Instance[server].Constants;
+            var bonusTransport = new CashDropV2ContestSettingParameters { PrizeDropsNumber = 2, PrizeSettings = bonus }.ConvertToTransport(constants);
+            var bonusBack = Assert.IsType<CashDropBonusByStakesPrize>(bonusTransport.Create(server).PrizeSettings);
+            Assert.Equal("cash-drop-prize-bonuses-differ-by-stakes", bonusTransport.prizeSettings.prizeTypes.value);
+            var row = bonusBack.Tabs.Single().Rows.Single();
+            Assert.Equal(("wallet-eur", 2m, (int?)3), (bonusBack.Tabs.Single().WalletId.Value, row.Threshold, row.MaxPrizes));
         }
 
         [Fact]

@@ -3,8 +3,12 @@ using System.Linq;
 using System.Threading.Tasks;
 
 using Com.Torsatra.ServiceManager.BaseUI;
+using Com.Torsatra.ServiceManager.CommManagers;
+using Com.Torsatra.ServiceManager.Reports.Common;
 using Com.Torsatra.ServiceManager.Reports.Reports.Global.Cashier.Settings.PaymentSystemSettings;
+using Com.Torsatra.ServiceManager.Reports.Reports.Global.Cashier.Settings.PaymentSystemSettings.View;
 using Com.Torsatra.ServiceManager.ReportsBase;
+using Com.Torsatra.ServiceManager.Stubs.Server;
 
 using Xunit;
 
@@ -47,6 +51,68 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
             ((BLPaymentSystemSettingsFilter)explorer.CurrentFilter).PaymentSystemName = "WIRE";
             await explorer.LoadReport();
             Assert.Equal("Bank wire", ((BLPaymentSystemSettingsRow)Assert.Single(explorer.Rows)).PaymentSystemName);
+        }
+
+        [Fact]
+        public async Task PaymentSystemEditorLoadsTheSettingsAndSavesThemIntoTheList()
+        {
+            // A server of its own, as the save changes the list the other test reads.
+            await GlobalSession.Login();
+            ServerManager.Instance.SetChannel("http://global-payments.test/", new GameServer());
+            var server = await ServerManager.Instance.Login("http://global-payments.test/", "admin", "admin");
+            await SessionDataCache.Instance.Load(server);
+            var explorer = await GlobalSession.Open(server, GlobalSession.Node(ServerExplorer.NAME, "Cashier", "Payment systems"));
+            Assert.Equal(typeof(EditPaymentSystemSettingsAction), GlobalSession.Node(ServerExplorer.NAME, "Cashier", "Payment systems").DefaultActionType);
+            var cards = explorer.Rows.Cast<BLPaymentSystemSettingsRow>().Single(row => row.PaymentSystemTypeName == "Card");
+
+            var viewModel = new EditPaymentSystemSettingsActionLogic(cards.Guid, server).CreateViewModel(out var bean);
+            var loaded = new TaskCompletionSource<bool>();
+            bean.OnLoadCompleted += ok => loaded.TrySetResult(ok);
+            bean.Load();
+            Assert.True(await loaded.Task);
+            Assert.Equal("Card", viewModel.TypeName);
+            Assert.Equal(new[] { "USD", "EUR" }, viewModel.EnabledCurrencyCodes.Select(code => code.Code));
+            // No licensed feature: no deposit limits, no e-mail notifications.
+            Assert.False(viewModel.DepositLimitsVisible);
+            Assert.False(viewModel.EmailNotificationsEnabled);
+            Assert.True(viewModel.PaymentMeansLimitsEnabled);
+            Assert.False(viewModel.LimitMaximumPaymentMeans);
+            // The default face comes first; the others show its values as their defaults, and
+            // follow its changes.
+            var defaultFace = viewModel.FaceSettingsViewModel;
+            Assert.True(defaultFace.IsDefault);
+            var demo = viewModel.FaceSettingsViewModelList.Single(face => face.Face == "demo");
+            Assert.Equal("M-100", demo.PropertyViewModelList.Single(p => p.Name == "merchantId").DefaultValue);
+            Assert.IsType<ComboBoxPropertyViewModel>(demo.PropertyViewModelList.Single(p => p.Name == "mode"));
+            defaultFace.PropertyViewModelList.Single(p => p.Name == "merchantId").Value = "M-101";
+            Assert.Equal("M-101", demo.PropertyViewModelList.Single(p => p.Name == "merchantId").DefaultValue);
+
+            // A zero maximum is an error only while the limit is on.
+            viewModel.LimitMaximumPaymentMeans = true;
+            Assert.NotEmpty(viewModel.GetErrors(nameof(viewModel.MaximumPaymentMeans)).Cast<object>());
+            viewModel.MaximumPaymentMeans = 3;
+            viewModel.LimitMaximumPaymentMeans = false;
+            Assert.Empty(viewModel.GetErrors(nameof(viewModel.MaximumPaymentMeans)).Cast<object>());
+
+            viewModel.Name = "Cards " + System.Guid.NewGuid().ToString("N");
+            Assert.True(viewModel.CustomName);
+            viewModel.EnabledCurrencyCodes = viewModel.AvailableCurrencyCodes.Where(code => code.Code != "USD").ToList();
+            demo.IsCashoutsEnabled = false;
+            var saved = new TaskCompletionSource<bool>();
+            viewModel.Saved += ok => saved.TrySetResult(ok);
+            viewModel.SaveCommand.Execute(null);
+            Assert.True(await saved.Task);
+
+            await explorer.LoadReport();
+            var row = explorer.Rows.Cast<BLPaymentSystemSettingsRow>().Single(r => r.PaymentSystemTypeName == "Card");
+            Assert.Equal(viewModel.Name, row.PaymentSystemName);
+            Assert.Equal("EUR, GBP", Text("Currencies", row));
+            Assert.Equal("Disabled", Text("Cashouts", row));
+            string Text(string property, BLPaymentSystemSettingsRow r)
+            {
+                var descriptor = ReflectionManager.GetPropertiesDescriptor(typeof(BLPaymentSystemSettingsRow), new[] { server });
+                return (string)descriptor.GetPropertyDescriptor(property).ValueFormatter.Format(typeof(BLPaymentSystemSettingsRow).GetProperty(property).GetValue(r), r);
+            }
         }
     }
 }

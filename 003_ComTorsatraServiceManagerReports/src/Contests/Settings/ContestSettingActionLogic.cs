@@ -9,10 +9,12 @@ using Com.Torsatra.ServiceManager.Reports.Common.GUI;
 using Com.Torsatra.ServiceManager.Reports.Reports.Common.CurrencyFilter;
 using Com.Torsatra.ServiceManager.Reports.Reports.Common.CurrencyFilter.View;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDrop.View;
+using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.AccumulateLbpParameters.View;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDropV2;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDropV2.Prize.Jackpot.View;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDropV2.Prize.PrizePool.View;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDropV2.View;
+using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.Lottery.View;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.UacFilters;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.View;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.View.Parameters;
@@ -36,6 +38,11 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings
         /// The server's dictionary of the final prizes' paytable templates.
         /// </summary>
         public const string PAYTABLE_TEMPLATES_DICTIONARY = "DYID_CONTEST_PAYTABLE_TEMPLATES";
+
+        /// <summary>
+        /// The server's dictionary of the poker combinations a lottery points table lists.
+        /// </summary>
+        public const string LOTTERY_POKER_COMBINATIONS_DICTIONARY = "DYID_LOTTERY_POKER_COMBINATIONS";
 
         private readonly IServer server;
         private readonly ILinksManager linksManager;
@@ -143,9 +150,17 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings
                     {
                         [ContestType.CashDrop] = "Cash Drop",
                         [ContestType.CashDropV2] = "Cash Drop V2"
+                    },
+                    ["Lottery"] = new Dictionary<ContestType, string>
+                    {
+                        [ContestType.Lottery] = "Lottery"
+                    },
+                    ["Leaderboards"] = new Dictionary<ContestType, string>
+                    {
+                        [ContestType.Hcl] = "High Combination Leaderboard"
                     }
                 },
-                ContestEditorConfig = new ContestEditorConfig(new Dictionary<BLBaseGUID, AccumulateLbpParameters.HclGameTypeConfig>()),
+                ContestEditorConfig = new ContestEditorConfig(await repository.GetHclGameTypeConfigs()),
                 ContestStatusesDictionary = new Dictionary<ContestSettingStatus, string>
                 {
                     [ContestSettingStatus.Enabled] = "Enabled",
@@ -165,6 +180,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings
                 FormatProvider = sessionData.ServerFormatProvider,
                 WalletFormatProvider = sessionData.ServerFormatProvider,
                 PaytableTemplates = sessionData.Dictionaries.GetDictionary(PAYTABLE_TEMPLATES_DICTIONARY).ToDictionary(item => item.Key, item => item.Value),
+                LotteryPokerCombination = sessionData.Dictionaries.GetDictionary(LOTTERY_POKER_COMBINATIONS_DICTIONARY).ToDictionary(item => item.Key, item => item.Value),
                 WebDocPageUrl = context.WebDocPageUrl
             };
             contestBean.Save = Save;
@@ -188,7 +204,9 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings
             {
                 [ContestType.CashDrop] = new CashDropViewModel(currency, CreateRulesViewModel(), new GamesFilterViewModel(CreateRulesViewModel()), playersFilter, context),
                 [ContestType.CashDropV2] = new CashDropV2ViewModel(new CashDropJackpotViewModel(context), new CashDropPrizePoolViewModel(context),
-                    new GamesFilterViewModel(CreateRulesViewModel()), playersFilter)
+                    new GamesFilterViewModel(CreateRulesViewModel()), playersFilter),
+                [ContestType.Lottery] = new LotteryViewModel(new TablesFilterViewModel(CreateRulesViewModel()), playersFilter, context),
+                [ContestType.Hcl] = new HighCombinationViewModel(new TablesFilterViewModel(CreateRulesViewModel()), playersFilter, messenger, context)
             };
 
             var faces = new GroupedMultiSelectViewModel<string>();

@@ -80,6 +80,11 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings
         /// The paytable templates of the final prizes by id with their names; filled once
         /// OnPaytableTemplatesLoaded is raised.
         /// </summary>
+        /// <summary>
+        /// The poker combinations a lottery points table lists, by id.
+        /// </summary>
+        public IReadOnlyDictionary<BLBaseGUID, string> LotteryPokerCombination { get; set; }
+
         public IReadOnlyDictionary<BLBaseGUID, string> PaytableTemplates { get; set; }
 
         public WebDocPageUrl WebDocPageUrl { get; set; }

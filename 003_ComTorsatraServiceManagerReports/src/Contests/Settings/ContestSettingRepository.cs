@@ -1,9 +1,11 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.CommManagers;
 using Com.Torsatra.ServiceManager.Reports.Common;
 using Com.Torsatra.ServiceManager.Reports.Reports.Common;
+using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.AccumulateLbpParameters;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.Transport;
 using Com.Torsatra.ServiceManager.TransportLayer;
 
@@ -28,6 +30,24 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings
             return result.IsLoaded
                 ? new CallResult<ContestSetting>(result.Objects.Cast<TContestSetting>().Single().Create(server))
                 : CallResult<ContestSetting>.Empty;
+        }
+
+        /// <summary>
+        /// The game types of the high combination contests with their combinations, by game type;
+        /// none when the server refuses.
+        /// </summary>
+        public async Task<IReadOnlyDictionary<BLBaseGUID, HclGameTypeConfig>> GetHclGameTypeConfigs()
+        {
+            var result = await SimplifiedServiceCall.AsyncCallTask(MethodIdCM.GET_HCL_GAME_TYPE_CONFIGS, server, new object[0]);
+            return result.IsLoaded
+                ? result.Objects.Cast<THclGameTypeConfig>().ToDictionary(
+                    config => config.gameType.GetBaseGUID(),
+                    config => new HclGameTypeConfig(
+                        config.gameType.GetBaseGUID(),
+                        config.gameTypeName,
+                        (config.combinations ?? new TEntityItem[0]).ToDictionary(item => item.guid.GetBaseGUID(), item => item.name),
+                        config.showBothPocketCardsFlag))
+                : new Dictionary<BLBaseGUID, HclGameTypeConfig>();
         }
 
         /// <summary>

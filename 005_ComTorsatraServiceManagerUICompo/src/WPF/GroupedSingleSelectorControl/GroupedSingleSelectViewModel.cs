@@ -58,7 +58,7 @@ namespace Com.Torsatra.ServiceManager.UIComponents.WPF.GroupedSingleSelectorCont
         /// Fills the groups with items made by createItem; the choice is cleared.
         /// </summary>
         public void Init(IReadOnlyDictionary<string, IReadOnlyList<T>> items, Func<T, TreeItemViewModel<T>> createItem) {
-            SelectedItem = null;
+            ClearSelection();
             Groups = items.Select(group => new TreeItemViewModel<T>(group.Key, group.Value.Select(createItem).ToList())).ToList();
         }
 
@@ -67,8 +67,19 @@ namespace Com.Torsatra.ServiceManager.UIComponents.WPF.GroupedSingleSelectorCont
         /// cleared.
         /// </summary>
         public void Init(IReadOnlyDictionary<string, IReadOnlyDictionary<T, string>> items) {
-            SelectedItem = null;
+            ClearSelection();
             Groups = items.Select(group => new TreeItemViewModel<T>(group.Key, group.Value.Select(item => new TreeItemViewModel<T>(item.Key, item.Value)).ToList())).ToList();
+        }
+
+        /// <summary>
+        /// Clears the choice without raising SelectedItemChanged: the handlers take a chosen key.
+        /// </summary>
+        private void ClearSelection() {
+            if (selectedItem != null) {
+                selectedItem = null;
+                OnPropertyChanged(nameof(SelectedItem));
+                OnPropertyChanged(nameof(SelectedKey));
+            }
         }
 
         /// <summary>

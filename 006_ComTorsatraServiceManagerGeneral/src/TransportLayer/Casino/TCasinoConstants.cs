@@ -85,5 +85,7 @@ namespace Com.Torsatra.ServiceManager.TransportLayer
     public class TClubGameTypes : TBaseTransportObject
     {
         public TGuid texasHoldem;
+
+        public TGuid teenPatti;
     }
 }

@@ -10,4 +10,12 @@ namespace Com.Torsatra.ServiceManager.TransportLayer
     {
         public TGuid rakeStructureId;
     }
+
+    /// <summary>
+    /// The filter of the private tables settings list; it has no conditions of its own.
+    /// </summary>
+    [Serializable]
+    public class TPokerPrivateTablesSettingFilter : TBaseFilter
+    {
+    }
 }

@@ -59,6 +59,50 @@ namespace Com.Torsatra.ServiceManager.TransportLayer
     }
 
     /// <summary>
+    /// A bonus prize for all stakes: one bonus setting, paid at most maxPrizes times.
+    /// </summary>
+    [Serializable]
+    public class TCashDropBonusesPrizes : TAbstractCashDropPrizes
+    {
+        public int? maxPrizes;
+
+        public TBaseBonusSetting prize;
+    }
+
+    /// <summary>
+    /// Bonus prizes that differ by stakes: a tab of threshold rows per wallet.
+    /// </summary>
+    [Serializable]
+    public class TCashDropBonusesDifferByStakesPrizes : TAbstractCashDropPrizes
+    {
+        public TCashDropBonusTab[] tabs;
+    }
+
+    /// <summary>
+    /// The bonus rows of one wallet.
+    /// </summary>
+    [Serializable]
+    public class TCashDropBonusTab : TBaseTransportObject
+    {
+        public TGuid walletId;
+
+        public TCashDropBonusTabRow[] rows;
+    }
+
+    /// <summary>
+    /// One bonus row: the stake threshold, the bonus setting and the optional maximum of prizes.
+    /// </summary>
+    [Serializable]
+    public class TCashDropBonusTabRow : TBaseTransportObject
+    {
+        public TDecimal threshold;
+
+        public TBaseBonusSetting prize;
+
+        public int? maxPrizes;
+    }
+
+    /// <summary>
     /// A cash drop prize shown in the contest paytable list: its kind, amount and whether a jackpot
     /// is running.
     /// </summary>

@@ -32,4 +32,84 @@ namespace Com.Torsatra.ServiceManager.TransportLayer
     {
         public string paymentSystemName;
     }
+
+    /// <summary>
+    /// One payment system's settings as the server keeps them: name, logo, state, what it
+    /// supports, its currencies, its per-face settings and its payment means limits.
+    /// </summary>
+    [Serializable]
+    public class TPaymentSystemSettings : TIdentifiableTransportObject
+    {
+        public string paymentSystemName;
+
+        public string paymentSystemTypeName;
+
+        public TFileStorageItem logo;
+
+        public bool enabled;
+
+        public bool depositsAreSupported;
+
+        public bool withdrawalsAreSupported;
+
+        public TPaymentSystemFaceSettings[] faceSettings;
+
+        public string[] availableCurrencies;
+
+        public string[] enabledCurrencies;
+
+        public bool cashoutRequiresDeposit;
+
+        public TPaymentMeansLimits paymentMeansLimits;
+
+        public TGuid[] templatesInfos;
+
+        public bool failedDepositEmailTemplatesAreSupported;
+    }
+
+    /// <summary>
+    /// A payment system's settings for one face (the default face has no name).
+    /// </summary>
+    [Serializable]
+    public class TPaymentSystemFaceSettings : TBaseTransportObject
+    {
+        public string face;
+
+        public bool isDefault;
+
+        public bool depositsEnabled;
+
+        public bool cashoutsEnabled;
+
+        public TPaymentSystemProperty[] properties;
+    }
+
+    /// <summary>
+    /// One named setting of a payment system: its value, the values it may take (none: free text)
+    /// and whether it is a text of several lines.
+    /// </summary>
+    [Serializable]
+    public class TPaymentSystemProperty : TBaseTransportObject
+    {
+        public string name;
+
+        public string value;
+
+        public string[] items;
+
+        public bool multiline;
+    }
+
+    /// <summary>
+    /// The limits on the payment means a player may keep; 0 for maxPaymentMeansPerPlayer: no limit.
+    /// </summary>
+    [Serializable]
+    public class TPaymentMeansLimits : TBaseTransportObject
+    {
+        public bool forbidToModifyPaymentMeans;
+
+        public bool forbidDuplicatedPaymentMeans;
+
+        public long maxPaymentMeansPerPlayer;
+    }
 }

@@ -5,6 +5,27 @@ using DevExpress.Utils;
 namespace DevExpress.XtraTab
 {
     /// <summary>
+    /// The tab control that holds XtraTabPages; the designer brackets its set-up with
+    /// BeginInit/EndInit.
+    /// </summary>
+    public class XtraTabControl : TabControl, System.ComponentModel.ISupportInitialize
+    {
+        /// <summary>
+        /// Starts the designer's set-up (nothing to defer here).
+        /// </summary>
+        public void BeginInit()
+        {
+        }
+
+        /// <summary>
+        /// Ends the designer's set-up.
+        /// </summary>
+        public void EndInit()
+        {
+        }
+    }
+
+    /// <summary>
     /// A tab page whose header appearance can be set.
     /// </summary>
     public class XtraTabPage : TabPage

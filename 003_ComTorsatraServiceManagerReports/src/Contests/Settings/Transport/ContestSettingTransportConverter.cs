@@ -8,6 +8,10 @@ using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.AccumulateLb
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.AccumulateLbpParameters.Transport;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDrop;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDrop.Transport;
+using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDropV2;
+using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDropV2.Transport;
+using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.Lottery;
+using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.Lottery.Transport;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.PokerHighHandBonusParameters;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.PokerHighHandBonusParameters.Transport;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.TournamentsLbpTable;
@@ -98,6 +102,10 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.Transpor
                     return null;
                 case TCashDropParameters cashDrop:
                     return cashDrop.Create(server);
+                case TCashDropV2Parameters cashDropV2:
+                    return cashDropV2.Create(server);
+                case TLotteryParameters lottery:
+                    return lottery.Create();
                 case TTltParameters tlt:
                     return tlt.Create(server);
                 case THclParameters hcl:
@@ -115,6 +123,10 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.Transpor
             {
                 case CashDropContestSettingParameters cashDrop:
                     return cashDrop.CreateTransport(constants);
+                case CashDropV2ContestSettingParameters cashDropV2:
+                    return cashDropV2.ConvertToTransport(constants);
+                case LotteryContestSettingParameters lottery:
+                    return lottery.CreateTransport();
                 case TournamentLbpTableContestSettingParameters tlt:
                     return tlt.CreateTransport();
                 case HighHandAccumulateLbpContestSettingParameters hcl:

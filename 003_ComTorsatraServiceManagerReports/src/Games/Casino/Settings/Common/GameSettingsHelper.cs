@@ -6,8 +6,6 @@ using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.Reports.Base;
 using Com.Torsatra.ServiceManager.Reports.Common;
 using Com.Torsatra.ServiceManager.Reports.Common.Games;
-using Com.Torsatra.ServiceManager.Reports.Common.Operation;
-using Com.Torsatra.ServiceManager.Reports.Common.Wallets;
 using Com.Torsatra.ServiceManager.Reports.Properties;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Games.JackpotInfo;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Games.JackpotInfo.Casino;
@@ -16,7 +14,6 @@ using System.Windows.Forms;
 using Com.Torsatra.ServiceManager.General;
 using Com.Torsatra.ServiceManager.Helpers;
 using Com.Torsatra.ServiceManager.Utils;
-using Com.Torsatra.ServiceManager.Reports.Common.ApplicationCommon;
 using ErrorEventHandler = Com.Torsatra.ServiceManager.UIComponents.UserGUI.ErrorEventHandler;
 
 namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Common {

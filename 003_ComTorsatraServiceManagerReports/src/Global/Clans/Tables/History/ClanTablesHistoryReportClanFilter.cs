@@ -4,6 +4,7 @@ using Com.Torsatra.ServiceManager.Reports.Base;
 using Com.Torsatra.ServiceManager.Reports.Common;
 using Com.Torsatra.ServiceManager.Reports.Registrators;
 using Com.Torsatra.ServiceManager.TransportLayer;
+using System;
 using System.Runtime.Serialization;
 
 namespace Com.Torsatra.ServiceManager.Reports.Reports.Global.Clans.Tables.History;

@@ -1,0 +1,135 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Com.Torsatra.ServiceManager.BizLogic;
+using Com.Torsatra.ServiceManager.CommManagers;
+using Com.Torsatra.ServiceManager.Helpers;
+using Com.Torsatra.ServiceManager.Reports.Common;
+using Com.Torsatra.ServiceManager.Reports.Common.ServerConstants;
+using Com.Torsatra.ServiceManager.Reports.Registrators;
+using Com.Torsatra.ServiceManager.Reports.Reports.Global.Tools.Templates.TemplatesList;
+
+namespace Com.Torsatra.ServiceManager.Reports.Reports.Global.Cashier.Settings.PaymentSystemSettings
+{
+    /// <summary>
+    /// What the payment system editor works on: the settings of one payment system, loaded and
+    /// saved through the server, with the server's licensed features and lookups. Load and save
+    /// report their outcome through OnLoadCompleted and OnSaveCompleted.
+    /// </summary>
+    internal class PaymentSystemSettingsBean
+    {
+        private readonly BLBaseGUID paymentSystemId;
+
+        private readonly IServer server;
+
+        public PaymentSystemSettingsBean(BLBaseGUID paymentSystemId, IServer server)
+        {
+            this.paymentSystemId = paymentSystemId;
+            this.server = server;
+            var features = new FeaturesService(server);
+            AvailableFeatures = Enum.GetValues(typeof(FeatureKeys)).Cast<FeatureKeys>().Where(features.HasFeature).ToList();
+            WebDocPageUrl = new WebDocPageUrl(server.Url);
+            EmailTemplateTypes = SessionDataCache.Instance[server].Constants.EmailTemplateTypes;
+        }
+
+        public BLPaymentSystemSettings Settings { get; private set; }
+
+        /// <summary>
+        /// The features the server licenses.
+        /// </summary>
+        public IReadOnlyCollection<FeatureKeys> AvailableFeatures { get; }
+
+        public WebDocPageUrl WebDocPageUrl { get; }
+
+        public BLEmailTemplateTypes EmailTemplateTypes { get; }
+
+        /// <summary>
+        /// The template choice of each e-mail template type the payment system sends, built at the
+        /// load.
+        /// </summary>
+        public IDictionary<BLBaseGUID, MessageTemplatesViewModel> MessageTemplatesViewModels { get; } = new Dictionary<BLBaseGUID, MessageTemplatesViewModel>();
+
+        /// <summary>
+        /// The kinds of transaction a fee applies to.
+        /// </summary>
+        public PaymentTransactionOperations TransactionOperations { get; } = new PaymentTransactionOperations();
+
+        /// <summary>
+        /// The cashout limits of the payment system (GL3; its editor is not written yet).
+        /// </summary>
+        public CashoutLimitsService CashoutLimitsService { get; } = new CashoutLimitsService();
+
+        public Action<bool> OnLoadCompleted { get; set; }
+
+        public Action<bool> OnSaveCompleted { get; set; }
+
+        /// <summary>
+        /// Reads the settings from the server; OnLoadCompleted tells whether they came.
+        /// </summary>
+        public void Load()
+        {
+            SimplifiedServiceCall.AsyncCall(MethodIdCM.GET_PAYMENT_SYSTEM_SETTINGS, server, new object[] { TLConverter.PrepareGuid(paymentSystemId) },
+                                            typeof(BLPaymentSystemSettings), (sender, eventArgs) =>
+                                            {
+                                                var isLoaded = eventArgs.IsLoaded && eventArgs.Objects.Count > 0;
+                                                if (isLoaded)
+                                                {
+                                                    Settings = (BLPaymentSystemSettings)eventArgs.Objects[0];
+                                                    foreach (var templateType in Settings.PaymentSystemTemplatesInfos)
+                                                    {
+                                                        MessageTemplatesViewModels[templateType] = new MessageTemplatesViewModel(new MessageTemplateNavigationService(server));
+                                                    }
+                                                }
+
+                                                OnLoadCompleted?.Invoke(isLoaded);
+                                            });
+        }
+
+        /// <summary>
+        /// Sends the settings to the server; OnSaveCompleted tells whether it kept them, and the
+        /// changed list row goes to the open reports.
+        /// </summary>
+        public void Save()
+        {
+            SimplifiedServiceCall.AsyncCall(MethodIdCM.SAVE_PAYMENT_SYSTEM_SETTINGS, server, new object[] { Settings.ConvertToTransport() },
+                                            typeof(BLPaymentSystemSettingsRow), (sender, eventArgs) => OnSaveCompleted?.Invoke(eventArgs.IsLoaded));
+        }
+
+        /// <summary>
+        /// Opens the fees taken from players for the operation (GL3; its editor is not written yet).
+        /// </summary>
+        public void ViewFeesFromPlayers(string operation)
+        {
+            throw new NotSupportedException("The " + operation.ToLowerInvariant() + " fees editor is not written yet.");
+        }
+
+        /// <summary>
+        /// Opens the deposit limits (GL3; its editor is not written yet).
+        /// </summary>
+        public void ViewDepositLimits()
+        {
+            throw new NotSupportedException("The deposit limits editor is not written yet.");
+        }
+    }
+
+    /// <summary>
+    /// The kinds of transaction a payment system's fee applies to.
+    /// </summary>
+    internal class PaymentTransactionOperations
+    {
+        public string Deposit => "Deposit";
+
+        public string Withdrawal => "Withdrawal";
+    }
+
+    /// <summary>
+    /// The cashout limits of a payment system (GL3; its editor is not written yet).
+    /// </summary>
+    internal class CashoutLimitsService
+    {
+        public void Edit()
+        {
+            throw new NotSupportedException("The cashout limits editor is not written yet.");
+        }
+    }
+}

@@ -1,0 +1,116 @@
+using System.Linq;
+using System.Threading.Tasks;
+
+using Com.Torsatra.ServiceManager.BaseUI;
+using Com.Torsatra.ServiceManager.BizLogic;
+using Com.Torsatra.ServiceManager.CommManagers;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.History.TablesHistory;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Settings.PrivateTables;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Settings.RakeStructure;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Settings.TableGroups;
+using Com.Torsatra.ServiceManager.ReportsBase;
+
+using Xunit;
+
+namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
+{
+    public class PokerTablesTests
+    {
+        /// <summary>
+        /// Sends the status call as the enable and disable actions do once the question is answered.
+        /// </summary>
+        private static Task<AsyncCallEventArgs> SetStatus(IServer server, bool active, params BLBaseGUID[] ids)
+        {
+            var args = new BLSetPokerTableGroupStatusArgs(active, false, ids);
+            return SimplifiedServiceCall.AsyncCallTask(MethodIdCM.SET_POKER_TABLE_GROUP_STATUS, server, args.CreateTransport(), typeof(PokerTableReport));
+        }
+
+        private static PokerTableReport Row(ServerExplorer explorer, string name)
+        {
+            return explorer.Rows.Cast<PokerTableReport>().Single(row => row.Name == name);
+        }
+
+        [Fact]
+        public async Task TableListShowsTableGroupsAndEnableDisableFollowTheirStatus()
+        {
+            var server = await ClubGamesSession.Login();
+            var node = ClubGamesSession.Node("Poker settings", "Poker tables");
+            var explorer = new ServerExplorer();
+            await explorer.OpenNode(server, node);
+            // Boost pools are not table groups.
+            Assert.Equal(new[] { "Hold'em 1/2", "Omaha 5/10" }, explorer.Rows.Cast<PokerTableReport>().Select(row => row.Name).OrderBy(n => n));
+            var holdem = Row(explorer, "Hold'em 1/2");
+            Assert.Equal("1/2", holdem.Stakes);
+            Assert.Equal("US Dollar", holdem.Wallet);
+
+            var enable = ActionManager.Instance.GetAction(typeof(EnablePokerTableGroup));
+            var disable = ActionManager.Instance.GetAction(typeof(DisablePokerTableGroup));
+            // One active row among the selected disables Enable; Disable needs every row active.
+            explorer.SetSelectedObjects(explorer.Rows);
+            Assert.Equal(ActionState.Disabled, enable.CheckActionState(new ActionArgs(explorer, false)));
+            Assert.Equal(ActionState.Disabled, disable.CheckActionState(new ActionArgs(explorer, false)));
+            explorer.SetSelectedObjects(new[] { holdem });
+            Assert.Equal(ActionState.Disabled, enable.CheckActionState(new ActionArgs(explorer, false)));
+            Assert.Equal(ActionState.Normal, disable.CheckActionState(new ActionArgs(explorer, false)));
+
+            var omaha = Row(explorer, "Omaha 5/10");
+            Assert.False((await SetStatus(server, true, omaha.Guid)).LogicErrors.Any());
+            ((PokerTableReportFilter)explorer.CurrentFilter).Active.Selected = true;
+            await explorer.LoadReport();
+            Assert.Equal(2, explorer.Rows.Count);
+            await SetStatus(server, false, omaha.Guid);
+            await explorer.LoadReport();
+            Assert.Equal("Hold'em 1/2", ((PokerTableReport)Assert.Single(explorer.Rows)).Name);
+
+            // An unknown id is refused and no group changes.
+            var refused = await SetStatus(server, false, holdem.Guid, new BLBaseGUID("no-such-group"));
+            Assert.Equal("NOT_FOUND", Assert.Single(refused.LogicErrors).ToString());
+            await explorer.LoadReport();
+            Assert.Single(explorer.Rows);
+        }
+
+        [Fact]
+        public async Task TableHistoryFiltersByStatusAndGameAndKnowsItsSettings()
+        {
+            var server = await ClubGamesSession.Login();
+            var explorer = new ServerExplorer();
+            await explorer.OpenNode(server, ClubGamesSession.Node("Poker history", "Poker table history"));
+            var filter = (PokerTableHistoryForServerReportFilter)explorer.CurrentFilter;
+            filter.DatePeriod = new BLDateTimeRange(null, null);
+            await explorer.LoadReport();
+            var rows = explorer.Rows.Cast<PokerTableGroupHistoryReport>().ToList();
+            Assert.Equal(3, rows.Count);
+            var holdem = rows.Single(row => row.Name == "Hold'em 1/2 #1");
+            Assert.Equal("Texas Hold'em", holdem.GameType);
+            Assert.Equal("US Dollar", holdem.MoneyType);
+            Assert.Equal("1/2", holdem.StakeAnte);
+            Assert.Equal("poker-table-group-holdem", holdem.SettingsId.Value);
+            Assert.True(holdem.IsTableSettingActive);
+            // A private table's settings are not a table group's.
+            Assert.True(rows.Single(row => row.Name == "Friends only").PrivateTable);
+
+            filter.Status = true;
+            await explorer.LoadReport();
+            Assert.Equal("Hold'em 1/2 #1", ((PokerTableGroupHistoryReport)Assert.Single(explorer.Rows)).Name);
+            filter.Status = null;
+            filter.GameType.Select(filter.GameType.Items.Keys.Where(key => filter.GameType.Items[key] == "Omaha"));
+            await explorer.LoadReport();
+            Assert.Equal("Omaha 5/10 #1", ((PokerTableGroupHistoryReport)Assert.Single(explorer.Rows)).Name);
+        }
+
+        [Fact]
+        public async Task PrivateTablesSettingOpensItsRakeStructureOnlyWhenLinked()
+        {
+            var server = await ClubGamesSession.Login();
+            var explorer = new ServerExplorer();
+            await explorer.OpenNode(server, ClubGamesSession.Node("Poker settings", "Private tables settings"));
+            var rows = explorer.Rows.Cast<BLPokerPrivateTablesSetting>().ToList();
+            var open = ActionManager.Instance.GetAction(typeof(OpenRakeStructureAction));
+
+            explorer.SetSelectedObjects(new[] { rows.Single(row => row.RakeStructureGuid != null) });
+            Assert.Equal(ActionState.Normal, open.CheckActionState(new ActionArgs(explorer, false)));
+            explorer.SetSelectedObjects(new[] { rows.Single(row => row.RakeStructureGuid == null) });
+            Assert.Equal(ActionState.Disabled, open.CheckActionState(new ActionArgs(explorer, false)));
+        }
+    }
+}
