@@ -40,6 +40,11 @@ namespace Com.Torsatra.ServiceManager.Reports.Base
         protected BLConstants Constants => SessionDataCache.Instance[Server].Constants;
 
         /// <summary>
+        /// The session data of the row's server.
+        /// </summary>
+        protected BLSessionData SessionData => SessionDataCache.Instance[Server];
+
+        /// <summary>
         /// The dictionaries of the row's server.
         /// </summary>
         protected ServerDictionaries ServerDictionaries => SessionDataCache.Instance[Server].Dictionaries;

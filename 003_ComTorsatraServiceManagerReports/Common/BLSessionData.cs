@@ -109,6 +109,15 @@ namespace Com.Torsatra.ServiceManager.Reports.Common
         }
 
         /// <summary>
+        /// The wallet types with the ids, by id, in the server's order; unknown ids are left out.
+        /// </summary>
+        public IReadOnlyDictionary<BLBaseGUID, BLWalletType> GetWalletTypes(IEnumerable<BLBaseGUID> walletIds)
+        {
+            var ids = new HashSet<BLBaseGUID>(walletIds);
+            return walletTypes.Values.Where(walletType => ids.Contains(walletType.Guid)).ToDictionary(walletType => walletType.Guid);
+        }
+
+        /// <summary>
         /// The wallet type with the id; an unknown id throws.
         /// </summary>
         public BLWalletType GetWalletType(BLBaseGUID walletId)

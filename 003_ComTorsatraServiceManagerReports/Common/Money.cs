@@ -47,6 +47,11 @@ namespace Com.Torsatra.ServiceManager.Reports.Common
         /// </summary>
         public BLBaseGUID Wallet => WalletId;
 
+        /// <summary>
+        /// The pocket of the wallet the amount is in. Money sent as TMoney names no pocket, so it is cash.
+        /// </summary>
+        public PocketType Pocket => PocketType.Cash;
+
         public IComparable MoneyType => WalletId?.Value;
 
         public bool IsZero => Value == 0m;

@@ -1,5 +1,7 @@
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.History.TablesHistory;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Settings.PrivateTables;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Settings.QuickSeats.Report;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Settings.QuickSeats.Report.ChangeStatus;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Settings.RakeStructure;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Settings.TableGroups;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Settings.Timeouts;
@@ -12,7 +14,8 @@ namespace Com.Torsatra.ServiceManager.Reports.Registrators
     /// Registers the club games area: in the Server Explorer the "Poker settings" folder, whose tree
     /// action opens the poker games settings (timeouts and delays), with the rake structure list
     /// (create, edit and view rake structures), the poker table list (enable and disable table
-    /// groups) and the private tables settings (open the linked rake structure); and the "Poker
+    /// groups), the private tables settings (open the linked rake structure) and the quick seat blocks
+    /// (activate, deactivate, delete); and the "Poker
     /// history" folder with the poker table history.
     /// </summary>
     internal static class ClubGamesRegistrator
@@ -36,6 +39,11 @@ namespace Com.Torsatra.ServiceManager.Reports.Registrators
             var privateTables = new BLReportNode("Private tables settings", typeof(BLPokerPrivateTablesSetting), typeof(BLPokerPrivateTablesSettingFilter));
             privateTables.RowActionTypes.Add(typeof(OpenRakeStructureAction));
             pokerSettings.Children.Add(privateTables);
+            var quickSeats = new BLReportNode("Quick seats", typeof(QuickSeatBlockReport), typeof(QuickSeatBlockReportFilter));
+            quickSeats.RowActionTypes.Add(typeof(ActivateQuickSeatAction));
+            quickSeats.RowActionTypes.Add(typeof(DeactivateQuickSeatAction));
+            quickSeats.RowActionTypes.Add(typeof(DeleteQuickSeatAction));
+            pokerSettings.Children.Add(quickSeats);
             ReportNodesManager.Instance.RegisterNode(ServerExplorer.NAME, pokerSettings);
 
             var pokerHistory = new BLReportNode("Poker history");

@@ -46,8 +46,9 @@ namespace Com.Torsatra.ServiceManager.Reports.Registrators
             };
             paymentSystems.RowActionTypes.Add(typeof(EditPaymentSystemSettingsAction));
             cashier.Children.Add(paymentSystems);
-            var promoCodes = new BLReportNode("Promotional codes", typeof(BLPromoCodeListItem), typeof(BLPromoCodeListFilter));
-            AddAll(promoCodes.RowActionTypes, typeof(ActivatePromotionalCodeAction), typeof(DeactivatePromotionalCodeAction));
+            var promoCodes = new BLReportNode("Promotional codes", typeof(BLPromoCodeListItem), typeof(BLPromoCodeListFilter)) { DefaultActionType = typeof(OpenPromotionalCodeAction) };
+            promoCodes.TreeActionTypes.Add(typeof(CreatePromotionalCodeAction));
+            AddAll(promoCodes.RowActionTypes, typeof(OpenPromotionalCodeAction), typeof(ActivatePromotionalCodeAction), typeof(DeactivatePromotionalCodeAction));
             cashier.Children.Add(promoCodes);
             ReportNodesManager.Instance.RegisterNode(ServerExplorer.NAME, cashier);
 
@@ -59,18 +60,26 @@ namespace Com.Torsatra.ServiceManager.Reports.Registrators
             ReportNodesManager.Instance.RegisterNode(PlayerExplorer.NAME, new BLReportNode("Awards", typeof(BLPlayerAwardForPlayer), typeof(BLPlayerAwardFilter)));
 
             // An affiliate's promotional codes, in the Affiliate Explorer.
-            var affiliatePromoCodes = new BLReportNode("Promotional codes", typeof(BLPromoCodeListItemForAffiliate), typeof(BLPromoCodeListFilter));
-            AddAll(affiliatePromoCodes.RowActionTypes, typeof(ActivateAffiliatePromotionalCodeAction), typeof(DeactivateAffiliatePromotionalCodeAction));
+            var affiliatePromoCodes = new BLReportNode("Promotional codes", typeof(BLPromoCodeListItemForAffiliate), typeof(BLPromoCodeListFilter))
+            {
+                DefaultActionType = typeof(OpenAffiliatePromotionalCodeAction)
+            };
+            AddAll(affiliatePromoCodes.RowActionTypes, typeof(OpenAffiliatePromotionalCodeAction), typeof(ActivateAffiliatePromotionalCodeAction),
+                   typeof(DeactivateAffiliatePromotionalCodeAction));
             ReportNodesManager.Instance.RegisterNode(AffiliateExplorer.NAME, affiliatePromoCodes);
 
             // The clan tables: server-wide in the "Clans" folder, and one clan's in the explorer a
-            // clan link opens.
+            // clan link opens; each row's settings open read-only.
             var clans = new BLReportNode("Clans");
-            clans.Children.Add(new BLReportNode("Tables history", typeof(ClanTablesHistoryReport), typeof(ClanTablesHistoryReportServerFilter)));
+            var tablesHistory = new BLReportNode("Tables history", typeof(ClanTablesHistoryReport), typeof(ClanTablesHistoryReportServerFilter));
+            tablesHistory.RowActionTypes.Add(typeof(ViewClanTableAction));
+            clans.Children.Add(tablesHistory);
             ReportNodesManager.Instance.RegisterNode(ServerExplorer.NAME, clans);
             ControllersManager.Instance.RegisterController(ClanExplorer.NAME, typeof(ClanExplorer));
             ActionManager.Instance.OpenExplorerAction.RegisterExplorer(typeof(InitiatorExplorerLink), ClanExplorer.NAME, link => ((ExplorerLink)link).Id);
-            ReportNodesManager.Instance.RegisterNode(ClanExplorer.NAME, new BLReportNode("Tables history", typeof(ClanTablesHistoryReport), typeof(ClanTablesHistoryReportClanFilter)));
+            var clanTablesHistory = new BLReportNode("Tables history", typeof(ClanTablesHistoryReport), typeof(ClanTablesHistoryReportClanFilter));
+            clanTablesHistory.RowActionTypes.Add(typeof(ViewClanTableAction));
+            ReportNodesManager.Instance.RegisterNode(ClanExplorer.NAME, clanTablesHistory);
 
             ControllersManager.Instance.RegisterController(MedalExplorer.NAME, typeof(MedalExplorer));
             ReportNodesManager.Instance.RegisterNode(MedalExplorer.NAME, new BLReportNode("Awarded players", typeof(BLPlayerAward), typeof(BLPlayerAwardFilter)));

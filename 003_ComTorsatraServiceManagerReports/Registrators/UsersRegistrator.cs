@@ -18,6 +18,7 @@ using Com.Torsatra.ServiceManager.Reports.Reports.Users.Webmaster.Common;
 using Com.Torsatra.ServiceManager.Reports.Reports.Users.Webmaster.PersonalInfo;
 using Com.Torsatra.ServiceManager.ReportsBase;
 using Com.Torsatra.ServiceManager.ReportsBase.Nodes;
+using Com.Torsatra.ServiceManager.Reports.Reports.Users.Webmaster.Cashier.PromotionalCodes;
 
 namespace Com.Torsatra.ServiceManager.Reports.Registrators
 {
@@ -95,6 +96,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Registrators
             ActionManager.Instance.OpenExplorerAction.RegisterExplorer(typeof(AffiliateExplorerLink), AffiliateExplorer.NAME, link => ((ExplorerLink)link).Id);
             var summary = new BLReportNode("Summary", typeof(BLWebmasterSummaryInfo), typeof(BLWebmasterSummaryInfoFilter));
             summary.RowActionTypes.Add(typeof(AffiliateRevenueAdjustmentAction));
+            summary.RowActionTypes.Add(typeof(CreatePromotionalCodeForAffiliateAction));
             ReportNodesManager.Instance.RegisterNode(AffiliateExplorer.NAME, summary);
             ReportNodesManager.Instance.RegisterNode(AffiliateExplorer.NAME, new BLReportNode("Personal data", typeof(BLWebmasterPersonal), typeof(BLWebmasterPersonalFilter)));
             ReportNodesManager.Instance.RegisterNode(AffiliateExplorer.NAME, new BLReportNode("Revenue adjustments", typeof(BLAccAffAdjustment), typeof(BLAccAffAdjustmentsFilter)));

@@ -45,6 +45,8 @@ namespace Com.Torsatra.ServiceManager.CommManagers
 
         public static readonly MethodId DELETE_NEWS = new MethodId(nameof(DELETE_NEWS));
 
+        public static readonly MethodId DELETE_QUICK_SEAT_BLOCK = new MethodId(nameof(DELETE_QUICK_SEAT_BLOCK));
+
         public static readonly MethodId DELETE_PSEUDONYMS = new MethodId(nameof(DELETE_PSEUDONYMS));
 
         public static readonly MethodId GET_ADVERTISEMENTS = new MethodId(nameof(GET_ADVERTISEMENTS));
@@ -114,6 +116,8 @@ namespace Com.Torsatra.ServiceManager.CommManagers
 
         public static readonly MethodId SET_PSEUDONYM = new MethodId(nameof(SET_PSEUDONYM));
 
+        public static readonly MethodId SET_QUICK_SEAT_BLOCKS_STATUS = new MethodId(nameof(SET_QUICK_SEAT_BLOCKS_STATUS));
+
         public static readonly MethodId SET_PSEUDONYMS_CONFIG = new MethodId(nameof(SET_PSEUDONYMS_CONFIG));
 
         public static readonly MethodId SET_REGISTRATION_SETTINGS = new MethodId(nameof(SET_REGISTRATION_SETTINGS));
@@ -154,6 +158,38 @@ namespace Com.Torsatra.ServiceManager.CommManagers
         /// </summary>
         public static readonly MethodId ACTIVATE_DEACTIVATE_PROMO_CODE = new MethodId(nameof(ACTIVATE_DEACTIVATE_PROMO_CODE));
         /// <summary>
+        /// A promotional code: its guid in, TPromoCode out.
+        /// </summary>
+        public static readonly MethodId GET_PROMO_CODE = new MethodId(nameof(GET_PROMO_CODE));
+        /// <summary>
+        /// Creates or updates a promotional code: TPromoCode in, its TPromoCodeListItem changed.
+        /// </summary>
+        public static readonly MethodId SAVE_PROMO_CODE = new MethodId(nameof(SAVE_PROMO_CODE));
+        /// <summary>
+        /// An affiliate's campaigns: his user type and guid in, TEntityItem out.
+        /// </summary>
+        public static readonly MethodId GET_USER_CAMPAIGNS = new MethodId(nameof(GET_USER_CAMPAIGNS));
+        /// <summary>
+        /// A promotional code's aliases as CSV: its guid and whether active and used ones are wanted in, the text out.
+        /// </summary>
+        public static readonly MethodId EXPORT_PROMO_CODE_ALIASES = new MethodId(nameof(EXPORT_PROMO_CODE_ALIASES));
+        /// <summary>
+        /// A promotional code's aliases: its guid in, TPromoCodeAlias out.
+        /// </summary>
+        public static readonly MethodId GET_PROMO_CODE_ALIASES = new MethodId(nameof(GET_PROMO_CODE_ALIASES));
+        /// <summary>
+        /// Adds aliases to a promotional code: its guid and the count in, the new TPromoCodeAlias out.
+        /// </summary>
+        public static readonly MethodId ADD_PROMO_CODE_ALIASES = new MethodId(nameof(ADD_PROMO_CODE_ALIASES));
+        /// <summary>
+        /// Deletes aliases of a promotional code: its guid and the aliases' guids in, the TPromoCodeAlias left out.
+        /// </summary>
+        public static readonly MethodId DELETE_PROMO_CODE_ALIASES = new MethodId(nameof(DELETE_PROMO_CODE_ALIASES));
+        /// <summary>
+        /// Finds users by a part of the login: the text in, TFoundUser out.
+        /// </summary>
+        public static readonly MethodId FIND_USERS = new MethodId(nameof(FIND_USERS));
+        /// <summary>
         /// A payment system's settings: its guid in, TPaymentSystemSettings out.
         /// </summary>
         public static readonly MethodId GET_PAYMENT_SYSTEM_SETTINGS = new MethodId(nameof(GET_PAYMENT_SYSTEM_SETTINGS));
@@ -161,5 +197,30 @@ namespace Com.Torsatra.ServiceManager.CommManagers
         /// Keeps a payment system's settings: TPaymentSystemSettings in, its list row changed.
         /// </summary>
         public static readonly MethodId SAVE_PAYMENT_SYSTEM_SETTINGS = new MethodId(nameof(SAVE_PAYMENT_SYSTEM_SETTINGS));
+
+        /// <summary>
+        /// The settings of one clan table: its id in, one TClanTableSettings out.
+        /// </summary>
+        public static readonly MethodId GET_CLAN_TABLE_SETTINGS = new MethodId(nameof(GET_CLAN_TABLE_SETTINGS));
+
+        /// <summary>
+        /// A payment system's fees from players for an operation: its id and the operation in, TPaymentSystemFee[] out.
+        /// </summary>
+        public static readonly MethodId GET_PAYMENT_SYSTEM_FEES = new MethodId(nameof(GET_PAYMENT_SYSTEM_FEES));
+
+        /// <summary>
+        /// Keeps a payment system's fees from players for an operation: its id, the operation and TPaymentSystemFee[] in.
+        /// </summary>
+        public static readonly MethodId SAVE_PAYMENT_SYSTEM_FEES = new MethodId(nameof(SAVE_PAYMENT_SYSTEM_FEES));
+
+        /// <summary>
+        /// A payment system's deposit or cashout limits: its id and the kind in, TPaymentSystemLimit[] out.
+        /// </summary>
+        public static readonly MethodId GET_PAYMENT_SYSTEM_LIMITS = new MethodId(nameof(GET_PAYMENT_SYSTEM_LIMITS));
+
+        /// <summary>
+        /// Keeps a payment system's deposit or cashout limits: its id, the kind and TPaymentSystemLimit[] in.
+        /// </summary>
+        public static readonly MethodId SAVE_PAYMENT_SYSTEM_LIMITS = new MethodId(nameof(SAVE_PAYMENT_SYSTEM_LIMITS));
     }
 }

@@ -91,6 +91,28 @@ namespace Com.Torsatra.ServiceManager.BaseUI
     }
 
     /// <summary>
+    /// Groups a report's rows by the column; the index orders several grouping columns.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Property)]
+    public class GroupByAttribute : Attribute
+    {
+        public GroupByAttribute(int index)
+        {
+            Index = index;
+        }
+
+        public int Index { get; }
+    }
+
+    /// <summary>
+    /// Sorts a report's rows by the column, ascending.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Property)]
+    public class SortAttribute : Attribute
+    {
+    }
+
+    /// <summary>
     /// Shows a property's value as a link. A link key names the target to go to; without one the
     /// property's own explorer opens.
     /// </summary>

@@ -21,5 +21,19 @@ namespace Com.Torsatra.ServiceManager.Reports.Common.GUI
                 MessageHelper.ShowErrorMessage(string.Join("\n", codes));
             }
         }
+
+        /// <summary>
+        /// Asks for a file name and writes the CSV text to it; nothing is written when the user cancels.
+        /// </summary>
+        public static void ShowSaveCSVFileDialog(string data)
+        {
+            using (var dialog = new System.Windows.Forms.SaveFileDialog { Filter = "CSV files (*.csv)|*.csv", DefaultExt = "csv" })
+            {
+                if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                {
+                    System.IO.File.WriteAllText(dialog.FileName, data);
+                }
+            }
+        }
     }
 }

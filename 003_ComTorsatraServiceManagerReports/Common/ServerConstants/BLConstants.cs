@@ -32,6 +32,8 @@ namespace Com.Torsatra.ServiceManager.Reports.Common.ServerConstants
             MessageInternalLinkTypes = new BLMessageInternalLinkTypes(transport?.messageInternalLinkTypes);
             UserStatuses = new BLUserStatuses(transport?.userStatuses);
             UserTypes = new BLUserTypes(transport?.userTypes);
+            TransactionPromoCodeType = new BLTransactionPromoCodeType(transport?.transactionPromoCodeType);
+            TransactionPromoCodeStatus = new BLTransactionPromoCodeStatus(transport?.transactionPromoCodeStatus);
             RegistrationFieldStatusIds = new BLRegistrationFieldStatusIds(transport?.registrationFieldStatusIds);
             AvatarsPackStatusIds = new BLAvatarsPackStatusIds(transport?.avatarsPackStatusIds);
             ScheduleTypes = new BLScheduleTypes(transport?.scheduleTypes);
@@ -45,6 +47,8 @@ namespace Com.Torsatra.ServiceManager.Reports.Common.ServerConstants
             PasswordTypes = new BLPasswordTypes(transport?.passwordTypes);
             TournamentResultNotificationType = new BLTournamentResultNotificationType(transport?.tournamentResultNotificationTypes);
             DatePeriodIds = new BLDatePeriodIds(transport?.datePeriodIds);
+            QuickSeatBlockTypes = new QuickSeatBlockTypeIds(transport?.quickSeatBlockTypes);
+            QuickSeatBlockStatuses = new QuickSeatBlockStatusIds(transport?.quickSeatBlockStatuses);
             ExpValCheck = (transport?.expValCheck ?? new TExpressionValidity[0]).Select(check => new BLExpressionsValidityCheck(check.key, check.regExpMask)).ToList();
         }
 
@@ -88,6 +92,10 @@ namespace Com.Torsatra.ServiceManager.Reports.Common.ServerConstants
 
         public BLUserTypes UserTypes { get; }
 
+        public BLTransactionPromoCodeType TransactionPromoCodeType { get; }
+
+        public BLTransactionPromoCodeStatus TransactionPromoCodeStatus { get; }
+
         public BLRegistrationFieldStatusIds RegistrationFieldStatusIds { get; }
 
         public BLAvatarsPackStatusIds AvatarsPackStatusIds { get; }
@@ -111,6 +119,10 @@ namespace Com.Torsatra.ServiceManager.Reports.Common.ServerConstants
         public BLPasswordTypes PasswordTypes { get; }
 
         public BLTournamentResultNotificationType TournamentResultNotificationType { get; }
+
+        public QuickSeatBlockTypeIds QuickSeatBlockTypes { get; }
+
+        public QuickSeatBlockStatusIds QuickSeatBlockStatuses { get; }
 
         /// <summary>
         /// The masks the server checks the values of fields with, by kind of field.

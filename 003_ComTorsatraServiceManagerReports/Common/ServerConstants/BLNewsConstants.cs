@@ -11,12 +11,15 @@ namespace Com.Torsatra.ServiceManager.Reports.Common.ServerConstants
         public BLUserAccessAreas(TUserAccessAreas transport)
         {
             NewsPlayersFilter = transport?.newsPlayersFilter.GetBaseGUID();
+            PromoCodePlayersFilter = transport?.promoCodePlayersFilter.GetBaseGUID();
         }
 
         /// <summary>
         /// The players a news record is shown to.
         /// </summary>
         public BLBaseGUID NewsPlayersFilter { get; }
+
+        public BLBaseGUID PromoCodePlayersFilter { get; }
     }
 
     /// <summary>

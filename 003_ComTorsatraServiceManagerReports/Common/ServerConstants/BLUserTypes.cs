@@ -13,6 +13,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Common.ServerConstants
             Admin = transport?.admin.GetBaseGUID();
             Player = transport?.player.GetBaseGUID();
             Webmaster = transport?.webmaster.GetBaseGUID();
+            Agent = transport?.agent.GetBaseGUID();
         }
 
         public BLBaseGUID Admin { get; }
@@ -20,5 +21,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Common.ServerConstants
         public BLBaseGUID Player { get; }
 
         public BLBaseGUID Webmaster { get; }
+
+        public BLBaseGUID Agent { get; }
     }
 }

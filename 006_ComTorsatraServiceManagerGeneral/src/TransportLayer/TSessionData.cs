@@ -38,6 +38,8 @@ namespace Com.Torsatra.ServiceManager.TransportLayer
         public TNewsType[] newsTypes;
 
         public TNewsTextParameter[] newsParameters;
+
+        public TQuickSeatCategory[] quickSeatCategories;
     }
 
     /// <summary>
@@ -46,6 +48,10 @@ namespace Com.Torsatra.ServiceManager.TransportLayer
     [Serializable]
     public class TConstants : TBaseTransportObject
     {
+        public TQuickSeatBlockTypeIds quickSeatBlockTypes;
+
+        public TQuickSeatBlockStatusIds quickSeatBlockStatuses;
+
         public TEmailTemplateTypes emailTemplateTypes;
 
         public TInitiatorTypes initiatorTypes;
@@ -83,6 +89,10 @@ namespace Com.Torsatra.ServiceManager.TransportLayer
         public TUserStatuses userStatuses;
 
         public TUserTypes userTypes;
+
+        public TTransactionPromoCodeType transactionPromoCodeType;
+
+        public TTransactionPromoCodeStatus transactionPromoCodeStatus;
 
         public TRegistrationFieldStatusIds registrationFieldStatusIds;
 

@@ -36,6 +36,14 @@ namespace Com.Torsatra.ServiceManager.Utils
         }
 
         /// <summary>
+        /// True when both hold equal elements in the same order; null counts as empty.
+        /// </summary>
+        public static bool SequenceEqual<T>(IEnumerable<T> first, IEnumerable<T> second)
+        {
+            return (first ?? Enumerable.Empty<T>()).SequenceEqual(second ?? Enumerable.Empty<T>());
+        }
+
+        /// <summary>
         /// The first element; default when there is none.
         /// </summary>
         public static T GetFirstElement<T>(this IEnumerable<T> collection)

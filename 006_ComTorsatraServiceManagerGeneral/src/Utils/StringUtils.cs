@@ -18,6 +18,14 @@ namespace Com.Torsatra.ServiceManager.Utils
         }
 
         /// <summary>
+        /// The values joined with a comma and a blank.
+        /// </summary>
+        public static string GetCommaSeparatedString(this IEnumerable<string> values)
+        {
+            return string.Join(", ", values);
+        }
+
+        /// <summary>
         /// The text with its first character in upper case, as a sentence starts.
         /// </summary>
         public static string FirstCharToUpper(this string value)
@@ -39,6 +47,15 @@ namespace Com.Torsatra.ServiceManager.Utils
         public static string[] SplitAndTrim(string text, params char[] separators)
         {
             return text.Split(separators).Select(part => part.Trim()).ToArray();
+        }
+
+        /// <summary>
+        /// A string of the given length of random digits and lower-case Latin letters.
+        /// </summary>
+        public static string GenerateRandomDigitsAndChars(int length, Random random)
+        {
+            const string chars = "0123456789abcdefghijklmnopqrstuvwxyz";
+            return new string(Enumerable.Range(0, length).Select(i => chars[random.Next(chars.Length)]).ToArray());
         }
     }
 }

@@ -1,5 +1,5 @@
 // Stands in for the operator's game server: the poker settings of the club games (rake structures,
-// table group status, the common game config).
+// table group status, the common game config, the quick seat blocks).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -24,6 +24,8 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
 
         private const string POKER_PRIVATE_TABLES_SETTINGS = "pokerPrivateTablesSettings";
 
+        private const string QUICK_SEAT_BLOCKS = "quickSeatBlocks";
+
         /// <summary>
         /// Rake structures are kept in "rakeStructures"; a structure is used (active) while a table
         /// group of "pokerTableGroups" names it as its settings' rakeStructureId. The common game
@@ -43,6 +45,9 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             reports.Add(typeof(TPokerPrivateTablesSettingFilter), filter => store.List<TPokerPrivateTablesSetting>(POKER_PRIVATE_TABLES_SETTINGS, null).ToList<object>());
             methods.Add(MethodIdCM.GET_COMMON_GAME_CONFIG.Name, args => GetCommonGameConfig());
             methods.Add(MethodIdCM.SET_COMMON_GAME_CONFIG.Name, args => SetCommonGameConfig((TCommonGameConfig)args[0]));
+            reports.Add(typeof(TQuickSeatBlockFilter), filter => ListQuickSeatBlocks((TQuickSeatBlockFilter)filter));
+            methods.Add(MethodIdCM.SET_QUICK_SEAT_BLOCKS_STATUS.Name, args => SetQuickSeatBlocksStatus((TSetQuickSeatBlocksStatusArgs)args[0]));
+            methods.Add(MethodIdCM.DELETE_QUICK_SEAT_BLOCK.Name, args => DeleteQuickSeatBlock((TGuid)args[0]));
         }
 
         /// <summary>
@@ -239,6 +244,47 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             }
 
             return sent;
+        }
+
+        /// <summary>
+        /// The kept quick seat blocks ("quickSeatBlocks") of the category, by a part of the name and
+        /// the status.
+        /// </summary>
+        private IReadOnlyList<object> ListQuickSeatBlocks(TQuickSeatBlockFilter filter)
+        {
+            return store.List<TQuickSeatBlockListItem>(QUICK_SEAT_BLOCKS, null)
+                        .Where(block => filter.categoryId == null || block.categoryId?.value == filter.categoryId.value)
+                        .Where(block => filter.status == null || block.status?.value == filter.status.value)
+                        .Where(block => filter.name == null || (block.name ?? "").IndexOf(filter.name, StringComparison.OrdinalIgnoreCase) >= 0)
+                        .ToList<object>();
+        }
+
+        /// <summary>
+        /// Sets the status of the blocks with the ids; the changed rows go back. Refused with
+        /// NOT_FOUND, changing nothing, when one of them is not kept.
+        /// </summary>
+        private ServerCallReply SetQuickSeatBlocksStatus(TSetQuickSeatBlocksStatusArgs args)
+        {
+            var blocks = args.ids.Select(id => store.Get<TQuickSeatBlockListItem>(QUICK_SEAT_BLOCKS, id)).ToList();
+            if (blocks.Any(block => block == null))
+            {
+                return Refuse("NOT_FOUND");
+            }
+
+            var changed = blocks.Select(block =>
+            {
+                block.status = args.status;
+                return (object)store.Save(QUICK_SEAT_BLOCKS, block);
+            }).ToArray();
+            return new ServerCallReply(changedObjects: changed);
+        }
+
+        /// <summary>
+        /// Deletes the block with the id; NOT_FOUND when it is not kept.
+        /// </summary>
+        private ServerCallReply DeleteQuickSeatBlock(TGuid id)
+        {
+            return store.Delete(QUICK_SEAT_BLOCKS, id) ? new ServerCallReply() : Refuse("NOT_FOUND");
         }
     }
 }

@@ -17,8 +17,9 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         /// changing, (de)activating and deleting a medal; from the "news" table the news list, and
         /// keeping, publishing, archiving and deleting news; the access rules of "accessRules"; the
         /// payment systems list of "paymentSystems", and a payment system's settings of
-        /// "paymentSystemSettings" read and kept; the promotional codes of "promoCodes" (TPromoCodeListItem)
-        /// by their filter, and (de)activating one.
+        /// "paymentSystemSettings" read and kept, and its fees and limits of "paymentSystemAmounts"; the promotional codes of "promoCodes" (TPromoCodeListItem)
+        /// by their filter, and (de)activating one, and the editor's calls (see AnswerPromoCodeEditor); a clan table's settings of "clanTableSettings" (keyed
+        /// by the table's guid).
         /// </summary>
         private void AnswerGlobal()
         {
@@ -52,6 +53,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             methods.Add(MethodIdCM.DELETE_MEDAL.Name, args =>
                 store.Delete("medals", (TGuid)args[0]) ? new ServerCallReply() : Refuse("NOT_FOUND"));
 
+            AnswerGet<TClanTableSettings>(MethodIdCM.GET_CLAN_TABLE_SETTINGS, "clanTableSettings");
             reports.Add(typeof(TPromoCodeListFilter), filter => store.List<TPromoCodeListItem>("promoCodes", filter));
             methods.Add(MethodIdCM.ACTIVATE_DEACTIVATE_PROMO_CODE.Name, args =>
             {
@@ -65,6 +67,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
                 promoCode.statusChangeDate = DateTime.UtcNow;
                 return new ServerCallReply(changedObjects: new object[] { store.Save("promoCodes", promoCode) });
             });
+            AnswerPromoCodeEditor();
 
             reports.Add(typeof(TNewsListFilter), filter => ListNews((TNewsListFilter)filter));
             methods.Add(MethodIdCM.GET_NEWS.Name, args =>
@@ -96,6 +99,14 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             dictionaryMethods.Add(DictionaryServiceMethodIdCM.GET_ACCESS_RULES.Name, GetAccessRules);
             AddReport<TPaymentSystemSettingsFilter, TPaymentSystemSettingsRow>("paymentSystems");
             AnswerGet<TPaymentSystemSettings>(MethodIdCM.GET_PAYMENT_SYSTEM_SETTINGS, "paymentSystemSettings");
+            methods.Add(MethodIdCM.GET_PAYMENT_SYSTEM_FEES.Name, args =>
+                GetPaymentSystemAmounts((TGuid)args[0], (string)args[1], amounts => amounts.fees));
+            methods.Add(MethodIdCM.SAVE_PAYMENT_SYSTEM_FEES.Name, args =>
+                SavePaymentSystemAmounts((TGuid)args[0], (string)args[1], amounts => amounts.fees = (TPaymentSystemFee[])args[2]));
+            methods.Add(MethodIdCM.GET_PAYMENT_SYSTEM_LIMITS.Name, args =>
+                GetPaymentSystemAmounts((TGuid)args[0], (string)args[1], amounts => amounts.limits));
+            methods.Add(MethodIdCM.SAVE_PAYMENT_SYSTEM_LIMITS.Name, args =>
+                SavePaymentSystemAmounts((TGuid)args[0], (string)args[1], amounts => amounts.limits = (TPaymentSystemLimit[])args[2]));
             methods.Add(MethodIdCM.SAVE_PAYMENT_SYSTEM_SETTINGS.Name, args => SavePaymentSystemSettings((TPaymentSystemSettings)args[0]));
         }
 
@@ -135,6 +146,51 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         /// A news record as the server keeps it: the record with its status, when it was created and
         /// by whom, and when it was published and archived.
         /// </summary>
+        /// <summary>
+        /// The fees or limits of one payment system for one operation or kind, kept in
+        /// "paymentSystemAmounts" under the guid "payment system id/operation".
+        /// </summary>
+        public class StoredPaymentSystemAmounts : TBaseTransportObject
+        {
+            public TGuid guid;
+
+            public TPaymentSystemFee[] fees;
+
+            public TPaymentSystemLimit[] limits;
+        }
+
+        private static TGuid PaymentSystemAmountsGuid(TGuid paymentSystemId, string operation) =>
+            new TGuid { value = paymentSystemId?.value + "/" + operation };
+
+        /// <summary>
+        /// The stored fees or limits of the payment system; none when nothing was kept yet; refused
+        /// for an unknown payment system.
+        /// </summary>
+        private ServerCallReply GetPaymentSystemAmounts(TGuid paymentSystemId, string operation, Func<StoredPaymentSystemAmounts, object[]> select)
+        {
+            if (store.Get<TPaymentSystemSettings>("paymentSystemSettings", paymentSystemId) == null)
+            {
+                return Refuse("NOT_FOUND");
+            }
+
+            var amounts = store.Get<StoredPaymentSystemAmounts>("paymentSystemAmounts", PaymentSystemAmountsGuid(paymentSystemId, operation));
+            return new ServerCallReply(amounts == null ? new object[0] : select(amounts) ?? new object[0]);
+        }
+
+        private ServerCallReply SavePaymentSystemAmounts(TGuid paymentSystemId, string operation, Action<StoredPaymentSystemAmounts> change)
+        {
+            if (store.Get<TPaymentSystemSettings>("paymentSystemSettings", paymentSystemId) == null)
+            {
+                return Refuse("NOT_FOUND");
+            }
+
+            var guid = PaymentSystemAmountsGuid(paymentSystemId, operation);
+            var amounts = store.Get<StoredPaymentSystemAmounts>("paymentSystemAmounts", guid) ?? new StoredPaymentSystemAmounts { guid = guid };
+            change(amounts);
+            store.Save("paymentSystemAmounts", amounts);
+            return new ServerCallReply();
+        }
+
         public class StoredNews : TNews
         {
             public TGuid status;
@@ -342,6 +398,113 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             }
 
             return condition == null || condition.value == null || match(field, condition.value);
+        }
+
+        /// <summary>
+        /// The promotional code editor: a code of "promoCodeDetails" (TPromoCode; a code of the list
+        /// with no details yet is built from its row), saving one (its list row in "promoCodes" is
+        /// made or renamed and sent back changed), an affiliate's campaigns of "campaigns", a code's
+        /// aliases of "promoCodeAliases" (keyed by the code's guid in "promoCode") listed, added,
+        /// deleted and exported as CSV, and the users of "foundUsers" whose login holds a text.
+        /// </summary>
+        private void AnswerPromoCodeEditor()
+        {
+            methods.Add(MethodIdCM.GET_PROMO_CODE.Name, args =>
+            {
+                var id = (TGuid)args[0];
+                var promoCode = store.Get<TPromoCode>("promoCodeDetails", id);
+                if (promoCode == null)
+                {
+                    var row = store.Get<TPromoCodeListItem>("promoCodes", id);
+                    if (row == null)
+                    {
+                        return Refuse("NOT_FOUND");
+                    }
+
+                    promoCode = new TPromoCode { guid = row.guid, name = row.name, usageNumber = row.usageNumber, limits = new TPromoCodeLimits() };
+                }
+
+                return new ServerCallReply(new object[] { promoCode });
+            });
+            methods.Add(MethodIdCM.SAVE_PROMO_CODE.Name, args =>
+            {
+                var promoCode = (TPromoCode)args[0];
+                var isNew = promoCode.guid == null;
+                var taken = store.Rows("promoCodes").Any(row => (string)row["name"] == promoCode.name && (isNew || (string)row["guid"]?["value"] != promoCode.guid.value));
+                if (taken)
+                {
+                    return Refuse("PROMO_CODE_NAME_IS_USED");
+                }
+
+                var saved = store.Save("promoCodeDetails", promoCode);
+                var listItem = store.Get<TPromoCodeListItem>("promoCodes", saved.guid) ?? new TPromoCodeListItem { guid = saved.guid, creationDate = DateTime.UtcNow, creatorLogin = "admin" };
+                listItem.name = saved.name;
+                listItem.active = saved.status?.value == "promo-code-status-active";
+                listItem.affiliate = saved.referrer;
+                listItem.affiliateLogin = saved.referrerName;
+                listItem.statusChangeDate = DateTime.UtcNow;
+                if (isNew && saved.useViaAlias)
+                {
+                    AddAliases(saved, saved.activeAliases);
+                }
+
+                return new ServerCallReply(changedObjects: new object[] { store.Save("promoCodes", listItem) });
+            });
+            methods.Add(MethodIdCM.GET_USER_CAMPAIGNS.Name, args =>
+            {
+                var userId = ((TGuid)args[1]).value;
+                return new ServerCallReply(store.Rows("campaigns")
+                                                 .Where(row => (string)row["webMaster"]?["guid"]?["value"] == userId)
+                                                 .Select(row => (object)new TEntityItem { guid = new TGuid { value = (string)row["guid"]["value"] }, name = (string)row["name"] })
+                                                 .ToArray());
+            });
+            methods.Add(MethodIdCM.GET_PROMO_CODE_ALIASES.Name, args => new ServerCallReply(Aliases((TGuid)args[0]).ToArray<object>()));
+            methods.Add(MethodIdCM.ADD_PROMO_CODE_ALIASES.Name, args =>
+            {
+                var promoCode = store.Get<TPromoCode>("promoCodeDetails", (TGuid)args[0]);
+                return promoCode == null ? Refuse("NOT_FOUND") : new ServerCallReply(AddAliases(promoCode, (int)args[1]).ToArray<object>());
+            });
+            methods.Add(MethodIdCM.DELETE_PROMO_CODE_ALIASES.Name, args =>
+            {
+                foreach (var aliasId in (TGuid[])args[1])
+                {
+                    store.Delete("promoCodeAliases", aliasId);
+                }
+
+                return new ServerCallReply(Aliases((TGuid)args[0]).ToArray<object>());
+            });
+            methods.Add(MethodIdCM.EXPORT_PROMO_CODE_ALIASES.Name, args =>
+            {
+                bool active = (bool)args[1], used = (bool)args[2];
+                var aliases = Aliases((TGuid)args[0]).Where(alias => alias.used ? used : active).Select(alias => alias.name);
+                return new ServerCallReply(new object[] { string.Join("\n", new[] { "Alias" }.Concat(aliases)) });
+            });
+            methods.Add(MethodIdCM.FIND_USERS.Name, args =>
+                new ServerCallReply(store.List<TFoundUser>("foundUsers", new { name = (string)args[0] }).ToArray<object>()));
+        }
+
+        private IEnumerable<TPromoCodeAlias> Aliases(TGuid promoCodeId)
+        {
+            return store.Rows("promoCodeAliases")
+                        .Where(row => (string)row["promoCode"] == promoCodeId.value)
+                        .Select(row => row.ToObject<TPromoCodeAlias>());
+        }
+
+        /// <summary>
+        /// New aliases of the code: its alias prefix and a running number.
+        /// </summary>
+        private List<TPromoCodeAlias> AddAliases(TPromoCode promoCode, int count)
+        {
+            var first = Aliases(promoCode.guid).Count() + 1;
+            var added = new List<TPromoCodeAlias>();
+            for (var number = first; number < first + count; number++)
+            {
+                var alias = store.Save("promoCodeAliases", new TPromoCodeAlias { name = (promoCode.aliasPrefix ?? string.Empty) + number });
+                store.Rows("promoCodeAliases").First(row => (string)row["guid"]["value"] == alias.guid.value)["promoCode"] = promoCode.guid.value;
+                added.Add(alias);
+            }
+
+            return added;
         }
     }
 }

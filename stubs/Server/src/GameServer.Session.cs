@@ -43,6 +43,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
                     sessionStatisticsFilterGroups = store.Rows("sessionStatisticsGroups").Select(row => row.ToObject<TSessionStatisticsFilterGroup>()).ToArray(),
                     newsTypes = store.Rows("newsTypes").Select(row => row.ToObject<TNewsType>()).ToArray(),
                     newsParameters = store.Rows("newsParameters").Select(row => row.ToObject<TNewsTextParameter>()).ToArray(),
+                    quickSeatCategories = store.Rows("quickSeatCategories").Select(row => row.ToObject<TQuickSeatCategory>()).ToArray(),
                     gamesConfig = new TGamesConfig
                     {
                         pokerGameTypes = store.Rows("pokerGameTypes").Select(row => row.ToObject<TEntityItem>()).ToArray(),

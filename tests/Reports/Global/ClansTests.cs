@@ -3,7 +3,10 @@ using System.Threading.Tasks;
 
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.Reports.Reports.Global.Clans.Common;
+using Com.Torsatra.ServiceManager.Reports.Common;
+using Com.Torsatra.ServiceManager.Reports.Common.Dictionaries;
 using Com.Torsatra.ServiceManager.Reports.Reports.Global.Clans.Tables.History;
+using Com.Torsatra.ServiceManager.Reports.Reports.Global.Clans.Tables.History.View;
 using Com.Torsatra.ServiceManager.ReportsBase;
 using Com.Torsatra.ServiceManager.TransportLayer;
 
@@ -36,6 +39,41 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
             Assert.Equal("clan-1", ((TPokerTableFilter)clanFilter.GetTransport()).ownerGuids.Single().value);
             Assert.DoesNotContain("Clan", clanFilter.GetOrderProperties());
             Assert.Empty(clan.Rows);
+        }
+
+        [Fact]
+        public async Task ClanTableSettingsLoadReadOnlyFromTheServerAndTheTablesHistoryRowsOfferThem()
+        {
+            var server = await GlobalSession.Login();
+            Assert.Contains(typeof(ViewClanTableAction), GlobalSession.Node(ServerExplorer.NAME, "Clans", "Tables history").RowActionTypes);
+            Assert.Contains(typeof(ViewClanTableAction), GlobalSession.Node(ClanExplorer.NAME, "Tables history").RowActionTypes);
+
+            // The data as ViewClanTableAction builds it before it opens the window.
+            var sessionData = SessionDataCache.Instance[server];
+            var dictionaries = AllDictionaries.Instance.GetDictionaries(server);
+            var data = new ClanTableSettingsData
+            {
+                Games = sessionData.GamesConfig.GamesDictionary,
+                MoneyFormat = sessionData.ServerFormatProvider.GetWalletFormat(PocketType.Cash, new BLBaseGUID("wallet-usd")),
+                ChatAccessNames = dictionaries.GetDictionary("DYID_CHAT_ACCESSIBILITY"),
+                InitiatorTypeNames = dictionaries.GetDictionary("DYID_INITIATOR_TYPE")
+            };
+            var viewModel = new ClanTableSettingsViewModel(new BLBaseGUID("clan-table-1"), data, new ClanTableSettingsService(server));
+            await viewModel.Load();
+            Assert.True(viewModel.IsReadOnly && viewModel.RakeStructureViewModel.IsReadOnly);
+            Assert.Equal(("Sharks", "Sharks den", "Texas Hold'em No Limit", "USD"), (viewModel.ClanName, viewModel.TableName, viewModel.GameType, viewModel.Currency));
+            // Milliseconds become whole seconds, truncated.
+            Assert.Equal((15L, 30L, 0L), (viewModel.ActionTimeout, viewModel.TimeBank, viewModel.AdditionalTimeBank));
+            Assert.Equal((1m, 2m, 40, 200), (viewModel.LowStake, viewModel.HighStake, viewModel.MinBuyIn, viewModel.MaxBuyIn));
+            Assert.Equal("Standard rake", viewModel.RakeStructureViewModel.SelectedItem.Value);
+            // No access rule: both selectors stay empty.
+            Assert.Null(viewModel.TakeSeatViewModel.SelectedItem);
+            Assert.Equal(("Everyone", "Opened", "Player", "owner1"), (viewModel.ChatAccess, viewModel.Status, viewModel.CreatorType, viewModel.CreatorName));
+
+            // A table the server does not know leaves the fields as they were.
+            var unknown = new ClanTableSettingsViewModel(new BLBaseGUID("clan-table-none"), data, new ClanTableSettingsService(server));
+            await unknown.Load();
+            Assert.Null(unknown.TableName);
         }
     }
 }

@@ -3,12 +3,15 @@ using System.Linq;
 using System.Threading.Tasks;
 
 using Com.Torsatra.ServiceManager.BaseUI;
+using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.CommManagers;
 using Com.Torsatra.ServiceManager.Reports.Common;
 using Com.Torsatra.ServiceManager.Reports.Reports.Global.Cashier.Settings.PaymentSystemSettings;
+using Com.Torsatra.ServiceManager.Reports.Reports.Global.Cashier.Settings.PaymentSystemSettings.FeesAndLimits;
 using Com.Torsatra.ServiceManager.Reports.Reports.Global.Cashier.Settings.PaymentSystemSettings.View;
 using Com.Torsatra.ServiceManager.ReportsBase;
 using Com.Torsatra.ServiceManager.Stubs.Server;
+using Com.Torsatra.ServiceManager.UIComponents.WPF;
 
 using Xunit;
 
@@ -113,6 +116,62 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
                 var descriptor = ReflectionManager.GetPropertiesDescriptor(typeof(BLPaymentSystemSettingsRow), new[] { server });
                 return (string)descriptor.GetPropertyDescriptor(property).ValueFormatter.Format(typeof(BLPaymentSystemSettingsRow).GetProperty(property).GetValue(r), r);
             }
+        }
+
+        [Fact]
+        public async Task PaymentSystemFeesAndLimitsKeepOneRowPerEnabledCurrencyPerOperationAndKind()
+        {
+            await GlobalSession.Login();
+            ServerManager.Instance.SetChannel("http://global-fees.test/", new GameServer());
+            var server = await ServerManager.Instance.Login("http://global-fees.test/", "admin", "admin");
+            await SessionDataCache.Instance.Load(server);
+            var bean = new PaymentSystemSettingsBean(new BLBaseGUID("payment-system-card"), server);
+            var loaded = new TaskCompletionSource<bool>();
+            bean.OnLoadCompleted += ok => loaded.TrySetResult(ok);
+            bean.Load();
+            Assert.True(await loaded.Task);
+
+            async Task<bool> Save(AsyncSaveViewModel viewModel)
+            {
+                var saved = new TaskCompletionSource<bool>();
+                viewModel.Saved += ok => saved.TrySetResult(ok);
+                viewModel.SaveCommand.Execute(null);
+                return await saved.Task;
+            }
+
+            // Nothing kept yet: one zero row per enabled currency.
+            var depositFees = new FeesFromPlayersViewModel(bean.FeesAndLimitsRepository, bean.TransactionOperations.Deposit, bean.EnabledCurrencyCodes);
+            await depositFees.Load();
+            Assert.Equal(new[] { "USD", "EUR" }, depositFees.Fees.Select(fee => fee.Currency));
+            Assert.All(depositFees.Fees, fee => Assert.Equal((0m, 0m), (fee.Percent, fee.FixedAmount)));
+            depositFees.Fees[0].Percent = 2.5m;
+            depositFees.Fees[0].FixedAmount = 1m;
+            Assert.True(await Save(depositFees));
+            var reloaded = new FeesFromPlayersViewModel(bean.FeesAndLimitsRepository, bean.TransactionOperations.Deposit, bean.EnabledCurrencyCodes);
+            await reloaded.Load();
+            Assert.Equal((2.5m, 1m), (reloaded.Fees[0].Percent, reloaded.Fees[0].FixedAmount));
+            var withdrawalFees = new FeesFromPlayersViewModel(bean.FeesAndLimitsRepository, bean.TransactionOperations.Withdrawal, bean.EnabledCurrencyCodes);
+            await withdrawalFees.Load();
+            Assert.Equal(0m, withdrawalFees.Fees[0].Percent);
+
+            // Deposit and cashout limits are kept apart.
+            var depositLimits = new PaymentSystemLimitsViewModel(bean.FeesAndLimitsRepository, PaymentSystemFeesAndLimitsRepository.DEPOSIT_LIMITS, bean.EnabledCurrencyCodes);
+            await depositLimits.Load();
+            depositLimits.Limits[1].Minimum = 10m;
+            depositLimits.Limits[1].Maximum = 500m;
+            Assert.True(await Save(depositLimits));
+            var cashoutLimits = new PaymentSystemLimitsViewModel(bean.FeesAndLimitsRepository, PaymentSystemFeesAndLimitsRepository.CASHOUT_LIMITS, bean.EnabledCurrencyCodes);
+            await cashoutLimits.Load();
+            Assert.Equal(0m, cashoutLimits.Limits[1].Maximum);
+            await depositLimits.Load();
+            Assert.Equal(("EUR", 10m, 500m), (depositLimits.Limits[1].Currency, depositLimits.Limits[1].Minimum, depositLimits.Limits[1].Maximum));
+
+            // An unknown payment system: the server refuses, the rows stay at zero and the save fails.
+            var unknown = new PaymentSystemLimitsViewModel(new PaymentSystemFeesAndLimitsRepository(new BLBaseGUID("payment-system-none"), server),
+                PaymentSystemFeesAndLimitsRepository.CASHOUT_LIMITS, new[] { "USD" });
+            await unknown.Load();
+            Assert.Equal(0m, unknown.Limits.Single().Maximum);
+            Assert.False(await Save(unknown));
         }
     }
 }

@@ -9,6 +9,8 @@ namespace Com.Torsatra.ServiceManager.TransportLayer
     public class TUserAccessAreas : TBaseTransportObject
     {
         public TGuid newsPlayersFilter;
+
+        public TGuid promoCodePlayersFilter;
     }
 
     /// <summary>

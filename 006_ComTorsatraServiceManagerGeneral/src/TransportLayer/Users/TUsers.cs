@@ -80,6 +80,8 @@ namespace Com.Torsatra.ServiceManager.TransportLayer
         public TGuid player;
 
         public TGuid webmaster;
+
+        public TGuid agent;
     }
 }
 

@@ -3,6 +3,8 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.Reports.Common.GUI;
+using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.UacFilters;
+using DevExpress.Mvvm;
 
 namespace Com.Torsatra.ServiceManager.Reports.Reports.Users.Common.Rules
 {
@@ -35,6 +37,25 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Users.Common.Rules
             CreateEnabled = navigationService.CreateEnabled;
             ViewEnabled = navigationService.ViewEnabled;
             EditEnabled = navigationService.EditEnabled;
+        }
+
+        /// <summary>
+        /// With a messenger, each change of the chosen rule is sent as an AccessRuleChangedMessage;
+        /// a null messenger sends nothing.
+        /// </summary>
+        public AccessRuleSingleSelectionViewModel(AccessRuleNavigationService navigationService, IMessenger messenger)
+            : this(navigationService)
+        {
+            if (messenger != null)
+            {
+                PropertyChanged += (sender, args) =>
+                {
+                    if (args.PropertyName == nameof(SelectedItem))
+                    {
+                        messenger.Send(new AccessRuleChangedMessage(SelectedKey));
+                    }
+                };
+            }
         }
 
         public bool AllowNullItem { get; set; }

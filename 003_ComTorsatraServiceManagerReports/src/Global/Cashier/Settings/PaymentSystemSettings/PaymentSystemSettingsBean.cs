@@ -5,8 +5,10 @@ using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.CommManagers;
 using Com.Torsatra.ServiceManager.Helpers;
 using Com.Torsatra.ServiceManager.Reports.Common;
+using Com.Torsatra.ServiceManager.Reports.Common.Currencies;
 using Com.Torsatra.ServiceManager.Reports.Common.ServerConstants;
 using Com.Torsatra.ServiceManager.Reports.Registrators;
+using Com.Torsatra.ServiceManager.Reports.Reports.Global.Cashier.Settings.PaymentSystemSettings.FeesAndLimits;
 using Com.Torsatra.ServiceManager.Reports.Reports.Global.Tools.Templates.TemplatesList;
 
 namespace Com.Torsatra.ServiceManager.Reports.Reports.Global.Cashier.Settings.PaymentSystemSettings
@@ -30,6 +32,8 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Global.Cashier.Settings.Pa
             AvailableFeatures = Enum.GetValues(typeof(FeatureKeys)).Cast<FeatureKeys>().Where(features.HasFeature).ToList();
             WebDocPageUrl = new WebDocPageUrl(server.Url);
             EmailTemplateTypes = SessionDataCache.Instance[server].Constants.EmailTemplateTypes;
+            FeesAndLimitsRepository = new PaymentSystemFeesAndLimitsRepository(paymentSystemId, server);
+            CashoutLimitsService = new CashoutLimitsService(FeesAndLimitsRepository, () => EnabledCurrencyCodes);
         }
 
         public BLPaymentSystemSettings Settings { get; private set; }
@@ -55,9 +59,20 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Global.Cashier.Settings.Pa
         public PaymentTransactionOperations TransactionOperations { get; } = new PaymentTransactionOperations();
 
         /// <summary>
-        /// The cashout limits of the payment system (GL3; its editor is not written yet).
+        /// Opens the cashout limits of the payment system.
         /// </summary>
-        public CashoutLimitsService CashoutLimitsService { get; } = new CashoutLimitsService();
+        public CashoutLimitsService CashoutLimitsService { get; }
+
+        /// <summary>
+        /// The server calls of the payment system's fees and limits.
+        /// </summary>
+        public PaymentSystemFeesAndLimitsRepository FeesAndLimitsRepository { get; }
+
+        /// <summary>
+        /// The codes of the currencies enabled for the payment system; the fees and limits have one
+        /// row each.
+        /// </summary>
+        public IReadOnlyList<string> EnabledCurrencyCodes => (Settings?.EnabledCurrencies ?? new List<CurrencyCode>()).Select(code => code.Code).ToList();
 
         public Action<bool> OnLoadCompleted { get; set; }
 
@@ -96,19 +111,20 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Global.Cashier.Settings.Pa
         }
 
         /// <summary>
-        /// Opens the fees taken from players for the operation (GL3; its editor is not written yet).
+        /// Opens the fees taken from players for the operation.
         /// </summary>
         public void ViewFeesFromPlayers(string operation)
         {
-            throw new NotSupportedException("The " + operation.ToLowerInvariant() + " fees editor is not written yet.");
+            new FeesFromPlayersWindow(new FeesFromPlayersViewModel(FeesAndLimitsRepository, operation, EnabledCurrencyCodes)).ShowDialog();
         }
 
         /// <summary>
-        /// Opens the deposit limits (GL3; its editor is not written yet).
+        /// Opens the deposit limits.
         /// </summary>
         public void ViewDepositLimits()
         {
-            throw new NotSupportedException("The deposit limits editor is not written yet.");
+            new PaymentSystemLimitsWindow(new PaymentSystemLimitsViewModel(FeesAndLimitsRepository,
+                PaymentSystemFeesAndLimitsRepository.DEPOSIT_LIMITS, EnabledCurrencyCodes)).ShowDialog();
         }
     }
 
@@ -123,13 +139,24 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Global.Cashier.Settings.Pa
     }
 
     /// <summary>
-    /// The cashout limits of a payment system (GL3; its editor is not written yet).
+    /// Opens the cashout limits of a payment system, one row per enabled currency.
     /// </summary>
     internal class CashoutLimitsService
     {
+        private readonly PaymentSystemFeesAndLimitsRepository repository;
+
+        private readonly Func<IReadOnlyList<string>> currencies;
+
+        public CashoutLimitsService(PaymentSystemFeesAndLimitsRepository repository, Func<IReadOnlyList<string>> currencies)
+        {
+            this.repository = repository;
+            this.currencies = currencies;
+        }
+
         public void Edit()
         {
-            throw new NotSupportedException("The cashout limits editor is not written yet.");
+            new PaymentSystemLimitsWindow(new PaymentSystemLimitsViewModel(repository,
+                PaymentSystemFeesAndLimitsRepository.CASHOUT_LIMITS, currencies())).ShowDialog();
         }
     }
 }

@@ -57,7 +57,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Sett
     protected QuickSeatBlockReport (TQuickSeatBlockListItem transport, IServer server) : base (transport, server) {
       // A deleted row keeps every block field at its default, so Games, Currencies and Attributes
       // stay null for it.
-      if (StatusState == ObjectStatus.DELETED) {
+      if (StatusState == ObjectStatus.Deleted) {
         return;
       }
 

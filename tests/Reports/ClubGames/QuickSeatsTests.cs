@@ -1,0 +1,105 @@
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+
+using Com.Torsatra.ServiceManager.BizLogic;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Settings.QuickSeats;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Settings.QuickSeats.Report;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Settings.QuickSeats.Report.ChangeStatus;
+using Com.Torsatra.ServiceManager.ReportsBase;
+
+using Xunit;
+
+namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
+{
+    public class QuickSeatsTests
+    {
+        private static QuickSeatBlockReport Row(ServerExplorer explorer, string name)
+        {
+            return explorer.Rows.Cast<QuickSeatBlockReport>().SingleOrDefault(row => row.Name == name);
+        }
+
+        /// <summary>
+        /// Reloads the report until the condition holds: the actions' calls are not waited for.
+        /// </summary>
+        private static async Task Until(ServerExplorer explorer, Func<bool> condition)
+        {
+            for (var i = 0; i < 100 && !condition(); i++)
+            {
+                await Task.Delay(20);
+                await explorer.LoadReport();
+            }
+
+            Assert.True(condition());
+        }
+
+        private static async Task<(IServer, ServerExplorer)> Open()
+        {
+            var server = await ClubGamesSession.Login();
+            var explorer = new ServerExplorer();
+            await explorer.OpenNode(server, ClubGamesSession.Node("Poker settings", "Quick seats"));
+            return (server, explorer);
+        }
+
+        [Fact]
+        public async Task QuickSeatListShowsBlocksWithCategoryGamesAttributesAndCurrencies()
+        {
+            var (_, explorer) = await Open();
+            var holdem = Row(explorer, "Hold'em tables");
+            Assert.Equal("Cash games", holdem.Category);
+            Assert.Equal(QuickSeatBlockStatus.Active, holdem.Status);
+            Assert.Equal("Active", holdem.StatusString);
+            // Games by caption, currencies by wallet; attributes split into included and excluded.
+            Assert.Equal(new[] { "Omaha Pot Limit", "Texas Hold'em No Limit" }, holdem.Games);
+            Assert.Equal(new[] { "USD", "EUR" }, holdem.Currencies);
+            Assert.Equal(new[] { "Fast" }, holdem.Attributes.IncludeAttributes);
+            Assert.Equal(new[] { "Deep" }, holdem.Attributes.ExcludeAttributes);
+            // A banner offers no games.
+            var banner = Row(explorer, "Weekend promo");
+            Assert.Null(banner.Games);
+            Assert.Null(banner.Attributes);
+
+            ((QuickSeatBlockReportFilter)explorer.CurrentFilter).Active.Selected = false;
+            await explorer.LoadReport();
+            Assert.Equal(new[] { "Find a table", "Sit and go list" }, explorer.Rows.Cast<QuickSeatBlockReport>().Select(row => row.Name).OrderBy(n => n));
+        }
+
+        [Fact]
+        public async Task ActivateAndDeactivateNeedOneCategoryAndSendOnlyBlocksToChange()
+        {
+            var (_, explorer) = await Open();
+            var activate = ActionManager.Instance.GetAction(typeof(ActivateQuickSeatAction));
+            var deactivate = ActionManager.Instance.GetAction(typeof(DeactivateQuickSeatAction));
+            var holdem = Row(explorer, "Hold'em tables");
+            var wizard = Row(explorer, "Find a table");
+
+            // Blocks of two categories: neither action.
+            explorer.SetSelectedObjects(new[] { wizard, Row(explorer, "Sit and go list") });
+            Assert.Equal(ActionState.Disabled, activate.CheckActionState(new ActionArgs(explorer, false)));
+            Assert.Equal(ActionState.Disabled, deactivate.CheckActionState(new ActionArgs(explorer, false)));
+            // Only active blocks: nothing to activate.
+            explorer.SetSelectedObjects(new[] { holdem });
+            Assert.Equal(ActionState.Disabled, activate.CheckActionState(new ActionArgs(explorer, false)));
+            Assert.Equal(ActionState.Normal, deactivate.CheckActionState(new ActionArgs(explorer, false)));
+
+            explorer.SetSelectedObjects(new[] { holdem, wizard });
+            activate.Call(new ActionArgs(explorer, false));
+            await Until(explorer, () => Row(explorer, "Find a table").Status == QuickSeatBlockStatus.Active);
+            Assert.Equal(QuickSeatBlockStatus.Active, Row(explorer, "Hold'em tables").Status);
+
+            explorer.SetSelectedObjects(new[] { Row(explorer, "Find a table") });
+            deactivate.Call(new ActionArgs(explorer, false));
+            await Until(explorer, () => Row(explorer, "Find a table").Status == QuickSeatBlockStatus.Inactive);
+        }
+
+        [Fact]
+        public async Task DeletedBlockLeavesTheList()
+        {
+            // The delete action asks through a message box first; the call it then makes is this one.
+            var (server, explorer) = await Open();
+            var old = Row(explorer, "Old banner");
+            new QuickSeatRepository(server).DeleteQuickSeatBlock(old.Guid);
+            await Until(explorer, () => Row(explorer, "Old banner") == null);
+        }
+    }
+}
