@@ -45,6 +45,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Common.ServerConstants
             TournamentStatuses = new BLTournamentStatuses(transport?.tournamentStatuses);
             KnockoutType = new BLKnockoutTypes(transport?.knockoutTypes);
             PasswordTypes = new BLPasswordTypes(transport?.passwordTypes);
+            TournamentBreakTypes = new BLTournamentBreakType(transport?.tournamentBreakTypes);
             TournamentResultNotificationType = new BLTournamentResultNotificationType(transport?.tournamentResultNotificationTypes);
             DatePeriodIds = new BLDatePeriodIds(transport?.datePeriodIds);
             QuickSeatBlockTypes = new QuickSeatBlockTypeIds(transport?.quickSeatBlockTypes);
@@ -117,6 +118,8 @@ namespace Com.Torsatra.ServiceManager.Reports.Common.ServerConstants
         public BLKnockoutTypes KnockoutType { get; }
 
         public BLPasswordTypes PasswordTypes { get; }
+
+        public BLTournamentBreakType TournamentBreakTypes { get; }
 
         public BLTournamentResultNotificationType TournamentResultNotificationType { get; }
 

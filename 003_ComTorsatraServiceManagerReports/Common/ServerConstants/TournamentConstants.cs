@@ -226,6 +226,19 @@ namespace Com.Torsatra.ServiceManager.Reports.Common.ServerConstants
     }
 
     /// <summary>
+    /// The ids of the kinds of tournament break schedule; a live tournament has none.
+    /// </summary>
+    public class BLTournamentBreakType
+    {
+        public BLTournamentBreakType(TTournamentBreakTypes transport)
+        {
+            None = transport?.none.GetBaseGUID();
+        }
+
+        public BLBaseGUID None { get; }
+    }
+
+    /// <summary>
     /// The ids of whom a tournament's result is sent to: the players in the prizes, or the first
     /// places.
     /// </summary>

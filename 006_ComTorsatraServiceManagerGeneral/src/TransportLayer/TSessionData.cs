@@ -116,6 +116,8 @@ namespace Com.Torsatra.ServiceManager.TransportLayer
 
         public TPasswordTypes passwordTypes;
 
+        public TTournamentBreakTypes tournamentBreakTypes;
+
         public TTournamentResultNotificationTypes tournamentResultNotificationTypes;
 
         public TDatePeriodIds datePeriodIds;

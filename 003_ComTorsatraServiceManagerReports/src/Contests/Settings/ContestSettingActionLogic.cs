@@ -6,6 +6,7 @@ using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.Helpers;
 using Com.Torsatra.ServiceManager.Reports.Common;
 using Com.Torsatra.ServiceManager.Reports.Common.GUI;
+using Com.Torsatra.ServiceManager.Reports.Reports.Common.Conditions;
 using Com.Torsatra.ServiceManager.Reports.Reports.Common.CurrencyFilter;
 using Com.Torsatra.ServiceManager.Reports.Reports.Common.CurrencyFilter.View;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDrop.View;
@@ -15,6 +16,8 @@ using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDropV2.P
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDropV2.Prize.PrizePool.View;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDropV2.View;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.Lottery.View;
+using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.TournamentsLbpTable;
+using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.TournamentsLbpTable.View;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.UacFilters;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.View;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.View.Parameters;
@@ -157,10 +160,12 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings
                     },
                     ["Leaderboards"] = new Dictionary<ContestType, string>
                     {
+                        [ContestType.Tlt] = "Tournaments Leaderboard Table",
                         [ContestType.Hcl] = "High Combination Leaderboard"
                     }
                 },
-                ContestEditorConfig = new ContestEditorConfig(await repository.GetHclGameTypeConfigs()),
+                ContestEditorConfig = new ContestEditorConfig(await repository.GetHclGameTypeConfigs(), new TournamentLbpTableConfig(new string[0],
+                    new Dictionary<string, BLConditionObject> { [ParameterConsts.TOURNAMENT] = new BLConditionObject(ParameterConsts.TOURNAMENT) })),
                 ContestStatusesDictionary = new Dictionary<ContestSettingStatus, string>
                 {
                     [ContestSettingStatus.Enabled] = "Enabled",
@@ -206,6 +211,8 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings
                 [ContestType.CashDropV2] = new CashDropV2ViewModel(new CashDropJackpotViewModel(context), new CashDropPrizePoolViewModel(context),
                     new GamesFilterViewModel(CreateRulesViewModel()), playersFilter),
                 [ContestType.Lottery] = new LotteryViewModel(new TablesFilterViewModel(CreateRulesViewModel()), playersFilter, context),
+                [ContestType.Tlt] = new TournamentsLbpTableViewModel(new GamesFilterViewModel(CreateRulesViewModel()), playersFilter, new ConditionsData(),
+                    bean.DefaultWalletId != null && bean.CashTokenWalletCurrencyCodes.TryGetValue(bean.DefaultWalletId, out var defaultCurrency) ? defaultCurrency : null, context),
                 [ContestType.Hcl] = new HighCombinationViewModel(new TablesFilterViewModel(CreateRulesViewModel()), playersFilter, messenger, context)
             };
 

@@ -154,6 +154,15 @@ namespace Com.Torsatra.ServiceManager.TransportLayer
     }
 
     /// <summary>
+    /// The ids of the kinds of tournament break schedule.
+    /// </summary>
+    [Serializable]
+    public class TTournamentBreakTypes : TBaseTransportObject
+    {
+        public TGuid none;
+    }
+
+    /// <summary>
     /// The ids of whom a tournament's result is sent to.
     /// </summary>
     [Serializable]
