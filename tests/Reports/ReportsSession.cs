@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Threading.Tasks;
 
 using Com.Torsatra.ServiceManager.BizLogic;
@@ -35,6 +36,30 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports
         public static T CreateFilter<T>(IServer server)
         {
             return (T)(object)new BLReportNode("Filter", typeof(object), typeof(T)).CreateFilter(server);
+        }
+
+        /// <summary>
+        /// The registered report node of the explorer at the path of captions.
+        /// </summary>
+        public static BLReportNode Node(string explorer, params string[] path)
+        {
+            var node = ReportNodesManager.Instance.GetNodes(explorer).Single(n => n.Caption == path[0]);
+            foreach (var caption in path.Skip(1))
+            {
+                node = node.Children.Single(n => n.Caption == caption);
+            }
+
+            return node;
+        }
+
+        /// <summary>
+        /// Opens the node in the explorer (a new Server Explorer by default), as a click in the tree does.
+        /// </summary>
+        public static async Task<BLControllerBase> Open(IServer server, BLReportNode node, BLControllerBase explorer = null)
+        {
+            explorer = explorer ?? new ServerExplorer();
+            await explorer.OpenNode(server, node);
+            return explorer;
         }
 
         public static BLBaseGUID Guid(string value) => new BLBaseGUID(value);

@@ -47,23 +47,9 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
             return server;
         }
 
-        private static BLReportNode Node(string explorer, params string[] path)
-        {
-            var node = ReportNodesManager.Instance.GetNodes(explorer).First(n => n.Caption == path[0]);
-            foreach (var caption in path.Skip(1))
-            {
-                node = node.Children.Single(n => n.Caption == caption);
-            }
+        private static BLReportNode Node(string explorer, params string[] path) => ReportsSession.Node(explorer, path);
 
-            return node;
-        }
-
-        private static async Task<BLControllerBase> Open(IServer server, BLReportNode node, BLControllerBase explorer = null)
-        {
-            explorer = explorer ?? new ServerExplorer();
-            await explorer.OpenNode(server, node);
-            return explorer;
-        }
+        private static Task<BLControllerBase> Open(IServer server, BLReportNode node, BLControllerBase explorer = null) => ReportsSession.Open(server, node, explorer);
 
         private static ActionState State(Type actionType, BLControllerBase explorer, BLBase row)
         {

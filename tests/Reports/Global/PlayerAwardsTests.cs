@@ -40,29 +40,9 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
             return server;
         }
 
-        /// <summary>
-        /// The registered report node of the explorer at the path of captions.
-        /// </summary>
-        public static BLReportNode Node(string explorer, params string[] path)
-        {
-            var node = ReportNodesManager.Instance.GetNodes(explorer).Single(n => n.Caption == path[0]);
-            foreach (var caption in path.Skip(1))
-            {
-                node = node.Children.Single(n => n.Caption == caption);
-            }
+        public static BLReportNode Node(string explorer, params string[] path) => ReportsSession.Node(explorer, path);
 
-            return node;
-        }
-
-        /// <summary>
-        /// Opens the node in a new default explorer, as a click in the tree does.
-        /// </summary>
-        public static async Task<BLControllerBase> Open(IServer server, BLReportNode node, BLControllerBase explorer = null)
-        {
-            explorer = explorer ?? new ServerExplorer();
-            await explorer.OpenNode(server, node);
-            return explorer;
-        }
+        public static Task<BLControllerBase> Open(IServer server, BLReportNode node, BLControllerBase explorer = null) => ReportsSession.Open(server, node, explorer);
 
         /// <summary>
         /// Waits for the explorer's next report load.

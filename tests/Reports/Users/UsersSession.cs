@@ -37,26 +37,9 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
             return server;
         }
 
-        public static BLReportNode Node(string explorer, params string[] path)
-        {
-            var node = ReportNodesManager.Instance.GetNodes(explorer).First(n => n.Caption == path[0]);
-            foreach (var caption in path.Skip(1))
-            {
-                node = node.Children.Single(n => n.Caption == caption);
-            }
+        public static BLReportNode Node(string explorer, params string[] path) => ReportsSession.Node(explorer, path);
 
-            return node;
-        }
-
-        /// <summary>
-        /// Opens the node in the explorer (a new Server Explorer by default), as a click in the tree does.
-        /// </summary>
-        public static async Task<BLControllerBase> Open(IServer server, BLReportNode node, BLControllerBase explorer = null)
-        {
-            explorer = explorer ?? new ServerExplorer();
-            await explorer.OpenNode(server, node);
-            return explorer;
-        }
+        public static Task<BLControllerBase> Open(IServer server, BLReportNode node, BLControllerBase explorer = null) => ReportsSession.Open(server, node, explorer);
 
         /// <summary>
         /// An explorer opened for the objects, as a link opens it.
