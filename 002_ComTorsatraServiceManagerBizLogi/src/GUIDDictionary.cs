@@ -62,6 +62,11 @@ namespace Com.Torsatra.ServiceManager.BizLogic
             return dictionary.ContainsKey(key);
         }
 
+        /// <summary>
+        /// The ids the dictionary holds.
+        /// </summary>
+        public ICollection<BLBaseGUID> Keys => dictionary.Keys;
+
         ICollection<BLBaseGUID> IDictionary<BLBaseGUID, string>.Keys => dictionary.Keys;
 
         IEnumerable<BLBaseGUID> IReadOnlyDictionary<BLBaseGUID, string>.Keys => dictionary.Keys;

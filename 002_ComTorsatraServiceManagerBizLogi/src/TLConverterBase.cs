@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using Com.Torsatra.ServiceManager.TransportLayer;
 
 namespace Com.Torsatra.ServiceManager.BizLogic
@@ -14,6 +16,14 @@ namespace Com.Torsatra.ServiceManager.BizLogic
         public static BLBaseGUID GetBaseGUID(this TGuid guid)
         {
             return guid?.value == null ? null : new BLBaseGUID(guid);
+        }
+
+        /// <summary>
+        /// The ids of transport guids, those set alone; empty for none.
+        /// </summary>
+        public static List<BLBaseGUID> GetGUIDsList(this TGuid[] guids)
+        {
+            return (guids ?? new TGuid[0]).Select(GetBaseGUID).Where(guid => guid != null).ToList();
         }
 
         /// <summary>

@@ -70,6 +70,14 @@ namespace Com.Torsatra.ServiceManager.Reports.Common
             return decimal.Parse(value.value, NumberStyles.Number, CultureInfo.InvariantCulture);
         }
 
+        /// <summary>
+        /// The number of the transport; null for none.
+        /// </summary>
+        public static decimal? GetDecimalNullable(this TDecimal value)
+        {
+            return value == null ? (decimal?)null : GetDecimal(value);
+        }
+
         public static TDecimal PrepareDecimal(this decimal value)
         {
             return PrepareDecimal((decimal?)value);

@@ -38,6 +38,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Registrators
             jackpots.RowActionTypes.Add(typeof(EnableJackpotAction));
             jackpots.RowActionTypes.Add(typeof(DisableJackpotAction));
             jackpots.RowActionTypes.Add(typeof(JackpotAdjustmentAction));
+            jackpots.RowActionTypes.Add(typeof(EditJackpotInfoAction));
             casino.Children.Add(jackpots);
             var remoteGames = new BLReportNode("Remote games", typeof(RemoteGameReport), typeof(RemoteGameReportFilter));
             remoteGames.RowActionTypes.Add(typeof(EditRemoteGameAction));

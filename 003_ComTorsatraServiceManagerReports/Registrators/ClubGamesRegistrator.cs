@@ -1,7 +1,9 @@
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Common.GameClientsAppearance;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.History.TablesHistory;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Settings.PrivateTables;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Settings.QuickSeats.Report;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Settings.QuickSeats.Report.ChangeStatus;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Settings.QuickSeats.Report.Edit;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Settings.RakeStructure;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Settings.TableGroups;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Settings.Timeouts;
@@ -12,11 +14,11 @@ namespace Com.Torsatra.ServiceManager.Reports.Registrators
 {
     /// <summary>
     /// Registers the club games area: in the Server Explorer the "Poker settings" folder, whose tree
-    /// action opens the poker games settings (timeouts and delays), with the rake structure list
+    /// actions open the poker games settings (timeouts and delays) and the game clients appearance, with the rake structure list
     /// (create, edit and view rake structures), the poker table list (enable and disable table
-    /// groups), the private tables settings (open the linked rake structure) and the quick seat blocks
-    /// (activate, deactivate, delete); and the "Poker
-    /// history" folder with the poker table history.
+    /// groups; create a table group or boost pool, open, clone and tag table groups), the private tables settings (open the linked rake structure) and the quick seat blocks
+    /// (activate, deactivate, delete, and manage or clone a block in its category's editor); and the "Poker
+    /// history" folder with the poker table history (open a table's settings).
     /// </summary>
     internal static class ClubGamesRegistrator
     {
@@ -24,6 +26,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Registrators
         {
             var pokerSettings = new BLReportNode("Poker settings");
             pokerSettings.TreeActionTypes.Add(typeof(PokerTimeoutsSettingsAction));
+            pokerSettings.TreeActionTypes.Add(typeof(EditGameClientsAppearanceAction));
             var rakeStructures = new BLReportNode("Rake structures", typeof(BLRakeStructureListItem), typeof(BLRakeStructureFilter))
             {
                 DefaultActionType = typeof(EditRakeStructureAction)
@@ -32,7 +35,15 @@ namespace Com.Torsatra.ServiceManager.Reports.Registrators
             rakeStructures.RowActionTypes.Add(typeof(EditRakeStructureAction));
             rakeStructures.RowActionTypes.Add(typeof(ViewRakeStructureAction));
             pokerSettings.Children.Add(rakeStructures);
-            var pokerTables = new BLReportNode("Poker tables", typeof(PokerTableReport), typeof(PokerTableReportFilter));
+            var pokerTables = new BLReportNode("Poker tables", typeof(PokerTableReport), typeof(PokerTableReportFilter))
+            {
+                DefaultActionType = typeof(OpenPokerAction)
+            };
+            pokerTables.TreeActionTypes.Add(typeof(CreatePokerTableGroupAction));
+            pokerTables.TreeActionTypes.Add(typeof(CreatePokerBoostPoolAction));
+            pokerTables.RowActionTypes.Add(typeof(OpenPokerTableGroupAction));
+            pokerTables.RowActionTypes.Add(typeof(ClonePokerTableGroupAction));
+            pokerTables.RowActionTypes.Add(typeof(EditPokerTableGroupTagsAction));
             pokerTables.RowActionTypes.Add(typeof(EnablePokerTableGroup));
             pokerTables.RowActionTypes.Add(typeof(DisablePokerTableGroup));
             pokerSettings.Children.Add(pokerTables);
@@ -43,11 +54,15 @@ namespace Com.Torsatra.ServiceManager.Reports.Registrators
             quickSeats.RowActionTypes.Add(typeof(ActivateQuickSeatAction));
             quickSeats.RowActionTypes.Add(typeof(DeactivateQuickSeatAction));
             quickSeats.RowActionTypes.Add(typeof(DeleteQuickSeatAction));
+            quickSeats.RowActionTypes.Add(typeof(ManageQuickSeatsAction));
+            quickSeats.RowActionTypes.Add(typeof(CloneQuickSeatAction));
             pokerSettings.Children.Add(quickSeats);
             ReportNodesManager.Instance.RegisterNode(ServerExplorer.NAME, pokerSettings);
 
             var pokerHistory = new BLReportNode("Poker history");
-            pokerHistory.Children.Add(new BLReportNode("Poker table history", typeof(PokerTableGroupHistoryReport), typeof(PokerTableHistoryForServerReportFilter)));
+            var pokerTableHistory = new BLReportNode("Poker table history", typeof(PokerTableGroupHistoryReport), typeof(PokerTableHistoryForServerReportFilter));
+            pokerTableHistory.RowActionTypes.Add(typeof(OpenPokerTableGroupAction));
+            pokerHistory.Children.Add(pokerTableHistory);
             ReportNodesManager.Instance.RegisterNode(ServerExplorer.NAME, pokerHistory);
         }
     }

@@ -65,6 +65,8 @@ namespace Com.Torsatra.ServiceManager.Reports.Registrators
 
         SUSPICION_PLAYER_BETPAYOUT,
 
+        TAGS,
+
         TICKETS,
 
         TRANSACTION_FEES_FROM_USERS,

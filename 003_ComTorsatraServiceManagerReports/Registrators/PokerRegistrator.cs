@@ -1,9 +1,14 @@
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.PayoutTable;
+using Com.Torsatra.ServiceManager.Reports.Common.ExplorerLink;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.History.Common;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.History.Windfall.TablesHistory;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Satellite.Cashier.TM_Adjustments;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Settings.Common;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Settings.LiveTournaments;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Settings.PayoutTables;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Settings.Sit_N_Go;
 using Com.Torsatra.ServiceManager.Reports.Reports.Users.Common.Explorers;
+using Com.Torsatra.ServiceManager.Reports.Reports.Users.Player.SummaryInfo;
 using Com.Torsatra.ServiceManager.ReportsBase;
 using Com.Torsatra.ServiceManager.ReportsBase.Nodes;
 
@@ -12,8 +17,11 @@ namespace Com.Torsatra.ServiceManager.Reports.Registrators
     /// <summary>
     /// Registers the Games/Tournaments/Poker area: in the Server Explorer the "Poker tournaments"
     /// folder with the tournament money adjustments report, the payout tables list (create, edit,
-    /// view) and the Sit'n'Go settings list (create, open); in the Player Explorer the player's
-    /// tournament money adjustments.
+    /// view), the Sit'n'Go settings list (create, open), the live tournaments list (create, open,
+    /// clone; with the live tournaments feature), the tournament players (their logins
+    /// open the Player Explorer) and the windfall tables (send a chat message); in the Player
+    /// Explorer the player's tournament money adjustments and his summary (TM adjustment of one or
+    /// more players).
     /// </summary>
     internal static class PokerRegistrator
     {
@@ -24,6 +32,14 @@ namespace Com.Torsatra.ServiceManager.Reports.Registrators
         public const string PAYOUT_TABLES = "Payout tables";
 
         public const string SIT_N_GO = "Sit'n'Go settings";
+
+        public const string LIVE_TOURNAMENTS = "Live tournaments";
+
+        public const string WINDFALL_TABLES = "Windfall tables";
+
+        public const string TOURNAMENT_PLAYERS = "Tournament players";
+
+        public const string PLAYER_SUMMARY = "Summary";
 
         public static void Register()
         {
@@ -44,10 +60,28 @@ namespace Com.Torsatra.ServiceManager.Reports.Registrators
             sitNGo.TreeActionTypes.Add(typeof(CreateSitNGoSettingAction));
             sitNGo.RowActionTypes.Add(typeof(OpenSitNGoSettingAction));
             folder.Children.Add(sitNGo);
+            var liveTournaments = new BLReportNode(LIVE_TOURNAMENTS, typeof(BLLiveTournament), typeof(BLLiveTournamentFilter))
+            {
+                DefaultActionType = typeof(OpenLiveTournamentSettingAction),
+                Features = new FeaturesSet(FeatureOperator.And, new Feature(FeatureKeys.POKER_LIVE_TOURNAMENTS))
+            };
+            liveTournaments.TreeActionTypes.Add(typeof(CreateLiveTournamentSettingAction));
+            liveTournaments.RowActionTypes.Add(typeof(OpenLiveTournamentSettingAction));
+            liveTournaments.RowActionTypes.Add(typeof(CloneLiveTournamentSettingAction));
+            folder.Children.Add(liveTournaments);
+            folder.Children.Add(new BLReportNode(TOURNAMENT_PLAYERS, typeof(BLTournamentPlayers), typeof(BLTournamentPlayersFilter)));
+            ActionManager.Instance.OpenExplorerAction.RegisterExplorer(typeof(UserExplorerLink), PlayerExplorer.NAME, link => ((ExplorerLink)link).Id);
+            var windfallTables = new BLReportNode(WINDFALL_TABLES, typeof(BLPokerWindfallTable), typeof(BLPokerWindfallTableFilter));
+            windfallTables.RowActionTypes.Add(typeof(SendChatMessageWindfallTableAction));
+            folder.Children.Add(windfallTables);
             ReportNodesManager.Instance.RegisterNode(ServerExplorer.NAME, folder);
 
             ReportNodesManager.Instance.RegisterNode(PlayerExplorer.NAME,
                 new BLReportNode(TM_ADJUSTMENTS, typeof(BLPlayerTournamentMoneyAdjustment), typeof(BLPlayerTournamentMoneyAdjustmentFilter)));
+            var summary = new BLReportNode(PLAYER_SUMMARY, typeof(BLPlayerSummaryInfo), typeof(BLPlayerSummaryInfoFilter));
+            summary.RowActionTypes.Add(typeof(AdjustTournamentMoneyAction));
+            summary.RowActionTypes.Add(typeof(TournamentMoneyMultiAdjustmentAction));
+            ReportNodesManager.Instance.RegisterNode(PlayerExplorer.NAME, summary);
         }
     }
 }

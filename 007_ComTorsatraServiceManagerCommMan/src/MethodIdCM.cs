@@ -39,6 +39,12 @@ namespace Com.Torsatra.ServiceManager.CommManagers
 
         public static readonly MethodId CREATE_RAKE_STRUCTURE = new MethodId(nameof(CREATE_RAKE_STRUCTURE));
 
+        /// <summary>
+        /// Creates a poker table group (or boost pool): TPokerTableGroup in, its list row out as the
+        /// changed object.
+        /// </summary>
+        public static readonly MethodId CREATE_POKER_TABLE_GROUP = new MethodId(nameof(CREATE_POKER_TABLE_GROUP));
+
         public static readonly MethodId CREATE_TOURNAMENT_JACKPOT = new MethodId(nameof(CREATE_TOURNAMENT_JACKPOT));
 
         public static readonly MethodId DELETE_MEDAL = new MethodId(nameof(DELETE_MEDAL));
@@ -46,6 +52,16 @@ namespace Com.Torsatra.ServiceManager.CommManagers
         public static readonly MethodId DELETE_NEWS = new MethodId(nameof(DELETE_NEWS));
 
         public static readonly MethodId DELETE_QUICK_SEAT_BLOCK = new MethodId(nameof(DELETE_QUICK_SEAT_BLOCK));
+
+        public static readonly MethodId GET_QUICK_SEAT_CATEGORY_CONFIG = new MethodId(nameof(GET_QUICK_SEAT_CATEGORY_CONFIG));
+
+        public static readonly MethodId GET_QUICK_SEAT_BLOCKS = new MethodId(nameof(GET_QUICK_SEAT_BLOCKS));
+
+        public static readonly MethodId SAVE_QUICK_SEAT_BLOCKS = new MethodId(nameof(SAVE_QUICK_SEAT_BLOCKS));
+
+        public static readonly MethodId GET_GAME_CLIENTS_APPEARANCE = new MethodId(nameof(GET_GAME_CLIENTS_APPEARANCE));
+
+        public static readonly MethodId SET_GAME_CLIENTS_APPEARANCE = new MethodId(nameof(SET_GAME_CLIENTS_APPEARANCE));
 
         public static readonly MethodId DELETE_PSEUDONYMS = new MethodId(nameof(DELETE_PSEUDONYMS));
 
@@ -62,6 +78,8 @@ namespace Com.Torsatra.ServiceManager.CommManagers
         public static readonly MethodId GET_CONTEST_SETTING = new MethodId(nameof(GET_CONTEST_SETTING));
 
         public static readonly MethodId GET_HCL_GAME_TYPE_CONFIGS = new MethodId(nameof(GET_HCL_GAME_TYPE_CONFIGS));
+
+        public static readonly MethodId GET_SCL_GAME_TYPE_CONFIGS = new MethodId(nameof(GET_SCL_GAME_TYPE_CONFIGS));
 
         public static readonly MethodId GET_DEFAULT_BOUNTY_JACKPOT_SETTINGS = new MethodId(nameof(GET_DEFAULT_BOUNTY_JACKPOT_SETTINGS));
 
@@ -83,6 +101,16 @@ namespace Com.Torsatra.ServiceManager.CommManagers
         public static readonly MethodId GET_SESSION_DATA = new MethodId(nameof(GET_SESSION_DATA));
 
         public static readonly MethodId GET_RAKE_STRUCTURE = new MethodId(nameof(GET_RAKE_STRUCTURE));
+
+        /// <summary>
+        /// A poker table group (or boost pool): its guid in, TPokerTableGroup out.
+        /// </summary>
+        public static readonly MethodId GET_POKER_TABLE_GROUP = new MethodId(nameof(GET_POKER_TABLE_GROUP));
+
+        /// <summary>
+        /// The tags given to tables so far (table groups, quick seats...): no arguments, the tags out.
+        /// </summary>
+        public static readonly MethodId GET_USED_TAGS = new MethodId(nameof(GET_USED_TAGS));
 
         public static readonly MethodId GET_SUSPICION_SETTINGS = new MethodId(nameof(GET_SUSPICION_SETTINGS));
 
@@ -114,6 +142,12 @@ namespace Com.Torsatra.ServiceManager.CommManagers
 
         public static readonly MethodId SET_POKER_TABLE_GROUP_STATUS = new MethodId(nameof(SET_POKER_TABLE_GROUP_STATUS));
 
+        /// <summary>
+        /// Replaces the tags of poker table groups: TSetPokerTableGroupTagsArgs in, their list rows out
+        /// as the changed objects.
+        /// </summary>
+        public static readonly MethodId SET_POKER_TABLE_GROUP_TAGS = new MethodId(nameof(SET_POKER_TABLE_GROUP_TAGS));
+
         public static readonly MethodId SET_PSEUDONYM = new MethodId(nameof(SET_PSEUDONYM));
 
         public static readonly MethodId SET_QUICK_SEAT_BLOCKS_STATUS = new MethodId(nameof(SET_QUICK_SEAT_BLOCKS_STATUS));
@@ -131,6 +165,12 @@ namespace Com.Torsatra.ServiceManager.CommManagers
         public static readonly MethodId UPDATE_MEDAL = new MethodId(nameof(UPDATE_MEDAL));
 
         public static readonly MethodId UPDATE_RAKE_STRUCTURE = new MethodId(nameof(UPDATE_RAKE_STRUCTURE));
+
+        /// <summary>
+        /// Replaces the settings of a kept poker table group: TPokerTableGroup in, its list row out as
+        /// the changed object.
+        /// </summary>
+        public static readonly MethodId UPDATE_POKER_TABLE_GROUP = new MethodId(nameof(UPDATE_POKER_TABLE_GROUP));
 
         public static readonly MethodId VERIFY_PLAYER = new MethodId(nameof(VERIFY_PLAYER));
 
@@ -153,6 +193,19 @@ namespace Com.Torsatra.ServiceManager.CommManagers
         public static readonly MethodId GET_SHOW_CANCELED_TOURNAMENTS_TIMEOUT = new MethodId(nameof(GET_SHOW_CANCELED_TOURNAMENTS_TIMEOUT));
         public static readonly MethodId GET_TOURNAMENT_SETTING = new MethodId(nameof(GET_TOURNAMENT_SETTING));
         public static readonly MethodId SAVE_TOURNAMENT_SETTING = new MethodId(nameof(SAVE_TOURNAMENT_SETTING));
+        /// <summary>
+        /// A poker windfall (jackpot Sit'n'Go) setting: its guid in, TPokerWindfallSettings out.
+        /// </summary>
+        public static readonly MethodId GET_POKER_WINDFALL_SETTINGS = new MethodId(nameof(GET_POKER_WINDFALL_SETTINGS));
+        /// <summary>
+        /// Keeps a poker windfall setting: TPokerWindfallSettings in, the kept one changed.
+        /// </summary>
+        public static readonly MethodId SAVE_POKER_WINDFALL_SETTINGS = new MethodId(nameof(SAVE_POKER_WINDFALL_SETTINGS));
+        /// <summary>
+        /// The levels structures of a kind of tournament: the kind ("Poker" or "Chinese") in,
+        /// TPokerLevelsStructureItem[] out.
+        /// </summary>
+        public static readonly MethodId GET_POKER_LEVELS_STRUCTURES = new MethodId(nameof(GET_POKER_LEVELS_STRUCTURES));
         /// <summary>
         /// Activates or deactivates a promotional code: its guid and the new state (true for active) in.
         /// </summary>
@@ -222,5 +275,34 @@ namespace Com.Torsatra.ServiceManager.CommManagers
         /// Keeps a payment system's deposit or cashout limits: its id, the kind and TPaymentSystemLimit[] in.
         /// </summary>
         public static readonly MethodId SAVE_PAYMENT_SYSTEM_LIMITS = new MethodId(nameof(SAVE_PAYMENT_SYSTEM_LIMITS));
+        /// <summary>
+        /// Sends a chat message to the chats of tournament tables: the tables' TGuid[] and the message in.
+        /// </summary>
+        public static readonly MethodId SEND_TOURNAMENT_TABLES_CHAT_MESSAGE = new MethodId(nameof(SEND_TOURNAMENT_TABLES_CHAT_MESSAGE));
+
+        /// <summary>
+        /// The message (e-mail) templates by id and name: a template type in (null for all), TEntityItem[] out.
+        /// </summary>
+        public static readonly MethodId GET_EMAIL_TEMPLATE_ITEMS = new MethodId(nameof(GET_EMAIL_TEMPLATE_ITEMS));
+
+        /// <summary>
+        /// A message (e-mail) template: its id in, one TEmailTemplate out.
+        /// </summary>
+        public static readonly MethodId GET_EMAIL_TEMPLATE = new MethodId(nameof(GET_EMAIL_TEMPLATE));
+
+        /// <summary>
+        /// Keeps a message (e-mail) template: TEmailTemplate in (a null guid for a new one), the kept one changed.
+        /// </summary>
+        public static readonly MethodId SAVE_EMAIL_TEMPLATE = new MethodId(nameof(SAVE_EMAIL_TEMPLATE));
+
+        /// <summary>
+        /// A poker satellite tournament series with its settings: its id in, one TPokerTournamentSeries out.
+        /// </summary>
+        public static readonly MethodId GET_POKER_TOURNAMENT_SERIES = new MethodId(nameof(GET_POKER_TOURNAMENT_SERIES));
+
+        /// <summary>
+        /// Keeps a poker satellite tournament series and its settings: TPokerTournamentSeries in (a null guid for a new one), the kept one changed.
+        /// </summary>
+        public static readonly MethodId SAVE_POKER_TOURNAMENT_SERIES = new MethodId(nameof(SAVE_POKER_TOURNAMENT_SERIES));
     }
 }

@@ -31,6 +31,18 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports
         }
 
         /// <summary>
+        /// As Login, to a server stand-in of its own, so what a test saves stays in the test.
+        /// </summary>
+        public static async Task<ServerConnect> LoginToOwnServer(string login = "admin")
+        {
+            var url = "http://reports-" + System.Guid.NewGuid().ToString("N") + ".test/";
+            ServerManager.Instance.SetChannel(url, new GameServer());
+            var server = await ServerManager.Instance.Login(url, login, login);
+            await SessionDataCache.Instance.Load(server);
+            return server;
+        }
+
+        /// <summary>
         /// A new filter for the server, made as a report node makes it.
         /// </summary>
         public static T CreateFilter<T>(IServer server)

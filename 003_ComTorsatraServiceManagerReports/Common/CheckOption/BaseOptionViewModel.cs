@@ -150,6 +150,19 @@ namespace Com.Torsatra.ServiceManager.Reports.Common.CheckOption
         }
 
         /// <summary>
+        /// A required option is checked and stays so (the view offers no unchecking while
+        /// OptionRequired); no longer required, it stays as it is.
+        /// </summary>
+        protected void EnableRequiredOption(bool required)
+        {
+            OptionRequired = required;
+            if (required)
+            {
+                OptionChecked = true;
+            }
+        }
+
+        /// <summary>
         /// A checked option checks its properties; an unchecked one only whether it may stay
         /// unchecked (its OptionChecked property).
         /// </summary>

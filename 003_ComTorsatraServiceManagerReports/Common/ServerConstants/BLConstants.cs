@@ -25,6 +25,8 @@ namespace Com.Torsatra.ServiceManager.Reports.Common.ServerConstants
             ContestTypeIds = new BLContestTypeIds(transport?.contestTypeIds);
             CashDropPayoutDateType = new BLCashDropPayoutDateType(transport?.cashDropPayoutDateType);
             CashDropPrizeTypeIds = new CashDropPrizeTypeIds(transport?.cashDropPrizeTypeIds);
+            MissionTypes = new BLMissionTypes(transport?.missionTypes);
+            PlayTournamentsMissionPlayerMust = new BLPlayTournamentsMissionPlayerMust(transport?.playTournamentsMissionPlayerMust);
             MedalTypes = new BLMedalTypes(transport?.medalTypes);
             EmailTemplateTypes = new BLEmailTemplateTypes(transport?.emailTemplateTypes);
             UserAccessAreas = new BLUserAccessAreas(transport?.userAccessAreas);
@@ -43,6 +45,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Common.ServerConstants
             PrizesDistributionRules = new BLPrizesDistributionRules(transport?.prizesDistributionRules);
             TourneySettingsStatuses = new BLTourneySettingsStatuses(transport?.tourneySettingsStatuses);
             TournamentStatuses = new BLTournamentStatuses(transport?.tournamentStatuses);
+            TournamentPlayerStatus = new BLTournamentPlayerStatus(transport?.tournamentPlayerStatuses);
             KnockoutType = new BLKnockoutTypes(transport?.knockoutTypes);
             PasswordTypes = new BLPasswordTypes(transport?.passwordTypes);
             TournamentBreakTypes = new BLTournamentBreakType(transport?.tournamentBreakTypes);
@@ -50,6 +53,16 @@ namespace Com.Torsatra.ServiceManager.Reports.Common.ServerConstants
             DatePeriodIds = new BLDatePeriodIds(transport?.datePeriodIds);
             QuickSeatBlockTypes = new QuickSeatBlockTypeIds(transport?.quickSeatBlockTypes);
             QuickSeatBlockStatuses = new QuickSeatBlockStatusIds(transport?.quickSeatBlockStatuses);
+            QuickSeatBlockFields = new QuickSeatBlockFieldIds(transport?.quickSeatBlockFields);
+            GameClientAppearanceTypes = new BLGameClientAppearanceTypes(transport?.gameClientAppearanceTypes);
+            PokerTableAttributes = new BLPokerTableAttributes(transport?.pokerTableAttributes);
+            SharedTypes = new BLSharedTypes(transport?.sharedTypes);
+            GamesConfigOptions = new BLGamesConfigOptions(transport?.gamesConfigOptions);
+            PokerGameTypes = new BLPokerGameTypes(transport?.pokerGameTypes);
+            BlindPositionTypes = new BLBlindPosition(transport?.blindPositionTypes);
+            OfcScoringTypes = new BLOfcScoringTypes(transport?.ofcScoringTypes);
+            OfcFantasyTypes = new BLOfcFantasyTypes(transport?.ofcFantasyTypes);
+            OfcRoyaltyTypes = new BLOfcRoyaltyTypes(transport?.ofcRoyaltyTypes);
             ExpValCheck = (transport?.expValCheck ?? new TExpressionValidity[0]).Select(check => new BLExpressionsValidityCheck(check.key, check.regExpMask)).ToList();
         }
 
@@ -76,6 +89,10 @@ namespace Com.Torsatra.ServiceManager.Reports.Common.ServerConstants
         public BLCashDropPayoutDateType CashDropPayoutDateType { get; }
 
         public CashDropPrizeTypeIds CashDropPrizeTypeIds { get; }
+
+        public BLMissionTypes MissionTypes { get; }
+
+        public BLPlayTournamentsMissionPlayerMust PlayTournamentsMissionPlayerMust { get; }
 
         public BLMedalTypes MedalTypes { get; }
 
@@ -115,6 +132,13 @@ namespace Com.Torsatra.ServiceManager.Reports.Common.ServerConstants
 
         public BLTournamentStatuses TournamentStatuses { get; }
 
+        public BLTournamentPlayerStatus TournamentPlayerStatus { get; }
+
+        /// <summary>
+        /// The wallet pockets money of reports is kept in.
+        /// </summary>
+        public BLWalletPocket WalletPocket { get; } = new BLWalletPocket();
+
         public BLKnockoutTypes KnockoutType { get; }
 
         public BLPasswordTypes PasswordTypes { get; }
@@ -126,6 +150,26 @@ namespace Com.Torsatra.ServiceManager.Reports.Common.ServerConstants
         public QuickSeatBlockTypeIds QuickSeatBlockTypes { get; }
 
         public QuickSeatBlockStatusIds QuickSeatBlockStatuses { get; }
+
+        public QuickSeatBlockFieldIds QuickSeatBlockFields { get; }
+
+        public BLGameClientAppearanceTypes GameClientAppearanceTypes { get; }
+
+        public BLPokerTableAttributes PokerTableAttributes { get; }
+
+        public BLSharedTypes SharedTypes { get; }
+
+        public BLGamesConfigOptions GamesConfigOptions { get; }
+
+        public BLPokerGameTypes PokerGameTypes { get; }
+
+        public BLBlindPosition BlindPositionTypes { get; }
+
+        public BLOfcScoringTypes OfcScoringTypes { get; }
+
+        public BLOfcFantasyTypes OfcFantasyTypes { get; }
+
+        public BLOfcRoyaltyTypes OfcRoyaltyTypes { get; }
 
         /// <summary>
         /// The masks the server checks the values of fields with, by kind of field.

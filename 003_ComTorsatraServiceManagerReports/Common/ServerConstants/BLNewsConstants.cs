@@ -12,6 +12,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Common.ServerConstants
         {
             NewsPlayersFilter = transport?.newsPlayersFilter.GetBaseGUID();
             PromoCodePlayersFilter = transport?.promoCodePlayersFilter.GetBaseGUID();
+            PokerTables = transport?.pokerTables.GetBaseGUID();
         }
 
         /// <summary>
@@ -20,6 +21,11 @@ namespace Com.Torsatra.ServiceManager.Reports.Common.ServerConstants
         public BLBaseGUID NewsPlayersFilter { get; }
 
         public BLBaseGUID PromoCodePlayersFilter { get; }
+
+        /// <summary>
+        /// The players who may take a seat at (or come back to) a poker table group's tables.
+        /// </summary>
+        public BLBaseGUID PokerTables { get; }
     }
 
     /// <summary>

@@ -123,10 +123,19 @@ namespace Com.Torsatra.ServiceManager.Reports.Common.ServerConstants
         {
             TexasHoldem = transport?.texasHoldem.GetBaseGUID();
             TeenPatti = transport?.teenPatti.GetBaseGUID();
+            Mixed = transport?.mixed.GetBaseGUID();
+            Turkish = transport?.turkish.GetBaseGUID();
+            Seka21 = transport?.seka21.GetBaseGUID();
         }
 
         public BLBaseGUID TexasHoldem { get; }
 
         public BLBaseGUID TeenPatti { get; }
+
+        public BLBaseGUID Mixed { get; }
+
+        public BLBaseGUID Turkish { get; }
+
+        public BLBaseGUID Seka21 { get; }
     }
 }

@@ -11,9 +11,12 @@ namespace Com.Torsatra.ServiceManager.Reports.Common.ServerConstants
         public BLPokerGameTypes(TPokerGameTypes transport)
         {
             NoLimit = transport?.noLimit.GetBaseGUID();
+            Limit = transport?.limit.GetBaseGUID();
         }
 
         public BLBaseGUID NoLimit { get; }
+
+        public BLBaseGUID Limit { get; }
     }
 
     /// <summary>

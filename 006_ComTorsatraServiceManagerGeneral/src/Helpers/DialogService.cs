@@ -16,6 +16,14 @@ namespace Com.Torsatra.ServiceManager.Helpers
         }
 
         /// <summary>
+        /// True when the user answers Yes to the question asked under the caption.
+        /// </summary>
+        public virtual bool ShowQuestionMessage(string message, string caption)
+        {
+            return MessageBox.Show(message, caption, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes;
+        }
+
+        /// <summary>
         /// Tells the user of an error.
         /// </summary>
         public virtual void ShowErrorMessage(string message)

@@ -52,6 +52,26 @@ namespace Com.Torsatra.ServiceManager.TransportLayer
 
         public TQuickSeatBlockStatusIds quickSeatBlockStatuses;
 
+        public TQuickSeatBlockFieldIds quickSeatBlockFields;
+
+        public TGameClientAppearanceTypes gameClientAppearanceTypes;
+
+        public TPokerTableAttributes pokerTableAttributes;
+
+        public TSharedTypes sharedTypes;
+
+        public TGamesConfigOptions gamesConfigOptions;
+
+        public TPokerGameTypes pokerGameTypes;
+
+        public TBlindPositionTypes blindPositionTypes;
+
+        public TOfcScoringTypes ofcScoringTypes;
+
+        public TOfcFantasyTypes ofcFantasyTypes;
+
+        public TOfcRoyaltyTypes ofcRoyaltyTypes;
+
         public TEmailTemplateTypes emailTemplateTypes;
 
         public TInitiatorTypes initiatorTypes;
@@ -77,6 +97,10 @@ namespace Com.Torsatra.ServiceManager.TransportLayer
         public TCashDropPayoutDateType cashDropPayoutDateType;
 
         public TCashDropPrizeTypeIds cashDropPrizeTypeIds;
+
+        public TMissionTypes missionTypes;
+
+        public TPlayTournamentsMissionPlayerMust playTournamentsMissionPlayerMust;
 
         public TMedalTypes medalTypes;
 
@@ -111,6 +135,8 @@ namespace Com.Torsatra.ServiceManager.TransportLayer
         public TTourneySettingsStatuses tourneySettingsStatuses;
 
         public TTournamentStatuses tournamentStatuses;
+
+        public TTournamentPlayerStatuses tournamentPlayerStatuses;
 
         public TKnockoutTypes knockoutTypes;
 

@@ -18,6 +18,14 @@ namespace Com.Torsatra.ServiceManager.Utils
         }
 
         /// <summary>
+        /// The text with each line break (\r\n, \r or \n) made the system line break; null stays null.
+        /// </summary>
+        public static string ReplaceEndsOfLines(string value)
+        {
+            return value?.Replace("\r\n", "\n").Replace('\r', '\n').Replace("\n", Environment.NewLine);
+        }
+
+        /// <summary>
         /// The values joined with a comma and a blank.
         /// </summary>
         public static string GetCommaSeparatedString(this IEnumerable<string> values)

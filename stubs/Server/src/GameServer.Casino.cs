@@ -44,7 +44,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             reports.Add(typeof(TJackpotsListFilter), filter => ListJackpots((TJackpotsListFilter)filter));
             reports.Add(typeof(TRemoteGamesListFilter), filter => ListRows<TRemoteGameSettings>(REMOTE_GAMES, "gameName", ((TRemoteGamesListFilter)filter).gameName));
             reports.Add(typeof(TAdvertisementsListFilter), filter => ListRows<TAdvertisement>(ADVERTISEMENTS, "text", ((TAdvertisementsListFilter)filter).text));
-            AnswerGet<TJackpot>(MethodIdCM.GET_JACKPOT, JACKPOTS);
+            methods.Add(MethodIdCM.GET_JACKPOT.Name, args => GetJackpot((TGuid)args[0]));
             methods.Add(MethodIdCM.SET_JACKPOT.Name, args => SetJackpot((TSetJackpotArgs)args[0]));
             methods.Add(MethodIdCM.SET_JACKPOT_STATUS.Name, args => SetJackpotStatus((TGuid)args[0], (bool)args[1]));
             methods.Add(MethodIdCM.SET_GOLD_JACKPOT_ADJUSTMENT.Name, args => AdjustJackpot((TSetGoldJackpotAdjustmentArgs)args[0]));
@@ -132,6 +132,26 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
                 status = row["status"]?.ToObject<TGuid>(),
                 currentAmount = row["currentAmount"]?.ToObject<TMoney>()
             };
+        }
+
+        /// <summary>
+        /// The kept jackpot; a windfall jackpot's settings carry the status of its poker windfall
+        /// setting as the store holds it now.
+        /// </summary>
+        private ServerCallReply GetJackpot(TGuid guid)
+        {
+            var jackpot = store.Get<TJackpot>(JACKPOTS, guid);
+            if (jackpot == null)
+            {
+                return Refuse("NOT_FOUND");
+            }
+
+            foreach (var windfall in (jackpot.settings ?? new TAbstractJackpotSettings[0]).OfType<TWindfallJackpotSettings>())
+            {
+                windfall.windfallStatus = store.Get<TPokerWindfallSettings>(WINDFALL_SETTINGS, windfall.windfallSettingsId)?.status;
+            }
+
+            return new ServerCallReply(new object[] { jackpot });
         }
 
         private JObject JackpotRow(TGuid guid)

@@ -1,5 +1,6 @@
 // Stands in for the operator's game server: the poker settings of the club games (rake structures,
-// table group status, the common game config, the quick seat blocks).
+// table group status, the common game config, the quick seat blocks and category configs) and the
+// game clients' appearance.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -26,6 +27,12 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
 
         private const string QUICK_SEAT_BLOCKS = "quickSeatBlocks";
 
+        private const string QUICK_SEAT_CATEGORY_CONFIGS = "quickSeatCategoryConfigs";
+
+        private const string QUICK_SEAT_BLOCK_TYPE_DESCRIPTIONS = "quickSeatBlockTypeDescriptions";
+
+        private const string GAME_CLIENTS_APPEARANCE = "gameClientsAppearance";
+
         /// <summary>
         /// Rake structures are kept in "rakeStructures"; a structure is used (active) while a table
         /// group of "pokerTableGroups" names it as its settings' rakeStructureId. The common game
@@ -48,6 +55,12 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             reports.Add(typeof(TQuickSeatBlockFilter), filter => ListQuickSeatBlocks((TQuickSeatBlockFilter)filter));
             methods.Add(MethodIdCM.SET_QUICK_SEAT_BLOCKS_STATUS.Name, args => SetQuickSeatBlocksStatus((TSetQuickSeatBlocksStatusArgs)args[0]));
             methods.Add(MethodIdCM.DELETE_QUICK_SEAT_BLOCK.Name, args => DeleteQuickSeatBlock((TGuid)args[0]));
+            AnswerGet<TQuickSeatCategoryConfig>(MethodIdCM.GET_QUICK_SEAT_CATEGORY_CONFIG, QUICK_SEAT_CATEGORY_CONFIGS);
+            methods.Add(MethodIdCM.GET_QUICK_SEAT_BLOCKS.Name, args => new ServerCallReply(store.List<TQuickSeatBlock>(QUICK_SEAT_BLOCKS, null)
+                .Where(block => block.categoryId?.value == ((TGuid)args[0])?.value).ToList<object>()));
+            methods.Add(MethodIdCM.SAVE_QUICK_SEAT_BLOCKS.Name, args => SaveQuickSeatBlocks((TSaveQuickSeatBlocksArgs)args[0]));
+            methods.Add(MethodIdCM.GET_GAME_CLIENTS_APPEARANCE.Name, args => GetGameClientsAppearance());
+            methods.Add(MethodIdCM.SET_GAME_CLIENTS_APPEARANCE.Name, args => SetGameClientsAppearance((TGameClientsAppearance)args[0]));
         }
 
         /// <summary>
@@ -96,7 +109,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
 
         private TRakeStructureListItem RakeStructureListItem(TRakeStructure structure)
         {
-            var used = store.Rows(POKER_TABLE_GROUPS).Any(group => (string)group["settings"]?["rakeStructureId"]?["value"] == structure.guid.value);
+            var used = store.Rows(POKER_TABLE_GROUPS).Any(group => (string)(group["settings"]?["rakeStructureId"] as JObject)?["value"] == structure.guid.value);
             return new TRakeStructureListItem { guid = structure.guid, name = structure.name, active = used };
         }
 
@@ -122,7 +135,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
 
         /// <summary>
         /// The rows of the poker table group list built from the kept table groups' settings: the
-        /// table groups or the boost pools ("boost" in the settings), by a part of the name and the
+        /// table groups or the boost pools (the boost attribute), by a part of the name and the
         /// status.
         /// </summary>
         private IReadOnlyList<object> ListPokerTableGroups(TPokerTableGroupFilter filter)
@@ -135,20 +148,26 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
                         .ToList<object>();
         }
 
-        private static TPokerTableGroupListItem PokerTableGroupListItem(JObject group)
+        /// <summary>
+        /// The list row of a kept table group: named in the server's default language (else by its
+        /// first name), in its game's wallet, a boost pool when its attributes hold the boost one.
+        /// </summary>
+        private TPokerTableGroupListItem PokerTableGroupListItem(JObject group)
         {
             var settings = group["settings"] as JObject ?? new JObject();
+            var gameName = (string)settings["gameName"];
+            var boost = Constant("pokerTableAttributes", "boost");
             return new TPokerTableGroupListItem
             {
                 guid = group["guid"]?.ToObject<TGuid>(),
-                name = (string)settings["name"],
-                gameName = (string)settings["gameName"],
-                moneyType = settings["moneyType"]?.ToObject<TGuid>(),
+                name = LocalizedName(settings["names"] as JArray),
+                gameName = gameName,
+                moneyType = store.Rows("clubGames").FirstOrDefault(game => (string)game["name"] == gameName)?["wallet"]?.ToObject<TGuid>(),
                 lowStake = settings["lowStake"]?.ToObject<TMoney>(),
                 highStake = settings["highStake"]?.ToObject<TMoney>(),
                 seats = (int?)settings["seats"] ?? 0,
                 active = (bool?)settings["active"] ?? false,
-                boost = (bool?)settings["boost"] ?? false,
+                boost = boost != null && (settings["attributes"] as JArray)?.Any(attribute => (string)attribute["value"] == boost) == true,
                 tags = settings["tags"]?.ToObject<string[]>()
             };
         }
@@ -285,6 +304,94 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         private ServerCallReply DeleteQuickSeatBlock(TGuid id)
         {
             return store.Delete(QUICK_SEAT_BLOCKS, id) ? new ServerCallReply() : Refuse("NOT_FOUND");
+        }
+
+        /// <summary>
+        /// Keeps the sent blocks as the category's ("quickSeatCategoryConfigs" holds the category's
+        /// config): a kept block of the category left out is deleted, a block with no guid is
+        /// created; each gets its type's description ("quickSeatBlockTypeDescriptions") and its
+        /// players filter's name. Refused, changing nothing, with NOT_FOUND for an unknown category
+        /// and with BLOCK_TYPE_NOT_ALLOWED for a block of a kind the category does not allow.
+        /// </summary>
+        private ServerCallReply SaveQuickSeatBlocks(TSaveQuickSeatBlocksArgs args)
+        {
+            var config = store.Get<TQuickSeatCategoryConfig>(QUICK_SEAT_CATEGORY_CONFIGS, args.categoryId);
+            if (config == null)
+            {
+                return Refuse("NOT_FOUND");
+            }
+
+            var blocks = args.blocks ?? new TQuickSeatBlock[0];
+            if (blocks.Any(block => config.allowedBlockTypes?.Any(type => type.value == block.blockType?.value) != true))
+            {
+                return Refuse("BLOCK_TYPE_NOT_ALLOWED");
+            }
+
+            var sentIds = blocks.Select(block => block.guid?.value).Where(id => id != null).ToList();
+            foreach (var kept in store.List<TQuickSeatBlock>(QUICK_SEAT_BLOCKS, null).Where(block => block.categoryId?.value == args.categoryId.value && !sentIds.Contains(block.guid.value)))
+            {
+                store.Delete(QUICK_SEAT_BLOCKS, kept.guid);
+            }
+
+            var saved = blocks.Select(block =>
+            {
+                block.categoryId = args.categoryId;
+                block.typeDescription = store.Get<TEntityItem>(QUICK_SEAT_BLOCK_TYPE_DESCRIPTIONS, block.blockType)?.name;
+                block.accessRuleName = block.accessRuleId == null ? null : AccessRuleName(block.accessRuleId);
+                return (object)store.Save(QUICK_SEAT_BLOCKS, block);
+            }).ToArray();
+            return new ServerCallReply(changedObjects: saved);
+        }
+
+        /// <summary>
+        /// The row of "gameClientsAppearance"; NOT_FOUND when the data holds none.
+        /// </summary>
+        private ServerCallReply GetGameClientsAppearance()
+        {
+            var appearance = store.List<TGameClientsAppearance>(GAME_CLIENTS_APPEARANCE, null).LastOrDefault();
+            return appearance == null ? Refuse("NOT_FOUND") : new ServerCallReply(new object[] { appearance });
+        }
+
+        /// <summary>
+        /// Keeps the sent sections in place of the stored ones; the defaults and the attributes stay
+        /// the server's. An icon or image sent with bytes is kept as a new stored file.
+        /// </summary>
+        private ServerCallReply SetGameClientsAppearance(TGameClientsAppearance sent)
+        {
+            var stored = store.List<TGameClientsAppearance>(GAME_CLIENTS_APPEARANCE, null).LastOrDefault();
+            if (stored == null || stored.guid?.value != sent.guid?.value)
+            {
+                return Refuse("NOT_FOUND");
+            }
+
+            TFileStorageItem Keep(TFileStorageItem file)
+            {
+                if (file?.bytes == null)
+                {
+                    return file;
+                }
+
+                var id = Guid.NewGuid().ToString();
+                return new TFileStorageItem { guid = new TGuid { value = id }, clientFileId = id, fileName = file.fileName };
+            }
+
+            foreach (var tag in new[] { sent.gamesInListHighlighting?.customTags, sent.gamesInListHighlighting?.tableAttributes, sent.gamesInListHighlighting?.tournamentAttributes,
+                         sent.gamesFilterAppearance?.customTags, sent.gamesFilterAppearance?.tableAttributes, sent.gamesFilterAppearance?.tournamentAttributes }
+                         .Where(tags => tags != null).SelectMany(tags => tags))
+            {
+                tag.icon = Keep(tag.icon);
+            }
+
+            foreach (var tile in sent.windfallTilesHighlighting?.tags ?? new TTileImageAppearance[0])
+            {
+                tile.image = Keep(tile.image);
+            }
+
+            stored.gamesInListHighlighting = sent.gamesInListHighlighting;
+            stored.gamesFilterAppearance = sent.gamesFilterAppearance;
+            stored.windfallTilesHighlighting = sent.windfallTilesHighlighting;
+            store.Save(GAME_CLIENTS_APPEARANCE, stored);
+            return new ServerCallReply();
         }
     }
 }

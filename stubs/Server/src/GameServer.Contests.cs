@@ -14,14 +14,16 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         /// <summary>
         /// Answers the Contests area's calls from the "contestSettings" table (TContestSetting): the
         /// contest settings report by its filter (a name mask and the status), reading a setting by
-        /// its guid, and saving one; and the game types of the high combination contests from the
-        /// "hclGameTypeConfigs" table.
+        /// its guid, and saving one (a mission-based setting with its missions); and the game types of
+        /// the high combination contests and of the specific combination missions from the
+        /// "hclGameTypeConfigs" and "sclGameTypeConfigs" tables.
         /// </summary>
         private void AnswerContests()
         {
             AddReport<TContestSettingsListFilter, TContestSettingsListItem>(CONTEST_SETTINGS);
             AnswerGet<TContestSetting>(MethodIdCM.GET_CONTEST_SETTING, CONTEST_SETTINGS);
             AnswerList<THclGameTypeConfig>(MethodIdCM.GET_HCL_GAME_TYPE_CONFIGS, "hclGameTypeConfigs");
+            AnswerList<TSclGameTypeConfig>(MethodIdCM.GET_SCL_GAME_TYPE_CONFIGS, "sclGameTypeConfigs");
             methods.Add(MethodIdCM.SAVE_CONTEST_SETTING.Name, args => new ServerCallReply(changedObjects: new object[] { SaveContestSetting((TContestSetting)args[0]) }));
         }
 

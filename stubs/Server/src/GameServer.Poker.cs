@@ -13,6 +13,12 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
     {
         private const string TOURNAMENT_MONEY_ADJUSTMENTS = "tournamentMoneyAdjustments";
 
+        private const string WINDFALL_SETTINGS = "pokerWindfallSettings";
+
+        private const string LEVELS_STRUCTURES = "pokerLevelsStructures";
+
+        private const string SETTING_STATUS_ACTIVE = "setting-status-active";
+
         private const string TM_DEPOSIT = "tournament-money-change-type-deposit";
 
         private const string TM_WITHDRAWAL = "tournament-money-change-type-withdrawal";
@@ -21,7 +27,9 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         /// Answers the Games/Tournaments/Poker area's calls: a tournament money adjustment of
         /// players (one row per player in "tournamentMoneyAdjustments", a deposit for a positive
         /// amount, a withdrawal for a negative one), the adjustments list by its filter, and the payout
-        /// tables list (the tables the Tournaments area keeps, by kind), and the Sit'n'Go settings list.
+        /// tables list (the tables the Tournaments area keeps, by kind), and the Sit'n'Go settings list;
+        /// the poker windfall settings ("pokerWindfallSettings") and the levels structures of each kind
+        /// of tournament ("pokerLevelsStructures", by their "tournamentType").
         /// </summary>
         private void AnswerPoker()
         {
@@ -29,6 +37,10 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             reports.Add(typeof(TPayoutStructureItemsFilter), filter => store.List<TPayoutStructure>(PAYOUT_TABLES, filter).Select(ToPayoutTableItem).ToList<object>());
             reports.Add(typeof(TSitNGoSettingsFilter), filter => ListSitNGoSettings((TSitNGoSettingsFilter)filter));
             methods.Add(MethodIdCM.SET_PLAYER_TOURNAMENT_MONEY_ADJUSTMENT.Name, args => AdjustTournamentMoney((TAdjustTournamentMoneyArgs)args[0]));
+            AnswerGet<TPokerWindfallSettings>(MethodIdCM.GET_POKER_WINDFALL_SETTINGS, WINDFALL_SETTINGS);
+            methods.Add(MethodIdCM.SAVE_POKER_WINDFALL_SETTINGS.Name, args => SaveWindfallSettings((TPokerWindfallSettings)args[0]));
+            methods.Add(MethodIdCM.GET_POKER_LEVELS_STRUCTURES.Name,
+                args => new ServerCallReply(store.List<TPokerLevelsStructureItem>(LEVELS_STRUCTURES, new { tournamentType = (string)args[0] }).ToList<object>()));
         }
 
         /// <summary>
@@ -107,6 +119,27 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
                     payoutTableName = setting.payoutTableId == null ? null : store.Get<TPayoutStructure>(PAYOUT_TABLES, setting.payoutTableId)?.name
                 })
                 .ToList<object>();
+        }
+
+        /// <summary>
+        /// Keeps the changed windfall setting with its kept status. An unknown setting is refused, and
+        /// so is a change of an active one (only virgin and closed settings may change).
+        /// </summary>
+        private ServerCallReply SaveWindfallSettings(TPokerWindfallSettings setting)
+        {
+            var kept = store.Get<TPokerWindfallSettings>(WINDFALL_SETTINGS, setting.guid);
+            if (kept == null)
+            {
+                return Refuse("NOT_FOUND");
+            }
+
+            if (kept.status?.value == SETTING_STATUS_ACTIVE)
+            {
+                return Refuse("WINDFALL_SETTINGS_ARE_ACTIVE");
+            }
+
+            setting.status = kept.status;
+            return new ServerCallReply(changedObjects: new object[] { store.Save(WINDFALL_SETTINGS, setting) });
         }
 
         private static decimal? DecimalOf(TDecimal value)

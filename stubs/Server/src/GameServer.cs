@@ -51,11 +51,15 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             methods.Add(MethodIdCM.GET_SESSION_DATA.Name, AnswerSessionData(data));
             AnswerGlobal();
             AnswerClubGames();
+            AnswerTableGroups();
             AnswerContests();
             AnswerPoker();
             AnswerTournaments();
+            AnswerLiveTournaments();
             AnswerUsers();
             AnswerCasino();
+            AnswerPokerHistory();
+            AnswerTemplates();
         }
 
         public ServerCallReply Call(MethodId methodId, object[] arguments)

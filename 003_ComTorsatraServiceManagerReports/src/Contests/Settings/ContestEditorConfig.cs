@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.AccumulateLbpParameters;
+using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.SpecificCombination;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.TournamentsLbpTable;
 
 namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings
@@ -20,5 +21,10 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings
         public IReadOnlyDictionary<BLBaseGUID, HclGameTypeConfig> HclGameTypeConfigs { get; }
 
         public TournamentLbpTableConfig TournamentLbpTableConfig { get; }
+
+        /// <summary>
+        /// The game types of the specific combination missions with their combinations.
+        /// </summary>
+        public IReadOnlyDictionary<BLBaseGUID, SclGameTypeConfig> SclGameTypeConfigs { get; set; }
     }
 }

@@ -7,6 +7,7 @@ using Com.Torsatra.ServiceManager.Helpers;
 using Com.Torsatra.ServiceManager.Reports.Common;
 using Com.Torsatra.ServiceManager.Reports.Common.GUI;
 using Com.Torsatra.ServiceManager.Reports.Reports.Common.Conditions;
+using Com.Torsatra.ServiceManager.Reports.Reports.Common.Currencies;
 using Com.Torsatra.ServiceManager.Reports.Reports.Common.CurrencyFilter;
 using Com.Torsatra.ServiceManager.Reports.Reports.Common.CurrencyFilter.View;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDrop.View;
@@ -16,12 +17,17 @@ using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDropV2.P
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDropV2.Prize.PrizePool.View;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDropV2.View;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.Lottery.View;
+using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.MissionBased;
+using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.MissionBased.Missions;
+using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.MissionBased.Missions.View;
+using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.MissionBased.View;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.TournamentsLbpTable;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.TournamentsLbpTable.View;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.UacFilters;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.View;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.View.Parameters;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.History.Leaderboards.PaytableTemplates;
+using Com.Torsatra.ServiceManager.Reports.Reports.Global.Promotions.Common;
 using Com.Torsatra.ServiceManager.Reports.Reports.Users.Common.Rules;
 using Com.Torsatra.ServiceManager.ReportsBase;
 using Com.Torsatra.ServiceManager.UIComponents.WPF.GroupedMultiSelectorControl;
@@ -33,7 +39,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings
     /// Opens the contest setting editor to create a setting, or to edit or clone a stored one:
     /// fills its bean from the session data, the access rules and the paytable templates, loads the
     /// setting, and saves it through ContestSettingRepository. The editor offers the contest types
-    /// that have a parameters editor in this build: cash drop and cash drop V2.
+    /// that have a parameters editor in this build.
     /// </summary>
     internal class ContestSettingActionLogic
     {
@@ -132,6 +138,8 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings
                 result.Value.CurrentContest = null;
                 result.Value.HasContests = false;
                 result.Value.ConvertedTotalPaid = null;
+                // The copy's missions are new missions, none of them paused.
+                (result.Value.ContestSettingParameters as MissionBasedContestSettingParameters)?.CloneMissions();
             }
 
             bean.ContestSetting = result.Value;
@@ -162,10 +170,17 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings
                     {
                         [ContestType.Tlt] = "Tournaments Leaderboard Table",
                         [ContestType.Hcl] = "High Combination Leaderboard"
+                    },
+                    ["Missions"] = new Dictionary<ContestType, string>
+                    {
+                        [ContestType.MissionBased] = "Mission based"
                     }
                 },
                 ContestEditorConfig = new ContestEditorConfig(await repository.GetHclGameTypeConfigs(), new TournamentLbpTableConfig(new string[0],
-                    new Dictionary<string, BLConditionObject> { [ParameterConsts.TOURNAMENT] = new BLConditionObject(ParameterConsts.TOURNAMENT) })),
+                    new Dictionary<string, BLConditionObject> { [ParameterConsts.TOURNAMENT] = new BLConditionObject(ParameterConsts.TOURNAMENT) }))
+                {
+                    SclGameTypeConfigs = await repository.GetSclGameTypeConfigs()
+                },
                 ContestStatusesDictionary = new Dictionary<ContestSettingStatus, string>
                 {
                     [ContestSettingStatus.Enabled] = "Enabled",
@@ -186,7 +201,16 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings
                 WalletFormatProvider = sessionData.ServerFormatProvider,
                 PaytableTemplates = sessionData.Dictionaries.GetDictionary(PAYTABLE_TEMPLATES_DICTIONARY).ToDictionary(item => item.Key, item => item.Value),
                 LotteryPokerCombination = sessionData.Dictionaries.GetDictionary(LOTTERY_POKER_COMBINATIONS_DICTIONARY).ToDictionary(item => item.Key, item => item.Value),
-                WebDocPageUrl = context.WebDocPageUrl
+                WebDocPageUrl = context.WebDocPageUrl,
+                MissionBasedContestBean = new MissionBasedContestBean
+                {
+                    TablesAccessRules = rules.IsLoaded ? rules.Objects : new BLAccessRuleItem[0],
+                    TournamentsAccessRules = rules.IsLoaded ? rules.Objects : new BLAccessRuleItem[0],
+                    CasinoAccessRules = rules.IsLoaded ? rules.Objects : new BLAccessRuleItem[0],
+                    InstantPrizeBonusSettingsBean = new BonusSettingsBean { BonusSettingsData = new BonusSettingsData(server) },
+                    CurrenciesBean = new CurrenciesBean { OperationType = operationType },
+                    WebDocPageUrl = context.WebDocPageUrl
+                }
             };
             contestBean.Save = Save;
             return contestBean;
@@ -213,7 +237,11 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings
                 [ContestType.Lottery] = new LotteryViewModel(new TablesFilterViewModel(CreateRulesViewModel()), playersFilter, context),
                 [ContestType.Tlt] = new TournamentsLbpTableViewModel(new GamesFilterViewModel(CreateRulesViewModel()), playersFilter, new ConditionsData(),
                     bean.DefaultWalletId != null && bean.CashTokenWalletCurrencyCodes.TryGetValue(bean.DefaultWalletId, out var defaultCurrency) ? defaultCurrency : null, context),
-                [ContestType.Hcl] = new HighCombinationViewModel(new TablesFilterViewModel(CreateRulesViewModel()), playersFilter, messenger, context)
+                [ContestType.Hcl] = new HighCombinationViewModel(new TablesFilterViewModel(CreateRulesViewModel()), playersFilter, messenger, context),
+                [ContestType.MissionBased] = new MissionBasedViewModel(playersFilter,
+                    new MissionNavigationService(new MissionDetailsViewModelsFactory(server, context.SessionData, context.SessionData.Dictionaries), messenger,
+                        context.SessionData, context.SessionData.Dictionaries),
+                    messenger, new DialogService(), context.SessionData)
             };
 
             var faces = new GroupedMultiSelectViewModel<string>();

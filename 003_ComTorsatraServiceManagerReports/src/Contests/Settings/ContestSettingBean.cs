@@ -6,6 +6,7 @@ using Com.Torsatra.ServiceManager.Reports.Common;
 using Com.Torsatra.ServiceManager.Reports.Common.GUI;
 using Com.Torsatra.ServiceManager.Reports.Common.Languages;
 using Com.Torsatra.ServiceManager.Reports.Common.ServerConstants;
+using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.MissionBased.Missions;
 using Com.Torsatra.ServiceManager.Reports.Reports.Users.Common.Rules;
 
 namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings
@@ -88,6 +89,11 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings
         public IReadOnlyDictionary<BLBaseGUID, string> PaytableTemplates { get; set; }
 
         public WebDocPageUrl WebDocPageUrl { get; set; }
+
+        /// <summary>
+        /// What the mission windows of a mission-based contest offer.
+        /// </summary>
+        public MissionBasedContestBean MissionBasedContestBean { get; set; }
 
         /// <summary>
         /// Set on save when a cash drop V2 setting's number of drops was changed.

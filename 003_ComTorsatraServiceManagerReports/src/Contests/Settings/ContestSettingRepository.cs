@@ -5,7 +5,10 @@ using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.CommManagers;
 using Com.Torsatra.ServiceManager.Reports.Common;
 using Com.Torsatra.ServiceManager.Reports.Reports.Common;
+using Com.Torsatra.ServiceManager.Reports.Reports.Common.CardCombination;
+using Com.Torsatra.ServiceManager.Reports.Reports.Common.CardCombination.Transport;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.AccumulateLbpParameters;
+using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.SpecificCombination;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.Transport;
 using Com.Torsatra.ServiceManager.TransportLayer;
 
@@ -48,6 +51,26 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings
                         (config.combinations ?? new TEntityItem[0]).ToDictionary(item => item.guid.GetBaseGUID(), item => item.name),
                         config.showBothPocketCardsFlag))
                 : new Dictionary<BLBaseGUID, HclGameTypeConfig>();
+        }
+
+        /// <summary>
+        /// The game types of the specific combination missions with their combinations by group,
+        /// by game type; none when the server refuses.
+        /// </summary>
+        public async Task<IReadOnlyDictionary<BLBaseGUID, SclGameTypeConfig>> GetSclGameTypeConfigs()
+        {
+            var result = await SimplifiedServiceCall.AsyncCallTask(MethodIdCM.GET_SCL_GAME_TYPE_CONFIGS, server, new object[0]);
+            return result.IsLoaded
+                ? result.Objects.Cast<TSclGameTypeConfig>().ToDictionary(
+                    config => config.gameType.GetBaseGUID(),
+                    config => new SclGameTypeConfig(
+                        config.gameType.GetBaseGUID(),
+                        config.gameTypeName,
+                        (config.combinations ?? new TCombination[0])
+                            .Select(combination => combination.Create())
+                            .GroupBy(combination => combination.Group ?? string.Empty)
+                            .ToDictionary(group => group.Key, group => (IReadOnlyList<Combination>)group.ToList())))
+                : new Dictionary<BLBaseGUID, SclGameTypeConfig>();
         }
 
         /// <summary>

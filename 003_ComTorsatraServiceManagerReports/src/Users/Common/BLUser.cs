@@ -1,4 +1,5 @@
 using Com.Torsatra.ServiceManager.BizLogic;
+using Com.Torsatra.ServiceManager.Reports.Reports.Common;
 
 namespace Com.Torsatra.ServiceManager.Reports.Reports.Users.Common
 {
@@ -22,6 +23,16 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Users.Common
         public BLBaseGUID Guid { get; set; }
 
         public BLBaseGUID UserType { get; set; }
+
+        /// <summary>
+        /// The nickname of a player; null for other users.
+        /// </summary>
+        public string NickName { get; set; }
+
+        /// <summary>
+        /// The short ID of a player; null for other users.
+        /// </summary>
+        public ShortId ShortId { get; set; }
 
         public override string ToString()
         {

@@ -29,6 +29,20 @@ namespace Com.Torsatra.ServiceManager.UIComponents.WPF.Validation {
             : this(error, showReadonly, errorType) {
         }
 
+        /// <summary>
+        /// An error given as its content (shown as its text).
+        /// </summary>
+        public ValidationError(object errorContent, bool showReadonly)
+            : this(errorContent?.ToString(), showReadonly) {
+        }
+
+        /// <summary>
+        /// A message of the given type given as its content (shown as its text).
+        /// </summary>
+        public ValidationError(ErrorType errorType, object errorContent, bool showReadonly, bool flag)
+            : this(errorType, errorContent?.ToString(), showReadonly, flag) {
+        }
+
         public ValidationError(string error, bool showReadonly, ErrorType errorType) {
             Error = error;
             ShowReadonly = showReadonly;

@@ -87,5 +87,11 @@ namespace Com.Torsatra.ServiceManager.TransportLayer
         public TGuid texasHoldem;
 
         public TGuid teenPatti;
+
+        public TGuid mixed;
+
+        public TGuid turkish;
+
+        public TGuid seka21;
     }
 }

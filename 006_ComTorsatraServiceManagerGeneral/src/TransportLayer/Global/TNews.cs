@@ -11,6 +11,8 @@ namespace Com.Torsatra.ServiceManager.TransportLayer
         public TGuid newsPlayersFilter;
 
         public TGuid promoCodePlayersFilter;
+
+        public TGuid pokerTables;
     }
 
     /// <summary>

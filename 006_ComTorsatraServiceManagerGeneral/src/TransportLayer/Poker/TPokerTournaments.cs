@@ -68,6 +68,12 @@ namespace Com.Torsatra.ServiceManager.TransportLayer
         public TGuid[] operatingSystems;
 
         public TSessionStatisticsList statisticsList;
+
+        public TCaptcha captcha;
+
+        public TTextSource[] details;
+
+        public TBanInfo banInfo;
     }
 
     /// <summary>

@@ -9,6 +9,8 @@ namespace Com.Torsatra.ServiceManager.TransportLayer
     public class TPokerGameTypes : TBaseTransportObject
     {
         public TGuid noLimit;
+
+        public TGuid limit;
     }
 
     /// <summary>

@@ -167,5 +167,31 @@ namespace Com.Torsatra.ServiceManager.TransportLayer
         public int resultNotificationPlaces;
 
         public TGuid resultNotificationTemplateId;
+
+        public string gameName;
+
+        public TDecimal liveTournamentPrizePool;
+
+        public TGuid breakScheduleType;
+
+        public bool singleEntry;
+
+        public string[] passwords;
+
+        public string[] tags;
+
+        public TTeenPattiGameParams teenPattiGameParams;
+
+        public TBaseSchedule schedule;
+
+        public int announcePeriodMinutes;
+
+        public bool announceForFirst;
+
+        public int completePeriodMinutes;
+
+        public TLocalizedText[] captions;
+
+        public TLocalizedText[] descriptions;
     }
 }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Newtonsoft.Json;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.MissionBased.Missions;
 using Com.Torsatra.ServiceManager.TransportLayer;
 using NodaTime;

@@ -12,6 +12,8 @@ using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDropV2;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDropV2.Transport;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.Lottery;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.Lottery.Transport;
+using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.MissionBased;
+using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.MissionBased.Transport;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.PokerHighHandBonusParameters;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.PokerHighHandBonusParameters.Transport;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.TournamentsLbpTable;
@@ -112,6 +114,8 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.Transpor
                     return hcl.Create(server);
                 case THhbParameters hhb:
                     return hhb.Create();
+                case TMissionBasedParameters missionBased:
+                    return missionBased.Create(server);
                 default:
                     throw new ArgumentOutOfRangeException(nameof(transport), $"No converter for contest parameters {transport.GetType().Name}");
             }
@@ -133,6 +137,8 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.Transpor
                     return hcl.CreateTransport();
                 case PokerHighHandBonusContestSettingParameters hhb:
                     return hhb.CreateTransport();
+                case MissionBasedContestSettingParameters missionBased:
+                    return missionBased.CreateTransport(constants);
                 default:
                     throw new ArgumentOutOfRangeException(nameof(parameters), $"No converter for contest parameters {parameters?.GetType().Name}");
             }

@@ -1,4 +1,5 @@
 using Com.Torsatra.ServiceManager.BizLogic;
+using Com.Torsatra.ServiceManager.Reports.Reports.Global.Tools.Templates.TemplatesList;
 using Com.Torsatra.ServiceManager.Reports.Reports.Users.Common.RegistrationSettings.View;
 using Com.Torsatra.ServiceManager.ReportsBase;
 
@@ -13,9 +14,16 @@ internal class EditRegistrationSettingsAction : ServerTreeAction {
     public override string GetCaption() => "Registration settings";
 
     protected override async void Execute(IServer server) {
-        var bean = new RegistrationSettingsBean(server);
+        var bean = CreateBean(server);
         var viewModel = new RegistrationSettingsViewModel(bean);
         new RegistrationSettingsWindow(viewModel).Show();
         await bean.Load();
+    }
+
+    /// <summary>
+    /// The window's bean, its email template buttons opening the message template editor.
+    /// </summary>
+    public static RegistrationSettingsBean CreateBean(IServer server) {
+        return new RegistrationSettingsBean(server) { TemplateEditor = new MessageTemplateNavigationService(server).Open };
     }
 }

@@ -10,6 +10,7 @@ using Com.Torsatra.ServiceManager.Reports.Properties;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.MissionBased.Missions;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.MissionBased.Missions.View;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.View.Parameters;
+using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.UacFilters;
 using Com.Torsatra.ServiceManager.Reports.Reports.Global.Promotions.Common;
 using Com.Torsatra.ServiceManager.Reports.Reports.Global.Promotions.Common.View;
 using Com.Torsatra.ServiceManager.Helpers;
@@ -132,9 +133,9 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.MissionB
         private void SetMissionDescription(Mission mission, MissionRowViewModel row)
         {
             row.Hidden = mission.Hidden;
-            // Uses the name whose language code equals the default country id. SingleOrDefault
+            // Uses the name in the default language. SingleOrDefault
             // throws if two names match, and First throws if the mission has no names at all.
-            var missionName = mission.Names.SingleOrDefault(name => name.LanguageCode.Equals(sessionData.Options.DefaultCountryId)) ??
+            var missionName = mission.Names.SingleOrDefault(name => name.LanguageCode.Equals(sessionData.Options.DefaultLanguageCode)) ??
                        mission.Names.First();
             row.Description = missionName.Name;
             // Rebuilds the instant prize description on every call, so an edited prize is redrawn

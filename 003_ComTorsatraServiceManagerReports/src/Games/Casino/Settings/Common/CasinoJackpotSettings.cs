@@ -46,14 +46,13 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Comm
         public Money UpperBoundForBotToHitJackpot { get; set; }
 
         /// <summary>
-        /// Sends Percent as the stored fraction; it is not multiplied back by 100, so a received
-        /// 2.5 goes out as 0.025.
+        /// Sends Percent back as the server's percentage, e.g. the fraction 0.025 goes out as 2.5.
         /// </summary>
         public override TRANS.TAbstractJackpotSettings CreateTransport()
         {
             return new TRANS.TCasinoJackpotSettings()
             {
-                percent = Percent,
+                percent = Percent * 100d,
                 simulatedAmount = TLConverter.PrepareMoney(SimulatedAmount),
                 singleIncreaseByBots = TLConverter.PrepareDecimal(SingleIncreaseByBots),
                 botPeriodSeconds = BotPeriodSeconds,

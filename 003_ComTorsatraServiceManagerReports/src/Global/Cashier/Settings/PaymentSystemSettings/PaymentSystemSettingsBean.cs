@@ -6,9 +6,11 @@ using Com.Torsatra.ServiceManager.CommManagers;
 using Com.Torsatra.ServiceManager.Helpers;
 using Com.Torsatra.ServiceManager.Reports.Common;
 using Com.Torsatra.ServiceManager.Reports.Common.Currencies;
+using Com.Torsatra.ServiceManager.Reports.Common.GUI;
 using Com.Torsatra.ServiceManager.Reports.Common.ServerConstants;
 using Com.Torsatra.ServiceManager.Reports.Registrators;
 using Com.Torsatra.ServiceManager.Reports.Reports.Global.Cashier.Settings.PaymentSystemSettings.FeesAndLimits;
+using Com.Torsatra.ServiceManager.Reports.Reports.Global.Tools.Templates;
 using Com.Torsatra.ServiceManager.Reports.Reports.Global.Tools.Templates.TemplatesList;
 
 namespace Com.Torsatra.ServiceManager.Reports.Reports.Global.Cashier.Settings.PaymentSystemSettings
@@ -84,7 +86,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Global.Cashier.Settings.Pa
         public void Load()
         {
             SimplifiedServiceCall.AsyncCall(MethodIdCM.GET_PAYMENT_SYSTEM_SETTINGS, server, new object[] { TLConverter.PrepareGuid(paymentSystemId) },
-                                            typeof(BLPaymentSystemSettings), (sender, eventArgs) =>
+                                            typeof(BLPaymentSystemSettings), async (sender, eventArgs) =>
                                             {
                                                 var isLoaded = eventArgs.IsLoaded && eventArgs.Objects.Count > 0;
                                                 if (isLoaded)
@@ -92,7 +94,8 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Global.Cashier.Settings.Pa
                                                     Settings = (BLPaymentSystemSettings)eventArgs.Objects[0];
                                                     foreach (var templateType in Settings.PaymentSystemTemplatesInfos)
                                                     {
-                                                        MessageTemplatesViewModels[templateType] = new MessageTemplatesViewModel(new MessageTemplateNavigationService(server));
+                                                        MessageTemplatesViewModels[templateType] = new MessageTemplatesViewModel(new MessageTemplateNavigationService(server, templateType))
+                                                            { Items = ComboUtils.GetGuidItemViewModels((await new MessageTemplateRepository(server).GetTemplateItems(templateType)).Value) };
                                                     }
                                                 }
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Com.Torsatra.ServiceManager.BizLogic.DictionaryService;
 using Com.Torsatra.ServiceManager.Reports.Common.GUI;
 using Com.Torsatra.ServiceManager.Reports.Properties;
 using Com.Torsatra.ServiceManager.UIComponents.WPF.Validation;
@@ -15,8 +16,10 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Global.Tools.Templates.Tem
         public MessageTemplatesViewModel(MessageTemplateNavigationService navigationService)
         {
             this.navigationService = navigationService;
+            CreateEnabled = navigationService.EditEnabled;
             EditEnabled = navigationService.EditEnabled;
             ViewEnabled = navigationService.EditEnabled;
+            navigationService.Saved += OnSaved;
         }
 
         public bool AllowNullItem { get; set; }
@@ -34,6 +37,17 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Global.Tools.Templates.Tem
         protected override void OnView(GuidItemViewModel item)
         {
             navigationService.Open(item.Key);
+        }
+
+        /// <summary>
+        /// A kept template is shown under its new name, or added and chosen when it is new.
+        /// </summary>
+        private void OnSaved(BLEntityItem template)
+        {
+            if (UpdateItem(template.Guid, template.Name) == null)
+            {
+                AddNewItem(new GuidItemViewModel(template.Guid, template.Name), true);
+            }
         }
 
         protected override IEnumerable<ValidationError> ValidateProperty(string propertyName)

@@ -3,8 +3,12 @@ using System.Collections.Generic;
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.BizLogic.Interfaces;
 using Com.Torsatra.ServiceManager.Reports.Common;
+using Com.Torsatra.ServiceManager.Reports.Common.Languages;
 using Com.Torsatra.ServiceManager.Reports.Common.ServerConstants;
+using Com.Torsatra.ServiceManager.Reports.Reports.Common.Localization.Text;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Settings.View.Game.TeenPattiSettingMaximum;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.PayoutTable;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Schedule;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.Tickets;
 
 namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings
@@ -16,6 +20,8 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.T
     internal abstract class BLBaseTournamentSetting : IBizObjectVerificator
     {
         private readonly BLKnockoutTypes knockoutTypes;
+        private readonly List<LocalizedHtmlText> captions = new List<LocalizedHtmlText>();
+        private readonly List<LocalizedHtmlText> descriptions = new List<LocalizedHtmlText>();
 
         protected BLBaseTournamentSetting(BLConstants constants)
         {
@@ -133,6 +139,65 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.T
         public BLBaseGUID ResultNotificationTemplateId { get; set; }
 
         /// <summary>
+        /// The name of the game the tournament is played in.
+        /// </summary>
+        public string GameName { get; set; }
+
+        /// <summary>
+        /// The prize pool a live (offline) tournament is played for.
+        /// </summary>
+        public decimal LiveTournamentPrizePool { get; set; }
+
+        public BLBaseGUID BreakScheduleType { get; set; }
+
+        /// <summary>
+        /// A player enters once: no multi-entry and no re-entry.
+        /// </summary>
+        public bool SingleEntry { get; private set; }
+
+        /// <summary>
+        /// The individual passwords of the starts; null for none.
+        /// </summary>
+        public IReadOnlyList<string> Passwords { get; set; }
+
+        public IReadOnlyList<string> Tags { get; set; }
+
+        /// <summary>
+        /// The Teen Patti limits; null for other games.
+        /// </summary>
+        public TeenPattiGameParams TeenPattiGameParams { get; set; }
+
+        /// <summary>
+        /// When the tournament starts; a live tournament starts once.
+        /// </summary>
+        public BLBaseSchedule Schedule { get; set; }
+
+        /// <summary>
+        /// How long before its start the tournament is announced.
+        /// </summary>
+        public TimeSpan AnnouncePeriod { get; set; }
+
+        /// <summary>
+        /// Announced at once rather than AnnouncePeriod before the start.
+        /// </summary>
+        public bool AnnounceForFirst { get; set; }
+
+        /// <summary>
+        /// How long a completed tournament is still shown.
+        /// </summary>
+        public TimeSpan CompletePeriod { get; set; }
+
+        /// <summary>
+        /// The tournament's name in each language it has one in.
+        /// </summary>
+        public IReadOnlyList<LocalizedHtmlText> Captions => captions;
+
+        /// <summary>
+        /// The tournament's description in each language it has one in.
+        /// </summary>
+        public IReadOnlyList<LocalizedHtmlText> Descriptions => descriptions;
+
+        /// <summary>
         /// The buy-in with all its fees.
         /// </summary>
         public decimal TotalCost => BuyIn + Fee + KnockoutBounty.GetValueOrDefault() + BountyJackpotFee;
@@ -156,6 +221,33 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.T
         {
             PayoutStructureType = payoutStructureType;
             PayoutTableId = payoutTableId;
+        }
+
+        public void SetSingleEntry()
+        {
+            SingleEntry = true;
+        }
+
+        /// <summary>
+        /// Puts the name in the language in place of the one it had (an empty one too).
+        /// </summary>
+        public void SetCaption(LanguageCode languageCode, string text)
+        {
+            SetText(captions, languageCode, text);
+        }
+
+        /// <summary>
+        /// Puts the description in the language in place of the one it had (an empty one too).
+        /// </summary>
+        public void SetDescription(LanguageCode languageCode, string text)
+        {
+            SetText(descriptions, languageCode, text);
+        }
+
+        private static void SetText(List<LocalizedHtmlText> texts, LanguageCode languageCode, string text)
+        {
+            texts.RemoveAll(item => item.LanguageCode.Equals(languageCode));
+            texts.Add(new LocalizedHtmlText(languageCode, text));
         }
 
         /// <summary>

@@ -56,7 +56,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Hi
         {
             var statusDictionary = AllDictionaries.Instance.GetDictionary("DYID_TOURNAMENT_PLAYER_STATUS", server);
             var unregistered = SessionDataCache.Instance[server].Constants.TournamentPlayerStatus.Unregistered;
-            Status.SelectItems(statusDictionary.Keys.Where(status => !status.Equals(unregistered)));
+            Status.Select(statusDictionary.Keys.Where(status => !status.Equals(unregistered)));
         }
 
         /// <summary>

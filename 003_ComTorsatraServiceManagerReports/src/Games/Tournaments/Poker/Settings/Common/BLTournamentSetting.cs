@@ -1,8 +1,12 @@
 using System;
+using System.Linq;
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.BizLogic.Interfaces;
 using Com.Torsatra.ServiceManager.Reports.Common;
+using Com.Torsatra.ServiceManager.Reports.Common.Languages;
 using Com.Torsatra.ServiceManager.Reports.Common.ServerConstants;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Settings.View.Game.TeenPattiSettingMaximum;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Schedule;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.PayoutTable;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.Tickets;
@@ -89,6 +93,30 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Se
             ResultNotificationType = transport.resultNotificationType.GetBaseGUID();
             ResultNotificationPlaces = transport.resultNotificationPlaces;
             ResultNotificationTemplateId = transport.resultNotificationTemplateId.GetBaseGUID();
+            GameName = transport.gameName;
+            LiveTournamentPrizePool = GetDecimal(transport.liveTournamentPrizePool);
+            BreakScheduleType = transport.breakScheduleType.GetBaseGUID();
+            if (transport.singleEntry)
+            {
+                SetSingleEntry();
+            }
+
+            Passwords = transport.passwords;
+            Tags = transport.tags ?? new string[0];
+            TeenPattiGameParams = transport.teenPattiGameParams == null ? null : new TeenPattiGameParams(transport.teenPattiGameParams);
+            Schedule = ScheduleTransportConverter.GetSchedule(transport.schedule, server);
+            AnnouncePeriod = TimeSpan.FromMinutes(transport.announcePeriodMinutes);
+            AnnounceForFirst = transport.announceForFirst;
+            CompletePeriod = TimeSpan.FromMinutes(transport.completePeriodMinutes);
+            foreach (var caption in transport.captions ?? new TLocalizedText[0])
+            {
+                SetCaption(new LanguageCode(caption.languageCode), caption.text);
+            }
+
+            foreach (var description in transport.descriptions ?? new TLocalizedText[0])
+            {
+                SetDescription(new LanguageCode(description.languageCode), description.text);
+            }
         }
 
         /// <summary>
@@ -149,7 +177,20 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Se
                 remindParticipantsPeriodMinutes = (int)RemindParticipantsPeriod.TotalMinutes,
                 resultNotificationType = TLConverter.PrepareGuid(ResultNotificationType),
                 resultNotificationPlaces = ResultNotificationPlaces,
-                resultNotificationTemplateId = TLConverter.PrepareGuid(ResultNotificationTemplateId)
+                resultNotificationTemplateId = TLConverter.PrepareGuid(ResultNotificationTemplateId),
+                gameName = GameName,
+                liveTournamentPrizePool = TLConverter.PrepareDecimal(LiveTournamentPrizePool),
+                breakScheduleType = TLConverter.PrepareGuid(BreakScheduleType),
+                singleEntry = SingleEntry,
+                passwords = Passwords?.ToArray(),
+                tags = Tags?.ToArray(),
+                teenPattiGameParams = TeenPattiGameParams?.CreateTransport(),
+                schedule = Schedule?.CreateTransport(),
+                announcePeriodMinutes = (int)AnnouncePeriod.TotalMinutes,
+                announceForFirst = AnnounceForFirst,
+                completePeriodMinutes = (int)CompletePeriod.TotalMinutes,
+                captions = Captions.Select(text => new TLocalizedText { languageCode = text.LanguageCode.Code, text = text.Text }).ToArray(),
+                descriptions = Descriptions.Select(text => new TLocalizedText { languageCode = text.LanguageCode.Code, text = text.Text }).ToArray()
             };
         }
 

@@ -97,7 +97,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Se
                 PayoutTables = payoutTables,
                 BountyJackpots = new BountyJackpotItem[0],
                 CompPointsSettings = new BLCompPointsSettings(features.HasFeature(FeatureKeys.COMP_POINTS)),
-                EmailTemplates = new BLEntityItem[0]
+                EmailTemplates = (await new Global.Tools.Templates.MessageTemplateRepository(server).GetTemplateItems(null)).Value
             });
             viewModel.SetTournamentSetting(setting);
             if (operationType == OperationType.Create)

@@ -2,7 +2,6 @@ using Com.Torsatra.ServiceManager.Helpers;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.MissionBased.Missions.Name;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.MissionBased.Missions.View;
 using Com.Torsatra.ServiceManager.Reports.Reports.Users.Common.Rules;
-using Com.Torsatra.ServiceManager.Reports.Utils.Helpers;
 using Com.Torsatra.ServiceManager.UIComponents.WPF.Validation;
 
 namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.MissionBased.Missions.PokerTournaments.View

@@ -39,6 +39,19 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Se
 
         public BLBaseGUID FantasyType { get; set; }
 
+        // Game speed (poker: ActionTimeout; Chinese poker: the street and fantasy timeouts)
+        public TimeSpan ActionTimeout { get; set; }
+
+        public TimeSpan FirstStreetTimeout { get; set; }
+
+        public TimeSpan NextStreetTimeout { get; set; }
+
+        public TimeSpan FantasyTimeout { get; set; }
+
+        public TimeSpan InitialTimeBank { get; set; }
+
+        public TimeSpan AdditionalTimeBank { get; set; }
+
         public bool Flipout { get; set; }
 
         public bool AllInOrFold { get; set; }

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.Helpers;
 using Com.Torsatra.ServiceManager.Reports.Common;
-using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.Common.CardsCombination.View;
+using Com.Torsatra.ServiceManager.Reports.Reports.Common.CardsCombination.View;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.MissionBased.Missions.Name;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.MissionBased.Missions.PokerTables.View;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.SpecificCombination;

@@ -5,7 +5,6 @@ using Com.Torsatra.ServiceManager.Reports.Common;
 using Com.Torsatra.ServiceManager.Reports.Common.GUI;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.MissionBased.Missions.PokerTournaments.View;
 using Com.Torsatra.ServiceManager.Reports.Reports.Users.Common.Rules;
-using Com.Torsatra.ServiceManager.Reports.Utils.Helpers;
 using Com.Torsatra.ServiceManager.UIComponents.WPF;
 using Com.Torsatra.ServiceManager.UIComponents.WPF.Validation;
 

@@ -4,11 +4,9 @@ using Com.Torsatra.ServiceManager.Helpers;
 using Com.Torsatra.ServiceManager.Reports.Common;
 using Com.Torsatra.ServiceManager.Reports.Common.GUI;
 using Com.Torsatra.ServiceManager.Reports.Common.ServerConstants;
-using Com.Torsatra.ServiceManager.Reports.Common.Strings;
-using Com.Torsatra.ServiceManager.Reports.Common.Validations;
+using Com.Torsatra.ServiceManager.Reports.Common.Dictionaries;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.MissionBased.Missions.PokerTournaments.View;
 using Com.Torsatra.ServiceManager.Reports.Reports.Users.Common.Rules;
-using Com.Torsatra.ServiceManager.Reports.Utils.Helpers;
 using Com.Torsatra.ServiceManager.UIComponents.WPF;
 using Com.Torsatra.ServiceManager.UIComponents.WPF.Items;
 using Com.Torsatra.ServiceManager.UIComponents.WPF.Validation;
@@ -24,10 +22,10 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.MissionB
         private PlayTournamentsMissionPlayerMust selectedPlayerMust;
         private ObservableCollection<ItemViewModel<PlayTournamentsMissionPlayerMust>> playerMustItems;
         private readonly BLSessionData sessionData;
-        private readonly Dictionaries.ServerDictionaries serverDictionaries;
+        private readonly ServerDictionaries serverDictionaries;
 
         public PlayTournamentsMissionDetailsViewModel(AccessRuleSingleSelectionViewModel tournamentsAccessRuleViewModel, BLSessionData sessionData,
-            Dictionaries.ServerDictionaries serverDictionaries) : base(tournamentsAccessRuleViewModel)
+            ServerDictionaries serverDictionaries) : base(tournamentsAccessRuleViewModel)
         {
             this.sessionData = sessionData;
             this.serverDictionaries = serverDictionaries;

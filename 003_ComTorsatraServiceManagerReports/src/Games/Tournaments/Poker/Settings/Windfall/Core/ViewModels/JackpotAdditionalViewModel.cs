@@ -13,7 +13,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Se
 {
     /// <summary>
     /// The tournament jackpot option: a stored JackpotId means the option is on; the jackpot is
-    /// picked (or created and edited) in JackpotViewModel.
+    /// picked (or created and edited) in JackpotSingleSelectionViewModel.
     /// </summary>
     internal class JackpotAdditionalViewModel : WindfallOptionViewModel
     {
@@ -23,10 +23,10 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Se
             : base(WindfallOptionType.Jackpot)
         {
             this.messenger = messenger;
-            JackpotViewModel = new JackpotSingleSelectionViewModel(service);
+            JackpotSingleSelectionViewModel = new JackpotSingleSelectionViewModel(service);
         }
 
-        public JackpotSingleSelectionViewModel JackpotViewModel { get; }
+        public JackpotSingleSelectionViewModel JackpotSingleSelectionViewModel { get; }
 
         protected override WebDocPage DocPage => WebDocPages.DOCS_URL_CREATE_WINDFALL_ADDITIONAL_OPTIONS;
 
@@ -35,7 +35,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Se
         /// </summary>
         public void SetData(IReadOnlyList<BLEntityItem> jackpots)
         {
-            JackpotViewModel.Items = new ObservableCollection<GuidItemViewModel>(
+            JackpotSingleSelectionViewModel.Items = new ObservableCollection<GuidItemViewModel>(
                 jackpots.Select(jackpot => new GuidItemViewModel(jackpot.Guid, jackpot.Name)));
         }
 
@@ -43,7 +43,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Se
 
         protected override void InitCheckedOption(PokerWindfallSetting windfallSetting)
         {
-            JackpotViewModel.SelectedKey = windfallSetting.JackpotId;
+            JackpotSingleSelectionViewModel.SelectedKey = windfallSetting.JackpotId;
         }
 
         /// <summary>
@@ -56,7 +56,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Se
 
         protected override void SaveInternal(PokerWindfallSetting windfallSetting)
         {
-            windfallSetting.JackpotId = JackpotViewModel.SelectedKey;
+            windfallSetting.JackpotId = JackpotSingleSelectionViewModel.SelectedKey;
         }
 
         protected override void Reset(PokerWindfallSetting windfallSetting)

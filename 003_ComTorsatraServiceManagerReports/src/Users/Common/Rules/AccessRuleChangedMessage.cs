@@ -1,9 +1,10 @@
 using Com.Torsatra.ServiceManager.BizLogic;
 
-namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.UacFilters
+namespace Com.Torsatra.ServiceManager.Reports.Reports.Users.Common.Rules
 {
     /// <summary>
-    /// Sent when the players filter rule of the contest parameters changes.
+    /// Sent when the chosen access rule changes (the contest players filter, the windfall
+    /// registration rule).
     /// </summary>
     internal class AccessRuleChangedMessage
     {

@@ -1,0 +1,22 @@
+using Com.Torsatra.ServiceManager.BaseUI;
+using Com.Torsatra.ServiceManager.BizLogic;
+using Com.Torsatra.ServiceManager.TransportLayer;
+
+namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.History.Common
+{
+    /// <summary>
+    /// A row of the tournament players report: one player's entry in a poker tournament.
+    /// </summary>
+    [ClassVersion("1.0")]
+    internal class BLTournamentPlayers : BLBaseTournamentPlayers
+    {
+        protected BLTournamentPlayers()
+        {
+        }
+
+        protected BLTournamentPlayers(TTournamentPlayer obj, IServer server)
+            : base(obj, server)
+        {
+        }
+    }
+}

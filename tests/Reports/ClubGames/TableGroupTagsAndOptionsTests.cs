@@ -1,0 +1,112 @@
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+
+using Com.Torsatra.ServiceManager.BizLogic;
+using Com.Torsatra.ServiceManager.CommManagers;
+using Com.Torsatra.ServiceManager.Reports.Common;
+using Com.Torsatra.ServiceManager.Reports.Registrators;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Settings.TableGroups;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Common.Tags;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Common.Tags.View;
+using Com.Torsatra.ServiceManager.ReportsBase;
+
+using Xunit;
+
+namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
+{
+    /// <summary>
+    /// The tags of several table groups (P7) and the additional options of the table group editor
+    /// (P10, P11): bad beat jackpots, the options that exclude each other, the cap.
+    /// </summary>
+    public class TableGroupTagsAndOptionsTests
+    {
+        [Fact]
+        public async Task TagsEditorAddsAndRemovesTagsKeepingThoseOfSomeGroups()
+        {
+            var server = await TableGroupSession.Login();
+            Assert.Contains(ClubGamesSession.Node("Poker settings", "Poker tables").RowActions, action => action is EditPokerTableGroupTagsAction);
+            var first = await TableGroupEditorTests.CreateHoldem(server, "Tagged A " + Guid.NewGuid().ToString("N"));
+            var second = await TableGroupEditorTests.CreateHoldem(server, "Tagged B " + Guid.NewGuid().ToString("N"));
+            var repository = new PokerTableGroupRepository(server);
+            await repository.ChangeTags(new[] { first.Guid, second.Guid }, new[] { "common" }, new string[0]);
+            var changed = await repository.ChangeTags(new[] { first.Guid }, new[] { "only-a" }, new string[0]);
+            Assert.Equal("common, only-a", changed.ChangedObjects.Cast<PokerTableReport>().Single().Tags);
+
+            var explorer = await ReportsSession.Open(server, ClubGamesSession.Node("Poker settings", "Poker tables"));
+            var rows = explorer.Rows.Cast<PokerTableReport>().Where(row => row.Guid.Equals(first.Guid) || row.Guid.Equals(second.Guid)).ToList<PokerBoostPoolsReport>();
+            var viewModel = new EditTableSettingsTagsViewModel(new UsedTagsRepository(server), new SessionContext(server));
+            await viewModel.Init(rows);
+            // The tags both have are picked; the tags in use (table groups and quick seats) are offered.
+            Assert.Equal(new[] { "common" }, viewModel.TokenViewModel.SelectedTags);
+            Assert.Contains("featured", viewModel.TokenViewModel.Tags);
+            Assert.Contains("only-a", viewModel.TokenViewModel.Tags);
+
+            viewModel.NewTag = " fresh ";
+            viewModel.AddTagCommand.Execute(null);
+            viewModel.TokenViewModel.SelectedTags = viewModel.TokenViewModel.SelectedTags.Where(tag => tag != "common").ToList();
+            var saved = new TaskCompletionSource<AsyncCallEventArgs>();
+            viewModel.TagsSaved += result => saved.TrySetResult(result);
+            viewModel.SaveCommand.Execute(null);
+            Assert.True((await saved.Task).IsLoaded);
+
+            Assert.Equal(new[] { "only-a", "fresh" }, (await repository.GetTableGroup(first.Guid)).Value.Tags);
+            Assert.Equal(new[] { "fresh" }, (await repository.GetTableGroup(second.Guid)).Value.Tags);
+        }
+
+        [Fact]
+        public async Task BadBeatJackpotOptionFollowsTheGameAndExcludesRunItTwice()
+        {
+            var server = await TableGroupSession.Login();
+            FeatureManager.Instance.AddFeature(FeatureKeys.BAD_BEAT_JACKPOT, new BLFeatureConfigItem("BAD_BEAT_JACKPOT", null), server);
+            var viewModel = await TableGroupEditorTests.Editor(server, editor => editor.Create(false));
+            var jackpot = viewModel.BadBeatJackpot;
+            Assert.True(jackpot.OptionVisible);
+            Assert.True(jackpot.BadBeatJackpotSingleSelectionViewModel.CreateEnabled);
+
+            // A Chinese poker game keeps no bad beat jackpot.
+            viewModel.SelectedGame = viewModel.Games.Single(game => game.Name == "ChinesePoker");
+            Assert.False(jackpot.OptionEnabled);
+            Assert.EndsWith("Not available for Open-face Chinese poker", jackpot.DisabledOptionTooltip);
+
+            // Hold'em does: the active bad beat jackpots are listed.
+            viewModel.SelectedGame = viewModel.Games.Single(game => game.Name == "TexasHoldemNL");
+            Assert.True(jackpot.OptionEnabled);
+            for (var wait = 0; jackpot.BadBeatJackpotSingleSelectionViewModel.Items?.Any() != true && wait < 100; wait++)
+            {
+                await Task.Delay(20);
+            }
+
+            var item = jackpot.BadBeatJackpotSingleSelectionViewModel.Items.Single(listed => listed.Value == "Hold'em bad beat");
+            jackpot.OptionChecked = true;
+            jackpot.CheckOptionCommand.Execute(null);
+            Assert.False(viewModel.RunItTwice.OptionEnabled);
+            jackpot.BadBeatJackpotSingleSelectionViewModel.SelectedItem = item;
+
+            // A re-straddle excludes the plain straddle (and back).
+            viewModel.Restraddle.OptionChecked = true;
+            viewModel.Restraddle.CheckOptionCommand.Execute(null);
+            Assert.False(viewModel.Straddle.OptionEnabled);
+            viewModel.Restraddle.UnCheckOptionCommand.Execute(null);
+            Assert.True(viewModel.Straddle.OptionEnabled);
+
+            viewModel.General.Names.Contents.First().Text = "BBJ " + Guid.NewGuid().ToString("N");
+            viewModel.PokerGameParameters.LowStakes = 1;
+            viewModel.PokerGameParameters.LowBuyIn = 40;
+            viewModel.PokerGameParameters.HighBuyIn = 200;
+            var row = (await TableGroupEditorTests.Save(viewModel)).ChangedObjects.Cast<PokerTableReport>().Single();
+            var stored = (await new PokerTableGroupRepository(server).GetTableGroup(row.Guid)).Value;
+            Assert.Equal((new BLBaseGUID("jackpot-bbj-1"), "Hold'em bad beat"), (stored.JackpotId, stored.JackpotName));
+
+            // Opened again, the jackpot is chosen once the list is loaded.
+            var edit = await TableGroupEditorTests.Editor(server, editor => editor.Edit(row.Guid));
+            for (var wait = 0; edit.BadBeatJackpot.BadBeatJackpotSingleSelectionViewModel.SelectedKey == null && wait < 100; wait++)
+            {
+                await Task.Delay(20);
+            }
+
+            Assert.True(edit.BadBeatJackpot.OptionChecked);
+            Assert.Equal(new BLBaseGUID("jackpot-bbj-1"), edit.BadBeatJackpot.BadBeatJackpotSingleSelectionViewModel.SelectedKey);
+        }
+    }
+}
