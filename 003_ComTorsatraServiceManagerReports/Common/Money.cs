@@ -9,9 +9,11 @@ namespace Com.Torsatra.ServiceManager.Reports.Common
     /// wallet is shown after the amount unless the money is made without it.
     /// </summary>
     [Serializable]
-    public struct Money : IMoney
+    public struct Money : IMoney, ISummableValue
     {
         public static readonly Money ZERO = new Money(0m);
+
+        private readonly PocketType? pocket;
 
         public Money(decimal value)
             : this(value, null, false)
@@ -28,6 +30,23 @@ namespace Com.Torsatra.ServiceManager.Reports.Common
             Value = value;
             WalletId = walletId;
             ShowWallet = showWallet;
+        }
+
+        /// <summary>
+        /// An amount in a pocket of a wallet; the text of a tournament money pocket names it ("USD TM").
+        /// </summary>
+        public Money(decimal value, BLBaseGUID walletId, PocketType? pocket)
+            : this(value, walletId, true)
+        {
+            this.pocket = pocket;
+        }
+
+        /// <summary>
+        /// No amount, only the pocket of a wallet: its "c" text is the wallet's name alone.
+        /// </summary>
+        public Money(BLBaseGUID walletId, PocketType? pocket)
+            : this(0m, walletId, pocket)
+        {
         }
 
         public decimal Value { get; }
@@ -50,7 +69,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Common
         /// <summary>
         /// The pocket of the wallet the amount is in. Money sent as TMoney names no pocket, so it is cash.
         /// </summary>
-        public PocketType Pocket => PocketType.Cash;
+        public PocketType Pocket => pocket ?? PocketType.Cash;
 
         public IComparable MoneyType => WalletId?.Value;
 
@@ -64,6 +83,21 @@ namespace Com.Torsatra.ServiceManager.Reports.Common
             }
 
             return new Money(Value + money.Value, WalletId, ShowWallet);
+        }
+
+        /// <summary>
+        /// Sums add up the money of one wallet.
+        /// </summary>
+        public ISummableValueKey Key => new WalletKey(WalletId);
+
+        ISummableValue ISummableValue.Add(ISummableValue value)
+        {
+            return (Money)Add((IMoney)value);
+        }
+
+        public ISummableValue Divide(int count)
+        {
+            return new Money(Value / count, WalletId, ShowWallet);
         }
 
         public IMoney Clone(decimal value)
@@ -93,12 +127,27 @@ namespace Com.Torsatra.ServiceManager.Reports.Common
             var wallet = formatProvider?.GetFormat(typeof(ServerFormatProvider)) is ServerFormatProvider serverFormat
                 ? serverFormat.GetWalletCurrencyCode(WalletId)
                 : WalletId?.Value;
+            if (wallet != null && pocket == PocketType.Tm)
+            {
+                wallet += " TM";
+            }
+
+            if (format == "c")
+            {
+                return wallet ?? string.Empty;
+            }
+
             return ShowWallet && wallet != null ? amount + " " + wallet : amount;
         }
 
         public override string ToString()
         {
             return ToString(null, null);
+        }
+
+        public static Money operator +(Money left, Money right)
+        {
+            return (Money)left.Add((IMoney)right);
         }
 
         public static bool operator <(Money left, Money right)
@@ -110,5 +159,30 @@ namespace Com.Torsatra.ServiceManager.Reports.Common
         {
             return left.Value > right.Value;
         }
-    }
+
+        private sealed class WalletKey : ISummableValueKey
+        {
+            private readonly BLBaseGUID walletId;
+
+            public WalletKey(BLBaseGUID walletId)
+            {
+                this.walletId = walletId;
+            }
+
+            public override bool Equals(object obj)
+            {
+                return obj is WalletKey other && Equals(other.walletId, walletId);
+            }
+
+            public override int GetHashCode()
+            {
+                return walletId?.GetHashCode() ?? 0;
+            }
+
+            public override string ToString()
+            {
+                return walletId?.Value;
+            }
+        }
+}
 }
