@@ -1,4 +1,5 @@
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.History.GameSessions;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Common;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Games;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Games.JackpotInfo;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Games.JackpotInfo.BadBeat;
@@ -42,6 +43,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Registrators
             casino.Children.Add(jackpots);
             var remoteGames = new BLReportNode("Remote games", typeof(RemoteGameReport), typeof(RemoteGameReportFilter));
             remoteGames.RowActionTypes.Add(typeof(EditRemoteGameAction));
+            remoteGames.RowActionTypes.Add(typeof(EditGameSettingsAction));
             casino.Children.Add(remoteGames);
             var advertisements = new BLReportNode("Chat advertisements", typeof(AdvertisementReport), typeof(AdvertisementReportFilter));
             advertisements.RowActionTypes.Add(typeof(EditAdvertisementAction));

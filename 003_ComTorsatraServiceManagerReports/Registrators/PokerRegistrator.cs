@@ -1,8 +1,10 @@
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.PayoutTable;
 using Com.Torsatra.ServiceManager.Reports.Common.ExplorerLink;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.History.RemoteActivity;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.History.Common;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.History.Windfall.TablesHistory;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Satellite.Cashier.TM_Adjustments;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Satellite.Settings.SatelliteSeries;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Settings.Common;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Settings.LiveTournaments;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Settings.PayoutTables;
@@ -59,6 +61,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Registrators
             };
             sitNGo.TreeActionTypes.Add(typeof(CreateSitNGoSettingAction));
             sitNGo.RowActionTypes.Add(typeof(OpenSitNGoSettingAction));
+            sitNGo.RowActionTypes.Add(typeof(EditSatelliteSeriesAction));
             folder.Children.Add(sitNGo);
             var liveTournaments = new BLReportNode(LIVE_TOURNAMENTS, typeof(BLLiveTournament), typeof(BLLiveTournamentFilter))
             {
@@ -69,11 +72,14 @@ namespace Com.Torsatra.ServiceManager.Reports.Registrators
             liveTournaments.RowActionTypes.Add(typeof(OpenLiveTournamentSettingAction));
             liveTournaments.RowActionTypes.Add(typeof(CloneLiveTournamentSettingAction));
             folder.Children.Add(liveTournaments);
-            folder.Children.Add(new BLReportNode(TOURNAMENT_PLAYERS, typeof(BLTournamentPlayers), typeof(BLTournamentPlayersFilter)));
+            var tournamentPlayers = new BLReportNode(TOURNAMENT_PLAYERS, typeof(BLTournamentPlayers), typeof(BLTournamentPlayersFilter));
+            tournamentPlayers.RowActionTypes.Add(typeof(GiveBonusForTournamentPlayerAction));
+            folder.Children.Add(tournamentPlayers);
             ActionManager.Instance.OpenExplorerAction.RegisterExplorer(typeof(UserExplorerLink), PlayerExplorer.NAME, link => ((ExplorerLink)link).Id);
             var windfallTables = new BLReportNode(WINDFALL_TABLES, typeof(BLPokerWindfallTable), typeof(BLPokerWindfallTableFilter));
             windfallTables.RowActionTypes.Add(typeof(SendChatMessageWindfallTableAction));
             folder.Children.Add(windfallTables);
+            folder.TreeActionTypes.Add(typeof(CreateSatelliteSeriesAction));
             ReportNodesManager.Instance.RegisterNode(ServerExplorer.NAME, folder);
 
             ReportNodesManager.Instance.RegisterNode(PlayerExplorer.NAME,
@@ -81,6 +87,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Registrators
             var summary = new BLReportNode(PLAYER_SUMMARY, typeof(BLPlayerSummaryInfo), typeof(BLPlayerSummaryInfoFilter));
             summary.RowActionTypes.Add(typeof(AdjustTournamentMoneyAction));
             summary.RowActionTypes.Add(typeof(TournamentMoneyMultiAdjustmentAction));
+            summary.RowActionTypes.Add(typeof(AddRemoteActivityAction));
             ReportNodesManager.Instance.RegisterNode(PlayerExplorer.NAME, summary);
         }
     }

@@ -176,11 +176,23 @@ namespace Com.Torsatra.ServiceManager.CommManagers
 
         public static readonly MethodId GET_EXTERNAL_REMOTE_GAME_SETTINGS = new MethodId(nameof(GET_EXTERNAL_REMOTE_GAME_SETTINGS));
         public static readonly MethodId GET_REMOTE_GAME_SETTINGS = new MethodId(nameof(GET_REMOTE_GAME_SETTINGS));
+        public static readonly MethodId GET_GAME_PARAMETERS_WIZARD = new MethodId(nameof(GET_GAME_PARAMETERS_WIZARD));
+        public static readonly MethodId SET_GAME_PARAMETERS_WIZARD = new MethodId(nameof(SET_GAME_PARAMETERS_WIZARD));
         public static readonly MethodId GET_SLOT_POOL_TIMEOUTS_SETTINGS = new MethodId(nameof(GET_SLOT_POOL_TIMEOUTS_SETTINGS));
         public static readonly MethodId SET_EXTERNAL_REMOTE_GAME_SETTINGS = new MethodId(nameof(SET_EXTERNAL_REMOTE_GAME_SETTINGS));
         public static readonly MethodId SET_REMOTE_GAME_SETTINGS = new MethodId(nameof(SET_REMOTE_GAME_SETTINGS));
         public static readonly MethodId SET_SLOT_POOL_TIMEOUTS_SETTINGS = new MethodId(nameof(SET_SLOT_POOL_TIMEOUTS_SETTINGS));
         public static readonly MethodId SET_PLAYER_TOURNAMENT_MONEY_ADJUSTMENT = new MethodId(nameof(SET_PLAYER_TOURNAMENT_MONEY_ADJUSTMENT));
+
+        /// <summary>
+        /// Gives each player the same bonus: TGuid[] player ids, the TMoney amount and a comment in; one TPlayerBonus per player changed.
+        /// </summary>
+        public static readonly MethodId GIVE_BONUS = new MethodId(nameof(GIVE_BONUS));
+
+        /// <summary>
+        /// Records a player's activity in a remote system: TRemoteActivityHistory in, the kept one changed.
+        /// </summary>
+        public static readonly MethodId ADD_REMOTE_ACTIVITY = new MethodId(nameof(ADD_REMOTE_ACTIVITY));
         public static readonly MethodId GET_PAYOUT_TABLE = new MethodId(nameof(GET_PAYOUT_TABLE));
         public static readonly MethodId GET_PAYOUT_TABLE_ITEMS = new MethodId(nameof(GET_PAYOUT_TABLE_ITEMS));
         public static readonly MethodId CREATE_PAYOUT_TABLE = new MethodId(nameof(CREATE_PAYOUT_TABLE));

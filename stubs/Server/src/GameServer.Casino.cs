@@ -35,8 +35,8 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         /// jackpot whose row counts active table groups, opened tables, game sessions or tournament
         /// settings cannot be disabled. Game sessions are the rows of "gameSessions" (with the ids of
         /// their "players"), advertisements of "advertisements", pool settings of
-        /// "slotPoolTimeoutsSettings" and remote and external games of "remoteGames"
-        /// (data/casino.json).
+        /// "slotPoolTimeoutsSettings", remote and external games of "remoteGames" and the games'
+        /// parameters wizards of "gameParametersWizards" (data/casino.json).
         /// </summary>
         private void AnswerCasino()
         {
@@ -65,6 +65,9 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             AnswerGet<TRemoteGameSettings>(MethodIdCM.GET_EXTERNAL_REMOTE_GAME_SETTINGS, REMOTE_GAMES);
             methods.Add(MethodIdCM.SET_REMOTE_GAME_SETTINGS.Name, args => SetRemoteGame((TRemoteGameSettings)args[0], false));
             methods.Add(MethodIdCM.SET_EXTERNAL_REMOTE_GAME_SETTINGS.Name, args => SetRemoteGame((TRemoteGameSettings)args[0], true));
+            methods.Add(MethodIdCM.ADD_REMOTE_ACTIVITY.Name, args => AddRemoteActivity((TRemoteActivityHistory)args[0]));
+            methods.Add(MethodIdCM.GET_GAME_PARAMETERS_WIZARD.Name, args => GetGameParametersWizard((string)args[0]));
+            methods.Add(MethodIdCM.SET_GAME_PARAMETERS_WIZARD.Name, args => SetGameParametersWizard((string)args[0], (TGameParametersWizard)args[1]));
         }
 
         /// <summary>
@@ -342,6 +345,25 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         }
 
         /// <summary>
+        /// Keeps a player's remote activity in "remoteActivities"; refuses a player or a remote
+        /// system the store does not know.
+        /// </summary>
+        private ServerCallReply AddRemoteActivity(TRemoteActivityHistory activity)
+        {
+            if (activity.player?.guid == null || store.Get<TPlayer>("players", activity.player.guid) == null)
+            {
+                return Refuse("PLAYER_NOT_FOUND");
+            }
+
+            if (activity.system?.guid == null || store.Get<TRemoteSystem>("remoteSystems", activity.system.guid) == null)
+            {
+                return Refuse("REMOTE_SYSTEM_NOT_FOUND");
+            }
+
+            return new ServerCallReply(changedObjects: new object[] { store.Save("remoteActivities", activity) });
+        }
+
+        /// <summary>
         /// Keeps a remote game's image (when one is sent) and enabled flag, or an external game whole
         /// (a new one when it has no guid).
         /// </summary>
@@ -362,6 +384,86 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
 
             settings.image ??= kept?.image;
             return new ServerCallReply(changedObjects: new object[] { store.Save(REMOTE_GAMES, settings) });
+        }
+
+        /// <summary>
+        /// The wizard of the named game from "gameParametersWizards": its game math, autocontrol and
+        /// comfortable play as kept, and its jackpots read from "jackpots" by the ids the row lists.
+        /// </summary>
+        private ServerCallReply GetGameParametersWizard(string gameName)
+        {
+            var row = GameParametersWizardRow(gameName);
+            if (row == null)
+            {
+                return Refuse("NOT_FOUND");
+            }
+
+            var jackpots = row["jackpots"];
+            return new ServerCallReply(new object[]
+            {
+                new TGameParametersWizard
+                {
+                    gameMath = row["gameMath"]?.ToObject<TCasinoGameMath>(),
+                    autocontrol = row["autocontrol"]?.ToObject<TAutocontrol>(),
+                    comfortablePlay = row["comfortablePlay"]?.ToObject<TComfortablePlay>(),
+                    jackpots = jackpots == null ? null : new TJackpots
+                    {
+                        jackpots = jackpots["jackpotIds"].ToObject<TGuid[]>().Select(id => store.Get<TJackpot>(JACKPOTS, id)).ToArray(),
+                        jackpotsPercent = (double)jackpots["jackpotsPercent"]
+                    }
+                }
+            });
+        }
+
+        /// <summary>
+        /// Keeps the sections sent; the game math keeps the server's list of allowed payout
+        /// percents, and each jackpot sent is saved as SET_JACKPOT saves it. The kept wizard comes back.
+        /// </summary>
+        private ServerCallReply SetGameParametersWizard(string gameName, TGameParametersWizard wizard)
+        {
+            var row = GameParametersWizardRow(gameName);
+            if (row == null)
+            {
+                return Refuse("NOT_FOUND");
+            }
+
+            if (wizard.gameMath != null)
+            {
+                var gameMath = JObject.FromObject(wizard.gameMath);
+                gameMath["allowedPayoutPercents"] = row["gameMath"]?["allowedPayoutPercents"]?.DeepClone() ?? JValue.CreateNull();
+                row["gameMath"] = gameMath;
+            }
+
+            if (wizard.autocontrol != null)
+            {
+                row["autocontrol"] = JObject.FromObject(wizard.autocontrol);
+            }
+
+            if (wizard.comfortablePlay != null)
+            {
+                row["comfortablePlay"] = JObject.FromObject(wizard.comfortablePlay);
+            }
+
+            if (wizard.jackpots != null && row["jackpots"] != null)
+            {
+                foreach (var jackpot in wizard.jackpots.jackpots ?? new TJackpot[0])
+                {
+                    var reply = SetJackpot(new TSetJackpotArgs { jackpot = jackpot });
+                    if (reply.LogicErrors?.Count > 0)
+                    {
+                        return reply;
+                    }
+                }
+
+                row["jackpots"]["jackpotsPercent"] = wizard.jackpots.jackpotsPercent;
+            }
+
+            return GetGameParametersWizard(gameName);
+        }
+
+        private JObject GameParametersWizardRow(string gameName)
+        {
+            return store.Rows("gameParametersWizards").FirstOrDefault(row => (string)row["gameName"] == gameName);
         }
     }
 }

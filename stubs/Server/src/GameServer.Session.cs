@@ -64,7 +64,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         }
 
         /// <summary>
-        /// The "constants" rows as groups of named guids.
+        /// The "constants" rows as groups of named guids, with the field masks of "expValCheck".
         /// </summary>
         private JObject Constants()
         {
@@ -81,6 +81,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
                 members[(string)row["name"]] = row["guid"].DeepClone();
             }
 
+            constants["expValCheck"] = new JArray(store.Rows("expValCheck"));
             return constants;
         }
     }

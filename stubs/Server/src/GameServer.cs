@@ -60,6 +60,8 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             AnswerCasino();
             AnswerPokerHistory();
             AnswerTemplates();
+            AnswerSatellite();
+            AnswerBonuses();
         }
 
         public ServerCallReply Call(MethodId methodId, object[] arguments)

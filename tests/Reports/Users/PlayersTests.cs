@@ -212,6 +212,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
             Assert.Equal("alice", viewModel.AccountInfoViewModel.Account);
             Assert.Equal("demo", viewModel.AccountInfoViewModel.FaceViewModel.SelectedKey);
             Assert.True(viewModel.ContactsViewModel.EmailViewModel.IsVerified);
+            Assert.Equal(("[^@\\s]+@[^@\\s]+", (string)null), (viewModel.ContactsViewModel.EmailViewModel.Mask, viewModel.PersonalInfoViewModel.NameMask));
             Assert.False(viewModel.PersonalInfoViewModel.SsnFeatureEnabled);
 
             // A changed email is no longer verified; an untouched phone keeps its flag.

@@ -18,9 +18,19 @@ namespace Com.Torsatra.ServiceManager.Reports.Common
         /// </summary>
         public BLGameParametersWizardConfig GetCasinoGameWizardConfigs(string gameName)
         {
+            return CasinoGameWizardConfigs[gameName];
+        }
+
+        /// <summary>
+        /// Whether the server sent a wizard config for the named game, i.e. whether it has a wizard.
+        /// </summary>
+        public bool HasCasinoGameWizardConfig(string gameName)
+        {
+            return gameName != null && CasinoGameWizardConfigs.ContainsKey(gameName);
+        }
+
+        private IReadOnlyDictionary<string, BLGameParametersWizardConfig> CasinoGameWizardConfigs =>
             casinoGameWizardConfigs ??= (Transport.gameParametersWizardConfigs ?? new TGameParametersWizardConfig[0])
                 .ToDictionary(config => config.gameName, config => new BLGameParametersWizardConfig(config));
-            return casinoGameWizardConfigs[gameName];
-        }
     }
 }

@@ -19,6 +19,21 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.P
         public IReadOnlyList<BLFixedPayoutTableRow> Items { get; }
 
         /// <summary>
+        /// Whether a place gets a tournament ticket: the ticket up to the series' next tournament.
+        /// </summary>
+        public bool ContainsTicketUpRow => Items.Any(item => item.TicketType == PayoutTicketType.TournamentTicket);
+
+        /// <summary>
+        /// Whether a place gets buy-ins of the tournament itself.
+        /// </summary>
+        public bool ContainsTicketOneSelf => Items.Any(item => item.BuyIn > 0);
+
+        /// <summary>
+        /// Whether a place gets a cash ticket: the ticket down to the series' cheaper tournament.
+        /// </summary>
+        public bool ContainsTicketDownRow => Items.Any(item => item.TicketType == PayoutTicketType.CashTicket);
+
+        /// <summary>
         /// A new table's single row: the first place gets one buy-in.
         /// </summary>
         public static IReadOnlyList<BLFixedPayoutTableRow> CreateDefaultItems()

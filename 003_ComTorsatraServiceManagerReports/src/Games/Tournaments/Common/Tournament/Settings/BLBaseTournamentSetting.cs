@@ -188,6 +188,38 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.T
         public TimeSpan CompletePeriod { get; set; }
 
         /// <summary>
+        /// The status of a stored setting as the satellite series shows it; null for a new one.
+        /// </summary>
+        public TourneySettingStatus? Status { get; set; }
+
+        /// <summary>
+        /// The kind of the setting's payout table; null while it has none.
+        /// </summary>
+        public PayoutStructureType? PayoutTableType => PayoutStructureType;
+
+        /// <summary>
+        /// Whether the tournament ends at a set time.
+        /// </summary>
+        public bool TimeLimited { get; set; }
+
+        /// <summary>
+        /// The fewest players the tournament starts with.
+        /// </summary>
+        public int MinPlayers { get; set; }
+
+        public decimal AddonPrizeFee { get; set; }
+
+        public decimal AddonFee { get; set; }
+
+        public decimal AddonChips { get; set; }
+
+        public bool Shootout { get; set; }
+
+        public bool Anonymous { get; set; }
+
+        public Poker.Settings.Common.BLDealMakingSettings DealMakingSettings { get; set; } = new Poker.Settings.Common.BLDealMakingSettings();
+
+        /// <summary>
         /// The tournament's name in each language it has one in.
         /// </summary>
         public IReadOnlyList<LocalizedHtmlText> Captions => captions;

@@ -24,6 +24,15 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Se
         /// </summary>
         public BLBaseTournamentSetting Setting => bean.TournamentSetting;
 
+        /// <summary>
+        /// Stores the edited setting in another way than the opener's: a satellite series keeps its
+        /// settings until the series is saved.
+        /// </summary>
+        public void SetSaver(System.Func<BLBaseTournamentSetting, System.Threading.Tasks.Task<bool>> saver)
+        {
+            bean.Saver = saver;
+        }
+
         protected override string GetCreateCaption(bool isSatellite)
         {
             return isSatellite ? $"Create satellite {settingKind} setting" : $"Create {settingKind} setting";
