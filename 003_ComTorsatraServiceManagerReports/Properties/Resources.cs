@@ -144,7 +144,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Properties
 
         public const string SATELLITE_SCHEDULE_END_DATE_HAS_PASSED = "Satellite schedule end date has passed";
 
-        public const string SATELLITE_TOURNAMENT_WARNING = "{0} tournaments of the series are not finished yet.";
+        public const string SATELLITE_TOURNAMENT_WARNING = "It takes {0} buy-ins to pay for one ticket up, more than the minimum players bring.";
 
         public const string SAVE = "Save";
 

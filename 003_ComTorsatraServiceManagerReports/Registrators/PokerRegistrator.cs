@@ -62,6 +62,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Registrators
             sitNGo.TreeActionTypes.Add(typeof(CreateSitNGoSettingAction));
             sitNGo.RowActionTypes.Add(typeof(OpenSitNGoSettingAction));
             sitNGo.RowActionTypes.Add(typeof(EditSatelliteSeriesAction));
+            sitNGo.RowActionTypes.Add(typeof(CloneSatelliteSeriesAction));
             folder.Children.Add(sitNGo);
             var liveTournaments = new BLReportNode(LIVE_TOURNAMENTS, typeof(BLLiveTournament), typeof(BLLiveTournamentFilter))
             {

@@ -38,14 +38,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
         /// <summary>
         /// A login as the casino admin to a server stand-in of its own, so saves stay in the test.
         /// </summary>
-        private static async Task<ServerConnect> Login()
-        {
-            var url = "http://casino-" + Guid.NewGuid().ToString("N") + ".test/";
-            ServerManager.Instance.SetChannel(url, new GameServer());
-            var server = await ServerManager.Instance.Login(url, "casinoadmin", "casinoadmin");
-            await SessionDataCache.Instance.Load(server);
-            return server;
-        }
+        private static Task<ServerConnect> Login() => ReportsSession.LoginToOwnServer("casinoadmin");
 
         private static BLReportNode Node(string explorer, params string[] path) => ReportsSession.Node(explorer, path);
 

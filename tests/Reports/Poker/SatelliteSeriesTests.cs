@@ -62,6 +62,8 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
             var rows = explorer.Rows.Cast<BLSitNGo>().ToList();
             explorer.SetSelectedObjects(new[] { rows.First(row => row.SeriesId == StoredId) });
             Assert.Equal(ActionState.Normal, edit.CheckActionState(new ActionArgs(explorer, false)));
+            var cloneAction = ReportsSession.Node(ServerExplorer.NAME, PokerRegistrator.FOLDER, PokerRegistrator.SIT_N_GO).RowActions.OfType<CloneSatelliteSeriesAction>().Single();
+            Assert.Equal(ActionState.Normal, cloneAction.CheckActionState(new ActionArgs(explorer, false)));
             explorer.SetSelectedObjects(new[] { rows.First(row => row.Name == single.Name) });
             Assert.Equal(ActionState.Disabled, edit.CheckActionState(new ActionArgs(explorer, false)));
 
@@ -74,6 +76,9 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
             Assert.Same(series.Links[1].CurrentTournamentSetting, series.Links[0].UpTournamentSetting);
             Assert.Same(series.Links[0].CurrentTournamentSetting, series.Links[1].DownTournamentSetting);
             Assert.Equal(TourneySettingStatus.Opened, series.Links[1].CurrentTournamentSetting.Status);
+            Assert.Equal("Texas Hold'em No Limit", bean.Games[series.Links[1].CurrentTournamentSetting.GameName]);
+            Assert.True(bean.TournamentSettingStatusesDictionary.ContainsKey(TourneySettingStatus.Opened));
+            Assert.NotNull(series.Links[0].CurrentTournamentSetting.Schedule);
             var tickets = series.GetFixedPayoutTable(series.Links[0]);
             Assert.True(tickets.ContainsTicketUpRow && tickets.ContainsTicketOneSelf && !tickets.ContainsTicketDownRow);
             Assert.Contains(bean.PayoutTablesViewModel.Items, item => item.StructureType == PayoutStructureType.TicketsByPrizePool);

@@ -28,14 +28,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
             UsersRegistrator.Register();
         }
 
-        public static async Task<ServerConnect> Login()
-        {
-            var url = "http://users-" + Guid.NewGuid().ToString("N") + ".test/";
-            ServerManager.Instance.SetChannel(url, new GameServer());
-            var server = await ServerManager.Instance.Login(url, "usersadmin", "usersadmin");
-            await SessionDataCache.Instance.Load(server);
-            return server;
-        }
+        public static Task<ServerConnect> Login() => ReportsSession.LoginToOwnServer("usersadmin");
 
         public static BLReportNode Node(string explorer, params string[] path) => ReportsSession.Node(explorer, path);
 

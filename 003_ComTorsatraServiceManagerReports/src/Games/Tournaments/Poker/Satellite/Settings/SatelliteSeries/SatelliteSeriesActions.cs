@@ -51,4 +51,32 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Sa
             new SatelliteSeriesActionLogic(setting.Server).Edit(new BLBaseGUID(setting.SeriesId));
         }
     }
+
+    /// <summary>
+    /// Row action of the Sit'n'Go settings list: opens a copy of the series of the selected setting,
+    /// which is saved as a new series of new settings.
+    /// </summary>
+    internal class CloneSatelliteSeriesAction : SingleSelectionAction
+    {
+        public override string GetCaption()
+        {
+            return "Clone poker satellite series";
+        }
+
+        public override PermissionsInfo GetPermissions()
+        {
+            return new PermissionsInfo("Create tournament setting");
+        }
+
+        protected override bool CheckState(BLBase selectedObject)
+        {
+            return selectedObject is BLBaseSitNGoSettingReport setting && setting.SeriesId != null;
+        }
+
+        protected override void Execute(BLBase selectedObject)
+        {
+            var setting = (BLBaseSitNGoSettingReport)selectedObject;
+            new SatelliteSeriesActionLogic(setting.Server).Clone(new BLBaseGUID(setting.SeriesId));
+        }
+    }
 }

@@ -23,7 +23,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Sa
         private readonly TextBox seriesNameTextBox = new TextBox { Width = 300 };
         private readonly ComboBox walletComboBox = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 150 };
         private readonly CheckBox enableSeriesCheckBox = new CheckBox { Text = "Enable series", AutoSize = true, Checked = true };
-        private readonly ListBox nodesListBox = new ListBox { Dock = DockStyle.Fill, IntegralHeight = false };
+        private readonly ListBox nodesListBox = new ListBox { Dock = DockStyle.Fill, IntegralHeight = false, FormattingEnabled = true };
         private readonly Button createSitNGoButton = new Button { Text = "Add Sit'n'Go", AutoSize = true };
         private readonly Button createTournamentButton = new Button { Text = "Add tournament", AutoSize = true };
         private readonly Button createLiveTournamentButton = new Button { Text = "Add live tournament", AutoSize = true };
@@ -37,7 +37,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Sa
         private readonly Label scheduleLabel = new Label { AutoSize = true };
         private readonly Label userInfoLabel = new Label { AutoSize = true };
         private readonly Label payoutTableLabel = new Label { Text = "Payout table:", AutoSize = true };
-        private readonly ComboBox payoutTableComboBox = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 300 };
+        private readonly ComboBox payoutTableComboBox = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 300, DisplayMember = nameof(PayoutTableItemViewModel.Value) };
         private readonly Panel ticketUpPanel = new FlowLayoutPanel { AutoSize = true };
         private readonly ComboBox ticketUpComboBox = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 300 };
         private readonly Panel oneSelfPanel = new FlowLayoutPanel { AutoSize = true };
@@ -423,6 +423,10 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Sa
             if (args.PropertyName == nameof(PayoutTablesViewModel.SelectedItem))
             {
                 Run(() => payoutTableComboBox.SelectedItem = payoutTablesViewModel.SelectedItem);
+            }
+            else if (args.PropertyName == nameof(PayoutTablesViewModel.IsReadOnly))
+            {
+                payoutTableComboBox.Enabled = !payoutTablesViewModel.IsReadOnly;
             }
         }
 
