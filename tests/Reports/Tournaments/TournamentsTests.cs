@@ -237,6 +237,32 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Tournaments
         }
 
         [Fact]
+        public async Task T7_ABountyJackpotIsPickedFromTheServersListAndKeptWithTheSetting()
+        {
+            var server = await Login(FeatureKeys.POKER_TOURNAMENTS, FeatureKeys.BOUNTY_JACKPOT);
+            await new PokerPayoutTableRepository(server).CreatePayoutTable(
+                new BLFloatPayoutTable("Bounty table " + Guid.NewGuid(), BLFloatPayoutTable.GetDefaultColumns(), null));
+            var logic = new TournamentSettingActionLogic(server, TourneyTypes.Regular);
+            var create = await logic.CreateViewModel(OperationType.Create, null, null);
+            var general = create.TournamentSettingGeneralViewModel;
+            Assert.Equal("Knockout bounty", Assert.Single(general.BountyViewModel.JackpotViewModel.Items).Value);
+
+            general.BuyInViewModel.BuyIn = 10m;
+            general.BuyInViewModel.BuyInChangedCommand.Execute(null);
+            general.GuaranteedPrizeViewModel.GuaranteedPrize = 1000m;
+            general.BountyViewModel.OptionChecked = true;
+            general.BountyViewModel.JackpotViewModel.SelectedKey = new BLBaseGUID("jackpot-bounty-1");
+            var saved = new TaskCompletionSource<bool>();
+            create.Saved += ok => saved.TrySetResult(ok);
+            create.SaveCommand.Execute(null);
+            Assert.True(await saved.Task);
+
+            var edit = await logic.CreateViewModel(OperationType.Edit, "Virgin", create.Setting.Guid);
+            Assert.True(edit.TournamentSettingGeneralViewModel.BountyViewModel.OptionChecked);
+            Assert.Equal("jackpot-bounty-1", edit.TournamentSettingGeneralViewModel.BountyViewModel.JackpotViewModel.SelectedKey.Value);
+        }
+
+        [Fact]
         public async Task ScheduleRoundTripsThroughItsTransportAndDescribesItsPeriod()
         {
             var server = await Login();

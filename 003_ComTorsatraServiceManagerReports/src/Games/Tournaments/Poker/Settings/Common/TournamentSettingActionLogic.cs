@@ -92,10 +92,11 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Se
 
             viewModel.Load();
             var payoutTables = await new TournamentPayoutTableItemsService(server).LoadTournamentPayoutTableItems();
+            var bountyJackpots = features.HasFeature(FeatureKeys.BOUNTY_JACKPOT) ? await new Casino.Settings.Games.JackpotInfo.JackpotRepository(server).GetBountyJackpotItems() : null;
             viewModel.SetData(new TournamentSettingData
             {
                 PayoutTables = payoutTables,
-                BountyJackpots = new BountyJackpotItem[0],
+                BountyJackpots = bountyJackpots != null && bountyJackpots.IsLoaded ? bountyJackpots.Objects : new BountyJackpotItem[0],
                 CompPointsSettings = new BLCompPointsSettings(features.HasFeature(FeatureKeys.COMP_POINTS)),
                 EmailTemplates = (await new Global.Tools.Templates.MessageTemplateRepository(server).GetTemplateItems(null)).Value
             });
