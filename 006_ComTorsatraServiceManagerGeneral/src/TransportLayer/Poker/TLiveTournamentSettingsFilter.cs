@@ -7,10 +7,7 @@ namespace Com.Torsatra.ServiceManager.TransportLayer
     /// all). Its rows are TBaseTournamentSettingListItem.
     /// </summary>
     [Serializable]
-    public class TLiveTournamentSettingsFilter : TBaseFilter
+    public class TLiveTournamentSettingsFilter : TSitNGoSettingsFilter
     {
-        public string name;
-
-        public TGuid[] status;
     }
 }

@@ -52,13 +52,19 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Se
 
         public override object GetTransport()
         {
-            var filter = new TSitNGoSettingsFilter
-            {
-                name = TLConverter.PrepareString(name),
-                status = TLConverter.PrepareGUIDArray(status)
-            };
+            var filter = CreateTransport();
+            filter.name = TLConverter.PrepareString(name);
+            filter.status = TLConverter.PrepareGUIDArray(status);
             InitFilter(filter);
             return filter;
+        }
+
+        /// <summary>
+        /// The request the list's rows answer.
+        /// </summary>
+        protected virtual TSitNGoSettingsFilter CreateTransport()
+        {
+            return new TSitNGoSettingsFilter();
         }
 
         public override string[] GetOrderProperties()
