@@ -9,6 +9,7 @@ using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Settin
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Settings.LiveTournaments;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Settings.PayoutTables;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Settings.Sit_N_Go;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Settings.Windfall;
 using Com.Torsatra.ServiceManager.Reports.Reports.Users.Common.Explorers;
 using Com.Torsatra.ServiceManager.Reports.Reports.Users.Player.SummaryInfo;
 using Com.Torsatra.ServiceManager.ReportsBase;
@@ -19,8 +20,8 @@ namespace Com.Torsatra.ServiceManager.Reports.Registrators
     /// <summary>
     /// Registers the Games/Tournaments/Poker area: in the Server Explorer the "Poker tournaments"
     /// folder with the tournament money adjustments report, the payout tables list (create, edit,
-    /// view), the Sit'n'Go settings list (create, open), the live tournaments list (create, open,
-    /// clone; with the live tournaments feature), the tournament players (their logins
+    /// view), the Sit'n'Go settings list (create, open), the windfall settings list (create, open),
+    /// the live tournaments list (create, open, clone; with the live tournaments feature), the tournament players (their logins
     /// open the Player Explorer) and the windfall tables (send a chat message); in the Player
     /// Explorer the player's tournament money adjustments and his summary (TM adjustment of one or
     /// more players).
@@ -36,6 +37,8 @@ namespace Com.Torsatra.ServiceManager.Reports.Registrators
         public const string SIT_N_GO = "Sit'n'Go settings";
 
         public const string LIVE_TOURNAMENTS = "Live tournaments";
+
+        public const string WINDFALL_SETTINGS = "Windfall settings";
 
         public const string WINDFALL_TABLES = "Windfall tables";
 
@@ -64,6 +67,13 @@ namespace Com.Torsatra.ServiceManager.Reports.Registrators
             sitNGo.RowActionTypes.Add(typeof(EditSatelliteSeriesAction));
             sitNGo.RowActionTypes.Add(typeof(CloneSatelliteSeriesAction));
             folder.Children.Add(sitNGo);
+            var windfallSettings = new BLReportNode(WINDFALL_SETTINGS, typeof(BLPokerWindfallSettings), typeof(BLPokerWindfallSettingsFilter))
+            {
+                DefaultActionType = typeof(OpenPokerWindfallSettingsAction)
+            };
+            windfallSettings.TreeActionTypes.Add(typeof(CreatePokerWindfallSettingsAction));
+            windfallSettings.RowActionTypes.Add(typeof(OpenPokerWindfallSettingsAction));
+            folder.Children.Add(windfallSettings);
             var liveTournaments = new BLReportNode(LIVE_TOURNAMENTS, typeof(BLLiveTournament), typeof(BLLiveTournamentFilter))
             {
                 DefaultActionType = typeof(OpenLiveTournamentSettingAction),

@@ -81,6 +81,8 @@ namespace Com.Torsatra.ServiceManager.CommManagers
 
         public static readonly MethodId GET_SCL_GAME_TYPE_CONFIGS = new MethodId(nameof(GET_SCL_GAME_TYPE_CONFIGS));
 
+        public static readonly MethodId GET_TLT_FORMULA_PARAMETERS = new MethodId(nameof(GET_TLT_FORMULA_PARAMETERS));
+
         public static readonly MethodId GET_DEFAULT_BOUNTY_JACKPOT_SETTINGS = new MethodId(nameof(GET_DEFAULT_BOUNTY_JACKPOT_SETTINGS));
 
         public static readonly MethodId GET_JACKPOT = new MethodId(nameof(GET_JACKPOT));

@@ -16,7 +16,8 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         /// contest settings report by its filter (a name mask and the status), reading a setting by
         /// its guid, and saving one (a mission-based setting with its missions); and the game types of
         /// the high combination contests and of the specific combination missions from the
-        /// "hclGameTypeConfigs" and "sclGameTypeConfigs" tables.
+        /// "hclGameTypeConfigs" and "sclGameTypeConfigs" tables, and the tournament parameters the
+        /// TLT conditions may read from the "tltFormulaParameters" table.
         /// </summary>
         private void AnswerContests()
         {
@@ -24,6 +25,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             AnswerGet<TContestSetting>(MethodIdCM.GET_CONTEST_SETTING, CONTEST_SETTINGS);
             AnswerList<THclGameTypeConfig>(MethodIdCM.GET_HCL_GAME_TYPE_CONFIGS, "hclGameTypeConfigs");
             AnswerList<TSclGameTypeConfig>(MethodIdCM.GET_SCL_GAME_TYPE_CONFIGS, "sclGameTypeConfigs");
+            AnswerList<TTltFormulaParameter>(MethodIdCM.GET_TLT_FORMULA_PARAMETERS, "tltFormulaParameters");
             methods.Add(MethodIdCM.SAVE_CONTEST_SETTING.Name, args => new ServerCallReply(changedObjects: new object[] { SaveContestSetting((TContestSetting)args[0]) }));
         }
 

@@ -19,6 +19,8 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
 
         private const string SETTING_STATUS_ACTIVE = "setting-status-active";
 
+        private const string SETTING_STATUS_VIRGIN = "setting-status-virgin";
+
         private const string TM_DEPOSIT = "tournament-money-change-type-deposit";
 
         private const string TM_WITHDRAWAL = "tournament-money-change-type-withdrawal";
@@ -28,8 +30,9 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         /// players (one row per player in "tournamentMoneyAdjustments", a deposit for a positive
         /// amount, a withdrawal for a negative one), the adjustments list by its filter, and the payout
         /// tables list (the tables the Tournaments area keeps, by kind), and the Sit'n'Go settings list;
-        /// the poker windfall settings ("pokerWindfallSettings") and the levels structures of each kind
-        /// of tournament ("pokerLevelsStructures", by their "tournamentType").
+        /// the poker windfall settings ("pokerWindfallSettings") and their list by name and statuses,
+        /// and the levels structures of each kind of tournament ("pokerLevelsStructures", by their
+        /// "tournamentType").
         /// </summary>
         private void AnswerPoker()
         {
@@ -38,6 +41,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             reports.Add(typeof(TSitNGoSettingsFilter), filter => ListSitNGoSettings((TSitNGoSettingsFilter)filter));
             methods.Add(MethodIdCM.SET_PLAYER_TOURNAMENT_MONEY_ADJUSTMENT.Name, args => AdjustTournamentMoney((TAdjustTournamentMoneyArgs)args[0]));
             AnswerGet<TPokerWindfallSettings>(MethodIdCM.GET_POKER_WINDFALL_SETTINGS, WINDFALL_SETTINGS);
+            AddReport<TPokerWindfallSettingsFilter, TPokerWindfallSettings>(WINDFALL_SETTINGS);
             methods.Add(MethodIdCM.SAVE_POKER_WINDFALL_SETTINGS.Name, args => SaveWindfallSettings((TPokerWindfallSettings)args[0]));
             methods.Add(MethodIdCM.GET_POKER_LEVELS_STRUCTURES.Name,
                 args => new ServerCallReply(store.List<TPokerLevelsStructureItem>(LEVELS_STRUCTURES, new { tournamentType = (string)args[0] }).ToList<object>()));
@@ -122,11 +126,18 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         }
 
         /// <summary>
-        /// Keeps the changed windfall setting with its kept status. An unknown setting is refused, and
-        /// so is a change of an active one (only virgin and closed settings may change).
+        /// Keeps a new windfall setting (one without a guid) as a virgin one with a new guid, and a
+        /// changed one with its kept status. An unknown setting is refused, and so is a change of an
+        /// active one (only virgin and closed settings may change).
         /// </summary>
         private ServerCallReply SaveWindfallSettings(TPokerWindfallSettings setting)
         {
+            if (setting.guid?.value == null)
+            {
+                setting.status = new TGuid { value = SETTING_STATUS_VIRGIN };
+                return new ServerCallReply(changedObjects: new object[] { store.Save(WINDFALL_SETTINGS, setting) });
+            }
+
             var kept = store.Get<TPokerWindfallSettings>(WINDFALL_SETTINGS, setting.guid);
             if (kept == null)
             {

@@ -4,13 +4,16 @@ using System.Threading.Tasks;
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.Reports.Common;
 using Com.Torsatra.ServiceManager.Reports.Common.GUI;
+using Com.Torsatra.ServiceManager.Reports.Registrators;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Games.JackpotInfo;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Games.JackpotInfo.Tournament.View;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Games.JackpotInfo.Windfall;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Settings.Windfall;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Settings.Windfall.Core;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Settings.Windfall.Core.Messages;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Settings.Windfall.Core.ViewModels;
+using Com.Torsatra.ServiceManager.ReportsBase;
 using Com.Torsatra.ServiceManager.UIComponents.WPF;
 using DevExpress.Mvvm;
 
@@ -206,6 +209,56 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
             Assert.False(flipout.OptionEnabled);
             messenger.Send(new OptionEnabledMessage(true));
             Assert.True(flipout.OptionEnabled && allInOrFold.OptionEnabled);
+        }
+    
+
+        [Fact]
+        public async Task AWindfallSettingCreatedFromTheListIsListedAndOpensForEditingFromItsRow()
+        {
+            var server = await PokerSession.Login();
+            var name = "Windfall " + System.Guid.NewGuid();
+            var node = ReportsSession.Node(ServerExplorer.NAME, PokerRegistrator.FOLDER, PokerRegistrator.WINDFALL_SETTINGS);
+            Assert.IsType<CreatePokerWindfallSettingsAction>(node.TreeActions.Single());
+            Assert.IsType<OpenPokerWindfallSettingsAction>(node.DefaultAction);
+
+            // The tree action's logic opens a new setting with the sections' defaults.
+            var logic = new PokerWindfallSettingsActionLogic(server);
+            var window = await logic.CreateViewModel(OperationType.New, null);
+            Assert.Equal("New windfall setting", window.Caption);
+            Assert.False(window.GameViewModel.GamesIsReadOnly);
+            Assert.Equal(3, window.GameViewModel.Players);
+            Assert.Equal(0.01m, window.BuyInViewModel.BuyIn);
+            Assert.Equal("payout-windfall-3", window.PrizeViewModel.PayoutTablesViewModel.SelectedItem.Key.Value);
+            window.Name = name;
+            window.GameViewModel.GameSelectionSingleSelectViewModel.SelectedKey = "TexasHoldemNL";
+            window.BuyInViewModel.BuyIn = 5m;
+            Assert.True(await Save(window));
+
+            var explorer = await ReportsSession.Open(server, node);
+            var row = explorer.Rows.Cast<BLPokerWindfallSettings>().Single(r => r.Name == name);
+            Assert.Equal("Virgin", row.Status.Value);
+            Assert.Equal("TexasHoldemNL", row.Game);
+            Assert.Equal(5m, row.BuyIn);
+            Assert.Equal(OperationType.Edit, logic.GetOperationType((BLBaseGUID)row.Status.Selected));
+            var opened = await logic.CreateViewModel(OperationType.Edit, row.Guid);
+            Assert.Equal("Edit windfall setting '" + name + "' #" + row.Guid.Value, opened.Caption);
+            Assert.True(opened.GameViewModel.GamesIsReadOnly);
+            Assert.Equal(5m, opened.BuyInViewModel.BuyIn);
+        }
+
+        [Fact]
+        public async Task OnlyVirginOrClosedWindfallSettingsOpenForEditingAndOnlyForAnAdminWhoMayEdit()
+        {
+            var server = await ReportsSession.LoginToOwnServer();
+            var constants = SessionDataCache.Instance[server].Constants;
+            var statuses = constants.TourneySettingsStatuses;
+            Assert.True(PokerWindfallSettingsActionLogic.IsEditable(constants, statuses.Virgin));
+            Assert.True(PokerWindfallSettingsActionLogic.IsEditable(constants, statuses.Closed));
+            Assert.False(PokerWindfallSettingsActionLogic.IsEditable(constants, statuses.Active));
+            Assert.Equal(OperationType.View, new PokerWindfallSettingsActionLogic(server).GetOperationType(statuses.Active));
+
+            var siteAdmin = await ReportsSession.LoginToOwnServer("siteadmin");
+            Assert.Equal(OperationType.View, new PokerWindfallSettingsActionLogic(siteAdmin).GetOperationType(statuses.Virgin));
         }
     }
 }

@@ -176,7 +176,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings
                         [ContestType.MissionBased] = "Mission based"
                     }
                 },
-                ContestEditorConfig = new ContestEditorConfig(await repository.GetHclGameTypeConfigs(), new TournamentLbpTableConfig(new string[0],
+                ContestEditorConfig = new ContestEditorConfig(await repository.GetHclGameTypeConfigs(), new TournamentLbpTableConfig(await repository.GetTltFormulaParameters(),
                     new Dictionary<string, BLConditionObject> { [ParameterConsts.TOURNAMENT] = new BLConditionObject(ParameterConsts.TOURNAMENT) }))
                 {
                     SclGameTypeConfigs = await repository.GetSclGameTypeConfigs()

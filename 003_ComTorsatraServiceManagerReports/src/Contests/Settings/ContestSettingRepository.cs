@@ -74,6 +74,18 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings
         }
 
         /// <summary>
+        /// The parameters of the tournament that the TLT condition formulas may read; none when the
+        /// server refuses.
+        /// </summary>
+        public async Task<IReadOnlyList<string>> GetTltFormulaParameters()
+        {
+            var result = await SimplifiedServiceCall.AsyncCallTask(MethodIdCM.GET_TLT_FORMULA_PARAMETERS, server, new object[0]);
+            return result.IsLoaded
+                ? result.Objects.Cast<TTltFormulaParameter>().Select(parameter => parameter.name).ToList()
+                : new List<string>();
+        }
+
+        /// <summary>
         /// Saves the setting, a new one when it has no id; gives the setting as the server stored it.
         /// </summary>
         public async Task<CallResult<ContestSetting>> SaveContestSetting(ContestSetting setting)

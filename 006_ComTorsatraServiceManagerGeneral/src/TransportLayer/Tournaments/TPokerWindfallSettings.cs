@@ -127,4 +127,16 @@ namespace Com.Torsatra.ServiceManager.TransportLayer
 
         public TDecimal minPrizePoolBuyInRatio;
     }
+
+    /// <summary>
+    /// The request of the poker windfall settings list: a name mask and the chosen statuses
+    /// (none: all).
+    /// </summary>
+    [Serializable]
+    public class TPokerWindfallSettingsFilter : TBaseFilter
+    {
+        public string name;
+
+        public TGuid[] status;
+    }
 }

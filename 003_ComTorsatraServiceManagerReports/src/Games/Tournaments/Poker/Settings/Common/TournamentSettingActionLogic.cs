@@ -11,6 +11,7 @@ using Com.Torsatra.ServiceManager.Reports.Common.ServerConstants;
 using Com.Torsatra.ServiceManager.Reports.Registrators;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Games.JackpotInfo.Bounty;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Schedule.Timeline;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.PayoutTable;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View;
@@ -25,6 +26,8 @@ using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tourn
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.General.PauseOnFinalTable;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.General.Prize;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.General.Rebuys;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.Schedule;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.Schedule.Notification;
 using Com.Torsatra.ServiceManager.Reports.Reports.Global.Cashier.Settings.CompPoints.Settings;
 using Com.Torsatra.ServiceManager.Reports.Reports.Global.Tools.Templates.TemplatesList;
 using DevExpress.Mvvm;
@@ -87,8 +90,10 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Se
                 Saver = edited => repository.Save((BLTournamentSetting)edited)
             };
             var features = new FeaturesService(server);
-            var viewModel = new TournamentSettingViewModel(CreateGeneralViewModel(new Messenger()), bean,
-                setting.TourneyType == TourneyTypes.SitAndGo ? "Sit'n'Go" : "tournament");
+            var messenger = new Messenger();
+            var isSitAndGo = setting.TourneyType == TourneyTypes.SitAndGo;
+            var viewModel = new TournamentSettingViewModel(CreateGeneralViewModel(messenger), bean, isSitAndGo ? "Sit'n'Go" : "tournament",
+                isSitAndGo ? null : CreateScheduleViewModel(messenger));
 
             viewModel.Load();
             var payoutTables = await new TournamentPayoutTableItemsService(server).LoadTournamentPayoutTableItems();
@@ -128,6 +133,16 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Se
                 new MoveBuyInViewModel(messenger),
                 new PauseOnFinalTableViewModel(new EditTextDialogService()),
                 new PasswordViewModel(messenger, new PasswordService("000000")));
+        }
+
+        /// <summary>
+        /// The schedule tab of a regular tournament, told of the general part's changes by the same
+        /// messenger.
+        /// </summary>
+        private TournamentScheduleViewModel CreateScheduleViewModel(IMessenger messenger)
+        {
+            return new TournamentScheduleViewModel(messenger, new SessionContext(server).SessionData.TimeZoneIds, new ScheduleTimelineRepository(server),
+                server, new NotifyParticipantsViewModel(new MessageTemplateNavigationService(server)));
         }
 
         /// <summary>

@@ -64,12 +64,8 @@ internal class WindfallJackpotActionLogic
         {
             windfallJackpot = result.Value;
             bean.WindfallJackpot = windfallJackpot;
-            var tourneyStatus = constants.TourneySettingsStatuses;
             var walletIdAndReadOnly = windfallJackpot.WindfallJackpotSettings.WindfallStatus;
-            // Poker settings can only be edited when their status is Virgin or Closed. Any other
-            // status opens them read-only.
-            bean.WindfallSettingsEdited = tourneyStatus.Virgin.Equals(walletIdAndReadOnly) ||
-                tourneyStatus.Closed.Equals(walletIdAndReadOnly);
+            bean.WindfallSettingsEdited = PokerWindfallSettingsActionLogic.IsEditable(constants, walletIdAndReadOnly);
         }
         // This is raised on failure too, with false. The jackpot fields are left unset in that
         // case.

@@ -10,6 +10,7 @@ using Com.Torsatra.ServiceManager.Reports.Common;
 using Com.Torsatra.ServiceManager.Reports.Common.Dictionaries;
 using Com.Torsatra.ServiceManager.Reports.Common.Games;
 using Com.Torsatra.ServiceManager.Reports.Common.GUI;
+using Com.Torsatra.ServiceManager.Reports.Common.ServerConstants;
 using Com.Torsatra.ServiceManager.Reports.Registrators;
 using Com.Torsatra.ServiceManager.Reports.Reports.Common.CurrencyFilter;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Games.JackpotInfo;
@@ -47,11 +48,58 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Se
 
         private const string OFC_ROYALTY_TYPES_DICTIONARY = "DYID_OFC_ROYALTY_TYPE";
 
+        /// <summary>
+        /// The permissions of the poker tournament settings, which windfall settings are too.
+        /// </summary>
+        public const string CREATE_PERMISSION = "Create tournament setting";
+
+        public const string EDIT_PERMISSION = "Edit tournament setting";
+
+        public const string VIEW_PERMISSION = "View tournament setting";
+
         private readonly IServer server;
 
         public PokerWindfallSettingsActionLogic(IServer server)
         {
             this.server = server;
+        }
+
+        /// <summary>
+        /// Poker settings can only be edited when their status is Virgin or Closed. Any other
+        /// status opens them read-only.
+        /// </summary>
+        public static bool IsEditable(BLConstants constants, BLBaseGUID status)
+        {
+            var tourneyStatus = constants.TourneySettingsStatuses;
+            return tourneyStatus.Virgin.Equals(status) || tourneyStatus.Closed.Equals(status);
+        }
+
+        /// <summary>
+        /// Opens a new setting with the window's defaults; it is stored as a new one.
+        /// </summary>
+        public void Create()
+        {
+            Show(OperationType.New, null);
+        }
+
+        /// <summary>
+        /// Opens the setting with the status for editing when the admin may edit settings and the
+        /// status allows it, otherwise for viewing.
+        /// </summary>
+        public void Open(BLBaseGUID windfallSettingsId, BLBaseGUID status)
+        {
+            Show(GetOperationType(status), windfallSettingsId);
+        }
+
+        /// <summary>
+        /// Edit when the admin holds EDIT_PERMISSION and the status is editable, else View.
+        /// </summary>
+        public OperationType GetOperationType(BLBaseGUID status)
+        {
+            return ReportsBase.Permissions.PermissionsUtils.Check(EDIT_PERMISSION, server)
+                   && IsEditable(SessionDataCache.Instance[server].Constants, status)
+                ? OperationType.Edit
+                : OperationType.View;
         }
 
         public void Edit(BLBaseGUID windfallSettingsId)
@@ -65,15 +113,24 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Se
         }
 
         /// <summary>
-        /// The window's view model, loaded with the stored setting.
+        /// The window's view model, loaded with the stored setting; for OperationType.New (no id) a
+        /// new setting with the sections' defaults.
         /// </summary>
         public async Task<PokerWindfallSettingsViewModel> CreateViewModel(OperationType operationType, BLBaseGUID windfallSettingsId)
         {
             var repository = new PokerWindfallSettingRepository(server);
-            var loaded = await repository.Get(windfallSettingsId);
-            if (!loaded.IsLoaded)
+            var setting = new PokerWindfallSetting();
+            BLBaseGUID status = null;
+            if (windfallSettingsId != null)
             {
-                throw new TorsatraException($"The windfall setting {windfallSettingsId} is not found");
+                var loaded = await repository.Get(windfallSettingsId);
+                if (!loaded.IsLoaded)
+                {
+                    throw new TorsatraException($"The windfall setting {windfallSettingsId} is not found");
+                }
+
+                setting = loaded.Value.Value;
+                status = loaded.Value.Status;
             }
 
             var context = new SessionContext(server);
@@ -95,10 +152,9 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Se
                 new AccessibilityViewModel(messenger, new PlayerAccessRuleNavigationService(server, new BLBaseGUID[0], null)),
                 repository.Save);
 
-            var status = loaded.Value.Status;
             var statuses = context.Dictionaries.GetDictionary("DYID_TOURNAMENT_SETTING_STATUS");
             var statusName = status != null && statuses.ContainsKey(status) ? statuses[status] : null;
-            viewModel.Load(bean, operationType, loaded.Value.Value, statusName, await LoadData(context, bean));
+            viewModel.Load(bean, operationType, setting, statusName, await LoadData(context, bean));
             return viewModel;
         }
 

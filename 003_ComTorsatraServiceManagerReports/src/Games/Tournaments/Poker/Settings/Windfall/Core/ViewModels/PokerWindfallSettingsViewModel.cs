@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using Com.Torsatra.ServiceManager.BizLogic.DictionaryService;
 using Com.Torsatra.ServiceManager.Reports.Common.Games;
@@ -77,16 +78,20 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Se
 
         /// <summary>
         /// Fills the window: the sections take the bean, then the lists they pick from, then the
-        /// setting. The buy-in goes before the game, as choosing the wallet lists the games.
+        /// setting (a new one: their defaults). The buy-in goes before the game, as choosing the
+        /// wallet lists the games.
         /// </summary>
         public void Load(PokerWindfallSettingsBean bean, OperationType operationType, PokerWindfallSetting setting, string settingStatusName,
             PokerWindfallSettingsData data)
         {
             windfallSetting = setting;
             var viewMode = operationType == OperationType.View;
+            var newSetting = operationType == OperationType.New;
             Name = setting.Name;
             StatusName = settingStatusName;
-            Caption = string.Format("{0} windfall setting '{1}' #{2}", viewMode ? "View" : "Edit", setting.Name, setting.Id);
+            Caption = newSetting
+                ? "New windfall setting"
+                : string.Format("{0} windfall setting '{1}' #{2}", viewMode ? "View" : "Edit", setting.Name, setting.Id);
 
             BuyInViewModel.Init(bean);
             BuyInViewModel.SetCompPointsSettings(data.CompPointsSettings);
@@ -97,9 +102,12 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Se
                 GameViewModel.SetViewMode();
             }
 
-            GameViewModel.TournamentType = bean.Games[setting.GameName].GameMetaType == GameMetaType.ChinesePoker
-                ? TournamentType.Chinese
-                : TournamentType.Poker;
+            // A new setting starts with the first kind of tournament; choosing its game may switch it.
+            GameViewModel.TournamentType = newSetting
+                ? bean.AvailableTournamentTypes.First()
+                : bean.Games[setting.GameName].GameMetaType == GameMetaType.ChinesePoker
+                    ? TournamentType.Chinese
+                    : TournamentType.Poker;
             GameViewModel.InitGameParameters(operationType);
             GameViewModel.SetData(data.LevelsStructures);
 
@@ -114,10 +122,20 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Se
             AccessibilityViewModel.Init(bean);
             AccessibilityViewModel.SetAccessRules(data.AccessRules);
 
-            BuyInViewModel.SetSettings(setting, operationType);
-            GameViewModel.SetSettings(setting, operationType);
-            PrizeViewModel.SetSettings(setting);
-            AccessibilityViewModel.SetSettings(setting);
+            if (newSetting)
+            {
+                BuyInViewModel.SetDefault();
+                GameViewModel.SetDefault();
+                PrizeViewModel.SetDefault();
+                AccessibilityViewModel.SetDefault();
+            }
+            else
+            {
+                BuyInViewModel.SetSettings(setting, operationType);
+                GameViewModel.SetSettings(setting, operationType);
+                PrizeViewModel.SetSettings(setting);
+                AccessibilityViewModel.SetSettings(setting);
+            }
 
             if (viewMode)
             {
