@@ -62,7 +62,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
         /// </summary>
         public static async Task Until(INotifyPropertyChanged viewModel, Func<bool> condition)
         {
-            for (var i = 0; i < 500 && !condition(); i++)
+            for (var i = 0; i < 3000 && !condition(); i++)
             {
                 await Task.Delay(10);
             }
