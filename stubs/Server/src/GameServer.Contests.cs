@@ -14,7 +14,8 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         /// <summary>
         /// Answers the Contests area's calls from the "contestSettings" table (TContestSetting): the
         /// contest settings report by its filter (a name mask and the status), reading a setting by
-        /// its guid, and saving one (a mission-based setting with its missions); and the game types of
+        /// its guid, and saving one (a mission-based setting with its missions); the contests list (the
+        /// runs of the settings) from the "contests" table by its settings and statuses; and the game types of
         /// the high combination contests and of the specific combination missions from the
         /// "hclGameTypeConfigs" and "sclGameTypeConfigs" tables, and the tournament parameters the
         /// TLT conditions may read from the "tltFormulaParameters" table.
@@ -22,6 +23,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         private void AnswerContests()
         {
             AddReport<TContestSettingsListFilter, TContestSettingsListItem>(CONTEST_SETTINGS);
+            AddReport<TContestsListFilter, TContestsListItem>("contests");
             AnswerGet<TContestSetting>(MethodIdCM.GET_CONTEST_SETTING, CONTEST_SETTINGS);
             AnswerList<THclGameTypeConfig>(MethodIdCM.GET_HCL_GAME_TYPE_CONFIGS, "hclGameTypeConfigs");
             AnswerList<TSclGameTypeConfig>(MethodIdCM.GET_SCL_GAME_TYPE_CONFIGS, "sclGameTypeConfigs");

@@ -51,7 +51,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
             Assert.True(await create.Save());
 
             var explorer = new ServerExplorer();
-            await explorer.OpenNode(server, ReportNodesManager.Instance.GetNodes(ServerExplorer.NAME).Last(n => n.Caption == "Contests").Children.Single());
+            await explorer.OpenNode(server, ReportNodesManager.Instance.GetNodes(ServerExplorer.NAME).Last(n => n.Caption == "Contests").Children.Single(n => n.Caption == "Contest settings"));
             BLBaseGUID id = explorer.Rows.Cast<ContestSettingsReport>().Single(r => r.Name == name).Guid;
             var edit = new TestContestSettingActionLogic(server);
             await edit.Edit(id, ContestType.Tlt, ContestSchedulePeriod.OnlyOnce);

@@ -105,7 +105,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
             Assert.True(await logic.Save());
 
             var explorer = new ServerExplorer();
-            await explorer.OpenNode(server, ReportNodesManager.Instance.GetNodes(ServerExplorer.NAME).Last(n => n.Caption == "Contests").Children.Single());
+            await explorer.OpenNode(server, ReportNodesManager.Instance.GetNodes(ServerExplorer.NAME).Last(n => n.Caption == "Contests").Children.Single(n => n.Caption == "Contest settings"));
             var row = explorer.Rows.Cast<ContestSettingsReport>().Single(r => r.Name == name);
             Assert.Equal(("Cash Drop", "Enabled", ContestSchedulePeriod.OnlyOnce), (row.ContestType.Value, row.Status, row.SchedulePeriod));
             var stored = await Stored(server, row.Guid);
@@ -185,7 +185,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
             Assert.True(await logic.Save());
 
             var explorer = new ServerExplorer();
-            await explorer.OpenNode(server, ReportNodesManager.Instance.GetNodes(ServerExplorer.NAME).Last(n => n.Caption == "Contests").Children.Single());
+            await explorer.OpenNode(server, ReportNodesManager.Instance.GetNodes(ServerExplorer.NAME).Last(n => n.Caption == "Contests").Children.Single(n => n.Caption == "Contest settings"));
             var copies = explorer.Rows.Cast<ContestSettingsReport>().Where(row => row.Name == "Spring cash drop" && row.Guid.Value != original.Value).ToList();
             Assert.NotEmpty(copies);
             var hands = await Task.WhenAll(copies.Select(async copy => ((CashDropContestSettingParameters)(await Stored(server, copy.Guid)).ContestSettingParameters).NumberOfHands));
@@ -348,7 +348,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
         private static async Task<ContestSettingsReport> FindByName(IServer server, string name)
         {
             var explorer = new ServerExplorer();
-            await explorer.OpenNode(server, ReportNodesManager.Instance.GetNodes(ServerExplorer.NAME).Last(n => n.Caption == "Contests").Children.Single());
+            await explorer.OpenNode(server, ReportNodesManager.Instance.GetNodes(ServerExplorer.NAME).Last(n => n.Caption == "Contests").Children.Single(n => n.Caption == "Contest settings"));
             return explorer.Rows.Cast<ContestSettingsReport>().Single(row => row.Name == name);
         }
     }

@@ -109,7 +109,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
             Assert.True(await logic.Save());
 
             var explorer = new ServerExplorer();
-            await explorer.OpenNode(server, ReportNodesManager.Instance.GetNodes(ServerExplorer.NAME).Last(n => n.Caption == "Contests").Children.Single());
+            await explorer.OpenNode(server, ReportNodesManager.Instance.GetNodes(ServerExplorer.NAME).Last(n => n.Caption == "Contests").Children.Single(n => n.Caption == "Contest settings"));
             var row = explorer.Rows.Cast<ContestSettingsReport>().Single(r => r.Name == name);
             Assert.Equal("Mission based", row.ContestType.Value);
             var parameters = await Stored(server, row.Guid);

@@ -38,7 +38,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
             Assert.True(await create.Save());
 
             var explorer = new ServerExplorer();
-            await explorer.OpenNode(server, ReportNodesManager.Instance.GetNodes(ServerExplorer.NAME).Last(n => n.Caption == "Contests").Children.Single());
+            await explorer.OpenNode(server, ReportNodesManager.Instance.GetNodes(ServerExplorer.NAME).Last(n => n.Caption == "Contests").Children.Single(n => n.Caption == "Contest settings"));
             BLBaseGUID id = explorer.Rows.Cast<ContestSettingsReport>().Single(row => row.Name == name).Guid;
             var stored = Assert.IsType<TournamentLbpTableContestSettingParameters>((await new ContestSettingRepository(server).GetContestSetting(id)).Value.ContestSettingParameters);
             var table = stored.Tables.Single();

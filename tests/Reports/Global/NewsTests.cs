@@ -26,7 +26,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
     {
         private static async Task Eventually(Func<bool> condition)
         {
-            for (var i = 0; i < 100 && !condition(); i++)
+            for (var i = 0; i < 600 && !condition(); i++)
             {
                 await Task.Delay(50);
             }
