@@ -184,5 +184,5 @@ namespace Com.Torsatra.ServiceManager.Reports.Common
                 return walletId?.Value;
             }
         }
-}
+    }
 }

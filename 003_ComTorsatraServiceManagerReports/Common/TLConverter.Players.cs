@@ -40,8 +40,8 @@ namespace Com.Torsatra.ServiceManager.Reports.Common
         }
 
         /// <summary>
-        /// The money of the transport in the wallet it names; Money keeps no pocket, so the
-        /// pockets only name the kind of money the row shows.
+        /// The money of the transport in the wallet it names; the transport names no pocket
+        /// (the money is cash), so the pockets only name the kind of money the row shows.
         /// </summary>
         public static Money GetMoney(TMoney money, BLWalletPocket pockets, bool showWallet)
         {

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Com.Torsatra.ServiceManager.BaseUI;
 using Com.Torsatra.ServiceManager.Reports.Common.ExplorerLink;
 using Com.Torsatra.ServiceManager.Reports.Reports.Users.Common.Explorers;
@@ -56,7 +55,9 @@ namespace Com.Torsatra.ServiceManager.Reports.Registrators
                 Features = new FeaturesSet(FeatureOperator.And, new Feature(FeatureKeys.AVATARS))
             };
             avatars.TreeActionTypes.Add(typeof(CreateAvatarsPackAction));
-            AddAll(avatars.RowActionTypes, typeof(EditAvatarsPackAction), typeof(ViewAvatarsPackAction), typeof(PublishAvatarsPacksAction));
+            avatars.RowActionTypes.Add(typeof(EditAvatarsPackAction));
+            avatars.RowActionTypes.Add(typeof(ViewAvatarsPackAction));
+            avatars.RowActionTypes.Add(typeof(PublishAvatarsPacksAction));
             players.Children.Add(avatars);
             ReportNodesManager.Instance.RegisterNode(ServerExplorer.NAME, players);
 
@@ -102,14 +103,6 @@ namespace Com.Torsatra.ServiceManager.Reports.Registrators
             ReportNodesManager.Instance.RegisterNode(AffiliateExplorer.NAME, new BLReportNode("Revenue adjustments", typeof(BLAccAffAdjustment), typeof(BLAccAffAdjustmentsFilter)));
             ReportNodesManager.Instance.RegisterNode(AffiliateExplorer.NAME, new BLReportNode("Chargebacks", typeof(BLAccAffiliateChargeback), typeof(BLAccAffiliateChargebacksFilter)));
             ReportNodesManager.Instance.RegisterNode(AffiliateExplorer.NAME, new BLReportNode("Campaigns", typeof(BLCampaign), typeof(BLCampaignsFilter)));
-        }
-
-        private static void AddAll(IList<System.Type> list, params System.Type[] types)
-        {
-            foreach (var type in types)
-            {
-                list.Add(type);
-            }
         }
     }
 }

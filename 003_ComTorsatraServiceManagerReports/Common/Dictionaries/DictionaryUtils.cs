@@ -17,7 +17,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Common.Dictionaries
         public static string GetMultiLineString(string dictionaryId, IServer server, TGuid[] ids)
         {
             var dictionary = AllDictionaries.Instance.GetDictionary(dictionaryId, server);
-            return (ids ?? new TGuid[0]).GetGUIDsList()
+            return ids.GetGUIDsList()
                 .Select(id => dictionary.ContainsKey(id) ? dictionary[id] : id.Value)
                 .GetMultiLineString();
         }

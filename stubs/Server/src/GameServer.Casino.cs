@@ -92,7 +92,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         private IReadOnlyList<object> ListJackpots(TJackpotsListFilter filter)
         {
             return store.Rows(JACKPOTS)
-                        .Where(row => filter.name == null || ((string)row["name"] ?? "").IndexOf(filter.name, StringComparison.OrdinalIgnoreCase) >= 0)
+                        .Where(row => HasText((string)row["name"], filter.name))
                         .Where(row => In(filter.wallets, row["moneyType"]) && In(filter.jackpotTypes, row["jackpotType"]) && In(filter.statuses, row["status"]))
                         .Where(row => filter.faceNames == null || filter.faceNames.Contains((string)row["face"]))
                         .Select(JackpotListItem)
@@ -106,7 +106,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         private IReadOnlyList<object> ListRows<T>(string table, string field, string text)
         {
             return store.Rows(table)
-                        .Where(row => string.IsNullOrEmpty(text) || ((string)row[field] ?? "").IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0)
+                        .Where(row => HasText((string)row[field], text))
                         .Select(row => (JObject)row.DeepClone())
                         .Select(row =>
                         {
@@ -250,7 +250,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
 
         private static decimal Number(TDecimal value)
         {
-            return value?.value == null ? 0m : decimal.Parse(value.value, CultureInfo.InvariantCulture);
+            return DecimalOf(value) ?? 0m;
         }
 
         /// <summary>

@@ -101,7 +101,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         private IReadOnlyList<object> ListRakeStructures(TRakeStructureFilter filter)
         {
             return store.List<TRakeStructure>(RAKE_STRUCTURES, null)
-                        .Where(structure => filter.name == null || (structure.name ?? "").IndexOf(filter.name, StringComparison.OrdinalIgnoreCase) >= 0)
+                        .Where(structure => HasText(structure.name, filter.name))
                         .Select(RakeStructureListItem)
                         .Where(item => filter.active == null || item.active == filter.active)
                         .ToList<object>();
@@ -144,7 +144,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
                         .Select(PokerTableGroupListItem)
                         .Where(item => item.boost == filter.boost)
                         .Where(item => filter.active == null || item.active == filter.active)
-                        .Where(item => filter.name == null || (item.name ?? "").IndexOf(filter.name, StringComparison.OrdinalIgnoreCase) >= 0)
+                        .Where(item => HasText(item.name, filter.name))
                         .ToList<object>();
         }
 
@@ -156,7 +156,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         {
             var settings = group["settings"] as JObject ?? new JObject();
             var gameName = (string)settings["gameName"];
-            var boost = Constant("pokerTableAttributes", "boost");
+            var boost = ConstantOf("pokerTableAttributes", "boost")?.value;
             return new TPokerTableGroupListItem
             {
                 guid = group["guid"]?.ToObject<TGuid>(),
@@ -180,15 +180,14 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         private IReadOnlyList<object> ListPokerTables(TPokerTableFilter filter)
         {
             bool In(TGuid[] ids, TGuid id) => ids == null || ids.Any(guid => guid.value == id?.value);
-            bool Contains(string text, string part) => part == null || (text ?? "").IndexOf(part, StringComparison.OrdinalIgnoreCase) >= 0;
             var tables = store.List<TPokerTable>(POKER_TABLES, null)
                               .Where(table => filter.period?.from == null || table.startDate?.value >= filter.period.from)
                               .Where(table => filter.period?.to == null || table.startDate?.value <= filter.period.to)
                               .Where(table => In(filter.wallets, table.moneyType) && In(filter.gameTypes, table.gameType))
-                              .Where(table => Contains(table.name, filter.tableName))
+                              .Where(table => HasText(table.name, filter.tableName))
                               .Where(table => filter.opened == null || table.opened == filter.opened)
-                              .Where(table => Contains(table.owner?.name, filter.owner) && In(filter.ownerGuids, table.owner?.guid))
-                              .Where(table => Contains(table.creator?.name, filter.creator))
+                              .Where(table => HasText(table.owner?.name, filter.owner) && In(filter.ownerGuids, table.owner?.guid))
+                              .Where(table => HasText(table.creator?.name, filter.creator))
                               .ToList();
             foreach (var table in tables)
             {
@@ -274,7 +273,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             return store.List<TQuickSeatBlockListItem>(QUICK_SEAT_BLOCKS, null)
                         .Where(block => filter.categoryId == null || block.categoryId?.value == filter.categoryId.value)
                         .Where(block => filter.status == null || block.status?.value == filter.status.value)
-                        .Where(block => filter.name == null || (block.name ?? "").IndexOf(filter.name, StringComparison.OrdinalIgnoreCase) >= 0)
+                        .Where(block => HasText(block.name, filter.name))
                         .ToList<object>();
         }
 

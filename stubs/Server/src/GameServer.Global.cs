@@ -143,10 +143,6 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         private const string NEWS_ARCHIVED = "news-status-archived";
 
         /// <summary>
-        /// A news record as the server keeps it: the record with its status, when it was created and
-        /// by whom, and when it was published and archived.
-        /// </summary>
-        /// <summary>
         /// The fees or limits of one payment system for one operation or kind, kept in
         /// "paymentSystemAmounts" under the guid "payment system id/operation".
         /// </summary>
@@ -191,6 +187,10 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             return new ServerCallReply();
         }
 
+        /// <summary>
+        /// A news record as the server keeps it: the record with its status, when it was created and
+        /// by whom, and when it was published and archived.
+        /// </summary>
         public class StoredNews : TNews
         {
             public TGuid status;
@@ -363,8 +363,8 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             return store.List<TPlayerAward>("playerAwards", null)
                 .Where(award => (filter.date?.from == null || award.date >= filter.date.from)
                                 && (filter.date?.to == null || award.date <= filter.date.to)
-                                && GlobalMatches(award.playerLogin, filter.login, (login, value) => GlobalContains(login, value))
-                                && GlobalMatches(award.playerShortId, filter.shortId, (shortId, value) => shortId == value)
+                                && UploadMatches(award.playerLogin, filter.login, (login, value) => GlobalContains(login, value))
+                                && UploadMatches(award.playerShortId, filter.shortId, (shortId, value) => shortId == value)
                                 && GlobalContains(award.medalName, filter.medalNameMask)
                                 && GlobalContains(award.granteeName, filter.granteeNameMask)
                                 && (filter.concretePlayerIds == null || filter.concretePlayerIds.Any(id => id.value == award.playerId?.value))
@@ -385,19 +385,6 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         private static bool GlobalInRange(int value, TIntRange range)
         {
             return range == null || ((range.from == null || value >= range.from) && (range.to == null || value <= range.to));
-        }
-
-        /// <summary>
-        /// An uploaded list matches its values exactly; else a typed value matches as match says.
-        /// </summary>
-        private static bool GlobalMatches<T>(T field, TUploadFilterValues<T> condition, Func<T, T, bool> match)
-        {
-            if (condition?.values != null)
-            {
-                return condition.values.Contains(field);
-            }
-
-            return condition == null || condition.value == null || match(field, condition.value);
         }
 
         /// <summary>

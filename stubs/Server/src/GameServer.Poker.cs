@@ -93,9 +93,9 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
                               && (filter.amount?.from == null || DecimalOf(row.amount?.value) >= DecimalOf(filter.amount.from))
                               && (filter.amount?.to == null || DecimalOf(row.amount?.value) <= DecimalOf(filter.amount.to))
                               && (filter.initiators == null || filter.initiators.Length == 0
-                                  || filter.initiators.Any(initiator => MaskMatches(row.initiator, initiator.login)))
+                                  || filter.initiators.Any(initiator => HasText(row.initiator, initiator.login)))
                               && (filter.faces == null || filter.faces.Length == 0 || filter.faces.Contains(row.face))
-                              && UploadMatches(row.player?.account, filter.login, MaskMatches)
+                              && UploadMatches(row.player?.account, filter.login, HasText)
                               && UploadMatches(row.player?.shortId, filter.shortId, (shortId, value) => shortId == value))
                 .ToList<object>();
         }
@@ -161,11 +161,6 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         private static bool AnyOrAll(TGuid[] choice, TGuid value)
         {
             return choice == null || choice.Length == 0 || choice.Any(item => item?.value == value?.value);
-        }
-
-        private static bool MaskMatches(string text, string mask)
-        {
-            return string.IsNullOrEmpty(mask) || (text != null && text.IndexOf(mask, StringComparison.OrdinalIgnoreCase) >= 0);
         }
 
         /// <summary>

@@ -11,8 +11,6 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
     {
         private const string SATELLITE_SERIES = "satelliteSeries";
 
-        private const string SERIES_SETTING_STATUS_VIRGIN = "setting-status-virgin";
-
         /// <summary>
         /// Answers the satellite series: a series is kept in "satelliteSeries" (data/satellite.json),
         /// its settings among the tournament settings, marked with the series' id.
@@ -65,7 +63,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
                 }
 
                 link.setting.seriesId = series.guid;
-                link.setting.status = link.setting.status ?? new TGuid { value = SERIES_SETTING_STATUS_VIRGIN };
+                link.setting.status = link.setting.status ?? new TGuid { value = SETTING_STATUS_VIRGIN };
                 link.setting = store.Save(TOURNAMENT_SETTINGS, link.setting);
             }
 

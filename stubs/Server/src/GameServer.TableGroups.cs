@@ -110,13 +110,5 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             var name = names.FirstOrDefault(item => (string)(item["language"] as JObject)?["code"] == defaultLanguage) ?? names[0];
             return (string)name["value"];
         }
-
-        /// <summary>
-        /// The guid of a constant of the data's "constants" rows; null when there is none.
-        /// </summary>
-        private string Constant(string group, string name)
-        {
-            return (string)store.Rows("constants").FirstOrDefault(row => (string)row["group"] == group && (string)row["name"] == name)?["guid"]?["value"];
-        }
     }
 }

@@ -148,9 +148,9 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             var memo = new[]
             {
                 $"Rule: {ConstantName("prizesDistributionRules", args.distributionRule)}",
-                $"House fee returned: {Amount(state.playersHouseFee)}",
-                $"Knockout pool left: {Amount(state.remainingKoPool)}",
-                $"Overlay left: {Amount(state.remainingOverlay)}"
+                $"House fee returned: {Number(state.playersHouseFee)}",
+                $"Knockout pool left: {Number(state.remainingKoPool)}",
+                $"Overlay left: {Number(state.remainingOverlay)}"
             };
             var parameters = new TPrizeDistributionRuleParameters { memoText = memo.Select(text => new TTextSource { text = text }).ToArray() };
             return new ServerCallReply(new object[] { parameters });
@@ -217,11 +217,6 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         private static string IdOf(Newtonsoft.Json.Linq.JToken guid)
         {
             return (string)(guid as Newtonsoft.Json.Linq.JObject)?["value"];
-        }
-
-        private static decimal Amount(TDecimal value)
-        {
-            return value?.value == null ? 0m : decimal.Parse(value.value, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         /// <summary>

@@ -313,13 +313,13 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         {
             return store.List<TWebmasterPersonal>(WEBMASTER_PERSONAL, null)
                 .Where(row => HasText(row.webmaster?.login, filter.login) && AnyOf(row.webmaster?.guid, filter.webmasters))
-                .Select(row => Summary(row.webmaster))
+                .Select(Summary)
                 .ToList<object>();
         }
 
-        private TWebmasterSummaryInfo Summary(TWebmaster webmaster)
+        private TWebmasterSummaryInfo Summary(TWebmasterPersonal personal)
         {
-            var personal = store.List<TWebmasterPersonal>(WEBMASTER_PERSONAL, null).First(row => row.webmaster?.guid?.value == webmaster.guid.value);
+            var webmaster = personal.webmaster;
             var adjustments = store.List<TAccAffAdjustment>(AFFILIATE_ADJUSTMENTS, null).Where(row => row.webmaster?.guid?.value == webmaster.guid.value).ToList();
             var wallet = adjustments.FirstOrDefault()?.amount?.walletType ?? store.Rows("options").FirstOrDefault()?["defaultWalletId"]?.ToObject<TGuid>();
             var sum = adjustments.Sum(row => DecimalOf(row.amount?.value) ?? 0m);
@@ -338,14 +338,15 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         /// </summary>
         private ServerCallReply SetWebmasterAdjustment(TGuid webmasterId, TMoney amount, string comment)
         {
-            var webmaster = store.List<TWebmasterPersonal>(WEBMASTER_PERSONAL, null).FirstOrDefault(row => row.webmaster?.guid?.value == webmasterId?.value)?.webmaster;
+            var personal = store.List<TWebmasterPersonal>(WEBMASTER_PERSONAL, null).FirstOrDefault(row => row.webmaster?.guid?.value == webmasterId?.value);
+            var webmaster = personal?.webmaster;
             if (webmaster == null || DecimalOf(amount?.value) == null)
             {
                 return Refuse(webmaster == null ? "NOT_FOUND" : "WRONG_AMOUNT");
             }
 
             var adjustment = store.Save(AFFILIATE_ADJUSTMENTS, new TAccAffAdjustment { webmaster = webmaster, amount = amount, comment = comment, date = DateTime.UtcNow });
-            return new ServerCallReply(changedObjects: new object[] { adjustment, Summary(webmaster) });
+            return new ServerCallReply(changedObjects: new object[] { adjustment, Summary(personal) });
         }
 
         /// <summary>

@@ -151,6 +151,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings
             BLSessionData sessionData = context.SessionData;
             IReadOnlyDictionary<BLBaseGUID, BLWalletType> wallets = sessionData.GetWalletTypes(WalletAttributes.General);
             var rules = await new AccessRuleRepository(server).LoadRules(null, null);
+            var accessRules = rules.IsLoaded ? rules.Objects : new BLAccessRuleItem[0];
             var contestBean = new ContestSettingBean
             {
                 OperationType = operationType,
@@ -192,7 +193,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings
                     [ShowInactiveContestsPeriodType.Days] = "days"
                 },
                 Languages = sessionData.Languages,
-                TablesAccessRules = rules.IsLoaded ? rules.Objects : new BLAccessRuleItem[0],
+                TablesAccessRules = accessRules,
                 ClubGameTypes = sessionData.Constants.ClubGameTypes,
                 DefaultWalletId = wallets.Keys.FirstOrDefault(),
                 CashTokenWalletCurrencyCodes = wallets.ToDictionary(pair => pair.Key, pair => sessionData.GetWalletCurrencyCode(pair.Key)),
@@ -204,9 +205,9 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings
                 WebDocPageUrl = context.WebDocPageUrl,
                 MissionBasedContestBean = new MissionBasedContestBean
                 {
-                    TablesAccessRules = rules.IsLoaded ? rules.Objects : new BLAccessRuleItem[0],
-                    TournamentsAccessRules = rules.IsLoaded ? rules.Objects : new BLAccessRuleItem[0],
-                    CasinoAccessRules = rules.IsLoaded ? rules.Objects : new BLAccessRuleItem[0],
+                    TablesAccessRules = accessRules,
+                    TournamentsAccessRules = accessRules,
+                    CasinoAccessRules = accessRules,
                     InstantPrizeBonusSettingsBean = new BonusSettingsBean { BonusSettingsData = new BonusSettingsData(server) },
                     CurrenciesBean = new CurrenciesBean { OperationType = operationType },
                     WebDocPageUrl = context.WebDocPageUrl

@@ -133,10 +133,7 @@ namespace Com.Torsatra.ServiceManager.TransportLayer
     /// (none: all).
     /// </summary>
     [Serializable]
-    public class TPokerWindfallSettingsFilter : TBaseFilter
+    public class TPokerWindfallSettingsFilter : TSitNGoSettingsFilter
     {
-        public string name;
-
-        public TGuid[] status;
     }
 }

@@ -42,12 +42,12 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.History.GameS
             BuyIn = TLConverter.GetMoneyNullable(session.buyIn);
             Bets = TLConverter.GetMoneyNullable(session.bets);
             Payouts = TLConverter.GetMoneyNullable(session.payouts);
-            Payout = session.payout == null ? (decimal?)null : TLConverter.GetDecimal(session.payout);
+            Payout = TLConverter.GetDecimalNullable(session.payout);
             ClosingBalance = TLConverter.GetMoneyNullable(session.closingBalance);
             GainLossAmount = TLConverter.GetMoneyNullable(session.gainLossAmount);
-            GainLossPercent = session.gainLossPercent == null ? (decimal?)null : TLConverter.GetDecimal(session.gainLossPercent);
+            GainLossPercent = TLConverter.GetDecimalNullable(session.gainLossPercent);
             JackpotFee = TLConverter.GetMoneyNullable(session.jackpotFee);
-            Comppoints = session.comppoints == null ? (decimal?)null : TLConverter.GetDecimal(session.comppoints);
+            Comppoints = TLConverter.GetDecimalNullable(session.comppoints);
             Comment = session.comment;
             IpAddresses = session.ipAddresses == null ? null : string.Join(", ", session.ipAddresses);
             LoginDeviceIds = session.loginDeviceIds == null

@@ -1,10 +1,10 @@
 using System.Drawing;
-using System.IO;
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.Reports.Common;
 using Com.Torsatra.ServiceManager.Reports.Reports.Common.FileStorage;
 using Com.Torsatra.ServiceManager.Reports.Reports.Common.FileStorage.Transport;
 using Com.Torsatra.ServiceManager.TransportLayer;
+using Com.Torsatra.ServiceManager.UIComponents.UserGUI.Common;
 
 namespace Com.Torsatra.ServiceManager.Reports.Reports.Users.Player.Avatars.Pack
 {
@@ -57,7 +57,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Users.Player.Avatars.Pack
 		/// </summary>
 		public Image GetImage()
 		{
-			return System.Drawing.Image.FromStream(new MemoryStream(Image.Bytes));
+			return Image.Bytes.ToImage();
 		}
 
 		public TAvatarContent CreateTransport()

@@ -86,7 +86,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Users.Player.PlayersLimit.
                 {
                     Cooldown = transport.cooldown,
                     CooldownPeriod = transport.cooldownPeriod,
-                    LossAmount = transport.lossAmount == null ? (Money?)null : TLConverter.GetMoney(transport.lossAmount),
+                    LossAmount = TLConverter.GetMoneyNullable(transport.lossAmount),
                     LossPeriod = transport.lossPeriod
                 };
             }
@@ -94,7 +94,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Users.Player.PlayersLimit.
             return new GameRestriction(setOnDate, type, transport.periodName)
             {
                 Name = transport.name,
-                ChipsLimit = transport.chipsLimit == null ? (Money?)null : TLConverter.GetMoney(transport.chipsLimit),
+                ChipsLimit = TLConverter.GetMoneyNullable(transport.chipsLimit),
                 TimeLimit = transport.timeLimit
             };
         }
@@ -106,14 +106,14 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Users.Player.PlayersLimit.
             {
                 transport.name = game.Name;
                 transport.periodName = game.PeriodName;
-                transport.chipsLimit = game.ChipsLimit.HasValue ? TLConverter.PrepareMoney(game.ChipsLimit.Value) : null;
+                transport.chipsLimit = TLConverter.PrepareMoney(game.ChipsLimit);
                 transport.timeLimit = game.TimeLimit;
             }
             else if (restriction is LimitsOnPokerSessionsGameRestriction poker)
             {
                 transport.cooldown = poker.Cooldown;
                 transport.cooldownPeriod = poker.CooldownPeriod;
-                transport.lossAmount = poker.LossAmount.HasValue ? TLConverter.PrepareMoney(poker.LossAmount.Value) : null;
+                transport.lossAmount = TLConverter.PrepareMoney(poker.LossAmount);
                 transport.lossPeriod = poker.LossPeriod;
             }
 

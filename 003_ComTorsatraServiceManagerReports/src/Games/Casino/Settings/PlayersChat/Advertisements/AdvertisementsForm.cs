@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Com.Torsatra.ServiceManager.Reports.Common.GUI;
 using Com.Torsatra.ServiceManager.UIComponents.BaseUIC;
+using Com.Torsatra.ServiceManager.UIComponents.UserGUI.Common;
 using DevExpress.XtraEditors;
 
 namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.PlayersChat.Advertisements
@@ -212,7 +213,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Play
 
         private static Image ToImage(byte[] bytes)
         {
-            return bytes == null ? null : Image.FromStream(new MemoryStream(bytes));
+            return bytes?.ToImage();
         }
     }
 }

@@ -30,7 +30,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Sett
         {
             var args = new TSetQuickSeatBlocksStatusArgs
             {
-                ids = quickSeatIds.Select(id => id.PrepareGuid()).ToArray(),
+                ids = quickSeatIds.PrepareGuidArray(),
                 status = new QuickSeatBlockStatusEnumConverter(Constants.QuickSeatBlockStatuses).CreateId(status).PrepareGuid()
             };
             SimplifiedServiceCall.AsyncCall(MethodIdCM.SET_QUICK_SEAT_BLOCKS_STATUS, server, new object[] { args });

@@ -44,7 +44,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Se
             PocketType = transport.pocket == null ? (PocketType?)null : (PocketType)Enum.Parse(typeof(PocketType), transport.pocket.value);
             BuyIn = GetDecimal(transport.buyIn);
             Fee = GetDecimal(transport.fee);
-            KnockoutBounty = transport.knockoutBounty == null ? (decimal?)null : TLConverter.GetDecimal(transport.knockoutBounty);
+            KnockoutBounty = transport.knockoutBounty.GetDecimalNullable();
             BountyJackpotFee = GetDecimal(transport.bountyJackpotFee);
             ChipsPerPlayer = GetDecimal(transport.chipsPerPlayer);
             AllowCash = transport.allowCash;

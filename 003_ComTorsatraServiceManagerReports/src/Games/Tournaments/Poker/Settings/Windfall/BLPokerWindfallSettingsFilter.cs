@@ -3,8 +3,7 @@ using System.Runtime.Serialization;
 using Com.Torsatra.ServiceManager.BaseUI;
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.Reports.Base;
-using Com.Torsatra.ServiceManager.Reports.Common;
-using Com.Torsatra.ServiceManager.ReportsBase.Selectors;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Settings.Sit_N_Go;
 using Com.Torsatra.ServiceManager.TransportLayer;
 
 namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Settings.Windfall
@@ -15,13 +14,8 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Se
     [Serializable]
     [Paging]
     [ClassVersion("1.0")]
-    internal class BLPokerWindfallSettingsFilter : BLReportBaseFilter
+    internal class BLPokerWindfallSettingsFilter : BLSitNGoFilter
     {
-        private string name;
-
-        [DictionarySelector("DYID_TOURNAMENT_SETTING_STATUS", false)]
-        private ListSelector status;
-
         public BLPokerWindfallSettingsFilter(IServer server) : base(server)
         {
         }
@@ -34,36 +28,9 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Se
         {
         }
 
-        [FilterCategory]
-        [DisplayText("Name")]
-        public string Name
+        protected override TSitNGoSettingsFilter CreateTransport()
         {
-            get => name;
-            set => name = value;
-        }
-
-        [FilterCategory]
-        [DisplayText("Status")]
-        public ListSelector Status
-        {
-            get => status;
-            set => status = value;
-        }
-
-        public override object GetTransport()
-        {
-            var filter = new TPokerWindfallSettingsFilter
-            {
-                name = TLConverter.PrepareString(name),
-                status = TLConverter.PrepareGUIDArray(status)
-            };
-            InitFilter(filter);
-            return filter;
-        }
-
-        public override string[] GetOrderProperties()
-        {
-            return new[] { nameof(Name), nameof(Status) };
+            return new TPokerWindfallSettingsFilter();
         }
     }
 }
