@@ -7,6 +7,7 @@ using Com.Torsatra.ServiceManager.Reports.Common;
 using Com.Torsatra.ServiceManager.ReportsBase;
 using Com.Torsatra.ServiceManager.ReportsBase.Nodes;
 using Com.Torsatra.ServiceManager.Stubs.Server;
+using Com.Torsatra.ServiceManager.UIComponents.WPF;
 
 namespace Com.Torsatra.ServiceManager.Tests.Reports
 {
@@ -23,9 +24,14 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports
             ServerManager.Instance.SetChannel(Url, new GameServer());
         }
 
-        public static async Task<ServerConnect> Login(string login = "admin")
+        public static Task<ServerConnect> Login(string login = "admin") => LoginAt(Url, login);
+
+        /// <summary>
+        /// As Login, to the server stand-in whose channel is set at the URL.
+        /// </summary>
+        public static async Task<ServerConnect> LoginAt(string url, string login = "admin")
         {
-            var server = await ServerManager.Instance.Login(Url, login, login);
+            var server = await ServerManager.Instance.Login(url, login, login);
             await SessionDataCache.Instance.Load(server);
             return server;
         }
@@ -33,13 +39,11 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports
         /// <summary>
         /// As Login, to a server stand-in of its own, so what a test saves stays in the test.
         /// </summary>
-        public static async Task<ServerConnect> LoginToOwnServer(string login = "admin")
+        public static Task<ServerConnect> LoginToOwnServer(string login = "admin")
         {
             var url = "http://reports-" + System.Guid.NewGuid().ToString("N") + ".test/";
             ServerManager.Instance.SetChannel(url, new GameServer());
-            var server = await ServerManager.Instance.Login(url, login, login);
-            await SessionDataCache.Instance.Load(server);
-            return server;
+            return LoginAt(url, login);
         }
 
         /// <summary>
@@ -75,5 +79,25 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports
         }
 
         public static BLBaseGUID Guid(string value) => new BLBaseGUID(value);
+
+        /// <summary>
+        /// Saves as the window's Save button does and waits for the outcome.
+        /// </summary>
+        public static Task<bool> Save(AsyncSaveViewModel viewModel)
+        {
+            var saved = new TaskCompletionSource<bool>();
+            viewModel.Saved += ok => saved.TrySetResult(ok);
+            viewModel.SaveCommand.Execute(null);
+            return saved.Task;
+        }
+
+        /// <summary>
+        /// As Save; false when no outcome came within the time.
+        /// </summary>
+        public static async Task<bool> Save(AsyncSaveViewModel viewModel, System.TimeSpan within)
+        {
+            var saved = Save(viewModel);
+            return await Task.WhenAny(saved, Task.Delay(within)) == saved && saved.Result;
+        }
     }
 }

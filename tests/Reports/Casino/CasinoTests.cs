@@ -54,13 +54,10 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
         /// Saves as the window's Save button does; false when the input was refused and nothing
         /// was saved.
         /// </summary>
-        private static async Task<bool> Save(AsyncSaveViewModel viewModel)
+        private static Task<bool> Save(AsyncSaveViewModel viewModel)
         {
-            var saved = new TaskCompletionSource<bool>();
-            viewModel.Saved += ok => saved.TrySetResult(ok);
             Assert.True(viewModel.SaveCommand.CanExecute(null));
-            viewModel.SaveCommand.Execute(null);
-            return await Task.WhenAny(saved.Task, Task.Delay(10000)) == saved.Task && saved.Task.Result;
+            return ReportsSession.Save(viewModel, TimeSpan.FromSeconds(10));
         }
 
         private static BLBaseGUID Id(string value) => new BLBaseGUID(value);

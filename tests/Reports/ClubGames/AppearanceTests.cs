@@ -5,14 +5,12 @@ using System.Linq;
 using System.Threading.Tasks;
 
 using Com.Torsatra.ServiceManager.BizLogic;
-using Com.Torsatra.ServiceManager.CommManagers;
 using Com.Torsatra.ServiceManager.Reports.Common;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Common.GameClientsAppearance;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Common.GameClientsAppearance.GamesFilterAppearance;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Common.GameClientsAppearance.GamesInListHighlighting;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Common.GameClientsAppearance.Tags;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Common.GameClientsAppearance.Tags.View;
-using Com.Torsatra.ServiceManager.Stubs.Server;
 
 using Xunit;
 
@@ -53,10 +51,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
         {
             var folder = ClubGamesSession.Node("Poker settings");
             Assert.Contains(folder.TreeActions, action => action is EditGameClientsAppearanceAction);
-            var url = $"http://appearance-{Guid.NewGuid():N}.test/";
-            ServerManager.Instance.SetChannel(url, new GameServer());
-            var server = await ServerManager.Instance.Login(url, "pokeradmin", "pokeradmin");
-            await SessionDataCache.Instance.Load(server);
+            var server = await ReportsSession.LoginToOwnServer("pokeradmin");
             var service = new GameClientsAppearanceActionLogic(server).Service;
             return (server, service, await Load(server));
         }

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.CommManagers;
-using Com.Torsatra.ServiceManager.Reports.Common;
 using Com.Torsatra.ServiceManager.Reports.Registrators;
 using Com.Torsatra.ServiceManager.Reports.Reports.Common.FileStorage;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Settings.Timeouts;
@@ -28,22 +27,13 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
         private static async Task<ServerConnect> Login(UpdateFilesServer files, params FeatureKeys[] features)
         {
             ServerManager.Instance.SetChannel(files.Url, new GameServer());
-            var server = await ServerManager.Instance.Login(files.Url, "pokeradmin", "pokeradmin");
-            await SessionDataCache.Instance.Load(server);
+            var server = await ReportsSession.LoginAt(files.Url, "pokeradmin");
             foreach (var feature in features)
             {
                 FeatureManager.Instance.AddFeature(feature, new BLFeatureConfigItem(feature.ToString(), null), server);
             }
 
             return server;
-        }
-
-        private static Task<bool> Save(PokerTimeoutsSettingsViewModel viewModel)
-        {
-            var saved = new TaskCompletionSource<bool>();
-            viewModel.Saved += ok => saved.TrySetResult(ok);
-            viewModel.SaveCommand.Execute(null);
-            return saved.Task;
         }
 
         [Fact]
@@ -69,7 +59,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
                 viewModel.KickOutChecked = false;
                 viewModel.SendNotification = false;
                 viewModel.BombPotAnimationViewModel.Enabled = false;
-                Assert.True(await Save(viewModel));
+                Assert.True(await ReportsSession.Save(viewModel));
 
                 var again = PokerTimeoutsSettingsAction.CreateViewModel(server);
                 await again.Load();
@@ -94,7 +84,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
                 // Only zero is refused, and only in a section whose feature is on.
                 viewModel.TimeToBuyChips = 0;
                 viewModel.DelayBetweenHands = 2;
-                Assert.True(await Save(viewModel));
+                Assert.True(await ReportsSession.Save(viewModel));
 
                 var config = (await new TimeoutsSettingsRepository(server).GetPokerTimeoutSettings()).Value;
                 Assert.Equal(TimeSpan.FromSeconds(60), config.TimeToBuyChips);

@@ -16,7 +16,6 @@ using Com.Torsatra.ServiceManager.Reports.Reports.Games.Common.Tags;
 using Com.Torsatra.ServiceManager.Reports.Reports.Global.Tools.Common.InternalLinks;
 using Com.Torsatra.ServiceManager.Reports.Reports.Users.Common.Rules;
 using Com.Torsatra.ServiceManager.ReportsBase;
-using Com.Torsatra.ServiceManager.Stubs.Server;
 
 using Xunit;
 
@@ -31,10 +30,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
         private static async Task<(IServer, ServerExplorer)> Open()
         {
             var node = ClubGamesSession.Node("Poker settings", "Quick seats");
-            var url = $"http://quickseats-{Guid.NewGuid():N}.test/";
-            ServerManager.Instance.SetChannel(url, new GameServer());
-            var server = await ServerManager.Instance.Login(url, "pokeradmin", "pokeradmin");
-            await SessionDataCache.Instance.Load(server);
+            var server = await ReportsSession.LoginToOwnServer("pokeradmin");
             var explorer = new ServerExplorer();
             await explorer.OpenNode(server, node);
             return (server, explorer);

@@ -40,12 +40,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
             ClubGamesRegistrator.Register();
         }
 
-        public static async Task<ServerConnect> Login()
-        {
-            var server = await ServerManager.Instance.Login(Url, "pokeradmin", "pokeradmin");
-            await SessionDataCache.Instance.Load(server);
-            return server;
-        }
+        public static Task<ServerConnect> Login() => ReportsSession.LoginAt(Url, "pokeradmin");
 
         public static BLReportNode Node(params string[] path)
         {

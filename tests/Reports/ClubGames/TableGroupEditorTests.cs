@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using Com.Torsatra.ServiceManager.BaseUI;
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.CommManagers;
-using Com.Torsatra.ServiceManager.Reports.Common;
 using Com.Torsatra.ServiceManager.Reports.Common.GUI;
 using Com.Torsatra.ServiceManager.Reports.Common.Languages;
 using Com.Torsatra.ServiceManager.Reports.Registrators;
@@ -35,13 +34,11 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
             ServerManager.Instance.SetChannel(Url, new GameServer());
         }
 
-        public static async Task<ServerConnect> Login()
+        public static Task<ServerConnect> Login()
         {
             // The area is registered once, by ClubGamesSession.
             ClubGamesSession.Node("Poker settings");
-            var server = await ServerManager.Instance.Login(Url, "pokeradmin", "pokeradmin");
-            await SessionDataCache.Instance.Load(server);
-            return server;
+            return ReportsSession.LoginAt(Url, "pokeradmin");
         }
     }
 

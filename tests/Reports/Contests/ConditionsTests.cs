@@ -9,7 +9,6 @@ using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.ExtendedConditionsControl;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.TournamentsLbpTable;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.TournamentsLbpTable.View;
-using Com.Torsatra.ServiceManager.ReportsBase;
 
 using Xunit;
 
@@ -50,9 +49,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
             Assert.False(tlt.HasErrors);
             Assert.True(await create.Save());
 
-            var explorer = new ServerExplorer();
-            await explorer.OpenNode(server, ReportNodesManager.Instance.GetNodes(ServerExplorer.NAME).Last(n => n.Caption == "Contests").Children.Single(n => n.Caption == "Contest settings"));
-            BLBaseGUID id = explorer.Rows.Cast<ContestSettingsReport>().Single(r => r.Name == name).Guid;
+            BLBaseGUID id = (await ContestsSession.FindByName(server, name)).Guid;
             var edit = new TestContestSettingActionLogic(server);
             await edit.Edit(id, ContestType.Tlt, ContestSchedulePeriod.OnlyOnce);
             var reopened = (TournamentsLbpTableViewModel)edit.ViewModel.ParametersViewModel;

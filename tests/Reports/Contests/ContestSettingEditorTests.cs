@@ -104,9 +104,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
 
             Assert.True(await logic.Save());
 
-            var explorer = new ServerExplorer();
-            await explorer.OpenNode(server, ReportNodesManager.Instance.GetNodes(ServerExplorer.NAME).Last(n => n.Caption == "Contests").Children.Single(n => n.Caption == "Contest settings"));
-            var row = explorer.Rows.Cast<ContestSettingsReport>().Single(r => r.Name == name);
+            var row = await ContestsSession.FindByName(server, name);
             Assert.Equal(("Cash Drop", "Enabled", ContestSchedulePeriod.OnlyOnce), (row.ContestType.Value, row.Status, row.SchedulePeriod));
             var stored = await Stored(server, row.Guid);
             var parameters = Assert.IsType<CashDropContestSettingParameters>(stored.ContestSettingParameters);
@@ -125,7 +123,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
             var name = "Edited drop " + Guid.NewGuid().ToString("N");
             create.ViewModel.LocalizedContentViewModel.SelectedLocalizedContent.Name = name;
             Assert.True(await create.Save());
-            var id = create.ViewModel.ParametersViewModel is CashDropViewModel ? (await FindByName(server, name)).Guid : null;
+            var id = create.ViewModel.ParametersViewModel is CashDropViewModel ? (await ContestsSession.FindByName(server, name)).Guid : null;
             Assert.NotNull(id);
 
             var edit = new TestContestSettingActionLogic(server);
@@ -146,7 +144,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
 
             var stored = await Stored(server, id);
             Assert.Equal((1.5m, 7), (((CashDropContestSettingParameters)stored.ContestSettingParameters).JackpotFee, stored.Priority));
-            Assert.Equal(name, (await FindByName(server, name)).Name);
+            Assert.Equal(name, (await ContestsSession.FindByName(server, name)).Name);
         }
 
         [Fact]
@@ -185,7 +183,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
             Assert.True(await logic.Save());
 
             var explorer = new ServerExplorer();
-            await explorer.OpenNode(server, ReportNodesManager.Instance.GetNodes(ServerExplorer.NAME).Last(n => n.Caption == "Contests").Children.Single(n => n.Caption == "Contest settings"));
+            await explorer.OpenNode(server, ContestsSession.Node("Contest settings"));
             var copies = explorer.Rows.Cast<ContestSettingsReport>().Where(row => row.Name == "Spring cash drop" && row.Guid.Value != original.Value).ToList();
             Assert.NotEmpty(copies);
             var hands = await Task.WhenAll(copies.Select(async copy => ((CashDropContestSettingParameters)(await Stored(server, copy.Guid)).ContestSettingParameters).NumberOfHands));
@@ -245,7 +243,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
             lottery.NearestWeekDay = lottery.WeekDays.Last().Key;
             Assert.True(await logic.Save());
 
-            var stored = Assert.IsType<LotteryContestSettingParameters>((await Stored(server, (await FindByName(server, name)).Guid)).ContestSettingParameters);
+            var stored = Assert.IsType<LotteryContestSettingParameters>((await Stored(server, (await ContestsSession.FindByName(server, name)).Guid)).ContestSettingParameters);
             Assert.Equal(("LT", 0.5m, lottery.WeekDays.Last().Key), (stored.TicketNumberPrefix, stored.MinRake, stored.DayOfTheWeekToDraw));
             // C12: the points table starts with every combination at zero points, each row linked to the next.
             Assert.Equal(9, stored.PointsTable.Count);
@@ -272,7 +270,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
             hcl.DifferRewardByTableStakes = false;
             Assert.True(await logic.Save());
 
-            var stored = Assert.IsType<HighHandAccumulateLbpContestSettingParameters>((await Stored(server, (await FindByName(server, name)).Guid)).ContestSettingParameters);
+            var stored = Assert.IsType<HighHandAccumulateLbpContestSettingParameters>((await Stored(server, (await ContestsSession.FindByName(server, name)).Guid)).ContestSettingParameters);
             Assert.Equal("game-names-texas-holdem", stored.GameType.Value);
             // Default rewards score by position; the best combination cannot lose outside Teen Patti.
             Assert.Equal(new[] { "combination-four-of-a-kind", "combination-straight-flush", "combination-royal-flush" }, stored.CombinationsAndRewards.Select(row => row.CombinationId.Value));
@@ -343,13 +341,6 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
             var stored = (CashDropV2ContestSettingParameters)(await Stored(server, id)).ContestSettingParameters;
             Assert.Equal(12, stored.PrizeDropsNumber);
             Assert.Equal(500m, Assert.IsType<CashDropPrizePoolPrize>(stored.PrizeSettings).PrizePool.Value);
-        }
-
-        private static async Task<ContestSettingsReport> FindByName(IServer server, string name)
-        {
-            var explorer = new ServerExplorer();
-            await explorer.OpenNode(server, ReportNodesManager.Instance.GetNodes(ServerExplorer.NAME).Last(n => n.Caption == "Contests").Children.Single(n => n.Caption == "Contest settings"));
-            return explorer.Rows.Cast<ContestSettingsReport>().Single(row => row.Name == name);
         }
     }
 }

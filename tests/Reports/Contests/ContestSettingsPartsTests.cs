@@ -60,14 +60,25 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
             ContestsRegistrator.Register();
         }
 
-        public static async Task<ServerConnect> Login()
-        {
-            var server = await ServerManager.Instance.Login(Url, "admin", "admin");
-            await SessionDataCache.Instance.Load(server);
-            return server;
-        }
+        public static Task<ServerConnect> Login() => ReportsSession.LoginAt(Url);
 
         public static BLBaseGUID Guid(string value) => new BLBaseGUID(value);
+
+        /// <summary>
+        /// The node of the Server Explorer's Contests folder with the caption.
+        /// </summary>
+        public static BLReportNode Node(string caption) =>
+            ReportNodesManager.Instance.GetNodes(ServerExplorer.NAME).Last(n => n.Caption == "Contests").Children.Single(n => n.Caption == caption);
+
+        /// <summary>
+        /// The contest settings list's row of the name.
+        /// </summary>
+        public static async Task<ContestSettingsReport> FindByName(IServer server, string name)
+        {
+            var explorer = new ServerExplorer();
+            await explorer.OpenNode(server, Node("Contest settings"));
+            return explorer.Rows.Cast<ContestSettingsReport>().Single(row => row.Name == name);
+        }
     }
 
     /// <summary>
@@ -199,8 +210,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
         public async Task ContestSettingsReportIsRegisteredAndListsTheSettingsByNameAndStatus()
         {
             var server = await ContestsSession.Login();
-            var node = ReportNodesManager.Instance.GetNodes(ServerExplorer.NAME).Last(n => n.Caption == "Contests")
-                                         .Children.Single(n => n.Caption == "Contest settings");
+            var node = ContestsSession.Node("Contest settings");
             var explorer = new ServerExplorer();
 
             await explorer.OpenNode(server, node);

@@ -19,9 +19,8 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
         public async Task ContestsLinkListsTheRunsOfTheSourceSettingByStatus()
         {
             var server = await ContestsSession.Login();
-            var contests = ReportNodesManager.Instance.GetNodes(ServerExplorer.NAME).Last(n => n.Caption == "Contests");
             var settings = new ServerExplorer();
-            await settings.OpenNode(server, contests.Children.Single(n => n.Caption == "Contest settings"));
+            await settings.OpenNode(server, ContestsSession.Node("Contest settings"));
             var weekly = settings.Rows.Cast<ContestSettingsReport>().Single(row => row.Name == "Weekly cash drop");
 
             var count = FormManager.Instance.Controllers.Count;
@@ -42,7 +41,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
 
             // In the Server Explorer the list is of every setting's contests.
             var all = new ServerExplorer();
-            await all.OpenNode(server, contests.Children.Single(n => n.Caption == "Contests list"));
+            await all.OpenNode(server, ContestsSession.Node("Contests list"));
             ((BLContestsListFilter)all.CurrentFilter).Statuses.Select(new object[] { ContestStatus.ReadyToPay });
             await all.LoadReport();
             Assert.Equal("Autumn cash drop #1", ((ContestsListReport)Assert.Single(all.Rows)).Name);

@@ -23,7 +23,6 @@ using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.MissionBased
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.MissionBased.Missions.View;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.MissionBased.View;
 using Com.Torsatra.ServiceManager.Reports.Reports.Users.Common.Rules;
-using Com.Torsatra.ServiceManager.ReportsBase;
 
 using Xunit;
 
@@ -108,9 +107,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
             Assert.Equal(new[] { ("Win with a full house", true), ("Turniere", true) }, missions.Missions.Select(row => (row.Description, row.Editable)));
             Assert.True(await logic.Save());
 
-            var explorer = new ServerExplorer();
-            await explorer.OpenNode(server, ReportNodesManager.Instance.GetNodes(ServerExplorer.NAME).Last(n => n.Caption == "Contests").Children.Single(n => n.Caption == "Contest settings"));
-            var row = explorer.Rows.Cast<ContestSettingsReport>().Single(r => r.Name == name);
+            var row = await ContestsSession.FindByName(server, name);
             Assert.Equal("Mission based", row.ContestType.Value);
             var parameters = await Stored(server, row.Guid);
             Assert.True(parameters.HideLeaderboard);

@@ -9,7 +9,6 @@ using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.SessionBased
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.TournamentsLbpTable;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.TournamentsLbpTable.LbpTable;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.TournamentsLbpTable.View;
-using Com.Torsatra.ServiceManager.ReportsBase;
 
 using Xunit;
 
@@ -37,9 +36,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
             tlt.SimpleExpressionTableViewModel.LosersPoints = 1;
             Assert.True(await create.Save());
 
-            var explorer = new ServerExplorer();
-            await explorer.OpenNode(server, ReportNodesManager.Instance.GetNodes(ServerExplorer.NAME).Last(n => n.Caption == "Contests").Children.Single(n => n.Caption == "Contest settings"));
-            BLBaseGUID id = explorer.Rows.Cast<ContestSettingsReport>().Single(row => row.Name == name).Guid;
+            BLBaseGUID id = (await ContestsSession.FindByName(server, name)).Guid;
             var stored = Assert.IsType<TournamentLbpTableContestSettingParameters>((await new ContestSettingRepository(server).GetContestSetting(id)).Value.ContestSettingParameters);
             var table = stored.Tables.Single();
             Assert.Equal(new int?[] { 3, null }, table.Rows.Select(r => r.Places));

@@ -37,20 +37,12 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
             ServerManager.Instance.SetChannel(Url, new GameServer());
         }
 
-        private static async Task<ServerConnect> Login()
-        {
-            var server = await ServerManager.Instance.Login(Url, "admin", "admin");
-            await SessionDataCache.Instance.Load(server);
-            return server;
-        }
+        private static Task<ServerConnect> Login() => ReportsSession.LoginAt(Url);
 
-        private static async Task<bool> Save(AsyncSaveViewModel viewModel)
+        private static Task<bool> Save(AsyncSaveViewModel viewModel)
         {
             Assert.True(viewModel.Validate());
-            var saved = new TaskCompletionSource<bool>();
-            viewModel.Saved += ok => saved.TrySetResult(ok);
-            viewModel.SaveCommand.Execute(null);
-            return await saved.Task;
+            return ReportsSession.Save(viewModel);
         }
 
         [Fact]

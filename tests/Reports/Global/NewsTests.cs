@@ -5,14 +5,12 @@ using System.Threading.Tasks;
 
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.CommManagers;
-using Com.Torsatra.ServiceManager.Reports.Common;
 using Com.Torsatra.ServiceManager.Reports.Reports.Common.FileStorage;
 using Com.Torsatra.ServiceManager.Reports.Reports.Global.Tools.Common.InternalLinks;
 using Com.Torsatra.ServiceManager.Reports.Reports.Global.Tools.News;
 using Com.Torsatra.ServiceManager.Reports.Reports.Global.Tools.News.Content.Banner.View;
 using Com.Torsatra.ServiceManager.Reports.Reports.Global.Tools.News.Content.Text;
 using Com.Torsatra.ServiceManager.Reports.Reports.Global.Tools.News.Content.Text.View;
-using Com.Torsatra.ServiceManager.Reports.Reports.Global.Tools.News.View;
 using Com.Torsatra.ServiceManager.ReportsBase;
 using Com.Torsatra.ServiceManager.TransportLayer;
 
@@ -32,14 +30,6 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
             }
 
             Assert.True(condition());
-        }
-
-        private static Task<bool> Save(NewsViewModel viewModel)
-        {
-            var saved = new TaskCompletionSource<bool>();
-            viewModel.Saved += ok => saved.TrySetResult(ok);
-            viewModel.SaveCommand.Execute(null);
-            return saved.Task;
         }
 
         private static async Task<BLControllerBase> OpenNews(IServer server)
@@ -66,7 +56,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
             text.Text = "Body";
             text.Link.SelectedLinkType = InternalLinkType.Url;
             text.Link.Target = "https://example.test/";
-            Assert.True(await Save(editor));
+            Assert.True(await ReportsSession.Save(editor));
             return name;
         }
 
@@ -121,7 +111,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
             editor.ToTime = new LocalTime(17, 30);
             var text = (TextLocalizedNewsContentViewModel)editor.SelectedContentViewModel.LocalizedContentViewModels.First();
             text.Title = "Hello";
-            Assert.True(await Save(editor));
+            Assert.True(await ReportsSession.Save(editor));
 
             var explorer = await OpenNews(server);
             var row = Row(explorer, name);
@@ -152,7 +142,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
             editor.UserRuleViewModel.SelectedKey = new BLBaseGUID("rule-vip");
             var banner = (BannerLocalizedNewsContentViewModel)editor.SelectedContentViewModel.LocalizedContentViewModels.First();
             banner.Image = new FileStorageItem("banner.png", new byte[] { 1, 2, 3 });
-            Assert.True(await Save(editor));
+            Assert.True(await ReportsSession.Save(editor));
 
             var explorer = await OpenNews(server);
             Assert.Equal("VIP players", Row(explorer, editor.Name).UsersFilter);
@@ -179,12 +169,12 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
             Assert.Equal("Body", text.Text);
             Assert.Equal("https://example.test/", text.Link.Target);
             edit.Name = name + " edited";
-            Assert.True(await Save(edit));
+            Assert.True(await ReportsSession.Save(edit));
 
             var clone = new NewsActionLogic(server).CreateViewModel();
             clone.Clone(row.Guid);
             await Eventually(() => clone.Name == name + " edited");
-            Assert.True(await Save(clone));
+            Assert.True(await ReportsSession.Save(clone));
 
             await explorer.LoadReport();
             Assert.Equal(2, explorer.Rows.Cast<BLNewsListItem>().Count(news => news.NewsName == name + " edited"));
@@ -199,10 +189,9 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
             editor.Create();
             editor.Name = "Both sites " + Guid.NewGuid().ToString("N").Substring(0, 8);
             ((TextLocalizedNewsContentViewModel)editor.SelectedContentViewModel.LocalizedContentViewModels.First()).Title = "Hi";
-            Assert.True(await Save(editor));
+            Assert.True(await ReportsSession.Save(editor));
 
-            var siteAdmin = await ServerManager.Instance.Login(GlobalSession.Url, "siteadmin", "siteadmin");
-            await SessionDataCache.Instance.Load(siteAdmin);
+            var siteAdmin = await ReportsSession.LoginAt(GlobalSession.Url, "siteadmin");
             var explorer = await OpenNews(siteAdmin);
             var both = Row(explorer, editor.Name);
             var demoOnly = Row(explorer, "Welcome");

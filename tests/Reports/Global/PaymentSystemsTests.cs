@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using Com.Torsatra.ServiceManager.BaseUI;
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.CommManagers;
-using Com.Torsatra.ServiceManager.Reports.Common;
 using Com.Torsatra.ServiceManager.Reports.Reports.Global.Cashier.Settings.PaymentSystemSettings;
 using Com.Torsatra.ServiceManager.Reports.Reports.Global.Cashier.Settings.PaymentSystemSettings.FeesAndLimits;
 using Com.Torsatra.ServiceManager.Reports.Reports.Global.Cashier.Settings.PaymentSystemSettings.View;
@@ -62,8 +61,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
             // A server of its own, as the save changes the list the other test reads.
             await GlobalSession.Login();
             ServerManager.Instance.SetChannel("http://global-payments.test/", new GameServer());
-            var server = await ServerManager.Instance.Login("http://global-payments.test/", "admin", "admin");
-            await SessionDataCache.Instance.Load(server);
+            var server = await ReportsSession.LoginAt("http://global-payments.test/");
             var explorer = await GlobalSession.Open(server, GlobalSession.Node(ServerExplorer.NAME, "Cashier", "Payment systems"));
             Assert.Equal(typeof(EditPaymentSystemSettingsAction), GlobalSession.Node(ServerExplorer.NAME, "Cashier", "Payment systems").DefaultActionType);
             var cards = explorer.Rows.Cast<BLPaymentSystemSettingsRow>().Single(row => row.PaymentSystemTypeName == "Card");
@@ -123,21 +121,12 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
         {
             await GlobalSession.Login();
             ServerManager.Instance.SetChannel("http://global-fees.test/", new GameServer());
-            var server = await ServerManager.Instance.Login("http://global-fees.test/", "admin", "admin");
-            await SessionDataCache.Instance.Load(server);
+            var server = await ReportsSession.LoginAt("http://global-fees.test/");
             var bean = new PaymentSystemSettingsBean(new BLBaseGUID("payment-system-card"), server);
             var loaded = new TaskCompletionSource<bool>();
             bean.OnLoadCompleted += ok => loaded.TrySetResult(ok);
             bean.Load();
             Assert.True(await loaded.Task);
-
-            async Task<bool> Save(AsyncSaveViewModel viewModel)
-            {
-                var saved = new TaskCompletionSource<bool>();
-                viewModel.Saved += ok => saved.TrySetResult(ok);
-                viewModel.SaveCommand.Execute(null);
-                return await saved.Task;
-            }
 
             // Nothing kept yet: one zero row per enabled currency.
             var depositFees = new FeesFromPlayersViewModel(bean.FeesAndLimitsRepository, bean.TransactionOperations.Deposit, bean.EnabledCurrencyCodes);
@@ -146,7 +135,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
             Assert.All(depositFees.Fees, fee => Assert.Equal((0m, 0m), (fee.Percent, fee.FixedAmount)));
             depositFees.Fees[0].Percent = 2.5m;
             depositFees.Fees[0].FixedAmount = 1m;
-            Assert.True(await Save(depositFees));
+            Assert.True(await ReportsSession.Save(depositFees));
             var reloaded = new FeesFromPlayersViewModel(bean.FeesAndLimitsRepository, bean.TransactionOperations.Deposit, bean.EnabledCurrencyCodes);
             await reloaded.Load();
             Assert.Equal((2.5m, 1m), (reloaded.Fees[0].Percent, reloaded.Fees[0].FixedAmount));
@@ -159,7 +148,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
             await depositLimits.Load();
             depositLimits.Limits[1].Minimum = 10m;
             depositLimits.Limits[1].Maximum = 500m;
-            Assert.True(await Save(depositLimits));
+            Assert.True(await ReportsSession.Save(depositLimits));
             var cashoutLimits = new PaymentSystemLimitsViewModel(bean.FeesAndLimitsRepository, PaymentSystemFeesAndLimitsRepository.CASHOUT_LIMITS, bean.EnabledCurrencyCodes);
             await cashoutLimits.Load();
             Assert.Equal(0m, cashoutLimits.Limits[1].Maximum);
@@ -171,7 +160,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
                 PaymentSystemFeesAndLimitsRepository.CASHOUT_LIMITS, new[] { "USD" });
             await unknown.Load();
             Assert.Equal(0m, unknown.Limits.Single().Maximum);
-            Assert.False(await Save(unknown));
+            Assert.False(await ReportsSession.Save(unknown));
         }
     }
 }

@@ -33,12 +33,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
             GlobalRegistrator.Register();
         }
 
-        public static async Task<ServerConnect> Login()
-        {
-            var server = await ServerManager.Instance.Login(Url, "admin", "admin");
-            await SessionDataCache.Instance.Load(server);
-            return server;
-        }
+        public static Task<ServerConnect> Login() => ReportsSession.LoginAt(Url);
 
         public static BLReportNode Node(string explorer, params string[] path) => ReportsSession.Node(explorer, path);
 

@@ -16,7 +16,6 @@ using Com.Torsatra.ServiceManager.Reports.Reports.Users.Common.Explorers;
 using Com.Torsatra.ServiceManager.Reports.Reports.Users.Webmaster.Cashier.PromotionalCodes;
 using Com.Torsatra.ServiceManager.ReportsBase;
 using Com.Torsatra.ServiceManager.Stubs.Server;
-using Com.Torsatra.ServiceManager.UIComponents.WPF;
 
 using DevExpress.Mvvm;
 
@@ -38,30 +37,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
             ServerManager.Instance.SetChannel(Url, new GameServer());
         }
 
-        private static async Task<ServerConnect> Login()
-        {
-            var server = await ServerManager.Instance.Login(Url, "admin", "admin");
-            await SessionDataCache.Instance.Load(server);
-            return server;
-        }
-
-        private static async Task Eventually(Func<bool> condition)
-        {
-            for (var i = 0; i < 600 && !condition(); i++)
-            {
-                await Task.Delay(50);
-            }
-
-            Assert.True(condition());
-        }
-
-        private static Task<bool> Save(AsyncSaveViewModel viewModel)
-        {
-            var saved = new TaskCompletionSource<bool>();
-            viewModel.Saved += ok => saved.TrySetResult(ok);
-            viewModel.SaveCommand.Execute(null);
-            return saved.Task;
-        }
+        private static Task<ServerConnect> Login() => ReportsSession.LoginAt(Url);
 
         // PromoCodeViewModel holds WPF media colours, which Mono cannot load: the editor's jobs are
         // run here from the action registration through the repository and the stand-in, and the
@@ -125,7 +101,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
             var add = new AddAliasesViewModel(promoCode, repository, messenger) { Count = 0 };
             Assert.False(add.Validate());
             add.Count = 2;
-            Assert.True(await Save(add));
+            Assert.True(await ReportsSession.Save(add));
             Assert.Equal(2, counters.Added);
             var aliases = new ViewAliasesViewModel(promoCode, repository, true, messenger);
             await aliases.Load();

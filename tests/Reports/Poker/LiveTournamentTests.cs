@@ -44,14 +44,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
         /// <summary>
         /// Saves as the window's Save button does and waits for the outcome.
         /// </summary>
-        private static async Task<bool> Save(LiveTournamentSettingViewModel viewModel)
-        {
-            var saved = new TaskCompletionSource<bool>();
-            viewModel.Saved += result => saved.TrySetResult(result);
-            viewModel.SaveCommand.Execute(null);
-            var done = await Task.WhenAny(saved.Task, Task.Delay(TimeSpan.FromSeconds(10)));
-            return done == saved.Task && saved.Task.Result;
-        }
+        private static Task<bool> Save(LiveTournamentSettingViewModel viewModel) => ReportsSession.Save(viewModel, TimeSpan.FromSeconds(10));
 
         private static void StartIn(LiveTournamentSettingViewModel viewModel, int days, string zone)
         {

@@ -35,12 +35,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
             PokerRegistrator.Register();
         }
 
-        public static async Task<ServerConnect> Login()
-        {
-            var server = await ServerManager.Instance.Login(Url, "admin", "admin");
-            await SessionDataCache.Instance.Load(server);
-            return server;
-        }
+        public static Task<ServerConnect> Login() => ReportsSession.LoginAt(Url);
 
         public static BLPlayer Player(IServer server, string guid, string account, int shortId) =>
             TLConverter.GetPlayer(new TPlayer { guid = new TGuid { value = guid }, account = account, shortId = shortId }, server);

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Threading.Tasks;
 
@@ -32,13 +33,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
         /// <summary>
         /// Saves as the window's Save button does; false when the input was refused or not stored.
         /// </summary>
-        private static async Task<bool> Save(AsyncSaveViewModel viewModel)
-        {
-            var saved = new TaskCompletionSource<bool>();
-            viewModel.Saved += ok => saved.TrySetResult(ok);
-            viewModel.SaveCommand.Execute(null);
-            return await Task.WhenAny(saved.Task, Task.Delay(10000)) == saved.Task && saved.Task.Result;
-        }
+        private static Task<bool> Save(AsyncSaveViewModel viewModel) => ReportsSession.Save(viewModel, TimeSpan.FromSeconds(10));
 
         private static async Task<PokerWindfallSettingsViewModel> Open(IServer server, OperationType operationType, string settingId)
         {

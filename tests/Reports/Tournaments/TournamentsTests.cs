@@ -55,8 +55,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Tournaments
 
         private static async Task<ServerConnect> Login(params FeatureKeys[] features)
         {
-            var server = await ServerManager.Instance.Login(Url, "admin", "admin");
-            await SessionDataCache.Instance.Load(server);
+            var server = await ReportsSession.LoginAt(Url);
             foreach (var feature in features)
             {
                 FeatureManager.Instance.AddFeature(feature, new BLFeatureConfigItem(feature.ToString(), null), server);

@@ -44,7 +44,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
             create.Name = "Summer";
             var folder = Path.Combine(Path.GetTempPath(), "avatars-" + Guid.NewGuid().ToString("N"));
             create.AddFromFilesCommand.Execute(new[] { UsersSession.Image(folder, "sun.png", 208, ImageFormat.Png) });
-            Assert.True(await UsersSession.Save(create));
+            Assert.True(await ReportsSession.Save(create));
 
             await UsersSession.Open(server, node, explorer);
             var summer = explorer.Rows.Cast<BLAvatarsPackListItem>().Single(pack => pack.Name == "Summer");
@@ -64,7 +64,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
             edit.ArchiveDate = edit.PublishDate.PlusDays(-1);
             Assert.False(edit.Validate());
             edit.ArchiveDate = edit.PublishDate.PlusDays(30);
-            Assert.True(await UsersSession.Save(edit));
+            Assert.True(await ReportsSession.Save(edit));
 
             explorer.SetSelectedObjects(explorer.Rows.Where(row => ((BLAvatarsPackListItem)row).IsSystem).ToList());
             var publish = ActionManager.Instance.GetAction(typeof(PublishAvatarsPacksAction));
@@ -75,7 +75,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
             Assert.NotNull(pack.Avatars.Single().Id);
             var publishing = new PublishAvatarsPackViewModel(new[] { pack }, SystemClock.Instance, repository);
             Assert.True(publishing.SinglePack);
-            Assert.True(await UsersSession.Save(publishing));
+            Assert.True(await ReportsSession.Save(publishing));
             Assert.Equal(AvatarsPackStatus.Published, (await repository.Get(summer.Id)).Value.Status);
         }
 

@@ -85,7 +85,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
             viewModel.Enabled = true;
             viewModel.CachingSettingsList.First().CacheTime = 15;
             var reloaded = NextReload(explorer);
-            Assert.True(await UsersSession.Save(viewModel));
+            Assert.True(await ReportsSession.Save(viewModel));
             await reloaded;
 
             settings = (BLIovationSettings)Assert.Single(explorer.Rows);
@@ -221,7 +221,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
             viewModel.AddressInfoViewModel.City = "Leeds";
             Assert.False(viewModel.AddressInfoViewModel.IsVerified);
             viewModel.PersonalInfoViewModel.Birthday = null;
-            Assert.True(await UsersSession.Save(viewModel));
+            Assert.True(await ReportsSession.Save(viewModel));
 
             var saved = (await new PlayerPersonalRepository(server).Get(UsersSession.Id("player-1"))).Value;
             Assert.Equal("alice@new.example", saved.Email);

@@ -8,12 +8,9 @@ using System.Threading.Tasks;
 
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.CommManagers;
-using Com.Torsatra.ServiceManager.Reports.Common;
 using Com.Torsatra.ServiceManager.Reports.Registrators;
 using Com.Torsatra.ServiceManager.ReportsBase;
 using Com.Torsatra.ServiceManager.ReportsBase.Nodes;
-using Com.Torsatra.ServiceManager.Stubs.Server;
-using Com.Torsatra.ServiceManager.UIComponents.WPF;
 
 namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
 {
@@ -45,17 +42,6 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
         }
 
         public static BLBaseGUID Id(string value) => new BLBaseGUID(value);
-
-        /// <summary>
-        /// Saves as the window's Save button does and waits for the outcome.
-        /// </summary>
-        public static Task<bool> Save(AsyncSaveViewModel viewModel)
-        {
-            var saved = new TaskCompletionSource<bool>();
-            viewModel.Saved += result => saved.TrySetResult(result);
-            viewModel.SaveCommand.Execute(null);
-            return saved.Task;
-        }
 
         /// <summary>
         /// Waits until the condition holds, as a window waits for its view model's changes.
