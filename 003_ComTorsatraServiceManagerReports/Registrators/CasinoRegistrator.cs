@@ -15,7 +15,9 @@ namespace Com.Torsatra.ServiceManager.Reports.Registrators
 {
     /// <summary>
     /// Registers the Games/Casino area. In the Server Explorer the "Casino" folder: the game
-    /// session history (with the detailed round history), the jackpots (with enable, disable and
+    /// session history (with the detailed round history), the simulator strategies' and the bots'
+    /// slot machine sessions (each with its round history: no Strategy or Bot Explorer is in the
+    /// code), the jackpots (with enable, disable and
     /// adjustment, and the creation of bad-beat, bounty and tournament jackpots), the remote games
     /// and the chat advertisements (each with its edit row action), and the tree
     /// actions for chat advertisements, slot reservation and timeouts and external games. In the
@@ -32,6 +34,12 @@ namespace Com.Torsatra.ServiceManager.Reports.Registrators
             var sessions = new BLReportNode("Game sessions", typeof(BLGameSessionForServer), typeof(CasinoGameSessionReportFilter));
             sessions.RowActionTypes.Add(typeof(ViewDetailedCasinoGameSessionHistoryAction));
             casino.Children.Add(sessions);
+            var strategySessions = new BLReportNode("Simulator strategy sessions", typeof(BLBotSlotMachineSession), typeof(StrategySlotMachineSessionReportFilter));
+            strategySessions.RowActionTypes.Add(typeof(ViewDetailedStrategyCasinoGameSessionHistoryAction));
+            casino.Children.Add(strategySessions);
+            var botSessions = new BLReportNode("Bot sessions", typeof(BLBotSlotMachineSession), typeof(BotSlotMachineSessionReportFilter));
+            botSessions.RowActionTypes.Add(typeof(ViewDetailedBotCasinoGameSessionHistoryAction));
+            casino.Children.Add(botSessions);
             var jackpots = new BLReportNode("Jackpots", typeof(JackpotReport), typeof(JackpotReportFilter));
             jackpots.TreeActionTypes.Add(typeof(CreateBadBeatJackpotAction));
             jackpots.TreeActionTypes.Add(typeof(CreateBountryJackpotAction));

@@ -19,6 +19,8 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
 
         private const string GAME_SESSIONS = "gameSessions";
 
+        private const string BOT_SLOT_MACHINE_SESSIONS = "botSlotMachineSessions";
+
         private const string ADVERTISEMENTS = "advertisements";
 
         private const string SLOT_POOL_TIMEOUTS_SETTINGS = "slotPoolTimeoutsSettings";
@@ -34,13 +36,15 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         /// the jackpot list shows each with its current amount (period totals are not kept). A
         /// jackpot whose row counts active table groups, opened tables, game sessions or tournament
         /// settings cannot be disabled. Game sessions are the rows of "gameSessions" (with the ids of
-        /// their "players"), advertisements of "advertisements", pool settings of
+        /// their "players"), the simulator strategies' and bots' sessions of "botSlotMachineSessions" (by
+        /// their "strategy" flag), advertisements of "advertisements", pool settings of
         /// "slotPoolTimeoutsSettings", remote and external games of "remoteGames" and the games'
         /// parameters wizards of "gameParametersWizards" (data/casino.json).
         /// </summary>
         private void AnswerCasino()
         {
             reports.Add(typeof(TGameSessionFilter), filter => ListGameSessions((TGameSessionFilter)filter));
+            reports.Add(typeof(TBotSlotMachineSessionFilter), filter => ListBotSlotMachineSessions((TBotSlotMachineSessionFilter)filter));
             reports.Add(typeof(TJackpotsListFilter), filter => ListJackpots((TJackpotsListFilter)filter));
             reports.Add(typeof(TRemoteGamesListFilter), filter => ListRows<TRemoteGameSettings>(REMOTE_GAMES, "gameName", ((TRemoteGamesListFilter)filter).gameName));
             reports.Add(typeof(TAdvertisementsListFilter), filter => ListRows<TAdvertisement>(ADVERTISEMENTS, "text", ((TAdvertisementsListFilter)filter).text));
@@ -83,6 +87,18 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
                         .Where(row => games == null || games.Contains((string)row["gameName"]))
                         .Where(row => filter.gameSessionId == null || (string)row["guid"]?["value"] == filter.gameSessionId.value)
                         .Select(row => row.ToObject<TPlayerGameSession>())
+                        .ToList<object>();
+        }
+
+        /// <summary>
+        /// The sessions of the simulator strategies, or else of the bots, whose game name contains
+        /// the filter's.
+        /// </summary>
+        private IReadOnlyList<object> ListBotSlotMachineSessions(TBotSlotMachineSessionFilter filter)
+        {
+            return store.Rows(BOT_SLOT_MACHINE_SESSIONS)
+                        .Where(row => (bool)row["strategy"] == filter.strategies && HasText((string)row["gameName"], filter.gameName))
+                        .Select(row => row.ToObject<TBotSlotMachineSession>())
                         .ToList<object>();
         }
 

@@ -98,6 +98,24 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
         }
 
         [Fact]
+        public async Task StrategyAndBotSessionsListApartAndOpenTheRoundHistoryOfTheirGameSession()
+        {
+            var server = await Login();
+            var explorer = await Open(server, Node(ServerExplorer.NAME, "Casino", "Simulator strategy sessions"));
+            var rows = explorer.Rows.Cast<BLBotSlotMachineSession>().OrderBy(row => row.GameName).ToList();
+            Assert.Equal(new[] { "Book of Gold", "Lucky Sevens" }, rows.Select(row => row.GameName));
+            Assert.Equal(ActionState.Normal, State(typeof(ViewDetailedStrategyCasinoGameSessionHistoryAction), explorer, rows[0]));
+            Assert.Equal(ActionState.Disabled, State(typeof(ViewDetailedStrategyCasinoGameSessionHistoryAction), explorer, rows[1]));
+            Assert.Equal(server.Url.TrimEnd('/') + "/game-history/Book%20of%20Gold?session=game-session-11",
+                BaseViewDetailedCasinoGameSessionHistory.GetHistoryUri(rows[0].GameName, rows[0].GameSessionId, server).AbsoluteUri);
+
+            explorer = await Open(server, Node(ServerExplorer.NAME, "Casino", "Bot sessions"));
+            var bot = Assert.Single(explorer.Rows.Cast<BLBotSlotMachineSession>());
+            Assert.Equal("game-session-13", bot.GameSessionId.Value);
+            Assert.Equal(ActionState.Normal, State(typeof(ViewDetailedBotCasinoGameSessionHistoryAction), explorer, bot));
+        }
+
+        [Fact]
         public async Task JackpotsListWithTypeStatusAndCurrencyAndOfferOnlyTheActionsOfTheirKindAndStatus()
         {
             var server = await Login();

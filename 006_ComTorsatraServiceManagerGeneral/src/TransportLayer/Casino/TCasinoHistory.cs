@@ -146,6 +146,18 @@ namespace Com.Torsatra.ServiceManager.TransportLayer
     }
 
     /// <summary>
+    /// The filter of the slot machine sessions of the simulator strategies, or else of the bots:
+    /// those whose game name contains the given text (all when none is given).
+    /// </summary>
+    [Serializable]
+    public class TBotSlotMachineSessionFilter : TBaseFilter
+    {
+        public bool strategies;
+
+        public string gameName;
+    }
+
+    /// <summary>
     /// A remote system (game aggregator) by its id and name.
     /// </summary>
     [Serializable]

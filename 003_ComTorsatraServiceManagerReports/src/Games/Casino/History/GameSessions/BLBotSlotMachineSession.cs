@@ -1,4 +1,5 @@
 using System;
+using Com.Torsatra.ServiceManager.BaseUI;
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.Reports.Base;
 using Com.Torsatra.ServiceManager.TransportLayer;
@@ -26,11 +27,15 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.History.GameS
         /// <summary>
         /// The game's name, by which its round history is found.
         /// </summary>
+        [CommonCategory]
+        [DisplayText("Game")]
         public string GameName { get; }
 
         /// <summary>
         /// The game session the bot played, by which its round history is found.
         /// </summary>
+        [CommonCategory]
+        [DisplayText("Session ID")]
         public BLBaseGUID GameSessionId { get; }
 
         public bool ShowRoundsHistory { get; }
