@@ -29,22 +29,23 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
             var first = await TableGroupEditorTests.CreateHoldem(server, "Tagged A " + Guid.NewGuid().ToString("N"));
             var second = await TableGroupEditorTests.CreateHoldem(server, "Tagged B " + Guid.NewGuid().ToString("N"));
             var repository = new PokerTableGroupRepository(server);
-            await repository.ChangeTags(new[] { first.Guid, second.Guid }, new[] { "common" }, new string[0]);
+            await repository.ChangeTags(new[] { first.Guid, second.Guid }, new[] { "common, shared" }, new string[0]);
             var changed = await repository.ChangeTags(new[] { first.Guid }, new[] { "only-a" }, new string[0]);
-            Assert.Equal("common, only-a", changed.ChangedObjects.Cast<PokerTableReport>().Single().Tags);
+            Assert.Equal("common, shared, only-a", changed.ChangedObjects.Cast<PokerTableReport>().Single().Tags);
 
             var explorer = await ReportsSession.Open(server, ClubGamesSession.Node("Poker settings", "Poker tables"));
             var rows = explorer.Rows.Cast<PokerTableReport>().Where(row => row.Guid.Equals(first.Guid) || row.Guid.Equals(second.Guid)).ToList<PokerBoostPoolsReport>();
             var viewModel = new EditTableSettingsTagsViewModel(new UsedTagsRepository(server), new SessionContext(server));
             await viewModel.Init(rows);
-            // The tags both have are picked; the tags in use (table groups and quick seats) are offered.
-            Assert.Equal(new[] { "common" }, viewModel.TokenViewModel.SelectedTags);
+            // The tags both have are picked, whole even where a tag holds the list's ", "; the tags
+            // in use (table groups and quick seats) are offered.
+            Assert.Equal(new[] { "common, shared" }, viewModel.TokenViewModel.SelectedTags);
             Assert.Contains("featured", viewModel.TokenViewModel.Tags);
             Assert.Contains("only-a", viewModel.TokenViewModel.Tags);
 
             viewModel.NewTag = " fresh ";
             viewModel.AddTagCommand.Execute(null);
-            viewModel.TokenViewModel.SelectedTags = viewModel.TokenViewModel.SelectedTags.Where(tag => tag != "common").ToList();
+            viewModel.TokenViewModel.SelectedTags = viewModel.TokenViewModel.SelectedTags.Where(tag => tag != "common, shared").ToList();
             var saved = new TaskCompletionSource<AsyncCallEventArgs>();
             viewModel.TagsSaved += result => saved.TrySetResult(result);
             viewModel.SaveCommand.Execute(null);

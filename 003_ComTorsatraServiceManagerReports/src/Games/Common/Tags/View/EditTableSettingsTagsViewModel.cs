@@ -58,7 +58,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Common.Tags.View
         public async Task Init(IReadOnlyList<PokerBoostPoolsReport> tableSettings)
         {
             this.tableSettings = tableSettings;
-            var tagsOfSettings = tableSettings.Select(setting => SplitTags(setting.Tags)).ToList();
+            var tagsOfSettings = tableSettings.Select(setting => setting.TagList).ToList();
             commonTags = tagsOfSettings.Count == 0
                 ? new string[0]
                 : tagsOfSettings.Aggregate((common, tags) => common.Intersect(tags).ToList()).ToList();
@@ -113,16 +113,6 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Common.Tags.View
 
             TokenViewModel.SelectedTags = selected;
             NewTag = null;
-        }
-
-        /// <summary>
-        /// The tags of a list row, which shows them joined by commas.
-        /// </summary>
-        private static IReadOnlyList<string> SplitTags(string tags)
-        {
-            return string.IsNullOrEmpty(tags)
-                ? new string[0]
-                : tags.Split(new[] { ", " }, StringSplitOptions.RemoveEmptyEntries);
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.ComponentModel;
 using Com.Torsatra.ServiceManager.BaseUI;
 using Com.Torsatra.ServiceManager.BizLogic;
@@ -28,6 +29,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Sett
             Seats = transport.seats;
             Active = transport.active;
             BoostPoker = transport.boost;
+            TagList = transport.tags ?? new string[0];
             Tags = transport.tags == null ? null : string.Join(", ", transport.tags);
         }
 
@@ -62,6 +64,12 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Sett
         [CommonCategory]
         [DisplayText("Tags")]
         public string Tags { get; }
+
+        /// <summary>
+        /// The tags one by one, as the server sent them.
+        /// </summary>
+        [Browsable(false)]
+        public IReadOnlyList<string> TagList { get; }
 
         /// <summary>
         /// True for a boost pool, false for a table group.
