@@ -42,6 +42,15 @@ namespace Com.Torsatra.ServiceManager.Reports.Common
         }
 
         /// <summary>
+        /// Another amount in the wallet and pocket of the money, shown as it is.
+        /// </summary>
+        private Money(decimal value, Money money)
+            : this(value, money.WalletId, money.ShowWallet)
+        {
+            pocket = money.pocket;
+        }
+
+        /// <summary>
         /// No amount, only the pocket of a wallet: its "c" text is the wallet's name alone.
         /// </summary>
         public Money(BLBaseGUID walletId, PocketType? pocket)
@@ -82,13 +91,13 @@ namespace Com.Torsatra.ServiceManager.Reports.Common
                 throw new InvalidOperationException("Money of different wallets can't be added.");
             }
 
-            return new Money(Value + money.Value, WalletId, ShowWallet);
+            return new Money(Value + money.Value, this);
         }
 
         /// <summary>
-        /// Sums add up the money of one wallet.
+        /// Sums add up the money of one pocket of a wallet.
         /// </summary>
-        public ISummableValueKey Key => new WalletKey(WalletId);
+        public ISummableValueKey Key => new WalletKey(WalletId, Pocket);
 
         ISummableValue ISummableValue.Add(ISummableValue value)
         {
@@ -97,12 +106,12 @@ namespace Com.Torsatra.ServiceManager.Reports.Common
 
         public ISummableValue Divide(int count)
         {
-            return new Money(Value / count, WalletId, ShowWallet);
+            return new Money(Value / count, this);
         }
 
         public IMoney Clone(decimal value)
         {
-            return new Money(value, WalletId, ShowWallet);
+            return new Money(value, this);
         }
 
         public object Clone()
@@ -164,14 +173,17 @@ namespace Com.Torsatra.ServiceManager.Reports.Common
         {
             private readonly BLBaseGUID walletId;
 
-            public WalletKey(BLBaseGUID walletId)
+            private readonly PocketType pocket;
+
+            public WalletKey(BLBaseGUID walletId, PocketType pocket)
             {
                 this.walletId = walletId;
+                this.pocket = pocket;
             }
 
             public override bool Equals(object obj)
             {
-                return obj is WalletKey other && Equals(other.walletId, walletId);
+                return obj is WalletKey other && Equals(other.walletId, walletId) && other.pocket == pocket;
             }
 
             public override int GetHashCode()
