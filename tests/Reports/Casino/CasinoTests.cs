@@ -12,6 +12,7 @@ using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Games;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Games.JackpotInfo;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Games.JackpotInfo.BadBeat;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Games.JackpotInfo.BadBeat.View;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Games.JackpotInfo.Bounty;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Games.JackpotInfo.GoldJackpot;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Games.JackpotInfo.Tournament.View;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Games.View;
@@ -224,6 +225,21 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
             edit.MinRake = 2m;
             Assert.True(await Save(edit));
             Assert.Equal(2m, (await repository.GetJackpot<BadBeatJackpot>(created.Guid)).Value.Requirements.MinRake);
+        }
+
+        /// <summary>
+        /// The bounty jackpot's settings and window hold WPF colours, which Mono lacks: its
+        /// creation is tested up to the tree action and the rules of its prize tiers.
+        /// </summary>
+        [Fact]
+        public void BountyJackpotIsCreatedFromTheJackpotsAndItsTiersKeepTheirRanges()
+        {
+            Assert.Contains(Node(ServerExplorer.NAME, "Casino", "Jackpots").TreeActionTypes, type => type == typeof(CreateBountryJackpotAction));
+            Assert.Equal(100m, new BountyJackpotPrizeByBuyIn(1000m, 100m).Probability);
+            Assert.Throws<ArgumentException>(() => new BountyJackpotPrizeByBuyIn(0m, 50m));
+            Assert.Throws<ArgumentException>(() => new BountyJackpotPrizeByBuyIn(2m, 100.01m));
+            Assert.Throws<ArgumentException>(() => new BountyJackpotPrize(0m, 50m));
+            Assert.Throws<ArgumentException>(() => new BountyJackpotPrize(100.01m, 50m));
         }
 
         [Fact]

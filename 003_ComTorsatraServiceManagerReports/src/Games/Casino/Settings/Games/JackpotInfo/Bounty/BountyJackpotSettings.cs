@@ -95,10 +95,9 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Game
 			decimal chanceToWinJackpotPercent,
 			SessionContext context
 		) : this( appearance, context ) {
-			// The accepted range is greater than 0 and at most 100. The exception text does not
-			// match this check.
+			// The accepted range is greater than 0 and at most 100.
 			if ( chanceToWinJackpotPercent <= 0 || chanceToWinJackpotPercent > 100 ) {
-				throw new ArgumentException( "must be positive and greater than or equal to 100" );
+				throw new ArgumentException( "must be positive and less than or equal to 100" );
 			}
 
 			ChanceToWinJackpotPercent = chanceToWinJackpotPercent;
