@@ -1,11 +1,18 @@
 #!/usr/bin/env bash
-# Installs what a clean machine lacks (Debian's Mono), builds the solution and runs the tests under Mono.
+# Installs what a clean machine lacks (Debian's Mono and Xvfb), builds the solution and runs the tests under
+# Mono, with WinForms forms opened on an Xvfb display.
 set -euo pipefail
 cd "$(dirname "$0")"
 
-if ! command -v mono >/dev/null 2>&1; then
+if ! command -v mono >/dev/null 2>&1 || ! command -v Xvfb >/dev/null 2>&1; then
     apt-get update
-    DEBIAN_FRONTEND=noninteractive apt-get install -y mono-complete
+    DEBIAN_FRONTEND=noninteractive apt-get install -y mono-complete xvfb
+fi
+if [ -z "${DISPLAY:-}" ]; then
+    Xvfb :97 -screen 0 1280x1024x24 >/dev/null 2>&1 &
+    trap 'kill $! 2>/dev/null' EXIT
+    export DISPLAY=:97
+    sleep 1
 fi
 
 dotnet build ServiceManager.sln -c Debug -nologo -v q

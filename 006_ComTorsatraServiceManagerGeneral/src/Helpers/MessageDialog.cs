@@ -32,6 +32,7 @@ namespace Com.Torsatra.ServiceManager.Helpers
             var iconBox = new PictureBox { Image = GetIcon(icon)?.ToBitmap(), SizeMode = PictureBoxSizeMode.AutoSize, Margin = new Padding(0, 0, 12, 0) };
             var label = new Label { Text = text, AutoSize = true, MaximumSize = new Size(480, 0) };
             var buttonsPanel = new FlowLayoutPanel { AutoSize = true, FlowDirection = FlowDirection.RightToLeft, Dock = DockStyle.Fill, Margin = new Padding(0, 12, 0, 0) };
+            Button activeButton = null;
             foreach (var buttonText in buttons.Reverse())
             {
                 var button = new Button { Text = buttonText, AutoSize = true, MinimumSize = new Size(75, 0) };
@@ -44,7 +45,7 @@ namespace Com.Torsatra.ServiceManager.Helpers
                 if (buttonText == defaultButton)
                 {
                     AcceptButton = button;
-                    ActiveControl = button;
+                    activeButton = button;
                 }
             }
 
@@ -53,6 +54,7 @@ namespace Com.Torsatra.ServiceManager.Helpers
             layout.Controls.Add(buttonsPanel, 0, 1);
             layout.SetColumnSpan(buttonsPanel, 2);
             Controls.Add(layout);
+            ActiveControl = activeButton;
         }
 
         /// <summary>

@@ -234,7 +234,7 @@ namespace DevExpress.Xpf.Bars
     /// </summary>
     public static class FocusObserver
     {
-        private static IInputElement savedFocus;
+        private static object savedFocus;
 
         /// <summary>
         /// Forgets the saved focus.
@@ -253,7 +253,8 @@ namespace DevExpress.Xpf.Bars
             {
                 return;
             }
-            savedFocus = Keyboard.FocusedElement;
+            // Keyboard is found by name: without WPF (under Mono) no element has the focus.
+            savedFocus = Type.GetType("System.Windows.Input.Keyboard, PresentationCore", false)?.GetProperty("FocusedElement")?.GetValue(null);
         }
     }
 }
