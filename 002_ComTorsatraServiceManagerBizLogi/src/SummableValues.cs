@@ -9,7 +9,7 @@ namespace Com.Torsatra.ServiceManager.BizLogic
     /// are added together, and the cell shows each sum.
     /// </summary>
     [Serializable]
-    public class SummableValues<T> : ISummableValuesContainer, IComparable
+    public class SummableValues<T> : ISummableValuesContainer, IComparable, IFormattable
         where T : ISummableValue
     {
         private readonly List<ISummableValue> values = new List<ISummableValue>();
@@ -45,9 +45,17 @@ namespace Com.Torsatra.ServiceManager.BizLogic
             return string.Compare(ToString(), obj?.ToString(), StringComparison.CurrentCulture);
         }
 
+        /// <summary>
+        /// Each sum as the format provider writes it (money by the server's wallet codes).
+        /// </summary>
+        public string ToString(string format, IFormatProvider formatProvider)
+        {
+            return string.Join("; ", values.Select(value => value.ToString(format, formatProvider)));
+        }
+
         public override string ToString()
         {
-            return string.Join("; ", values.Select(value => value.ToString(null, null)));
+            return ToString(null, null);
         }
     }
 }

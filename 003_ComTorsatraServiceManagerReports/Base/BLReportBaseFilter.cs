@@ -71,7 +71,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Base
         }
 
         [Browsable(false)]
-        public IServer Server => server;
+        public override IServer Server => server;
 
         /// <summary>
         /// The first row of the page asked for, when the filter's report is paged.

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.CommManagers;
 using Com.Torsatra.ServiceManager.General;
+using Com.Torsatra.ServiceManager.ReportsBase;
 
 namespace Com.Torsatra.ServiceManager.Reports.Common
 {
@@ -16,6 +17,14 @@ namespace Com.Torsatra.ServiceManager.Reports.Common
 
         private SessionDataCache()
         {
+            // Reports and cards write a server's money by the wallets of its session data.
+            SessionEnvironment.ServerFormatProviders = server =>
+            {
+                lock (sessionData)
+                {
+                    return server != null && sessionData.TryGetValue(server, out var data) ? data.ServerFormatProvider : null;
+                }
+            };
         }
 
         public static SessionDataCache Instance { get; } = new SessionDataCache();

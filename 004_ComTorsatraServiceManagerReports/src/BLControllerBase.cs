@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 
 using Com.Torsatra.ServiceManager.BaseUI;
@@ -8,7 +9,10 @@ using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.CommManagers;
 using Com.Torsatra.ServiceManager.Helpers;
 using Com.Torsatra.ServiceManager.ReportsBase.Nodes;
+using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.Filter;
 using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.GridNavigators.Grid;
+using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutEditorsControl;
+using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value;
 
 namespace Com.Torsatra.ServiceManager.ReportsBase
 {
@@ -21,6 +25,8 @@ namespace Com.Torsatra.ServiceManager.ReportsBase
         private static readonly BLBase[] NoObjects = new BLBase[0];
 
         private IReadOnlyList<BLBase> selectedObjects = NoObjects;
+
+        private int loads;
 
         protected BLControllerBase(string explorer)
         {
@@ -51,6 +57,12 @@ namespace Com.Torsatra.ServiceManager.ReportsBase
         /// The filter the open report was loaded through.
         /// </summary>
         public BLBaseFilter CurrentFilter { get; private set; }
+
+        /// <summary>
+        /// The filter panel of the open report: a field per property of its filter; null when no
+        /// report is open.
+        /// </summary>
+        public FilterLayoutItemsViewModel FilterLayout { get; private set; }
 
         /// <summary>
         /// The open report's columns and navigation, from which its grid is built; null when no
@@ -114,6 +126,9 @@ namespace Com.Torsatra.ServiceManager.ReportsBase
             {
                 InitFilter(CurrentFilter);
             }
+            FilterLayout?.Dispose();
+            FilterLayout = CurrentFilter == null ? null : new FilterLayoutItemsViewModel(new LayoutItemValueViewModelFactory());
+            FilterLayout?.LoadObject(new ObjectLayoutEditorsModel(CurrentFilter));
             ReportData = null;
             Rows = NoObjects;
             selectedObjects = NoObjects;
@@ -142,9 +157,11 @@ namespace Com.Torsatra.ServiceManager.ReportsBase
             }
 
             IServer server = CurrentServer;
+            int load = Interlocked.Increment(ref loads);
             IReadOnlyList<BLBase> rows = await ReportLoader.Load(server, node.RowType, CurrentFilter);
-            // Another node opened while these rows loaded: they are no longer shown.
-            if (CurrentNode != node || CurrentServer != server)
+            // Another node opened, or the report was loaded again, while these rows loaded: they
+            // are no longer shown.
+            if (CurrentNode != node || CurrentServer != server || load != loads)
             {
                 return;
             }
@@ -157,6 +174,15 @@ namespace Com.Torsatra.ServiceManager.ReportsBase
             Rows = rows;
             selectedObjects = NoObjects;
             ReportChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// The values of the filter panel go into the filter, and the report loads again with it.
+        /// </summary>
+        public Task ApplyFilter()
+        {
+            FilterLayout?.Save();
+            return LoadReport();
         }
 
         /// <summary>

@@ -11,13 +11,15 @@ using Com.Torsatra.ServiceManager.ReportsBase.Nodes;
 using Com.Torsatra.ServiceManager.ReportsBase.Permissions;
 using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.GridNavigators.Grid;
 using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.GridNavigators.Grid.Wpf;
+using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems;
 
 namespace Com.Torsatra.ServiceManager.ReportsBase
 {
     /// <summary>
     /// An explorer in the main window: the report tree of each server on the left and the open
-    /// report's grid on the right. Selecting a node opens it; a double-click on rows runs the
-    /// report's default action; the tree's and the rows' actions are in their context menus.
+    /// report's filter panel and grid on the right. Selecting a node opens it; the panel's Load
+    /// button loads it again with the filter's values; a double-click on rows runs the report's
+    /// default action; the tree's and the rows' actions are in their context menus.
     /// </summary>
     public class ExplorerView : UserControl
     {
@@ -26,6 +28,10 @@ namespace Com.Torsatra.ServiceManager.ReportsBase
         private readonly TreeView tree = new TreeView();
 
         private readonly ReportGridView grid = new ReportGridView();
+
+        private readonly LayoutItemsView filterPanel = new LayoutItemsView();
+
+        private readonly Button loadButton = new Button { Content = "Load", Margin = new Thickness(8, 0, 8, 8), HorizontalAlignment = HorizontalAlignment.Left, IsEnabled = false };
 
         private ReportData reportData;
 
@@ -39,17 +45,24 @@ namespace Com.Torsatra.ServiceManager.ReportsBase
             grid.ContextMenu = new ContextMenu();
             grid.ContextMenuOpening += OnGridContextMenuOpening;
             grid.MouseDoubleClick += OnGridDoubleClick;
+            loadButton.Click += (sender, e) => Run(controller.ApplyFilter());
 
             Grid layout = new Grid();
             layout.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(260) });
             layout.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
             layout.ColumnDefinitions.Add(new ColumnDefinition());
             GridSplitter splitter = new GridSplitter { Width = 4, HorizontalAlignment = HorizontalAlignment.Stretch };
+            DockPanel report = new DockPanel();
+            DockPanel.SetDock(filterPanel, Dock.Top);
+            DockPanel.SetDock(loadButton, Dock.Top);
+            report.Children.Add(filterPanel);
+            report.Children.Add(loadButton);
+            report.Children.Add(grid);
             Grid.SetColumn(splitter, 1);
-            Grid.SetColumn(grid, 2);
+            Grid.SetColumn(report, 2);
             layout.Children.Add(tree);
             layout.Children.Add(splitter);
-            layout.Children.Add(grid);
+            layout.Children.Add(report);
             Content = layout;
 
             controller.TreeLoaded += (sender, e) => Dispatcher.Invoke(FillTree);
@@ -69,10 +82,12 @@ namespace Com.Torsatra.ServiceManager.ReportsBase
         }
 
         /// <summary>
-        /// Another report gets a new grid; the open one gets its new rows.
+        /// Another report gets a new grid and its filter panel; the open one gets its new rows.
         /// </summary>
         private void ShowReport()
         {
+            filterPanel.DataContext = controller.FilterLayout;
+            loadButton.IsEnabled = controller.FilterLayout != null;
             if (controller.ReportData != reportData)
             {
                 reportData = controller.ReportData;

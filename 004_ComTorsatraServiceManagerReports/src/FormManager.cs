@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+
+using Com.Torsatra.ServiceManager.CommManagers;
 
 namespace Com.Torsatra.ServiceManager.ReportsBase
 {
@@ -13,6 +16,7 @@ namespace Com.Torsatra.ServiceManager.ReportsBase
 
         private FormManager()
         {
+            SimplifiedServiceCall.ObjectsChanged += OnObjectsChanged;
         }
 
         public static FormManager Instance { get; } = new FormManager();
@@ -28,6 +32,19 @@ namespace Com.Torsatra.ServiceManager.ReportsBase
         {
             controllers.Add(controller);
             ControllerAdded?.Invoke(controller);
+        }
+
+        /// <summary>
+        /// What a call (an action's, an editor's, a card's save) changed on a server reaches the
+        /// reports open for that server: each is loaded again (its view shows the new rows on its
+        /// own thread).
+        /// </summary>
+        private void OnObjectsChanged(object server, AsyncCallEventArgs e)
+        {
+            foreach (BLControllerBase controller in controllers.Where(controller => controller.CurrentServer == server).ToList())
+            {
+                controller.ReloadReport();
+            }
         }
     }
 }

@@ -20,7 +20,16 @@ namespace Com.Torsatra.ServiceManager.ReportsBase
             this.server = server;
         }
 
-        public IFormatProvider FormatProvider => CultureInfo.CurrentCulture;
+        /// <summary>
+        /// The formats of a server's data (its money by the codes of its wallets), which the
+        /// reports part gives from the server's session data; null for a server without them.
+        /// </summary>
+        public static Func<IServer, IFormatProvider> ServerFormatProviders { get; set; }
+
+        /// <summary>
+        /// The server's formats, or the current culture's for a server without them.
+        /// </summary>
+        public IFormatProvider FormatProvider => ServerFormatProviders?.Invoke(server) ?? CultureInfo.CurrentCulture;
 
         /// <summary>
         /// Orders the keys of summed money (e.g. currencies) by their text.

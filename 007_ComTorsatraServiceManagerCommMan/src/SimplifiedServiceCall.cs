@@ -18,6 +18,13 @@ namespace Com.Torsatra.ServiceManager.CommManagers
     public static class SimplifiedServiceCall
     {
         /// <summary>
+        /// Raised, with the server as the sender, for each call that the server ran and that
+        /// changed objects on it (its outcome has changed objects), before the caller gets the
+        /// outcome.
+        /// </summary>
+        public static event EventHandler<AsyncCallEventArgs> ObjectsChanged;
+
+        /// <summary>
         /// Calls without waiting for the answer.
         /// </summary>
         public static void AsyncCall(MethodId methodId, IServer server, object[] args)
@@ -104,11 +111,17 @@ namespace Com.Torsatra.ServiceManager.CommManagers
                 try
                 {
                     var reply = connect.Channel.Call(methodId, transports);
-                    return new AsyncCallEventArgs(
+                    var result = new AsyncCallEventArgs(
                         ResultFactory.Build(reply.Objects, resultTypes, server),
                         ResultFactory.Build(reply.ChangedObjects, resultTypes, server),
                         reply.LogicErrors.Select(error => new BLLogicError(error)).ToList(),
                         reply.TotalRecords);
+                    if (result.IsLoaded && result.ChangedObjects.Count > 0)
+                    {
+                        ObjectsChanged?.Invoke(server, result);
+                    }
+
+                    return result;
                 }
                 catch (Exception e)
                 {

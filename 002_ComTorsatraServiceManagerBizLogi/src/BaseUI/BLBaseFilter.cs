@@ -1,4 +1,7 @@
 using System;
+using System.ComponentModel;
+
+using Com.Torsatra.ServiceManager.BizLogic;
 
 namespace Com.Torsatra.ServiceManager.BaseUI
 {
@@ -8,5 +11,10 @@ namespace Com.Torsatra.ServiceManager.BaseUI
     [Serializable]
     public abstract class BLBaseFilter
     {
+        /// <summary>
+        /// The server the filter's report is loaded from; null for a filter that names none.
+        /// </summary>
+        [Browsable(false)]
+        public virtual IServer Server => null;
     }
 }

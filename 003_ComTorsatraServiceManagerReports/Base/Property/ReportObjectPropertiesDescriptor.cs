@@ -65,6 +65,14 @@ namespace Com.Torsatra.ServiceManager.Reports.Base.Property
         }
 
         /// <summary>
+        /// The property is shown as the descriptor of its values' type shows them.
+        /// </summary>
+        protected void WithProperty<TValue>(Expression<Func<T, TValue>> property, ReportPropertyDescriptor<TValue> descriptor)
+        {
+            properties[((MemberExpression)property.Body).Member.Name] = descriptor;
+        }
+
+        /// <summary>
         /// Rows keep their full height instead of collapsing long text.
         /// </summary>
         protected void HasDoNotCollapseRow()

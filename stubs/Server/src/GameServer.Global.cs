@@ -51,7 +51,10 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
                 return new ServerCallReply(changedObjects: new object[] { store.Save("medals", medal) });
             });
             methods.Add(MethodIdCM.DELETE_MEDAL.Name, args =>
-                store.Delete("medals", (TGuid)args[0]) ? new ServerCallReply() : Refuse("NOT_FOUND"));
+            {
+                var medal = store.Get<TMedal>("medals", (TGuid)args[0]);
+                return store.Delete("medals", (TGuid)args[0]) ? new ServerCallReply(changedObjects: new object[] { medal }) : Refuse("NOT_FOUND");
+            });
 
             AnswerGet<TClanTableSettings>(MethodIdCM.GET_CLAN_TABLE_SETTINGS, "clanTableSettings");
             reports.Add(typeof(TPromoCodeListFilter), filter => store.List<TPromoCodeListItem>("promoCodes", filter));
@@ -276,7 +279,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
 
         /// <summary>
         /// Changes (or, without a change, deletes) the records with the guids; NOT_FOUND when one
-        /// is unknown. The changed list rows come back.
+        /// is unknown. The changed (or deleted) list rows come back.
         /// </summary>
         private ServerCallReply ChangeNews(TGuid[] guids, Action<StoredNews> change)
         {
@@ -292,6 +295,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
                 if (change == null)
                 {
                     store.Delete(NEWS, news.guid);
+                    changed.Add(news.ToListItem());
                     continue;
                 }
 

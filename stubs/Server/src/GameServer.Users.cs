@@ -44,7 +44,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             reports.Add(typeof(TPseudonymsFilter), filter => ListPseudonyms((TPseudonymsFilter)filter));
             methods.Add(MethodIdCM.SET_PSEUDONYM.Name, args => SetPseudonym((TPseudonym)args[0]));
             methods.Add(MethodIdCM.SET_PSEUDONYMS_CONFIG.Name, args => SetPseudonymsConfig((TPseudonymConfig)args[0]));
-            methods.Add(MethodIdCM.DELETE_PSEUDONYMS.Name, args => DeleteAll(PSEUDONYMS, (TGuid[])args[0]));
+            methods.Add(MethodIdCM.DELETE_PSEUDONYMS.Name, args => DeleteAll<TPseudonym>(PSEUDONYMS, (TGuid[])args[0]));
 
             reports.Add(typeof(TPlayersRestrictionsFilter), filter => ListPlayersRestrictions((TPlayersRestrictionsFilter)filter));
             methods.Add(MethodIdCM.GET_PLAYER_GAME_RESTRICTIONS.Name, args => GetGameRestrictions((TGuid)args[0]));
@@ -103,14 +103,18 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             return store.Get<T>(table, row.guid) == null ? Refuse("NOT_FOUND") : new ServerCallReply(new object[] { store.Save(table, row) });
         }
 
-        private ServerCallReply DeleteAll(string table, TGuid[] ids)
+        /// <summary>
+        /// The deleted rows come back as the changed objects.
+        /// </summary>
+        private ServerCallReply DeleteAll<T>(string table, TGuid[] ids) where T : TBaseTransportObject
         {
+            var deleted = (ids ?? new TGuid[0]).Select(id => store.Get<T>(table, id)).Where(row => row != null).ToList();
             foreach (var id in ids ?? new TGuid[0])
             {
                 store.Delete(table, id);
             }
 
-            return new ServerCallReply();
+            return new ServerCallReply(changedObjects: deleted);
         }
 
         /// <summary>

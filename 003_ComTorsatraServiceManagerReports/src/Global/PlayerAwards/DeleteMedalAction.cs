@@ -33,7 +33,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Global.PlayerAwards
             {
                 return;
             }
-            // No completion callback, so the grid gets no result from here.
+            // No completion callback: the open report is loaded again once the server has deleted it.
             SimplifiedServiceCall.AsyncCall(MethodIdCM.DELETE_MEDAL, medal.Server,
                                             new object[] { TLConverter.PrepareGuid(medal.Guid) });
         }

@@ -34,7 +34,7 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.Formatters
                 IsIconFormatter = propertyDescriptor.IconFormatter != null;
                 // The dictionary is loaded once and shared by both template lookups; a null path
                 // gives a null dictionary.
-                var resourceDictionary = LoadResourceDictionary(propertyDescriptor.ResourcesPath);
+                var resourceDictionary = LoadResourceDictionary(propertyDescriptor);
                 ValueTemplate = GetDataTemplate(propertyDescriptor.ValueTemplateKey, resourceDictionary);
                 ValueDescriptionTemplate = GetDataTemplate(propertyDescriptor.ValueDescriptionTemplateKey, resourceDictionary);
             }
@@ -122,19 +122,21 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.Formatters
         }
 
         /// <summary>
-        /// Загрузить словарь ресурсов по имени
+        /// Загрузить словарь ресурсов описания свойства
         /// </summary>
-        /// <param name="resourceName"></param>
+        /// <param name="propertyDescriptor"></param>
         /// <returns></returns>
-        private static ResourceDictionary LoadResourceDictionary(string resourceName)
+        private static ResourceDictionary LoadResourceDictionary(IPropertyDescriptor propertyDescriptor)
         {
-            if(resourceName == null)
+            if(propertyDescriptor.ResourcesPath == null)
             {
                 return null;
             }
-            // The path is read as a relative pack URI to a compiled XAML resource, and the cast
-            // requires its root element to be a ResourceDictionary.
-            return (ResourceDictionary)Application.LoadComponent(new System.Uri(resourceName, System.UriKind.Relative));
+            // The path names a compiled XAML resource of the descriptor's assembly, relative to
+            // that part's source folder (src/); the cast requires its root element to be a
+            // ResourceDictionary.
+            var assembly = propertyDescriptor.GetType().Assembly.GetName().Name;
+            return (ResourceDictionary)Application.LoadComponent(new System.Uri($"/{assembly};component/src/{propertyDescriptor.ResourcesPath}", System.UriKind.Relative));
         }
     }
 }

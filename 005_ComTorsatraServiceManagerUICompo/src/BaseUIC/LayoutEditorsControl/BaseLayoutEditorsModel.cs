@@ -37,9 +37,10 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutEditorsControl
         }
 
         /// <summary>
-        /// The server of the object shown; null for an object that belongs to no server.
+        /// The server of the object shown (a business object, a view object or a report filter); null
+        /// for an object that belongs to no server.
         /// </summary>
-        public IServer Server => (OriginalObject as BLBase)?.Server ?? (OriginalObject as IViewObject)?.Server;
+        public IServer Server => (OriginalObject as BLBase)?.Server ?? (OriginalObject as IViewObject)?.Server ?? (OriginalObject as BLBaseFilter)?.Server;
 
         /// <summary>
         /// One wrapper per component model property of the object, in declaration order.

@@ -6,13 +6,14 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value
 {
     /// <summary>
     /// Creates the editor of a field by its type: a check box for bool and a plain value editor for
-    /// everything else. Reports override Create for their own editors.
+    /// everything else (a bool? too, which may hold no value). Reports override Create for their own
+    /// editors.
     /// </summary>
     public class LayoutItemValueViewModelFactory
     {
         public virtual ILayoutItemValueViewModel Create(DescWrapper propDesc, object value, IServer server, ValidityData validityData)
         {
-            if (propDesc.GetInnerProperty() == typeof(bool))
+            if (propDesc.PropertyType == typeof(bool))
             {
                 return new BoolLayoutItemValueViewModel(propDesc.RightText);
             }

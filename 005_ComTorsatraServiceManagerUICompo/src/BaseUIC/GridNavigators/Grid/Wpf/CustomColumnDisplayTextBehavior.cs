@@ -33,6 +33,11 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.GridNavigators.Grid.W
             {
                 e.DisplayText = money.ToString(column.FormatProvider);
             }
+            else if (value is ISummableValuesContainer)
+            {
+                // Sums of money are written as each amount of money is.
+                e.DisplayText = string.Format(column.FormatProvider, "{0}", value);
+            }
             else if (value is System.TimeSpan span)
             {
                 // Routed through string.Format so that TimeSpanFormatProvider, which may use the

@@ -1,5 +1,7 @@
 using Com.Torsatra.ServiceManager.BaseUI;
 using Com.Torsatra.ServiceManager.BizLogic;
+using Com.Torsatra.ServiceManager.Reports.Base.Property;
+using Com.Torsatra.ServiceManager.Reports.Reports.Common.SessionStatistics;
 using Com.Torsatra.ServiceManager.TransportLayer;
 
 namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.History.Common
@@ -17,6 +19,18 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Hi
         protected BLTournamentPlayers(TTournamentPlayer obj, IServer server)
             : base(obj, server)
         {
+        }
+    }
+
+    /// <summary>
+    /// The tournament players' statistics are shown as session statistics are: their values in
+    /// the cell, a row per statistic in its tooltip.
+    /// </summary>
+    internal class BLTournamentPlayersPropertiesDescriptor : ReportObjectPropertiesDescriptor<BLTournamentPlayers>
+    {
+        public override void Configure()
+        {
+            WithProperty(row => row.Statistics, new SessionStatisticsPropertyDescriptor());
         }
     }
 }

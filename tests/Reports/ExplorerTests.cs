@@ -1,0 +1,101 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+
+using Com.Torsatra.ServiceManager.BizLogic;
+using Com.Torsatra.ServiceManager.Reports.Registrators;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Games.JackpotInfo;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.History.Common;
+using Com.Torsatra.ServiceManager.Reports.Reports.Global.Cashier.Settings.PromotionalCodes;
+using Com.Torsatra.ServiceManager.Reports.Reports.Users.Common.Explorers;
+using Com.Torsatra.ServiceManager.Reports.Reports.Users.Player.Referring.ReferredPlayers;
+using Com.Torsatra.ServiceManager.ReportsBase;
+using Com.Torsatra.ServiceManager.Tests.Forms;
+using Com.Torsatra.ServiceManager.Tests.Reports.Casino;
+using Com.Torsatra.ServiceManager.Tests.Reports.Global;
+using Com.Torsatra.ServiceManager.Tests.Reports.Poker;
+using Com.Torsatra.ServiceManager.Tests.Reports.Users;
+using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Items;
+using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value;
+
+using Xunit;
+
+namespace Com.Torsatra.ServiceManager.Tests.Reports
+{
+    /// <summary>
+    /// The open report as an explorer shows it: its filter panel, the changes the actions hand back,
+    /// its summed money and its session statistics.
+    /// </summary>
+    public class ExplorerTests
+    {
+        static ExplorerTests()
+        {
+            // The casino reports are registered once, by the casino tests.
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(CasinoTests).TypeHandle);
+        }
+
+        [Fact]
+        public async Task TheFilterPanelsValuesLoadTheReportAgain()
+        {
+            var server = await GlobalSession.Login();
+            var explorer = await GlobalSession.Open(server, GlobalSession.Node(ServerExplorer.NAME, "Cashier", "Promotional codes"));
+            Assert.True(explorer.Rows.Count > 1);
+            var group = explorer.FilterLayout.Items.OfType<GroupLayoutItemViewModel>().Single();
+            var name = (SimpleValueLayoutItemValueViewModel<object>)group.Items.Single(field => field.Caption == "Promotional code").ValueViewModel;
+
+            name.Value = "partner";
+            Assert.True(explorer.FilterLayout.IsChanged);
+            await explorer.ApplyFilter();
+
+            Assert.Equal("partner", ((BLPromoCodeListFilter)explorer.CurrentFilter).Name);
+            Assert.Equal("PARTNER1", ((BLPromoCodeListItem)Assert.Single(explorer.Rows)).Name);
+            Assert.False(explorer.FilterLayout.IsChanged);
+        }
+
+        [Fact]
+        public async Task AnActionsChangeReachesTheReportOpenInTheMainWindow()
+        {
+            var server = await ReportsSession.LoginToOwnServer("casinoadmin");
+            var explorer = new ServerExplorer();
+            FormManager.Instance.AddController(explorer);
+            await explorer.OpenNode(server, ReportsSession.Node(ServerExplorer.NAME, "Casino", "Jackpots"));
+            explorer.SetSelectedObjects(explorer.Rows.Where(row => ((JackpotReport)row).Name == "Gold rush").ToList());
+            var reloaded = GlobalSession.NextReload(explorer);
+
+            var shown = Dialogs.Answer("OK");
+            ActionManager.Instance.GetAction(typeof(DisableJackpotAction)).Call(new ActionArgs(explorer, false));
+
+            Assert.Contains("Disable jackpot?", Assert.Single(shown));
+            // The question left a WinForms context on the test's thread, which pumps no messages.
+            Assert.Same(reloaded, await Task.WhenAny(reloaded, Task.Delay(10000)).ConfigureAwait(false));
+            var gold = explorer.Rows.Cast<JackpotReport>().Single(row => row.Name == "Gold rush");
+            Assert.Equal("jackpot-status-disabled", ((BLBaseGUID)gold.Status.Selected).Value);
+        }
+
+        [Fact]
+        public async Task SummedMoneyIsWrittenAsTheReportsMoneyIs()
+        {
+            var server = await UsersSession.Login();
+            var node = UsersSession.Node(PlayerExplorer.NAME, "Player", "Referred players");
+            var explorer = await UsersSession.Open(server, node, UsersSession.Explorer<PlayerExplorer>("player-1"));
+            var referred = (BLReferredPlayer)Assert.Single(explorer.Rows);
+
+            // The grid writes a money cell, and a sum of money, by the report's format provider.
+            Assert.Equal("Cash bonus: " + 15m.ToString("N2") + " USD", string.Format(explorer.ReportData.FormatProvider, "{0}", referred.ReferredBonus));
+        }
+
+        [Fact]
+        public async Task TournamentPlayersStatisticsShowTheirValues()
+        {
+            var server = await PokerSession.Login();
+            var explorer = await ReportsSession.Open(server, ReportsSession.Node(ServerExplorer.NAME, PokerRegistrator.FOLDER, PokerRegistrator.TOURNAMENT_PLAYERS));
+            ((BLTournamentPlayersFilter)explorer.CurrentFilter).Statistics.Select(new[] { "VPIP", "Aggression factor" });
+            await explorer.LoadReport();
+            var player = explorer.Rows.Cast<BLTournamentPlayers>().Single(row => row.Statistics.Items.Any());
+
+            var statistics = explorer.ReportData.GetPropertyDescriptor(nameof(BLTournamentPlayers.Statistics));
+            Assert.Equal(23.5m.ToString("N") + ", " + 2m.ToString("N"), statistics.ValueFormatter.Format(player.Statistics, player));
+            Assert.Equal("SessionStatisticsTooltipTemplate", statistics.ValueDescriptionTemplateKey);
+        }
+    }
+}
