@@ -116,7 +116,10 @@ namespace Com.Torsatra.ServiceManager.AutoUpdater {
 			LogTrace("Check updates on login error");
 			userAnswer.Clear();
 
-			AutoUpdateViewModel dialog = ShowAutoUpdateDialog();
+			await CheckOnLoginError(server, ShowAutoUpdateDialog());
+		}
+
+		internal async Task CheckOnLoginError(ServerConnect server, AutoUpdateViewModel dialog) {
 			dialog.SetIncompatibleVersionState();
 
 			await LoadDataFromServer(server, dialog);
@@ -402,9 +405,13 @@ namespace Com.Torsatra.ServiceManager.AutoUpdater {
 				Owner = MainWindow,
 				ShowInTaskbar = false
 			};
-			viewModel.Saved += OnRestartApplicationDialogSaved;
-			viewModel.Closed += OnRestartApplicationDialogClosed;
+			SetRestartApplicationViewModel(viewModel);
 			dialog.Show();
+		}
+
+		internal void SetRestartApplicationViewModel(RestartApplicationViewModel restartApplicationViewModel) {
+			restartApplicationViewModel.Saved += OnRestartApplicationDialogSaved;
+			restartApplicationViewModel.Closed += OnRestartApplicationDialogClosed;
 		}
 
 		private void OnRestartApplicationDialogSaved(SaveViewModel viewModel) {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 
+using Com.Torsatra.ServiceManager.Config.Settings;
 using Com.Torsatra.ServiceManager.General;
 using Com.Torsatra.ServiceManager.TransportLayer;
 
@@ -36,8 +37,9 @@ namespace Com.Torsatra.ServiceManager.CommManagers
         }
 
         /// <summary>
-        /// Logs in to the server at url. On success the server joins the active servers; a refused
-        /// login throws LoginException with the server's logic errors.
+        /// Logs in to the server at url with the client's version (current_app_version of
+        /// AutoUpdaterConfig). On success the server joins the active servers; a refused login throws
+        /// LoginException with the server's logic errors.
         /// </summary>
         public async Task<ServerConnect> Login(string url, string login, string password)
         {
@@ -52,7 +54,7 @@ namespace Com.Torsatra.ServiceManager.CommManagers
 
             var server = new ServerConnect(url, channel);
             var result = await SimplifiedServiceCall.AsyncCallTask(MethodIdCM.LOGIN, server,
-                new object[] { new TLoginArgs { login = login, password = password } });
+                new object[] { new TLoginArgs { login = login, password = password, clientVersion = AutoUpdaterConfig.Instance.CurrentAppVersion } });
             var loginResult = result.Objects.OfType<TLoginResult>().SingleOrDefault();
             if (!result.IsLoaded || loginResult == null)
             {

@@ -3,8 +3,10 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Threading.Tasks;
+using System.Windows.Threading;
 using System.Xml.Linq;
 
 using Com.Torsatra.ServiceManager.AutoUpdater;
@@ -12,15 +14,17 @@ using Com.Torsatra.ServiceManager.AutoUpdater.AutoUpdate.View;
 using Com.Torsatra.ServiceManager.CommManagers;
 using Com.Torsatra.ServiceManager.Config.Settings;
 using Com.Torsatra.ServiceManager.General;
+using Com.Torsatra.ServiceManager.Stubs.Server;
+using Com.Torsatra.ServiceManager.UIComponents.WPF;
 
 using Xunit;
 
 namespace Com.Torsatra.ServiceManager.Tests.AutoUpdater
 {
     /// <summary>
-    /// The update checks against the served update files. The settings are the test domain's
-    /// configuration file, restored after each test; update folders land beside the tests and are
-    /// deleted after each test.
+    /// The update checks of servers logged in to as the start does (the server stand-in at the URL
+    /// of the served update files). The settings are the test domain's configuration file, restored
+    /// after each test; update folders land beside the tests and are deleted after each test.
     /// </summary>
     public class AutoUpdaterTests : IClassFixture<UpdateFilesServer>, IDisposable
     {
@@ -39,7 +43,7 @@ namespace Com.Torsatra.ServiceManager.Tests.AutoUpdater
             config.CurrentAppVersion = "1.0.0.0";
             config.CurrentAppBranch = "main";
             config.CurrentComVersion = "1.0.0.0";
-            SetConfirmLoad(false);
+            SetSetting("au_confirm_load", false);
         }
 
         public void Dispose()
@@ -64,18 +68,23 @@ namespace Com.Torsatra.ServiceManager.Tests.AutoUpdater
 
         private string Folder(string name) => Path.Combine(baseFolder, name);
 
-        private ServerConnect Server(string folder = null)
+        /// <summary>
+        /// Logs in to the server stand-in at the served root, or a folder under it.
+        /// </summary>
+        private async Task<ServerConnect> Login(string folder = null)
         {
-            var server = files.Server(folder);
+            var url = files.Server(folder).Url;
+            ServerManager.Instance.SetChannel(url, new GameServer());
+            var server = await ServerManager.Instance.Login(url, "admin", "admin");
             servers.Add(server);
             return server;
         }
 
-        private void SetConfirmLoad(bool value)
+        private void SetSetting(string key, object value)
         {
             var configuration = ConfigurationManager.OpenMappedExeConfiguration(new ExeConfigurationFileMap { ExeConfigFilename = configPath }, ConfigurationUserLevel.None);
-            configuration.AppSettings.Settings.Remove("au_confirm_load");
-            configuration.AppSettings.Settings.Add("au_confirm_load", value.ToString());
+            configuration.AppSettings.Settings.Remove(key);
+            configuration.AppSettings.Settings.Add(key, value.ToString());
             configuration.Save();
         }
 
@@ -89,7 +98,7 @@ namespace Com.Torsatra.ServiceManager.Tests.AutoUpdater
         {
             return new ServerClientUpdateInfo
             {
-                Server = Server(),
+                Server = files.Server(),
                 ApplicationVersion = "1.1.0.0",
                 ApplicationBranch = "main",
                 ComponentsVersion = "1.1.0.0",
@@ -104,9 +113,9 @@ namespace Com.Torsatra.ServiceManager.Tests.AutoUpdater
             // The served version is the current one, so the check offers nothing.
             config.CurrentAppVersion = "1.1.0.0";
             files.Publish("bad", "<SiriusConfig><ApplicationVersion>");
-            var good = Server();
-            var bad = Server("bad");
-            var missing = Server("missing");
+            var good = await Login();
+            var bad = await Login("bad");
+            var missing = await Login("missing");
 
             await manager.Check(good);
             await manager.Check(bad);
@@ -159,26 +168,80 @@ namespace Com.Torsatra.ServiceManager.Tests.AutoUpdater
         {
             files.Publish("older", Info("0.9.0.0", "stable"));
 
-            await manager.Check(Server("older"));
+            await manager.Check(await Login("older"));
 
             Assert.Equal("0.9.0.0", manager.GetServerUpdateInfo(servers[0]).ApplicationVersion);
             Assert.Equal("1.0.0.0", config.CurrentAppVersion);
             Assert.False(Directory.Exists(Folder("app_0.9.0.0")));
-            SetConfirmLoad(true);
+            SetSetting("au_confirm_load", true);
             var dialog = new AutoUpdateViewModel();
             manager.StartUpdate(dialog);
             Assert.Null(dialog.State);
         }
 
         [Fact]
+        public void TimerRunsEveryPeriodOnlyWhileEnabled()
+        {
+            // The timer is not left to tick: its check of every server logged in to in the test run
+            // would outlast the test.
+            DispatcherTimer Timer()
+            {
+                var process = typeof(AutoUpdateManager).GetField("searchProcess", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(manager);
+                return (DispatcherTimer)typeof(HttpSearchUpdateProcess).GetField("timer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(process);
+            }
+
+            SetSetting("au_period", 5);
+            SetSetting("au_enable", false);
+            manager.CheckStatus();
+            Assert.Null(Timer());
+
+            SetSetting("au_enable", true);
+            manager.CheckStatus();
+            Assert.True(Timer().IsEnabled);
+            Assert.Equal(TimeSpan.FromMinutes(5), Timer().Interval);
+
+            SetSetting("au_enable", false);
+            manager.CheckStatus();
+            Assert.Null(Timer());
+        }
+
+        [Fact]
+        public async Task LoginRefusedForTheClientsVersionLooksForACompatibleOneOnThatServer()
+        {
+            SetSetting("au_confirm_load", true);
+            config.CurrentAppVersion = "0.9.0.0";
+
+            var unserved = await Assert.ThrowsAsync<LoginException>(() => Login("missing"));
+            var served = await Assert.ThrowsAsync<LoginException>(() => Login());
+            servers.Add(served.Server);
+
+            Assert.Equal(LoginException.INCOMPATIBLE_VERSION, served.LogicErrors.Single().Code);
+            Assert.DoesNotContain(served.Server, ServerManager.Instance.GetAllActiveServers());
+            var notFound = new AutoUpdateViewModel();
+            await manager.CheckOnLoginError(unserved.Server, notFound);
+            Assert.Equal(AutoUpdateState.UpdateNotFound, notFound.State);
+            var dialog = new AutoUpdateViewModel();
+            await manager.CheckOnLoginError(served.Server, dialog);
+            Assert.Equal(AutoUpdateState.Update, dialog.State);
+            Assert.Equal("1.1.0.0", dialog.ApplicationVersion);
+            Assert.Equal("0.9.0.0", dialog.CurrentAppVersion);
+            manager.OnAutoUpdateDialogClosed(dialog);
+
+            // The server's minimum version logs in.
+            config.CurrentAppVersion = "1.0.0.0";
+            await Login();
+        }
+
+        [Fact]
         public async Task ConfirmedDowngradeIsOfferedAsOlderAndAClosedDialogCountsAsTheUsersNo()
         {
-            SetConfirmLoad(true);
+            SetSetting("au_confirm_load", true);
             files.Publish("older", Info("0.9.0.0", "stable"));
-            var older = Server("older");
+            var older = await Login("older");
 
-            // The check goes on to open the update dialog, a WPF window, which cannot be made here.
-            await Assert.ThrowsAnyAsync<Exception>(() => manager.Check(older));
+            // The check goes on to open the update dialog, a WPF window, which Mono cannot load.
+            var noWpf = await Assert.ThrowsAsync<FileNotFoundException>(() => manager.Check(older));
+            Assert.StartsWith("PresentationFramework,", noWpf.FileName);
 
             var dialog = new AutoUpdateViewModel();
             manager.StartUpdate(dialog);
@@ -191,19 +254,46 @@ namespace Com.Torsatra.ServiceManager.Tests.AutoUpdater
             var again = new AutoUpdateViewModel();
             manager.StartUpdate(again);
             Assert.Null(again.State);
+        }
 
-            // With nothing left to offer, a dialog opened for an incompatible version says so.
-            manager.ClearServerUpdateInfo(older);
-            var incompatible = new AutoUpdateViewModel();
-            incompatible.SetIncompatibleVersionState();
-            manager.StartUpdate(incompatible);
-            Assert.Equal(AutoUpdateState.UpdateNotFound, incompatible.State);
+        [Fact]
+        public void RestartRaisesNeedRestartOnceWhileClosingTheDialogRaisesNone()
+        {
+            var restarts = 0;
+            EventHandler restart = (sender, e) => restarts++;
+            RestartApplicationViewModel Dialog()
+            {
+                var viewModel = new RestartApplicationViewModel();
+                manager.SetRestartApplicationViewModel(viewModel);
+                // As the window does: it closes when asked and then tells the view model.
+                viewModel.CloseInvoked += () => ((ICloseViewModel)viewModel).OnClosed();
+                return viewModel;
+            }
+
+            manager.NeedRestart += restart;
+            try
+            {
+                Dialog().CloseCommand.Execute(null);
+                Assert.Equal(0, restarts);
+                Dialog().SaveCommand.Execute(null);
+                Assert.Equal(1, restarts);
+            }
+            finally
+            {
+                manager.NeedRestart -= restart;
+            }
         }
 
         [Fact]
         public async Task UpdateIsDownloadedAndUnpackedIntoItsVersionedFoldersAndProbed()
         {
-            await manager.DownloadAndInstallUpdate(Update("game-clients/sm/app.zip"), false);
+            // A newer launcher whose package holds no launcher file: only the settings are written back.
+            SetSetting("au_confirm_load", true);
+            var update = Update("game-clients/sm/app.zip");
+            update.AppLauncherVersion = new Version(1, 1);
+            update.AppLauncherUrl = "game-clients/sm/components.zip";
+
+            await manager.DownloadAndInstallUpdate(update, false);
 
             Assert.True(File.Exists(Path.Combine(Folder("app_1.1.0.0"), "ReleaseNotes.txt")));
             Assert.True(File.Exists(Path.Combine(Folder("components_1.1.0.0"), "Components.txt")));
@@ -211,6 +301,8 @@ namespace Com.Torsatra.ServiceManager.Tests.AutoUpdater
             Assert.Equal("app_1.1.0.0", config.CurrentAppVersionPath);
             Assert.Equal("1.1.0.0", config.CurrentComVersion);
             Assert.Equal("components_1.1.0.0", config.CurrentComVersionPath);
+            Assert.Equal(new Version(1, 1), config.AppLauncherVersion);
+            Assert.True(config.ConfirmLoad);
             XNamespace asm = "urn:schemas-microsoft-com:asm.v1";
             var probing = XDocument.Load(configPath).Descendants(asm + "probing").Single();
             Assert.Equal("app_1.1.0.0;components_1.1.0.0", (string)probing.Attribute("privatePath"));

@@ -3,7 +3,8 @@ using System;
 namespace Com.Torsatra.ServiceManager.TransportLayer
 {
     /// <summary>
-    /// The arguments of the login call: the administrator's login name and password.
+    /// The arguments of the login call: the administrator's login name and password, and the
+    /// client's version, which the server may refuse as incompatible.
     /// </summary>
     [Serializable]
     public class TLoginArgs : TBaseTransportObject
@@ -11,6 +12,8 @@ namespace Com.Torsatra.ServiceManager.TransportLayer
         public string login;
 
         public string password;
+
+        public string clientVersion;
     }
 
     /// <summary>

@@ -28,6 +28,8 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
 
         private readonly string serverName;
 
+        private readonly Version minClientVersion;
+
         private readonly Dictionary<string, Func<object[], ServerCallReply>> methods = new Dictionary<string, Func<object[], ServerCallReply>>();
 
         private readonly Dictionary<string, Func<object[], ServerCallReply>> dictionaryMethods = new Dictionary<string, Func<object[], ServerCallReply>>();
@@ -43,6 +45,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         {
             var data = ReadData();
             serverName = (string)data["server"]?["name"];
+            Version.TryParse((string)data["server"]?["minClientVersion"], out minClientVersion);
             store = new Store(data);
 
             methods.Add(MethodIdCM.LOGIN.Name, Login);
@@ -88,11 +91,17 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         }
 
         /// <summary>
-        /// Finds the admin by login name (any case) and password (exact) in the "admins" table.
+        /// Refuses a client version below the server's minClientVersion as incompatible, then finds
+        /// the admin by login name (any case) and password (exact) in the "admins" table.
         /// </summary>
         private ServerCallReply Login(object[] arguments)
         {
             var args = (TLoginArgs)arguments[0];
+            if (Version.TryParse(args.clientVersion, out var clientVersion) && clientVersion < minClientVersion)
+            {
+                return Refuse(LoginException.INCOMPATIBLE_VERSION);
+            }
+
             var admin = store.Rows("admins").FirstOrDefault(row =>
                 string.Equals((string)row["login"], args.login, StringComparison.OrdinalIgnoreCase)
                 && (string)row["password"] == args.password);

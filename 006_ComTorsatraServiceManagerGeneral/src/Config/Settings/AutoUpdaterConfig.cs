@@ -200,12 +200,17 @@ namespace Com.Torsatra.ServiceManager.Config.Settings
         }
 
         /// <summary>
-        /// Writes the value to the file; null removes the setting.
+        /// Writes the value to the file; null removes the setting, and leaves the file as it is when
+        /// the setting is missing.
         /// </summary>
         private void Set(string key, string value)
         {
             var configuration = Open();
             var settings = configuration.AppSettings.Settings;
+            if (value == null && settings[key] == null)
+            {
+                return;
+            }
             settings.Remove(key);
             if (value != null)
             {
