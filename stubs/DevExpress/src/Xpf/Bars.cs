@@ -254,7 +254,7 @@ namespace DevExpress.Xpf.Bars
                 return;
             }
             // Keyboard is found by name: without WPF (under Mono) no element has the focus.
-            savedFocus = Type.GetType("System.Windows.Input.Keyboard, PresentationCore", false)?.GetProperty("FocusedElement")?.GetValue(null);
+            savedFocus = Type.GetType("System.Windows.Input.Keyboard, PresentationCore, Version=4.0.0.0, Culture=neutral, PublicKeyToken=31bf3856ad364e35", false)?.GetProperty("FocusedElement")?.GetValue(null);
         }
     }
 }
