@@ -56,9 +56,10 @@ namespace Com.Torsatra.ServiceManager.Reports.Common
 
         /// <summary>
         /// The kind of money the wallet holds: play money for a wallet of free money, else the
-        /// operator's own.
+        /// operator's own; with the currency code flag for a wallet of a currency.
         /// </summary>
-        public WalletAttribute WalletAttribute => Has(WalletAttributes.Free) ? WalletAttribute.PlayMoney : WalletAttribute.Internal;
+        public WalletAttribute WalletAttribute => (Has(WalletAttributes.Free) ? WalletAttribute.PlayMoney : WalletAttribute.Internal)
+                                                  | (CurrencyCode == null ? WalletAttribute.None : WalletAttribute.CurrencyCode);
 
         public bool Has(WalletAttributes attributes)
         {

@@ -98,10 +98,10 @@ namespace Com.Torsatra.ServiceManager.Reports.Common.GUI
         protected abstract void OnView(T item);
 
         /// <summary>
-        /// Adds a new object's item, and chooses it when select is set (e.g. when this selector
-        /// created it).
+        /// Adds a new object's item, and chooses it unless select is cleared (e.g. when another
+        /// selector created it).
         /// </summary>
-        protected void AddNewItem(T item, bool select = false)
+        protected void AddNewItem(T item, bool select = true)
         {
             if (Items == null)
             {

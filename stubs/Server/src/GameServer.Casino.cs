@@ -279,14 +279,17 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         }
 
         /// <summary>
-        /// The jackpots the filter names (by id, types and statuses), as items with their type and
-        /// status.
+        /// The jackpots the filter names (by id, types, statuses, the bad beat settings' game types,
+        /// and a wallet of a currency or not), as items with their type and status.
         /// </summary>
         private ServerCallReply GetJackpotNames(TJackpotNameListFilter filter)
         {
+            bool CashWallet(JToken wallet) => store.Rows("walletTypes").Any(type => (string)type["guid"]?["value"] == (string)wallet?["value"] && type["currency"] is JObject);
             var items = store.Rows(JACKPOTS)
                              .Where(row => filter?.guid == null || (string)row["guid"]?["value"] == filter.guid.value)
                              .Where(row => In(filter?.jackpotTypes, row["jackpotType"]) && In(filter?.statuses, row["status"]))
+                             .Where(row => In(filter?.bbjGameTypes, row["settings"]?.FirstOrDefault()?["gameType"]))
+                             .Where(row => filter?.cashWallet == null || CashWallet(row["moneyType"]) == filter.cashWallet)
                              .Select(row => new TJackpotItem
                              {
                                  guid = row["guid"].ToObject<TGuid>(),

@@ -49,7 +49,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             methods.Add(MethodIdCM.SET_POKER_TABLE_GROUP_STATUS.Name, args => SetPokerTableGroupStatus((TSetPokerTableGroupStatusArgs)args[0]));
             reports.Add(typeof(TPokerTableGroupFilter), filter => ListPokerTableGroups((TPokerTableGroupFilter)filter));
             reports.Add(typeof(TPokerTableFilter), filter => ListPokerTables((TPokerTableFilter)filter));
-            reports.Add(typeof(TPokerPrivateTablesSettingFilter), filter => store.List<TPokerPrivateTablesSetting>(POKER_PRIVATE_TABLES_SETTINGS, null).ToList<object>());
+            AddReport<TPokerPrivateTablesSettingFilter, TPokerPrivateTablesSetting>(POKER_PRIVATE_TABLES_SETTINGS);
             methods.Add(MethodIdCM.GET_COMMON_GAME_CONFIG.Name, args => GetCommonGameConfig());
             methods.Add(MethodIdCM.SET_COMMON_GAME_CONFIG.Name, args => SetCommonGameConfig((TCommonGameConfig)args[0]));
             reports.Add(typeof(TQuickSeatBlockFilter), filter => ListQuickSeatBlocks((TQuickSeatBlockFilter)filter));
@@ -174,25 +174,36 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
 
         /// <summary>
         /// The rows of "pokerTables" that match the filter: started in the period, in one of the
-        /// wallets and game types, by a part of the table name, opened or closed, by owner (name or
-        /// ids) and by creator name. The settings' status is the table group's as kept now.
+        /// wallets and game types, of high stakes or not (the row's "highStakes"), by a part of the
+        /// table name, with one of the attributes, of a table group with one of the tags, by a part
+        /// of the jackpot name, where the hand was played and where a player of the nickname and
+        /// login sat (the row's "handIds" and "players"), opened or closed, by owner (name or ids)
+        /// and by creator name. The settings' status is the table group's as kept now.
         /// </summary>
         private IReadOnlyList<object> ListPokerTables(TPokerTableFilter filter)
         {
             bool In(TGuid[] ids, TGuid id) => ids == null || ids.Any(guid => guid.value == id?.value);
-            var tables = store.List<TPokerTable>(POKER_TABLES, null)
+            bool AnyOf(string[] wanted, IEnumerable<string> values) => wanted == null || wanted.Length == 0 || values?.Intersect(wanted).Any() == true;
+            JToken Settings(TGuid id) => store.Rows(POKER_TABLE_GROUPS).FirstOrDefault(row => (string)row["guid"]?["value"] == id?.value)?["settings"];
+            var tables = store.Rows(POKER_TABLES)
+                              .Where(row => filter.highStakes == null || ((bool?)row["highStakes"] ?? false) == filter.highStakes)
+                              .Where(row => string.IsNullOrEmpty(filter.hand) || (row["handIds"] ?? new JArray()).Any(hand => (string)hand == filter.hand))
+                              .Where(row => filter.nickname == null && filter.playerLogin == null
+                                            || (row["players"] ?? new JArray()).Select(player => player.ToObject<TPlayer>())
+                                                                               .Any(player => HasText(player.nickname, filter.nickname) && HasText(player.account, filter.playerLogin)))
+                              .Select(row => row.ToObject<TPokerTable>())
                               .Where(table => filter.period?.from == null || table.startDate?.value >= filter.period.from)
                               .Where(table => filter.period?.to == null || table.startDate?.value <= filter.period.to)
                               .Where(table => In(filter.wallets, table.moneyType) && In(filter.gameTypes, table.gameType))
-                              .Where(table => HasText(table.name, filter.tableName))
+                              .Where(table => HasText(table.name, filter.tableName) && HasText(table.jackpotName, filter.jackpotName))
+                              .Where(table => AnyOf(filter.attributes, table.attributes) && AnyOf(filter.tags, Settings(table.settingsId)?["tags"]?.ToObject<string[]>()))
                               .Where(table => filter.opened == null || table.opened == filter.opened)
                               .Where(table => HasText(table.owner?.name, filter.owner) && In(filter.ownerGuids, table.owner?.guid))
                               .Where(table => HasText(table.creator?.name, filter.creator))
                               .ToList();
             foreach (var table in tables)
             {
-                var group = store.Rows(POKER_TABLE_GROUPS).FirstOrDefault(row => (string)row["guid"]?["value"] == table.settingsId?.value);
-                table.settingsActive = (bool?)group?["settings"]?["active"] ?? false;
+                table.settingsActive = (bool?)Settings(table.settingsId)?["active"] ?? false;
             }
 
             return tables.ToList<object>();
@@ -278,22 +289,24 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         }
 
         /// <summary>
-        /// Sets the status of the blocks with the ids; the changed rows go back. Refused with
-        /// NOT_FOUND, changing nothing, when one of them is not kept.
+        /// Sets the status of the kept blocks with the ids, leaving their other fields as kept; the
+        /// changed rows go back. Refused with NOT_FOUND, changing nothing, when one of them is not
+        /// kept.
         /// </summary>
         private ServerCallReply SetQuickSeatBlocksStatus(TSetQuickSeatBlocksStatusArgs args)
         {
-            var blocks = args.ids.Select(id => store.Get<TQuickSeatBlockListItem>(QUICK_SEAT_BLOCKS, id)).ToList();
+            var blocks = args.ids.Select(id => store.Rows(QUICK_SEAT_BLOCKS).FirstOrDefault(row => (string)row["guid"]?["value"] == id.value)).ToList();
             if (blocks.Any(block => block == null))
             {
                 return Refuse("NOT_FOUND");
             }
 
-            var changed = blocks.Select(block =>
+            foreach (var block in blocks)
             {
-                block.status = args.status;
-                return (object)store.Save(QUICK_SEAT_BLOCKS, block);
-            }).ToArray();
+                block["status"] = JObject.FromObject(args.status);
+            }
+
+            var changed = args.ids.Select(id => (object)store.Get<TQuickSeatBlockListItem>(QUICK_SEAT_BLOCKS, id)).ToArray();
             return new ServerCallReply(changedObjects: changed);
         }
 

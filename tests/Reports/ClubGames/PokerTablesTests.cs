@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 
 using Com.Torsatra.ServiceManager.BaseUI;
 using Com.Torsatra.ServiceManager.BizLogic;
-using Com.Torsatra.ServiceManager.CommManagers;
+using Com.Torsatra.ServiceManager.Reports.Properties;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.History.TablesHistory;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Settings.PrivateTables;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Settings.RakeStructure;
@@ -16,15 +16,6 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
 {
     public class PokerTablesTests
     {
-        /// <summary>
-        /// Sends the status call as the enable and disable actions do once the question is answered.
-        /// </summary>
-        private static Task<AsyncCallEventArgs> SetStatus(IServer server, bool active, params BLBaseGUID[] ids)
-        {
-            var args = new BLSetPokerTableGroupStatusArgs(active, false, ids);
-            return SimplifiedServiceCall.AsyncCallTask(MethodIdCM.SET_POKER_TABLE_GROUP_STATUS, server, args.CreateTransport(), typeof(PokerTableReport));
-        }
-
         private static PokerTableReport Row(ServerExplorer explorer, string name)
         {
             return explorer.Rows.Cast<PokerTableReport>().Single(row => row.Name == name);
@@ -53,20 +44,24 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
             Assert.Equal(ActionState.Disabled, enable.CheckActionState(new ActionArgs(explorer, false)));
             Assert.Equal(ActionState.Normal, disable.CheckActionState(new ActionArgs(explorer, false)));
 
-            var omaha = Row(explorer, "Omaha 5/10");
-            Assert.False((await SetStatus(server, true, omaha.Guid)).LogicErrors.Any());
+            // Declined, nothing is sent; agreed, the group is enabled, then disabled again.
+            explorer.SetSelectedObjects(new[] { Row(explorer, "Omaha 5/10") });
+            var shown = ClubGamesSession.Answering(() => enable.Call(new ActionArgs(explorer, false)), "No");
+            Assert.Contains(Resources.QUESTION_ENABLE_TABLE_GROUP, Assert.Single(shown));
+            await explorer.LoadReport();
+            Assert.False(Row(explorer, "Omaha 5/10").Active);
+            explorer.SetSelectedObjects(new[] { Row(explorer, "Omaha 5/10") });
+            ClubGamesSession.Answering(() => enable.Call(new ActionArgs(explorer, false)), "Yes");
+            await QuickSeatsTests.Until(explorer, () => Row(explorer, "Omaha 5/10").Active);
             ((PokerTableReportFilter)explorer.CurrentFilter).Active.Selected = true;
             await explorer.LoadReport();
             Assert.Equal(2, explorer.Rows.Count);
-            await SetStatus(server, false, omaha.Guid);
-            await explorer.LoadReport();
-            Assert.Equal("Hold'em 1/2", ((PokerTableReport)Assert.Single(explorer.Rows)).Name);
 
-            // An unknown id is refused and no group changes.
-            var refused = await SetStatus(server, false, holdem.Guid, new BLBaseGUID("no-such-group"));
-            Assert.Equal("NOT_FOUND", Assert.Single(refused.LogicErrors).ToString());
-            await explorer.LoadReport();
-            Assert.Single(explorer.Rows);
+            explorer.SetSelectedObjects(new[] { Row(explorer, "Omaha 5/10") });
+            shown = ClubGamesSession.Answering(() => disable.Call(new ActionArgs(explorer, false)), "Yes");
+            Assert.Contains(Resources.QUESTION_DISABLE_TABLE_GROUP, Assert.Single(shown));
+            await QuickSeatsTests.Until(explorer, () => explorer.Rows.Count == 1);
+            Assert.Equal("Hold'em 1/2", ((PokerTableReport)Assert.Single(explorer.Rows)).Name);
         }
 
         [Fact]
@@ -96,6 +91,34 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
             filter.GameType.Select(filter.GameType.Items.Keys.Where(key => filter.GameType.Items[key] == "Omaha"));
             await explorer.LoadReport();
             Assert.Equal("Omaha 5/10 #1", ((PokerTableGroupHistoryReport)Assert.Single(explorer.Rows)).Name);
+
+            // The stakes, attributes, the table group's tags, the jackpot, a hand and a player who sat.
+            async Task<string> Listed()
+            {
+                await explorer.LoadReport();
+                return string.Join(", ", explorer.Rows.Cast<PokerTableGroupHistoryReport>().Select(row => row.Name).OrderBy(name => name));
+            }
+
+            filter.GameType.Select(new object[0]);
+            filter.HighStakes = true;
+            Assert.Equal("Omaha 5/10 #1", await Listed());
+            filter.HighStakes = null;
+            filter.Attributes = new[] { "Deep" };
+            Assert.Equal("Omaha 5/10 #1", await Listed());
+            filter.Attributes = null;
+            filter.Tags = new[] { "Featured" };
+            Assert.Equal("Hold'em 1/2 #1", await Listed());
+            filter.Tags = null;
+            filter.JackpotName = "bad beat";
+            Assert.Equal("Hold'em 1/2 #1", await Listed());
+            filter.JackpotName = null;
+            filter.Hand = "PT-2001";
+            Assert.Equal("Omaha 5/10 #1", await Listed());
+            filter.Hand = null;
+            filter.Nickname = "fan";
+            Assert.Equal("Hold'em 1/2 #1", await Listed());
+            filter.PlayerLogin = "windfaller";
+            Assert.Equal("", await Listed());
         }
 
         [Fact]

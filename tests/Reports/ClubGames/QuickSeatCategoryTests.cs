@@ -45,7 +45,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
         /// The editor's view model for the row's category, built as QuickSeatsCategoryActionLogic
         /// builds it (short of its window), with the init data it gives Edit and Clone.
         /// </summary>
-        private static (QuickSeatsCategoryViewModel, QuickSeatInitData) Editor(IServer server, QuickSeatBlockReport row, TestDialogService dialogs)
+        internal static (QuickSeatsCategoryViewModel, QuickSeatInitData) Editor(IServer server, QuickSeatBlockReport row, TestDialogService dialogs)
         {
             var initData = new QuickSeatCategoryInitService(server).GetQuickSeatInitData(row.CategoryId);
             var messenger = new DevExpress.Mvvm.Messenger();

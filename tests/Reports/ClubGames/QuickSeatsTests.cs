@@ -22,7 +22,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
         /// <summary>
         /// Reloads the report until the condition holds: the actions' calls are not waited for.
         /// </summary>
-        private static async Task Until(ServerExplorer explorer, Func<bool> condition)
+        internal static async Task Until(ServerExplorer explorer, Func<bool> condition)
         {
             for (var i = 0; i < 100 && !condition(); i++)
             {
@@ -65,9 +65,12 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
         }
 
         [Fact]
-        public async Task ActivateAndDeactivateNeedOneCategoryAndSendOnlyBlocksToChange()
+        public async Task ActivateAndDeactivateNeedOneCategoryAndKeepTheCategoryEditable()
         {
-            var (_, explorer) = await Open();
+            // A server of its own: the blocks' status changes here.
+            var server = await ReportsSession.LoginToOwnServer("pokeradmin");
+            var explorer = new ServerExplorer();
+            await explorer.OpenNode(server, ClubGamesSession.Node("Poker settings", "Quick seats"));
             var activate = ActionManager.Instance.GetAction(typeof(ActivateQuickSeatAction));
             var deactivate = ActionManager.Instance.GetAction(typeof(DeactivateQuickSeatAction));
             var holdem = Row(explorer, "Hold'em tables");
@@ -85,20 +88,33 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
             explorer.SetSelectedObjects(new[] { holdem, wizard });
             activate.Call(new ActionArgs(explorer, false));
             await Until(explorer, () => Row(explorer, "Find a table").Status == QuickSeatBlockStatus.Active);
-            Assert.Equal(QuickSeatBlockStatus.Active, Row(explorer, "Hold'em tables").Status);
-
-            explorer.SetSelectedObjects(new[] { Row(explorer, "Find a table") });
+            explorer.SetSelectedObjects(new[] { Row(explorer, "Hold'em tables") });
             deactivate.Call(new ActionArgs(explorer, false));
-            await Until(explorer, () => Row(explorer, "Find a table").Status == QuickSeatBlockStatus.Inactive);
+            await Until(explorer, () => Row(explorer, "Hold'em tables").Status == QuickSeatBlockStatus.Inactive);
+
+            // The category opens with its blocks as they were, in their new status.
+            var (editor, initData) = QuickSeatCategoryTests.Editor(server, holdem, new TestDialogService());
+            await editor.Edit(holdem.Guid, holdem.CategoryId, initData);
+            var blocks = editor.QuickSeatBlocksListViewModel.Blocks;
+            Assert.Equal(new[] { "Hold'em tables", "Find a table", "Weekend promo" }, blocks.Select(block => block.Name));
+            Assert.Equal((false, "rule-tables"), (blocks[0].Active, blocks[0].AccessRuleId.Value));
+            Assert.True(blocks[1].Active);
+            Assert.Equal("Texas Hold'em", blocks[2].Link.GetLink().Target);
         }
 
         [Fact]
-        public async Task DeletedBlockLeavesTheList()
+        public async Task DeleteAsksFirstAndTheDeletedBlockLeavesTheList()
         {
-            // The delete action asks through a message box first; the call it then makes is this one.
-            var (server, explorer) = await Open();
-            var old = Row(explorer, "Old banner");
-            new QuickSeatRepository(server).DeleteQuickSeatBlock(old.Guid);
+            var (_, explorer) = await Open();
+            var delete = ActionManager.Instance.GetAction(typeof(DeleteQuickSeatAction));
+            explorer.SetSelectedObjects(new[] { Row(explorer, "Old banner") });
+
+            var shown = ClubGamesSession.Answering(() => delete.Call(new ActionArgs(explorer, false)), "No");
+            Assert.Contains("delete quick seat 'Old banner'", Assert.Single(shown));
+            await explorer.LoadReport();
+            explorer.SetSelectedObjects(new[] { Row(explorer, "Old banner") });
+
+            ClubGamesSession.Answering(() => delete.Call(new ActionArgs(explorer, false)), "Yes");
             await Until(explorer, () => Row(explorer, "Old banner") == null);
         }
     }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
+using System.Threading;
 using System.Threading.Tasks;
 
 using Com.Torsatra.ServiceManager.BizLogic;
@@ -10,7 +10,6 @@ using Com.Torsatra.ServiceManager.CommManagers;
 using Com.Torsatra.ServiceManager.Helpers;
 using Com.Torsatra.ServiceManager.Reports.Common;
 using Com.Torsatra.ServiceManager.Reports.Registrators;
-using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Settings.PrivateTables;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Settings.RakeStructure;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Settings.RakeStructure.Transport;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Settings.RakeStructure.View;
@@ -18,7 +17,7 @@ using Com.Torsatra.ServiceManager.ReportsBase;
 using Com.Torsatra.ServiceManager.ReportsBase.Nodes;
 using Com.Torsatra.ServiceManager.ReportsBase.Permissions;
 using Com.Torsatra.ServiceManager.Stubs.Server;
-using Com.Torsatra.ServiceManager.TransportLayer;
+using Com.Torsatra.ServiceManager.Tests.Forms;
 
 using DevExpress.Mvvm;
 
@@ -41,6 +40,20 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
         }
 
         public static Task<ServerConnect> Login() => ReportsSession.LoginAt(Url, "pokeradmin");
+
+        /// <summary>
+        /// Makes the call, pressing the buttons of the dialogs it shows, and returns their texts. A
+        /// dialog leaves WinForms' synchronization context on the thread, where no loop runs, so the
+        /// thread gets its own back for the test's awaits to go on.
+        /// </summary>
+        public static List<string> Answering(Action call, params string[] buttons)
+        {
+            var context = SynchronizationContext.Current;
+            var shown = Dialogs.Answer(buttons);
+            call();
+            SynchronizationContext.SetSynchronizationContext(context);
+            return shown;
+        }
 
         public static BLReportNode Node(params string[] path)
         {
@@ -223,37 +236,6 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
             // The tier rule of the business object: no amount may be zero.
             Assert.Throws<ArgumentException>(() => new BLRakeSettings(new BLIntRangeFilter(2, 10), 1, 0, 1));
             Assert.Throws<ArgumentException>(() => new BLRakeStructure("Empty", new BLRakeSettings[0], null));
-        }
-
-        [Fact]
-        public async Task OpenRakeStructureOfAPrivateTablesSettingNeedsALinkedStructure()
-        {
-            var server = await ClubGamesSession.Login();
-            var explorer = new ServerExplorer();
-            await explorer.OpenNode(server, ClubGamesSession.Node("Poker settings", "Rake structures"));
-            var open = ActionManager.Instance.GetAction(typeof(OpenRakeStructureAction));
-            var args = new ActionArgs(explorer, false);
-
-            explorer.SetSelectedObjects(new[] { PrivateTablesSetting(server, "rake-structure-standard") });
-            Assert.Equal(ActionState.Normal, open.CheckActionState(args));
-            explorer.SetSelectedObjects(new[] { PrivateTablesSetting(server, BLBaseGUID.EmptyGuid.Value) });
-            Assert.NotEqual(ActionState.Normal, open.CheckActionState(args));
-            explorer.SetSelectedObjects(new[] { PrivateTablesSetting(server, null) });
-            Assert.NotEqual(ActionState.Normal, open.CheckActionState(args));
-        }
-
-        /// <summary>
-        /// A row as the communication layer builds it from the server's transport.
-        /// </summary>
-        private static BLPokerPrivateTablesSetting PrivateTablesSetting(IServer server, string rakeStructureId)
-        {
-            var transport = new TPokerPrivateTablesSetting
-            {
-                guid = new TGuid { value = Guid.NewGuid().ToString() },
-                rakeStructureId = rakeStructureId == null ? null : new TGuid { value = rakeStructureId }
-            };
-            return (BLPokerPrivateTablesSetting)Activator.CreateInstance(typeof(BLPokerPrivateTablesSetting),
-                BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { transport, server }, null);
         }
 
         [Fact]

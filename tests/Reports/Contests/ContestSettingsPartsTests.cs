@@ -397,7 +397,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
                 new CombinationsAndRewardsTableRow(ContestsSession.Guid("combination-pair")) { PointsForWin = 1, PointsForFold = 1 },
                 new CombinationsAndRewardsTableRow(ContestsSession.Guid("combination-flush")) { PointsForWin = 5, PointsForLoss = 3, PointsForFold = 2 }
             };
-            var parameters = new HighHandAccumulateLbpContestSettingParameters(ContestsSession.Guid("poker-game-texas-holdem"), rows, true, 0.5m)
+            var parameters = new HighHandAccumulateLbpContestSettingParameters(ContestsSession.Guid("game-names-texas-holdem"), rows, true, 0.5m)
             {
                 PlayerMustWentToShowdown = true
             };
@@ -405,7 +405,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
 
             var back = parameters.CreateTransport().Create(server);
 
-            Assert.Equal(("poker-game-texas-holdem", true, 0.5m, true, false),
+            Assert.Equal(("game-names-texas-holdem", true, 0.5m, true, false),
                          (back.GameType.Value, back.MinThreeActivePlayers, back.MinRake, back.PlayerMustWentToShowdown, back.CombinationMustIncludeBothPocketCards));
             Assert.Equal(new int?[] { null, 3 }, back.CombinationsAndRewards.Select(row => row.PointsForLoss));
             Assert.Equal("combination-flush", back.CombinationsAndRewards[1].CombinationId.Value);
@@ -416,7 +416,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
         public async Task C20_HighHandBonusParametersAndGameTypeConfigComeFromTheServersForm()
         {
             var server = await ContestsSession.Login();
-            var parameters = new PokerHighHandBonusContestSettingParameters(ContestsSession.Guid("poker-game-omaha"), ContestsSession.Guid("combination-flush"), true)
+            var parameters = new PokerHighHandBonusContestSettingParameters(ContestsSession.Guid("game-names-omaha"), ContestsSession.Guid("combination-flush"), true)
             {
                 MinRake = 0.25m,
                 WinWithoutShowdown = true
@@ -425,12 +425,12 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
             var back = parameters.CreateTransport().Create();
             var config = new HighHandBonusGameTypeConfig(new THhbGameTypeConfig
             {
-                gameType = new TGuid { value = "poker-game-omaha" },
+                gameType = new TGuid { value = "game-names-omaha" },
                 minCombinations = new[] { new TCombination { guid = new TGuid { value = "combination-flush" }, name = "Flush", group = "High" } },
                 showBothPocketCardsFlag = true
             }, server);
 
-            Assert.Equal(("poker-game-omaha", "combination-flush", true, 0.25m, true, false),
+            Assert.Equal(("game-names-omaha", "combination-flush", true, 0.25m, true, false),
                          (back.GameType.Value, back.MinCombination.Value, back.MinThreeActivePlayers, back.MinRake, back.WinWithoutShowdown, back.CombinationMustIncludeBothPocketCards));
             Assert.Equal("Omaha", config.GameTypeName);
             Assert.Equal("Flush", config.MinCombinations.Single().Name);

@@ -504,8 +504,8 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Sett
                 settings.TimeToShowMuckPocketCards = TimeSpan.FromSeconds(TimeToShowMuckPocketCards);
                 settings.DelayBeforeStartingFirstHand = TimeSpan.FromSeconds(DelayBeforeStartingFirstHand);
                 settings.BuyInLimitPeriod = TimeSpan.FromMinutes(BuyInLimitPeriod);
-                // The bomb pot time is set here, but the BombPotAnimationViewModel.Save call below
-                // runs after it and may change the same object.
+                // The BombPotAnimationViewModel.Save call below writes over this with the time of
+                // the bomb pot animation's box, the one box the window shows for it.
                 settings.BombPotAnimation.Time = TimeSpan.FromSeconds((double)ShowBombPotAnimation);
                 // Off is stored as zero here, and Init reads zero hands as off on the next load.
                 settings.KickInactivePlayersFromTableAfterTime = KickOutChecked ? TimeSpan.FromMinutes(KickInactivePlayersFromTableAfterTime) : TimeSpan.Zero;

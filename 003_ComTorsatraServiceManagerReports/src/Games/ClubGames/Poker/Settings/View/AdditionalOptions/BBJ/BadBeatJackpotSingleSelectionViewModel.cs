@@ -1,7 +1,9 @@
+using System.Collections.Generic;
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.Reports.Common.GUI;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Games.JackpotInfo;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Games.JackpotInfo.BadBeat;
+using Com.Torsatra.ServiceManager.UIComponents.WPF.Validation;
 
 namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Settings.View.AdditionalOptions.BBJ
 {
@@ -59,6 +61,17 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Sett
         public void SetWalletId(BLBaseGUID walletId)
         {
             this.walletId = walletId;
+        }
+
+        /// <summary>
+        /// A jackpot must be chosen; the option asks for it only while it is ticked.
+        /// </summary>
+        protected override IEnumerable<ValidationError> ValidateProperty(string propertyName)
+        {
+            if (propertyName == nameof(SelectedItem) && SelectedItem == null)
+            {
+                yield return new ValidationError("Choose a bad beat jackpot");
+            }
         }
     }
 }
