@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 
 using Com.Torsatra.ServiceManager.BizLogic;
@@ -36,12 +38,29 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
             return server;
         }
 
+        /// <summary>
+        /// The properties of the boxes the settings window shows itself, as its XAML binds them.
+        /// </summary>
+        private static IEnumerable<string> WindowBoxes()
+        {
+            var folder = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!Directory.Exists(Path.Combine(folder.FullName, "003_ComTorsatraServiceManagerReports")))
+            {
+                folder = folder.Parent;
+            }
+
+            var xaml = File.ReadAllText(Path.Combine(folder.FullName, "003_ComTorsatraServiceManagerReports", "src", "Games", "ClubGames", "Poker", "Settings",
+                "Timeouts", "PokerTimeoutsSettingsWindow.xaml"));
+            return Regex.Matches(xaml, @"<TextBox Text=""\{Binding (\w+)").Cast<Match>().Select(match => match.Groups[1].Value);
+        }
+
         [Fact]
         public async Task PokerGamesSettingsLoadInTheirUnitsAndSaveWhatWasEdited()
         {
             using (var files = new UpdateFilesServer())
             {
-                var server = await Login(files, FeatureKeys.POKER_RING_GAMES, FeatureKeys.TICKETS, FeatureKeys.EMAIL_NOTIFICATION);
+                var server = await Login(files, FeatureKeys.POKER_RING_GAMES, FeatureKeys.BOOST_POKER, FeatureKeys.POKER_TOURNAMENTS, FeatureKeys.BAD_BEAT_JACKPOT,
+                    FeatureKeys.CHINESE_POKER_RING_GAMES, FeatureKeys.BOUNTY_JACKPOT, FeatureKeys.KNOCKOUT_TOURNAMENTS, FeatureKeys.TICKETS, FeatureKeys.EMAIL_NOTIFICATION);
                 var folder = ClubGamesSession.Node("Poker settings");
                 Assert.Contains(folder.TreeActions, action => action is PokerTimeoutsSettingsAction);
 
@@ -55,21 +74,33 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
                 Assert.Equal((2, "date-period-daily"), (viewModel.PeriodCount, viewModel.PeriodType.Value));
                 Assert.Equal("animation-bomb-pot.zip", viewModel.BombPotAnimationViewModel.FileName);
 
-                viewModel.TimeToBuyChips = 45;
-                viewModel.KickOutChecked = false;
-                viewModel.SendNotification = false;
-                viewModel.BombPotAnimationViewModel.Enabled = false;
-                Assert.True(await ReportsSession.Save(viewModel));
+                // Each box of the window keeps what is typed in it, the bomb pot time too.
+                var typed = new Dictionary<string, decimal>();
+                foreach (var property in WindowBoxes().Select(box => viewModel.GetType().GetProperty(box)))
+                {
+                    typed[property.Name] = Convert.ToDecimal(property.GetValue(viewModel)) + 1;
+                    property.SetValue(viewModel, Convert.ChangeType(typed[property.Name], property.PropertyType));
+                }
 
+                viewModel.BombPotAnimationViewModel.Time = 4.5m;
+                Assert.True(await ReportsSession.Save(viewModel));
                 var again = PokerTimeoutsSettingsAction.CreateViewModel(server);
                 await again.Load();
-                Assert.Equal(45, again.TimeToBuyChips);
-                Assert.False(again.KickOutChecked);
-                Assert.False(again.BombPotAnimationViewModel.Enabled);
+                Assert.All(typed, box => Assert.Equal((box.Key, box.Value), (box.Key, Convert.ToDecimal(again.GetType().GetProperty(box.Key).GetValue(again)))));
+                Assert.Equal(4.5m, again.BombPotAnimationViewModel.Time);
+
+                again.KickOutChecked = false;
+                again.SendNotification = false;
+                again.BombPotAnimationViewModel.Enabled = false;
+                Assert.True(await ReportsSession.Save(again));
+                var last = PokerTimeoutsSettingsAction.CreateViewModel(server);
+                await last.Load();
+                Assert.False(last.KickOutChecked);
+                Assert.False(last.BombPotAnimationViewModel.Enabled);
                 // The reminder is kept off; its period falls back to one day.
-                Assert.False(again.SendNotification);
-                Assert.Equal((1, "date-period-daily"), (again.PeriodCount, again.PeriodType.Value));
-                Assert.Equal("animation-bomb-pot.zip", again.BombPotAnimationViewModel.FileName);
+                Assert.False(last.SendNotification);
+                Assert.Equal((1, "date-period-daily"), (last.PeriodCount, last.PeriodType.Value));
+                Assert.Equal("animation-bomb-pot.zip", last.BombPotAnimationViewModel.FileName);
             }
         }
 

@@ -193,28 +193,34 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
         }
 
         [Fact]
-        public async Task OpenTableSettingFollowsStatusPrivacyAndBoostPermissions()
+        public async Task OpenTableSettingsEditsAnInactiveGroupViewsAnActiveOneAndSkipsPrivateTables()
         {
             var server = await TableGroupSession.Login();
-            var service = new OpenTableSettingService(server);
-            Assert.True(service.IsOpenEnabled(false, false, true));
-            Assert.False(service.IsOpenEnabled(false, true, false));
-            // The boost pool permissions are their own.
-            Assert.True(service.IsOpenEnabled(true, false, false));
+            var created = await CreateHoldem(server, "To route " + Guid.NewGuid().ToString("N"));
+            var explorer = await ReportsSession.Open(server, ClubGamesSession.Node("Poker settings", "Poker tables"));
+            var open = ActionManager.Instance.GetAction(typeof(OpenPokerTableGroupAction));
+
+            // The editor opens in its window, which Mono cannot load: the call fails in the mode chosen.
+            string Opened(BLBase row)
+            {
+                explorer.SetSelectedObjects(new[] { row });
+                var error = Record.Exception(() => open.Call(new ActionArgs(explorer, false)));
+                Assert.True(error is System.IO.FileNotFoundException || error is TypeLoadException, error?.ToString());
+                return new[] { "Edit", "View" }.Single(mode => error.StackTrace.Contains("PokerTableGroupActionLogic." + mode));
+            }
+
+            Assert.Equal("Edit", Opened(explorer.Rows.Cast<PokerTableReport>().Single(row => row.Guid.Equals(created.Guid))));
+            Assert.Equal("View", Opened(explorer.Rows.Cast<PokerTableReport>().Single(row => row.Active)));
+
             // From the poker table history, a private table's settings don't open.
             var history = ClubGamesSession.Node("Poker history", "Poker table history");
-            var explorer = await ReportsSession.Open(server, history);
+            Assert.Contains(history.RowActions, action => action is OpenPokerTableGroupAction);
+            explorer = await ReportsSession.Open(server, history);
             ((PokerTableHistoryForServerReportFilter)explorer.CurrentFilter).DatePeriod = new BLDateTimeRange(null, null);
             await explorer.LoadReport();
-            var open = ActionManager.Instance.GetAction(typeof(OpenPokerTableGroupAction));
-            Assert.Contains(history.RowActions, action => action is OpenPokerTableGroupAction);
             explorer.SetSelectedObjects(new[] { explorer.Rows.Cast<PokerTableGroupHistoryReport>().First(row => row.PrivateTable) });
             Assert.NotEqual(ActionState.Enabled, open.CheckActionState(new ActionArgs(explorer, false)));
-            explorer.SetSelectedObjects(new[] { explorer.Rows.Cast<PokerTableGroupHistoryReport>().First(row => !row.PrivateTable) });
-            Assert.Equal(ActionState.Enabled, open.CheckActionState(new ActionArgs(explorer, false)));
-
-            var viewer = await ReportsSession.Login("siteadmin");
-            Assert.False(new OpenTableSettingService(viewer).IsOpenEnabled(false, false, false));
+            Assert.Equal("View", Opened(explorer.Rows.Cast<PokerTableGroupHistoryReport>().Single(row => row.Name == "Hold'em 1/2 #1")));
         }
 
         [Fact]

@@ -6,6 +6,8 @@ using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.CommManagers;
 using Com.Torsatra.ServiceManager.Reports.Common;
 using Com.Torsatra.ServiceManager.Reports.Registrators;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Games.JackpotInfo;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Games.JackpotInfo.BadBeat.View;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Settings.TableGroups;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Common.Tags;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Common.Tags.View;
@@ -56,33 +58,40 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
         }
 
         [Fact]
-        public async Task BadBeatJackpotOptionFollowsTheGameAndExcludesRunItTwice()
+        public async Task BadBeatJackpotOptionListsTheGamesJackpotsAndTakesOneCreatedForTheTable()
         {
             var server = await TableGroupSession.Login();
             FeatureManager.Instance.AddFeature(FeatureKeys.BAD_BEAT_JACKPOT, new BLFeatureConfigItem("BAD_BEAT_JACKPOT", null), server);
             var viewModel = await TableGroupEditorTests.Editor(server, editor => editor.Create(false));
             var jackpot = viewModel.BadBeatJackpot;
+            var picker = jackpot.BadBeatJackpotSingleSelectionViewModel;
             Assert.True(jackpot.OptionVisible);
-            Assert.True(jackpot.BadBeatJackpotSingleSelectionViewModel.CreateEnabled);
+            Assert.True(picker.CreateEnabled);
 
             // A Chinese poker game keeps no bad beat jackpot.
             viewModel.SelectedGame = viewModel.Games.Single(game => game.Name == "ChinesePoker");
             Assert.False(jackpot.OptionEnabled);
             Assert.EndsWith("Not available for Open-face Chinese poker", jackpot.DisabledOptionTooltip);
 
-            // Hold'em does: the active bad beat jackpots are listed.
-            viewModel.SelectedGame = viewModel.Games.Single(game => game.Name == "TexasHoldemNL");
-            Assert.True(jackpot.OptionEnabled);
-            for (var wait = 0; jackpot.BadBeatJackpotSingleSelectionViewModel.Items?.Any() != true && wait < 100; wait++)
+            // The active bad beat jackpots of the game's type and wallet kind are listed.
+            async Task<string[]> Listed(string gameName)
             {
-                await Task.Delay(20);
+                var before = picker.Items;
+                viewModel.SelectedGame = viewModel.Games.Single(game => game.Name == gameName);
+                for (var wait = 0; ReferenceEquals(picker.Items, before) && wait < 100; wait++)
+                {
+                    await Task.Delay(20);
+                }
+
+                return picker.Items.Select(item => item.Value).ToArray();
             }
 
-            var item = jackpot.BadBeatJackpotSingleSelectionViewModel.Items.Single(listed => listed.Value == "Hold'em bad beat");
+            Assert.Empty(await Listed("OmahaPL"));
+            Assert.Equal(new[] { "Hold'em bad beat" }, await Listed("TexasHoldemNL"));
+            Assert.True(jackpot.OptionEnabled);
             jackpot.OptionChecked = true;
             jackpot.CheckOptionCommand.Execute(null);
             Assert.False(viewModel.RunItTwice.OptionEnabled);
-            jackpot.BadBeatJackpotSingleSelectionViewModel.SelectedItem = item;
 
             // A re-straddle excludes the plain straddle (and back).
             viewModel.Restraddle.OptionChecked = true;
@@ -95,9 +104,30 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
             viewModel.PokerGameParameters.LowStakes = 1;
             viewModel.PokerGameParameters.LowBuyIn = 40;
             viewModel.PokerGameParameters.HighBuyIn = 200;
+            // Ticked, the option needs a jackpot.
+            Assert.Null(await TableGroupEditorTests.Save(viewModel));
+
+            // "Add" opens the jackpot window (WPF, which Mono cannot load) on this view model: the
+            // table's wallet and game type, and the picker's callback.
+            var error = Record.Exception(() => picker.AddCommand.Execute(null));
+            Assert.True((error is System.IO.FileNotFoundException || error is TypeLoadException) && error.StackTrace.Contains("BadBeatJackpotSingleSelectionViewModel.OnAdd"), error?.ToString());
+            var onCreate = (Action<bool, JackpotName>)Delegate.CreateDelegate(typeof(Action<bool, JackpotName>), picker, "OnCreate");
+            var create = new CreateBadBeatJackpotViewModel(viewModel.SelectedGame.Wallet, viewModel.SelectedGame.GameType,
+                new SessionContext(server), new JackpotRepository(server), onCreate);
+            await create.Load();
+            var name = "Table bad beat " + Guid.NewGuid().ToString("N");
+            create.GeneralSettingsViewModel.Name = name;
+            Assert.True(await ReportsSession.Save(create));
+            for (var wait = 0; picker.SelectedItem == null && wait < 100; wait++)
+            {
+                await Task.Delay(20);
+            }
+
+            Assert.Equal(name, picker.SelectedItem?.Value);
+
             var row = (await TableGroupEditorTests.Save(viewModel)).ChangedObjects.Cast<PokerTableReport>().Single();
             var stored = (await new PokerTableGroupRepository(server).GetTableGroup(row.Guid)).Value;
-            Assert.Equal((new BLBaseGUID("jackpot-bbj-1"), "Hold'em bad beat"), (stored.JackpotId, stored.JackpotName));
+            Assert.Equal((picker.SelectedKey.Value, name), (stored.JackpotId.Value, stored.JackpotName));
 
             // Opened again, the jackpot is chosen once the list is loaded.
             var edit = await TableGroupEditorTests.Editor(server, editor => editor.Edit(row.Guid));
@@ -107,7 +137,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
             }
 
             Assert.True(edit.BadBeatJackpot.OptionChecked);
-            Assert.Equal(new BLBaseGUID("jackpot-bbj-1"), edit.BadBeatJackpot.BadBeatJackpotSingleSelectionViewModel.SelectedKey);
+            Assert.Equal(stored.JackpotId, edit.BadBeatJackpot.BadBeatJackpotSingleSelectionViewModel.SelectedKey);
         }
     }
 }
