@@ -9,6 +9,7 @@ using Com.Torsatra.ServiceManager.CommManagers;
 using Com.Torsatra.ServiceManager.CommManagers.DictionaryService;
 using Com.Torsatra.ServiceManager.TransportLayer;
 
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 namespace Com.Torsatra.ServiceManager.Stubs.Server
@@ -32,12 +33,13 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         private const string JACKPOT_STATUS_DISABLED = "jackpot-status-disabled";
 
         /// <summary>
-        /// Jackpots are kept in "jackpots" as TJackpot rows with their status and face beside them;
-        /// the jackpot list shows each with its current amount (period totals are not kept). A
-        /// jackpot whose row counts active table groups, opened tables, game sessions or tournament
-        /// settings cannot be disabled. Game sessions are the rows of "gameSessions" (with the ids of
-        /// their "players"), the simulator strategies' and bots' sessions of "botSlotMachineSessions" (by
-        /// their "strategy" flag), advertisements of "advertisements", pool settings of
+        /// Jackpots are kept in "jackpots" as TJackpot rows with their status, face and money
+        /// "movements" (adjustments, fees, winnings, house revenue, turnover) beside them; the jackpot
+        /// list totals the movements over its reporting period. A jackpot whose row counts active
+        /// table groups, opened tables, game sessions or tournament settings cannot be disabled. Game
+        /// sessions are the rows of "gameSessions" (with the ids of their "players"), the simulator
+        /// strategies' and bots' sessions of "botSlotMachineSessions" (by their "strategy" flag),
+        /// advertisements of "advertisements", pool settings of
         /// "slotPoolTimeoutsSettings", remote and external games of "remoteGames" and the games'
         /// parameters wizards of "gameParametersWizards" (data/casino.json).
         /// </summary>
@@ -75,8 +77,8 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         }
 
         /// <summary>
-        /// The sessions of the filter's players and games (all when none is given), and the one
-        /// session of its session id.
+        /// The sessions of the filter's players, games and login (all when none is given) started and
+        /// finished in its periods, and the one session of its session id.
         /// </summary>
         private IReadOnlyList<object> ListGameSessions(TGameSessionFilter filter)
         {
@@ -85,6 +87,8 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             return store.Rows(GAME_SESSIONS)
                         .Where(row => players == null || (row["players"] as JArray)?.Any(player => players.Contains((string)player["value"])) == true)
                         .Where(row => games == null || games.Contains((string)row["gameName"]))
+                        .Where(row => DateInRange(row["startDate"]?.ToObject<DateTime?>(), filter.datePeriod) && DateInRange(row["endDate"]?.ToObject<DateTime?>(), filter.finishDatePeriod))
+                        .Where(row => LoginMatches((string)row["playerLogin"], filter.login))
                         .Where(row => filter.gameSessionId == null || (string)row["guid"]?["value"] == filter.gameSessionId.value)
                         .Select(row => row.ToObject<TPlayerGameSession>())
                         .ToList<object>();
@@ -103,7 +107,8 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         }
 
         /// <summary>
-        /// The jackpots whose name contains the filter's, in its wallets, types, statuses and faces.
+        /// The jackpots whose name contains the filter's, in its wallets, types, statuses and faces,
+        /// with their money over its reporting period.
         /// </summary>
         private IReadOnlyList<object> ListJackpots(TJackpotsListFilter filter)
         {
@@ -111,7 +116,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
                         .Where(row => HasText((string)row["name"], filter.name))
                         .Where(row => In(filter.wallets, row["moneyType"]) && In(filter.jackpotTypes, row["jackpotType"]) && In(filter.statuses, row["status"]))
                         .Where(row => filter.faceNames == null || filter.faceNames.Contains((string)row["face"]))
-                        .Select(JackpotListItem)
+                        .Select(row => JackpotListItem(row, filter.reportingPeriod))
                         .ToList<object>();
         }
 
@@ -138,8 +143,25 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             return ids == null || ids.Any(item => item.value == (string)id?["value"]);
         }
 
-        private static TJackpotListItem JackpotListItem(JObject row)
+        /// <summary>
+        /// How a movement of each kind moves the jackpot's amount; house revenue and turnover do not.
+        /// </summary>
+        private static readonly Dictionary<string, int> MovementSigns = new Dictionary<string, int> { ["adjustments"] = 1, ["fees"] = 1, ["winnings"] = -1 };
+
+        /// <summary>
+        /// The jackpot's list row with the movements in the period totalled by kind: the closing
+        /// amount is the current one less what moved it after the period, the opening one less what
+        /// moved it in the period.
+        /// </summary>
+        private static TJackpotListItem JackpotListItem(JObject row, TDateTimeRange period)
         {
+            var wallet = row["moneyType"]?.ToObject<TGuid>();
+            var movements = (row["movements"] as JArray ?? new JArray()).ToList();
+            var inPeriod = movements.Where(movement => DateInRange(movement["date"].ToObject<DateTime>(), period)).ToList();
+            decimal Total(string kind) => inPeriod.Where(movement => (string)movement["kind"] == kind).Sum(movement => (decimal)movement["amount"]);
+            decimal Change(IEnumerable<JToken> moved) => moved.Sum(movement => (decimal)movement["amount"] * (MovementSigns.TryGetValue((string)movement["kind"], out var sign) ? sign : 0));
+            TMoney Money(decimal amount) => new TMoney { value = new TDecimal { value = amount.ToString(CultureInfo.InvariantCulture) }, walletType = wallet };
+            var closing = CurrentAmount(row) - Change(movements.Where(movement => period?.to != null && movement["date"].ToObject<DateTime>() > period.to));
             // The row's settings are read by the store alone, which knows their kinds.
             return new TJackpotListItem
             {
@@ -149,8 +171,32 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
                 jackpotType = row["jackpotType"]?.ToObject<TGuid>(),
                 moneyType = row["moneyType"]?.ToObject<TGuid>(),
                 status = row["status"]?.ToObject<TGuid>(),
-                currentAmount = row["currentAmount"]?.ToObject<TMoney>()
+                currentAmount = row["currentAmount"]?.ToObject<TMoney>(),
+                openingBalance = Money(closing - Change(inPeriod)),
+                closingBalance = Money(closing),
+                adjustments = Money(Total("adjustments")),
+                fees = Money(Total("fees")),
+                winnings = Money(Total("winnings")),
+                houseRevenue = Money(Total("houseRevenue")),
+                totalTurnover = Money(Total("totalTurnover"))
             };
+        }
+
+        private static decimal CurrentAmount(JObject row)
+        {
+            return Number(row["currentAmount"]?["value"]?.ToObject<TDecimal>());
+        }
+
+        /// <summary>
+        /// Keeps a movement of the kind (a TJackpotListItem total) of the jackpot's money, made now.
+        /// </summary>
+        private static void AddMovement(JObject row, string kind, decimal amount)
+        {
+            if (amount != 0m)
+            {
+                var movements = row["movements"] as JArray ?? (JArray)(row["movements"] = new JArray());
+                movements.Add(new JObject { ["date"] = DateTime.Now, ["kind"] = kind, ["amount"] = amount });
+            }
         }
 
         /// <summary>
@@ -179,8 +225,8 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         }
 
         /// <summary>
-        /// Keeps the jackpot's new values; a null current amount keeps the kept one. The list row
-        /// comes back as the changed properties.
+        /// Keeps the jackpot's new values; a changed current amount is kept as an adjustment. The
+        /// list row comes back as the changed properties.
         /// </summary>
         private ServerCallReply SetJackpot(TSetJackpotArgs args)
         {
@@ -190,24 +236,41 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
                 return Refuse("NOT_FOUND");
             }
 
-            var jackpot = args.jackpot;
-            jackpot.currentAmount ??= row["currentAmount"]?.ToObject<TMoney>();
-            return new ServerCallReply(changedObjects: new object[] { new ChangedPropertyContainer(JackpotListItem(Keep(jackpot, row))) });
+            var before = CurrentAmount(row);
+            Keep(args.jackpot, row);
+            AddMovement(row, "adjustments", CurrentAmount(row) - before);
+            return new ServerCallReply(changedObjects: new object[] { new ChangedPropertyContainer(JackpotListItem(row, null)) });
         }
 
         /// <summary>
-        /// Stores the jackpot with the status, face and usage counts of its kept row.
+        /// Puts what the jackpot sends into its kept row, and keeps what it leaves out or sends as
+        /// null (the status, face and usage counts beside it too). Each settings sent goes over the
+        /// last kept settings of its kind: those in force, or a gold jackpot's pending ones.
         /// </summary>
-        private JObject Keep(TJackpot jackpot, JObject kept)
+        private static void Keep(TJackpot jackpot, JObject row)
         {
-            store.Save(JACKPOTS, jackpot);
-            var row = JackpotRow(jackpot.guid);
-            foreach (var property in kept.Properties().Where(property => row[property.Name] == null))
+            var merge = new JsonMergeSettings { MergeArrayHandling = MergeArrayHandling.Replace, MergeNullValueHandling = MergeNullValueHandling.Ignore };
+            var sent = JObject.FromObject(jackpot, new JsonSerializer { TypeNameHandling = TypeNameHandling.Auto });
+            if (!(row["settings"] is JArray settings))
             {
-                row[property.Name] = property.Value.DeepClone();
+                row["settings"] = settings = new JArray();
             }
 
-            return row;
+            foreach (var item in (sent["settings"] as JArray ?? new JArray()).Children<JObject>())
+            {
+                var kept = settings.Children<JObject>().LastOrDefault(setting => (string)setting["$type"] == (string)item["$type"]);
+                if (kept == null)
+                {
+                    settings.Add(item);
+                }
+                else
+                {
+                    kept.Merge(item, merge);
+                }
+            }
+
+            sent.Remove("settings");
+            row.Merge(sent, merge);
         }
 
         /// <summary>
@@ -220,7 +283,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             var stored = store.Save(JACKPOTS, jackpot);
             var row = JackpotRow(stored.guid);
             row["status"] = JObject.FromObject(new TGuid { value = JACKPOT_STATUS_ACTIVE });
-            return new ServerCallReply(changedObjects: new object[] { JackpotListItem(row) });
+            return new ServerCallReply(changedObjects: new object[] { JackpotListItem(row, null) });
         }
 
         /// <summary>
@@ -243,11 +306,12 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             }
 
             row["status"] = JObject.FromObject(new TGuid { value = enabled ? JACKPOT_STATUS_ACTIVE : JACKPOT_STATUS_DISABLED });
-            return new ServerCallReply(changedObjects: new object[] { new ChangedPropertyContainer(JackpotListItem(row)) });
+            return new ServerCallReply(changedObjects: new object[] { new ChangedPropertyContainer(JackpotListItem(row, null)) });
         }
 
         /// <summary>
-        /// Adds the amount (negative takes money away) to the jackpot's current amount.
+        /// Adds the amount (negative takes money away) to the jackpot's current amount, kept as an
+        /// adjustment.
         /// </summary>
         private ServerCallReply AdjustJackpot(TSetGoldJackpotAdjustmentArgs args)
         {
@@ -261,7 +325,8 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             var amount = Number(current.value) + Number(args.amount?.value);
             current.value = new TDecimal { value = amount.ToString(CultureInfo.InvariantCulture) };
             row["currentAmount"] = JObject.FromObject(current);
-            return new ServerCallReply(changedObjects: new object[] { JackpotListItem(row) });
+            AddMovement(row, "adjustments", Number(args.amount?.value));
+            return new ServerCallReply(changedObjects: new object[] { JackpotListItem(row, null) });
         }
 
         private static decimal Number(TDecimal value)
@@ -380,8 +445,9 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         }
 
         /// <summary>
-        /// Keeps a remote game's image (when one is sent) and enabled flag, or an external game whole
-        /// (a new one when it has no guid).
+        /// Keeps a remote game's image (when one is sent), enabled flag and casino player options (when
+        /// they are sent, with the payout percents the server allows), or an external game whole (a
+        /// new one when it has no guid).
         /// </summary>
         private ServerCallReply SetRemoteGame(TRemoteGameSettings settings, bool external)
         {
@@ -395,6 +461,12 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
 
                 kept.enable = settings.enable;
                 kept.image = settings.image ?? kept.image;
+                if (settings.casinoParameters != null)
+                {
+                    settings.casinoParameters.availablePayoutPercents = kept.casinoParameters?.availablePayoutPercents;
+                    kept.casinoParameters = settings.casinoParameters;
+                }
+
                 return new ServerCallReply(changedObjects: new object[] { store.Save(REMOTE_GAMES, kept) });
             }
 

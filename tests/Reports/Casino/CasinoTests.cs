@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 
+using Com.Torsatra.ServiceManager.BaseUI;
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.CommManagers;
 using Com.Torsatra.ServiceManager.Reports.Common;
@@ -68,6 +69,11 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
         {
             var server = await Login();
             var explorer = await Open(server, Node(ServerExplorer.NAME, "Casino", "Game sessions"));
+            // Today's sessions by default.
+            Assert.Empty(explorer.Rows);
+            var filter = (CasinoGameSessionReportFilter)explorer.CurrentFilter;
+            filter.StartDatePeriod = December;
+            await explorer.LoadReport();
             var rows = explorer.Rows.Cast<BLGameSession>().OrderBy(row => row.GameName).ToList();
             Assert.Equal(new[] { "Book of Gold", "Lucky Sevens" }, rows.Select(row => row.Game));
             Assert.Equal(2.4m, rows[0].JackpotFee.Value.Value);
@@ -79,12 +85,23 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
             Assert.Equal(server.Url.TrimEnd('/') + "/game-history/Book%20of%20Gold?session=game-session-1",
                 BaseViewDetailedCasinoGameSessionHistory.GetHistoryUri(rows[0].GameName, rows[0].Guid, server).AbsoluteUri);
 
-            // The game filter sends the chosen games' names.
-            var filter = (CasinoGameSessionReportFilter)explorer.CurrentFilter;
+            // The game filter sends the chosen games' names; a login filters by the player's.
             filter.GameType.Select(new[] { "Lucky Sevens" });
             await explorer.LoadReport();
             Assert.Equal("Lucky Sevens", Assert.Single(explorer.Rows.Cast<BLGameSession>()).Game);
+            filter.PlayerLogin.Value = "player1";
+            await explorer.LoadReport();
+            Assert.Empty(explorer.Rows);
+
+            // Only finished sessions have a finish date.
+            filter.GameType.Select(new string[0]);
+            filter.PlayerLogin.Value = null;
+            filter.FinishDatePeriod = December;
+            await explorer.LoadReport();
+            Assert.Equal("Book of Gold", Assert.Single(explorer.Rows.Cast<BLGameSession>()).Game);
         }
+
+        private static BLDateTimeRange December => new BLDateTimeRange(new DateTime(2026, 12, 1), new DateTime(2026, 12, 31));
 
         [Fact]
         public async Task APlayersCasinoGameSessionsAreOnlyHis()
@@ -93,6 +110,8 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
             var explorer = new PlayerExplorer();
             explorer.Load(new BLGUIDList(new[] { Id("player-2") }));
             await Open(server, Node(PlayerExplorer.NAME, "Casino game sessions"), explorer);
+            ((CasinoGameSessionReportFilter)explorer.CurrentFilter).StartDatePeriod = December;
+            await explorer.LoadReport();
             var row = Assert.Single(explorer.Rows.Cast<BLGameSessionForPlayer>());
             Assert.Equal("player2", row.PlayerLogin);
             Assert.Equal(ActionState.Disabled, State(typeof(ViewDetailedPlayerCasinoGameSessionHistoryAction), explorer, row));
@@ -135,38 +154,17 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
             Assert.Equal(ActionState.Normal, State(typeof(DisableJackpotAction), explorer, gold));
             Assert.Equal(ActionState.Normal, State(typeof(JackpotAdjustmentAction), explorer, gold));
             Assert.Equal(ActionState.Disabled, State(typeof(JackpotAdjustmentAction), explorer, badBeat));
+
+            // The money over the period: what moved after it is taken off the closing amount.
+            ((JackpotReportFilter)explorer.CurrentFilter).ReportingPeriod = new BLDateTimeRange(new DateTime(2025, 6, 1), new DateTime(2025, 6, 30));
+            await explorer.LoadReport();
+            gold = explorer.Rows.Cast<JackpotReport>().Single(row => row.Name == "Gold rush");
+            Assert.Equal(new[] { 1000m, 600m, 200m, 150m, 40000m, 1400m },
+                new[] { gold.Opening, gold.JackpotFees, gold.Winnings, gold.HouseRevenue, gold.Turnover, gold.Closing }.Select(money => money.Value.Value));
         }
 
         [Fact]
-        public async Task DisablingAJackpotInUseIsRefusedWithItsUsesAndAnUnusedOneIsDisabledAndEnabledAgain()
-        {
-            var server = await Login();
-            var explorer = await Open(server, Node(ServerExplorer.NAME, "Casino", "Jackpots"));
-            var rows = explorer.Rows.Cast<JackpotReport>().ToDictionary(row => row.Name);
-
-            var refused = await Call(MethodIdCM.SET_JACKPOT_STATUS, server, new object[] { rows["Hold'em bad beat"].Guid, false });
-            var error = Assert.Single(refused.LogicErrors);
-            Assert.Equal("CANNOT_DISABLE_JACKPOT", error.Code);
-            Assert.Equal(2L, error.GetParameter<long>("activeTableGroups"));
-
-            var gold = rows["Gold rush"];
-            var disabled = await Call(MethodIdCM.SET_JACKPOT_STATUS, server, new object[] { gold.Guid, false });
-            gold.UpdateProperties((TIdentifiableTransportObject)disabled.ChangedObjects.Cast<ChangedPropertyContainer>().Single().Data);
-            Assert.Equal("jackpot-status-disabled", ((BLBaseGUID)gold.Status.Selected).Value);
-            Assert.Equal(ActionState.Normal, State(typeof(EnableJackpotAction), explorer, gold));
-            Assert.Equal(ActionState.Disabled, State(typeof(JackpotAdjustmentAction), explorer, gold));
-            Assert.True((await Call(MethodIdCM.SET_JACKPOT_STATUS, server, new object[] { gold.Guid, true })).IsLoaded);
-        }
-
-        private static Task<AsyncCallEventArgs> Call(MethodId method, IServer server, object[] args)
-        {
-            var done = new TaskCompletionSource<AsyncCallEventArgs>();
-            SimplifiedServiceCall.AsyncCall(method, server, args, typeof(JackpotReport), (sender, e) => done.TrySetResult(e));
-            return done.Task;
-        }
-
-        [Fact]
-        public async Task AGoldJackpotIsAdjustedByItsAmountAndItsSettingsEdited()
+        public async Task AGoldJackpotIsAdjustedByItsAmountAndTheListShowsTheAdjustment()
         {
             var server = await Login();
             var explorer = await Open(server, Node(ServerExplorer.NAME, "Casino", "Jackpots"));
@@ -179,18 +177,10 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
             adjustment.Comment = "Correction";
             Assert.True(await Save(adjustment));
 
-            var repository = new JackpotRepository(server);
-            var jackpot = (await repository.GetJackpot<BLGoldJackpot>(gold.Guid)).Value;
-            Assert.Equal(1300m, jackpot.CurrentJackpotAmount.Value);
-            Assert.Null(jackpot.PendingSettings);
-            jackpot.JackpotSettings.Percent = 2.5;
-            jackpot.JackpotSettings.TargetAmount = new Money(6000m, jackpot.CurrentJackpotAmount.WalletId);
-            var saved = await repository.SetJackpot(jackpot);
-            Assert.Equal(1300m, saved.Value.CurrentAmount);
-
-            var again = (await repository.GetJackpot<BLGoldJackpot>(gold.Guid)).Value;
-            Assert.Equal(2.5, again.JackpotSettings.Percent);
-            Assert.Equal(6000m, again.JackpotSettings.TargetAmount.Value);
+            // Today's list shows the adjustment.
+            await explorer.LoadReport();
+            gold = explorer.Rows.Cast<JackpotReport>().Single(row => row.Name == "Gold rush");
+            Assert.Equal(new[] { 1500m, -200m, 1300m, 1300m }, new[] { gold.Opening, gold.JackpotAdjustments, gold.Closing, gold.CurrentAmount }.Select(money => money.Value.Value));
         }
 
         [Fact]
@@ -302,33 +292,6 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
         }
 
         [Fact]
-        public async Task ChatAdvertisementsLoadWithoutImagesAndKeepTheStoredImagesUnlessChanged()
-        {
-            var server = await Login();
-            Assert.Contains(Node(ServerExplorer.NAME, "Casino").TreeActionTypes, type => type == typeof(AddAdvertisementsAction));
-            var loaded = await SimplifiedServiceCall.AsyncCallTask(MethodIdCM.GET_ADVERTISEMENTS, server, typeof(BLAdvertisementEditable));
-            var advertisement = loaded.Objects.Cast<BLAdvertisementEditable>().Single();
-            Assert.Null(advertisement.Image);
-            var origin = advertisement.Clone();
-            advertisement.Text = "Play more";
-            var added = new BLAdvertisementEditable { Text = "New one", Image = new byte[] { 1, 2 } };
-            Assert.False(new BLAdvertisementArgs(advertisement, origin).ImagesChanged);
-            Assert.True(new BLAdvertisementArgs(added, null).ImagesChanged);
-
-            var args = new TSetAdvertisementArgs
-            {
-                advertisements = TLConverter.PrepareBizObjectListToTransportArray<TAdvertisement, BLAdvertisementArgs>(
-                    new[] { new BLAdvertisementArgs(advertisement, origin), new BLAdvertisementArgs(added, null) })
-            };
-            Assert.True((await SimplifiedServiceCall.AsyncCallTask(MethodIdCM.SET_ADVERTISEMENTS, server, new object[] { args }, typeof(BLAdvertisement))).IsLoaded);
-
-            var images = await SimplifiedServiceCall.AsyncCallTask(MethodIdCM.GET_ADVERTISEMENT_IMAGES, server, new object[] { advertisement.Guid }, typeof(BLAdvertisementImages));
-            Assert.NotNull(images.Objects.Cast<BLAdvertisementImages>().Single().Image);
-            var all = await SimplifiedServiceCall.AsyncCallTask(MethodIdCM.GET_ADVERTISEMENTS, server, typeof(BLAdvertisementEditable));
-            Assert.Equal(new[] { "New one", "Play more" }, all.Objects.Cast<BLAdvertisementEditable>().Select(a => a.Text).OrderBy(t => t));
-        }
-
-        [Fact]
         public async Task ExternalGamesAreCreatedAndRemoteGamesEnabledOrDisabled()
         {
             var server = await Login();
@@ -336,18 +299,18 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
             var create = CreateExternalGameAction.CreateViewModel(server);
             await create.Load();
             Assert.Equal("Game aggregator", create.RemoteSystem.Name);
-            Assert.True(create.HasErrors || string.IsNullOrEmpty(create.GameName));
             create.GameName = "Crash";
             create.ExternalGameId = "crash-1";
             // An external game needs its image.
-            Assert.False(await Save(create));
+            Assert.False(await ReportsSession.Save(create, TimeSpan.FromSeconds(1)));
+            var file = System.IO.Path.GetTempFileName();
             using (var bitmap = new System.Drawing.Bitmap(304, 204))
-            using (var stream = new System.IO.MemoryStream())
             {
-                bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
-                create.UploadImageViewModel.Image = stream.ToArray();
+                bitmap.Save(file, System.Drawing.Imaging.ImageFormat.Png);
             }
 
+            create.UploadImageViewModel.SetImageFromFile(file);
+            System.IO.File.Delete(file);
             Assert.True(await Save(create));
 
             // Both games are listed; the row action opens each in its own editor.
@@ -359,6 +322,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
             var external = Assert.IsType<ExternalGameSettingsViewModel>(EditRemoteGameAction.CreateViewModel(rows["Crash"]));
             await external.Load();
             Assert.Equal("Crash", external.GameName);
+            Assert.NotNull(external.UploadImageViewModel.Image);
 
             var repository = new RemoteGamesRepository(server);
             var remote = Assert.IsType<RemoteGameSettingsViewModel>(EditRemoteGameAction.CreateViewModel(rows["Aggregated Roulette"]));
@@ -416,27 +380,41 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
         }
 
         [Fact]
-        public void CasinoPlayerOptionsComeBackAsEditedAndAutoplayListsDropWhatIsNotANumber()
+        public async Task ACasinoGamesPlayerOptionsAreEditedAndSavedWithItsRemoteGame()
         {
-            var parameter = new CasinoGameSettingsParameter
-            {
-                PayoutPercent = 95,
-                AvailablePayoutPercent = new[] { 92, 95, 97 },
-                MinimumReelSpinTime = 500,
-                Autoplay = new CasinoAutoplayParameters { Enabled = false, MaximumSpins = new[] { 10, 50 } }
-            };
-            var viewModel = new CasinoParametersViewModel(parameter);
-            Assert.True(viewModel.MaximumSpins.IsReadOnly);
-            Assert.True(viewModel.HasErrors || viewModel.MinimumReelSpinTime == 500);
-            viewModel.SelectedPayoutPercent = 97;
-            viewModel.AutoplayEnabled = true;
-            viewModel.MaximumSpins.Values = "10, x, 100";
-            viewModel.TotalLossLimits.Values = "5.5, 20";
-            var result = viewModel.GetParameters();
-            Assert.Equal(97, result.PayoutPercent);
-            Assert.Equal(new[] { 10, 100 }, result.Autoplay.MaximumSpins);
-            Assert.Equal(new[] { 5.5m, 20m }, result.Autoplay.TotalLossLimits.Values);
-            Assert.Null(new CasinoParametersViewModel(new CasinoGameSettingsParameter()).GetParameters().Autoplay);
+            var server = await Login();
+            var explorer = await Open(server, Node(ServerExplorer.NAME, "Casino", "Remote games"));
+            var rows = explorer.Rows.Cast<RemoteGameReport>().ToDictionary(row => row.GameName);
+            var editor = (RemoteGameSettingsViewModel)EditRemoteGameAction.CreateViewModel(rows["Lucky Sevens"]);
+            await editor.Load();
+            var options = editor.CasinoParameters;
+            Assert.Equal(new[] { 92, 95, 97 }, options.PayoutPercentList);
+            Assert.Equal("USD", options.CurrencyCode);
+            Assert.Equal("10, 50, 100", options.MaximumSpins.Values);
+            // A reel spin shorter than a second is refused.
+            options.MinimumReelSpinTime = 500;
+            Assert.False(await ReportsSession.Save(editor, TimeSpan.FromSeconds(1)));
+            options.MinimumReelSpinTime = 1500;
+            options.SelectedPayoutPercent = 97;
+            options.AutoplayEnabled = false;
+            options.MaximumSpins.Values = "10, x, 25";
+            options.TotalLossLimits.Values = "5.5, 20";
+            Assert.True(await Save(editor));
+
+            var again = (RemoteGameSettingsViewModel)EditRemoteGameAction.CreateViewModel(rows["Lucky Sevens"]);
+            await again.Load();
+            options = again.CasinoParameters;
+            Assert.Equal(new[] { 92, 95, 97 }, options.PayoutPercentList);
+            Assert.Equal(97, options.SelectedPayoutPercent);
+            Assert.Equal(1500, options.MinimumReelSpinTime);
+            Assert.True(options.MaximumSpins.IsReadOnly);
+            Assert.Equal("10, 25", options.MaximumSpins.Values);
+            Assert.Equal("5.5, 20", options.TotalLossLimits.Values);
+            Assert.True(options.TotalLossLimits.Required);
+            Assert.False(options.SingleWinLimits.Required);
+            var roulette = (RemoteGameSettingsViewModel)EditRemoteGameAction.CreateViewModel(rows["Aggregated Roulette"]);
+            await roulette.Load();
+            Assert.Null(roulette.CasinoParameters);
         }
     }
 }

@@ -316,6 +316,55 @@ namespace Com.Torsatra.ServiceManager.TransportLayer
         /// Null keeps the stored image.
         /// </summary>
         public byte[] image;
+
+        /// <summary>
+        /// A casino game's player options; null for another game, or to keep the stored ones.
+        /// </summary>
+        public TCasinoGameParameters casinoParameters;
+    }
+
+    /// <summary>
+    /// A casino game's player options in its wallet; an option the game lacks is null. The
+    /// payout percents the game can be set to are the server's.
+    /// </summary>
+    [Serializable]
+    public class TCasinoGameParameters : TBaseTransportObject
+    {
+        public int? payoutPercent;
+
+        public int[] availablePayoutPercents;
+
+        public int? minimumReelSpinTime;
+
+        public bool? doubleUp;
+
+        public TCasinoAutoplayParameters autoplay;
+    }
+
+    /// <summary>
+    /// A casino game's autoplay: whether it is on, the spin counts and the limits a player chooses from.
+    /// </summary>
+    [Serializable]
+    public class TCasinoAutoplayParameters : TBaseTransportObject
+    {
+        public bool enabled;
+
+        public int[] maximumSpins;
+
+        public TCasinoAutoplayLimit totalLossLimits;
+
+        public TCasinoAutoplayLimit singleWinLimits;
+    }
+
+    /// <summary>
+    /// The amounts an autoplay limit is chosen from, and whether a player must choose one.
+    /// </summary>
+    [Serializable]
+    public class TCasinoAutoplayLimit : TBaseTransportObject
+    {
+        public TDecimal[] values;
+
+        public bool required;
     }
 
     /// <summary>

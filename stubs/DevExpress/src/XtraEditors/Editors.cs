@@ -97,11 +97,14 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>
-    /// A text editor; typed text becomes the edit value, converted to the type the value had.
+    /// A text editor; typed text becomes the edit value, converted to the type of the last value
+    /// the program gave it, as a masked editor keeps its value a number: an empty text gives that
+    /// type's default, a text that does not convert leaves the value as it was.
     /// </summary>
     public class TextEdit : BaseEdit
     {
         private bool showingValue;
+        private Type valueType;
 
         /// <summary>
         /// Creates the editor with its text box.
@@ -150,6 +153,7 @@ namespace DevExpress.XtraEditors
         {
             if (!this.showingValue)
             {
+                this.valueType = EditValue == null ? this.valueType : EditValue is string ? null : EditValue.GetType();
                 this.showingValue = true;
                 try
                 {
@@ -203,23 +207,22 @@ namespace DevExpress.XtraEditors
 
         private object Parse(string text)
         {
+            if (this.valueType == null)
+            {
+                return text.Length == 0 ? null : text;
+            }
             if (text.Length == 0)
             {
-                return null;
+                return this.valueType.IsValueType ? Activator.CreateInstance(this.valueType) : null;
             }
-            object current = EditValue;
-            if (current == null || current is string)
-            {
-                return text;
-            }
-            TypeConverter converter = TypeDescriptor.GetConverter(current.GetType());
+            TypeConverter converter = TypeDescriptor.GetConverter(this.valueType);
             try
             {
                 return converter.ConvertFrom(null, System.Globalization.CultureInfo.CurrentCulture, text);
             }
             catch (Exception ex) when (ex is FormatException || ex is NotSupportedException || ex.InnerException is FormatException || ex.InnerException is OverflowException)
             {
-                return text;
+                return EditValue;
             }
         }
     }

@@ -3,13 +3,13 @@ using Com.Torsatra.ServiceManager.BizLogic;
 namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Games
 {
     /// <summary>
-    /// The settings of a remote (aggregator) game. Only its image and whether it is enabled can
-    /// be changed.
+    /// The settings of a remote (aggregator) game. Only its image, whether it is enabled and a
+    /// casino game's player options can be changed.
     /// </summary>
     public class RemoteGameSettings : Entity
     {
         public RemoteGameSettings(BLBaseGUID id, string gameName, RemoteGameType remoteGameType, BLBaseGUID remoteSystemId,
-            string currencyCode, byte[] image, bool enable)
+            string currencyCode, byte[] image, bool enable, CasinoGameSettingsParameter casinoParameters)
             : base(id)
         {
             GameName = gameName;
@@ -18,16 +18,19 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Game
             CurrencyCode = currencyCode;
             Image = image;
             Enable = enable;
+            CasinoParameters = casinoParameters;
         }
 
         /// <summary>
-        /// The settings to save: the new image (null keeps the stored one) and the enabled flag.
+        /// The settings to save: the new image (null keeps the stored one), the enabled flag and
+        /// the player options (null for a game without them).
         /// </summary>
-        public RemoteGameSettings(BLBaseGUID id, byte[] image, bool enable)
+        public RemoteGameSettings(BLBaseGUID id, byte[] image, bool enable, CasinoGameSettingsParameter casinoParameters)
             : base(id)
         {
             Image = image;
             Enable = enable;
+            CasinoParameters = casinoParameters;
         }
 
         public string GameName { get; }
@@ -41,5 +44,10 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Game
         public byte[] Image { get; }
 
         public bool Enable { get; }
+
+        /// <summary>
+        /// A casino game's player options; null for a game without them.
+        /// </summary>
+        public CasinoGameSettingsParameter CasinoParameters { get; }
     }
 }

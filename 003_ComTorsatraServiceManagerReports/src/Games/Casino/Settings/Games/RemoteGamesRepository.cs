@@ -28,11 +28,13 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Game
 
             var transport = result.Objects.Cast<TRemoteGameSettings>().Single();
             var walletId = transport.wallet.GetBaseGUID();
+            var currencyCode = SessionDataCache.Instance[server].GetWalletCurrencyCode(walletId);
             var gameType = Equals(transport.remoteGameType.GetBaseGUID(), Constants.RemoteGameTypes.Casino)
                 ? RemoteGameType.Casino
                 : RemoteGameType.Other;
             return new CallResult<RemoteGameSettings>(new RemoteGameSettings(transport.guid.GetBaseGUID(), transport.gameName, gameType,
-                transport.remoteSystem.GetBaseGUID(), SessionDataCache.Instance[server].GetWalletCurrencyCode(walletId), transport.image, transport.enable));
+                transport.remoteSystem.GetBaseGUID(), currencyCode, transport.image, transport.enable,
+                TLConverter.GetCasinoGameParameters(transport.casinoParameters, walletId, currencyCode)));
         }
 
         /// <summary>
@@ -44,7 +46,8 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Game
             {
                 guid = settings.Id.PrepareGuid(),
                 image = settings.Image,
-                enable = settings.Enable
+                enable = settings.Enable,
+                casinoParameters = TLConverter.PrepareCasinoGameParameters(settings.CasinoParameters)
             };
             var result = await SimplifiedServiceCall.AsyncCallTask(MethodIdCM.SET_REMOTE_GAME_SETTINGS, server, new object[] { transport });
             return result.IsLoaded;

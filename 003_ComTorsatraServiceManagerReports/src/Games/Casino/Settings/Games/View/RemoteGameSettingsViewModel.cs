@@ -7,8 +7,8 @@ using Com.Torsatra.ServiceManager.Reports.Common.GUI;
 namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Games.View
 {
     /// <summary>
-    /// Edits a remote game; only the image and enable flag are saved, other fields are shown read
-    /// only.
+    /// Edits a remote game; only the image, enable flag and a casino game's player options are
+    /// saved, other fields are shown read only.
     /// </summary>
     internal class RemoteGameSettingsViewModel : GameSettingsViewModel, UIComponents.WPF.IAsyncLoadViewModel
     {
@@ -19,6 +19,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Game
         private string face;
         private string currency;
         private bool isEnable;
+        private CasinoParametersViewModel casinoParameters;
 
         public RemoteGameSettingsViewModel(BizLogic.BLBaseGUID id, RemoteGamesRepository repository, SessionContext context)
             : base(OperationType.Edit, Helpers.WebDocPages.DOCS_URL_REMOTE_GAMES, context)
@@ -52,6 +53,15 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Game
             set => SetPropertyValue(ref isEnable, value);
         }
 
+        /// <summary>
+        /// A casino game's player options; null for a game without them.
+        /// </summary>
+        public CasinoParametersViewModel CasinoParameters
+        {
+            get => casinoParameters;
+            set => SetPropertyValue(ref casinoParameters, value);
+        }
+
         public async Task Load()
         {
             CallResult<RemoteGameSettings> result = await repository.GetRemoteGameSettings(id);
@@ -73,12 +83,13 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Game
             Face = remoteSystemInfo?.Face;
             Currency = settings.CurrencyCode;
             IsEnable = settings.Enable;
+            CasinoParameters = settings.CasinoParameters == null ? null : new CasinoParametersViewModel(settings.CasinoParameters);
         }
 
         protected override async Task Save()
         {
-            // Sends just the id, a changed image or null, and the enable flag.
-            OnSave(await repository.SetRemoteGameSettings(new RemoteGameSettings(id, GetImageToSave(), IsEnable)));
+            // Sends just the id, a changed image or null, the enable flag and the player options.
+            OnSave(await repository.SetRemoteGameSettings(new RemoteGameSettings(id, GetImageToSave(), IsEnable, CasinoParameters?.GetParameters())));
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
+using Com.Torsatra.ServiceManager.Reports.Base;
 using Com.Torsatra.ServiceManager.Reports.Common;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Common;
 using Com.Torsatra.ServiceManager.UIComponents.BaseUIC;
@@ -43,6 +44,9 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Game
             AddRow("Initial amount", initialAmountTextEdit);
             AddRow("Target amount", targetAmountTextEdit);
             AddRow("Games", gamesGrid);
+            DevExpressControlHelper.SetTextEditMask(percentTextEdit, LocalValidityMasks.Percent);
+            DevExpressControlHelper.SetTextEditMask(initialAmountTextEdit, LocalValidityMasks.Currency);
+            DevExpressControlHelper.SetTextEditMask(targetAmountTextEdit, LocalValidityMasks.Currency);
             var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 35 };
             buttons.Controls.Add(closeButton);
             buttons.Controls.Add(saveButton);

@@ -1,0 +1,308 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+
+using Com.Torsatra.ServiceManager.BizLogic;
+using Com.Torsatra.ServiceManager.CommManagers;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Common;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Games.JackpotInfo;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Games.JackpotInfo.Casino;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Games.JackpotInfo.Contest;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Games.JackpotInfo.GoldJackpot;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Games.JackpotInfo.Windfall;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.PlayersChat.Advertisements;
+using Com.Torsatra.ServiceManager.ReportsBase;
+using Com.Torsatra.ServiceManager.Tests.Forms;
+
+using DevExpress.XtraEditors;
+
+using Xunit;
+
+namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
+{
+    /// <summary>
+    /// The casino jobs done in WinForms forms (G7, G9-G11, G14, G15, G25, G26), from the row or tree
+    /// action through the form, the save and opening again. The jobs run on this thread as on the
+    /// program's UI thread: their awaits come back through the WinForms message queue, which the
+    /// tests pump while they wait.
+    /// </summary>
+    public class CasinoFormsTests : IDisposable
+    {
+        private readonly SynchronizationContext context = SynchronizationContext.Current;
+
+        static CasinoFormsTests()
+        {
+            // The casino reports are registered once, by the casino tests.
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(CasinoTests).TypeHandle);
+        }
+
+        public CasinoFormsTests()
+        {
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+        }
+
+        public void Dispose()
+        {
+            foreach (var form in Application.OpenForms.Cast<Form>().ToList())
+            {
+                form.Dispose();
+            }
+
+            SynchronizationContext.SetSynchronizationContext(context);
+        }
+
+        /// <summary>
+        /// Pumps the messages until the condition holds; after 10 s it fails, closing first a
+        /// dialog that nobody answers.
+        /// </summary>
+        private static void Until(Func<bool> condition)
+        {
+            var end = DateTime.Now.AddSeconds(10);
+            using (var watchdog = new System.Windows.Forms.Timer { Interval = 10000 })
+            {
+                watchdog.Tick += (sender, e) => Application.OpenForms.Cast<Form>().Where(form => form.Modal).ToList().ForEach(form => form.Close());
+                watchdog.Start();
+                while (!condition() && DateTime.Now < end)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(10);
+                }
+            }
+
+            Assert.True(condition());
+        }
+
+        private static T Wait<T>(Task<T> task)
+        {
+            Wait((Task)task);
+            return task.Result;
+        }
+
+        private static void Wait(Task task)
+        {
+            Until(() => task.IsCompleted);
+            task.Wait();
+        }
+
+        /// <summary>
+        /// The form of the type, once it opened.
+        /// </summary>
+        private static T Opened<T>() where T : Form
+        {
+            T form = null;
+            Until(() => (form = Application.OpenForms.OfType<T>().LastOrDefault()) != null);
+            return form;
+        }
+
+        private static T Field<T>(Form form, string name)
+        {
+            return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        }
+
+        /// <summary>
+        /// Types the text into the box as a user does.
+        /// </summary>
+        private static void Type(TextEdit edit, string text)
+        {
+            edit.Focus();
+            edit.Text = text;
+            Application.DoEvents();
+        }
+
+        /// <summary>
+        /// Clicks the button as a user does: the focus leaves the box being edited first, and a box
+        /// that refuses its text keeps the focus and the click is lost.
+        /// </summary>
+        private static void Click(Button button)
+        {
+            button.Focus();
+            Application.DoEvents();
+            if (button.Focused)
+            {
+                button.PerformClick();
+            }
+        }
+
+        private static (IServer, BLControllerBase) OpenJackpots()
+        {
+            var server = Wait(ReportsSession.LoginToOwnServer("casinoadmin"));
+            return (server, Wait(ReportsSession.Open(server, ReportsSession.Node(ServerExplorer.NAME, "Casino", "Jackpots"))));
+        }
+
+        private static JackpotReport Row(BLControllerBase explorer, string name)
+        {
+            return explorer.Rows.Cast<JackpotReport>().Single(row => row.Name == name);
+        }
+
+        private static void Run(Type actionType, BLControllerBase explorer, BLBase row)
+        {
+            explorer.SetSelectedObjects(new[] { row });
+            ActionManager.Instance.GetAction(actionType).Call(new ActionArgs(explorer, false));
+        }
+
+        private static T Edit<T>(BLControllerBase explorer, string name) where T : Form
+        {
+            Run(typeof(EditJackpotInfoAction), explorer, Row(explorer, name));
+            return Opened<T>();
+        }
+
+        [Fact]
+        public void EditJackpotIsOfferedOnTheJackpotRowsOfEveryKindItEditsButTheOldContestJackpot()
+        {
+            var (_, explorer) = OpenJackpots();
+            var rows = explorer.Rows.Cast<JackpotReport>().ToList();
+            Assert.Superset(new[] { JackpotType.BadBeatJackpot, JackpotType.CasinoJackpot, JackpotType.ContestJackpot, JackpotType.ContestJackpotV2, JackpotType.GoldJackpot, JackpotType.WindfallJackpot }.ToHashSet(),
+                rows.Select(row => row.JackpotType).ToHashSet());
+            var action = ActionManager.Instance.GetAction(typeof(EditJackpotInfoAction));
+            foreach (var row in rows)
+            {
+                explorer.SetSelectedObjects(new[] { row });
+                Assert.Equal(row.JackpotType == JackpotType.ContestJackpot ? ActionState.Disabled : ActionState.Normal,
+                    action.CheckActionState(new ActionArgs(explorer, false)));
+            }
+        }
+
+        [Fact]
+        public void G7_ASlotJackpotBelowItsInitialAmountIsRaisedToItOnceTheUserAgrees()
+        {
+            var (server, explorer) = OpenJackpots();
+            var form = Edit<EditJackpotInfoForm>(explorer, "Lucky sevens");
+            Type(Field<TextEdit>(form, "currentAmountTextEdit"), "60");
+            var shown = Dialogs.Answer("Yes");
+            Click(Field<SimpleButton>(form, "saveButton"));
+            Until(() => form.IsDisposed);
+            Assert.Contains("Jackpot", shown.Single());
+
+            var again = Edit<EditJackpotInfoForm>(explorer, "Lucky sevens");
+            Assert.Equal(100m, again.CurrentAmount);
+            Assert.Equal("Casino", again.OnwerName);
+        }
+
+        [Fact]
+        public void G9_AGoldJackpotsSettingsAreSavedFromItsFormAndItOpensAgainWithTheirStatus()
+        {
+            var (server, explorer) = OpenJackpots();
+            var form = Edit<EditGoldJackpotForm>(explorer, "Gold rush");
+            var percent = Field<TextEdit>(form, "percentTextEdit");
+            var save = Field<SimpleButton>(form, "saveButton");
+            // A percent that is not a number is refused, not saved as 0.
+            Type(percent, "two");
+            Click(save);
+            Assert.True(save.Enabled);
+            Type(percent, "2.5");
+            Type(Field<TextEdit>(form, "targetAmountTextEdit"), "6000");
+            Click(save);
+            Until(() => form.IsDisposed);
+
+            var again = Edit<EditGoldJackpotForm>(explorer, "Gold rush");
+            Assert.Equal(2.5, again.EditedSettings.Percent);
+            Assert.Equal(6000m, again.EditedSettings.TargetAmount.Value);
+            Assert.Equal("admin", again.EditedSettings.CreatorName);
+        }
+
+        [Fact]
+        public void G10_AContestJackpotsAmountIsAdjustedWithACommentAndItOpensAgainWithItsContest()
+        {
+            var (server, explorer) = OpenJackpots();
+            var form = Edit<EditContestJackpotForm>(explorer, "Weekly drop jackpot");
+            var amount = Field<TextEdit>(form, "currentAmountTextEdit");
+            var adjust = Field<SimpleButton>(form, "adjustButton");
+            Assert.False(adjust.Enabled);
+            // The box emptied and typed again holds an amount all along.
+            Type(amount, string.Empty);
+            Type(amount, "-");
+            Type(amount, "90");
+            Assert.True(adjust.Enabled);
+            Field<MemoEdit>(form, "commentMemoEdit").Text = "Top up";
+            Click(adjust);
+            Until(() => form.IsDisposed);
+
+            var again = Edit<EditContestJackpotForm>(explorer, "Weekly drop jackpot");
+            Assert.Equal("90", Field<TextEdit>(again, "currentAmountTextEdit").Text);
+            Assert.Equal("For every 10.00 of pot pay 0.10 USD jackpot fee", Field<LabelControl>(again, "feeLabelControl").Text);
+        }
+
+        [Fact]
+        public void G11_AWindfallJackpotsAmountIsSavedWithACommentAndKeepsItsWindfallSettings()
+        {
+            var (server, explorer) = OpenJackpots();
+            var form = Edit<WindfallJackpotForm>(explorer, "Windfall $1 jackpot");
+            Until(() => form.SaveButton.Enabled);
+            Assert.Equal("Edit windfall settings", form.EditSettingsButton.Text);
+            Type(form.CurrentAmountTextEdit, "300");
+            form.CommentMemoEdit.Text = "Top up";
+            Click(form.SaveButton);
+            Until(() => form.IsDisposed);
+
+            var again = Edit<WindfallJackpotForm>(explorer, "Windfall $1 jackpot");
+            Until(() => again.SaveButton.Enabled);
+            Assert.Equal("300", again.CurrentAmountTextEdit.Text);
+            Assert.Equal("Edit windfall settings", again.EditSettingsButton.Text);
+        }
+
+        [Fact]
+        public void G14_G15_AJackpotInUseIsNotDisabledAndTheMessageSaysWhereAnUnusedOneIsDisabledAndEnabledOnceConfirmed()
+        {
+            var (server, explorer) = OpenJackpots();
+            var shown = Dialogs.Answer("OK", "OK");
+            Run(typeof(DisableJackpotAction), explorer, Row(explorer, "Hold'em bad beat"));
+            Until(() => shown.Count == 2);
+            Assert.Contains("Disable jackpot?", shown[0]);
+            Assert.Contains("- 2 active table groups", shown[1]);
+            Assert.Contains("Please close these table groups and tables first.", shown[1]);
+
+            Dialogs.Answer("OK");
+            Run(typeof(DisableJackpotAction), explorer, Row(explorer, "Gold rush"));
+            Until(() => Status(explorer, "Gold rush") == "jackpot-status-disabled");
+            Dialogs.Answer("Cancel");
+            Run(typeof(EnableJackpotAction), explorer, Row(explorer, "Gold rush"));
+            Assert.Equal("jackpot-status-disabled", Status(explorer, "Gold rush"));
+            Dialogs.Answer("OK");
+            Run(typeof(EnableJackpotAction), explorer, Row(explorer, "Gold rush"));
+            Until(() => Status(explorer, "Gold rush") == "jackpot-status-active");
+        }
+
+        [Fact]
+        public void G25_G26_AnAdvertisementIsEditedFromItsRowWithItsImageKeptAndAnotherAddedFromTheTree()
+        {
+            var server = Wait(ReportsSession.LoginToOwnServer("casinoadmin"));
+            var explorer = Wait(ReportsSession.Open(server, ReportsSession.Node(ServerExplorer.NAME, "Casino", "Chat advertisements")));
+            var form = EditAdvertisement(explorer);
+            Type(Field<TextEdit>(form, "textEdit"), "Play Book of Gold tonight");
+            Click(Field<SimpleButton>(form, "saveButton"));
+            Until(() => form.IsDisposed);
+
+            ReportsSession.Node(ServerExplorer.NAME, "Casino").TreeActions.OfType<AddAdvertisementsAction>().Single().Call(new ActionArgs(explorer, true));
+            var add = Opened<AdvertisementsForm>();
+            var save = Field<SimpleButton>(add, "saveButton");
+            Until(() => save.Enabled);
+            Type(Field<TextEdit>(add, "textEdit"), "Poker tonight");
+            Click(save);
+            Until(() => add.IsDisposed);
+
+            Wait(explorer.LoadReport());
+            Assert.Equal(new[] { "Play Book of Gold tonight", "Poker tonight" }, explorer.Rows.Cast<AdvertisementReport>().Select(row => row.Text).OrderBy(text => text));
+            EditAdvertisement(explorer);
+        }
+
+        /// <summary>
+        /// Opens the editor from the row of the seed advertisement, once its stored image shows.
+        /// </summary>
+        private static AdvertisementsForm EditAdvertisement(BLControllerBase explorer)
+        {
+            Run(typeof(EditAdvertisementAction), explorer, explorer.Rows.Cast<AdvertisementReport>().Single(row => row.Url == "casino/book-of-gold"));
+            var form = Opened<AdvertisementsForm>();
+            Until(() => Field<PictureBox>(form, "imageBox").Image != null);
+            return form;
+        }
+
+        private static string Status(BLControllerBase explorer, string name)
+        {
+            Wait(explorer.LoadReport());
+            return ((BLBaseGUID)Row(explorer, name).Status.Selected).Value;
+        }
+    }
+}
