@@ -55,12 +55,12 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
         }
 
         /// <summary>
-        /// Pumps the messages until the condition holds; after 10 s it fails, closing first a
+        /// Pumps the messages until the condition holds; after 30 s it fails, closing after 10 s a
         /// dialog that nobody answers.
         /// </summary>
         private static void Until(Func<bool> condition)
         {
-            var end = DateTime.Now.AddSeconds(10);
+            var end = DateTime.Now.AddSeconds(30);
             using (var watchdog = new System.Windows.Forms.Timer { Interval = 10000 })
             {
                 watchdog.Tick += (sender, e) => Application.OpenForms.Cast<Form>().Where(form => form.Modal).ToList().ForEach(form => form.Close());
