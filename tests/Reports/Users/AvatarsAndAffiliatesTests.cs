@@ -18,6 +18,7 @@ using Com.Torsatra.ServiceManager.Reports.Reports.Users.Webmaster.Cashier.Summar
 using Com.Torsatra.ServiceManager.Reports.Reports.Users.Webmaster.Common;
 using Com.Torsatra.ServiceManager.Reports.Reports.Users.Webmaster.PersonalInfo;
 using Com.Torsatra.ServiceManager.ReportsBase;
+using Com.Torsatra.ServiceManager.Tests.Forms;
 
 using NodaTime;
 
@@ -28,7 +29,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
     public class AvatarsAndAffiliatesTests
     {
         [Fact]
-        public async Task AvatarPacksAreShownOnlyWithTheFeatureAndCreatedEditedViewedAndPublished()
+        public void AvatarPacksAreShownOnlyWithTheFeatureAndCreatedEditedViewedAndPublished() => UsersSession.OnUiThread(async () =>
         {
             var server = await UsersSession.Login();
             var explorer = new ServerExplorer();
@@ -43,22 +44,30 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
             await create.Load();
             create.Name = "Summer";
             var folder = Path.Combine(Path.GetTempPath(), "avatars-" + Guid.NewGuid().ToString("N"));
-            create.AddFromFilesCommand.Execute(new[] { UsersSession.Image(folder, "sun.png", 208, ImageFormat.Png) });
+            create.AddFromFilesCommand.Execute(new[] { UsersSession.Image(folder, "sun.png", 208, ImageFormat.Png), UsersSession.Image(folder, "moon.png", 208, ImageFormat.Png) });
             Assert.True(await ReportsSession.Save(create));
 
             await UsersSession.Open(server, node, explorer);
             var summer = explorer.Rows.Cast<BLAvatarsPackListItem>().Single(pack => pack.Name == "Summer");
             Assert.Equal(AvatarsPackStatus.Draft, summer.Status);
-            Assert.Equal(1, summer.AvatarsCount);
+            Assert.Equal(2, summer.AvatarsCount);
 
             var view = AvatarsPackViewModel.ViewPack(summer.Id, false, repository, context);
             await view.Load();
             Assert.True(view.IsReadOnly);
-            Assert.Equal("sun.png", Assert.Single(view.Avatars).Name);
+            Assert.Equal(new[] { "sun.png", "moon.png" }, view.Avatars.Select(avatar => avatar.Name));
             Assert.Equal("Draft", view.Status);
 
+            // An avatar is deleted only once the question is answered with Delete.
             var edit = AvatarsPackViewModel.EditPack(summer.Id, false, repository, context);
             await edit.Load();
+            edit.SelectedAvatars.Add(edit.Avatars.Last());
+            var shown = Dialogs.Answer("Cancel", "Delete");
+            edit.DeleteAvatarCommand.Execute(null);
+            Assert.Equal(2, edit.Avatars.Count);
+            edit.DeleteAvatarCommand.Execute(null);
+            Assert.Equal("sun.png", Assert.Single(edit.Avatars).Name);
+            Assert.Contains("Players will get their previous avatars.", shown[1]);
             edit.Name = "Summer 2027";
             edit.IsArchive = true;
             edit.ArchiveDate = edit.PublishDate.PlusDays(-1);
@@ -77,7 +86,38 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
             Assert.True(publishing.SinglePack);
             Assert.True(await ReportsSession.Save(publishing));
             Assert.Equal(AvatarsPackStatus.Published, (await repository.Get(summer.Id)).Value.Status);
-        }
+        });
+
+        [Fact]
+        public void TheSystemPackIsViewedAndItsAvatarsEditedButNotDeleted() => UsersSession.OnUiThread(async () =>
+        {
+            var server = await UsersSession.Login();
+            FeatureManager.Instance.AddFeature(FeatureKeys.AVATARS, new BLFeatureConfigItem("AVATARS", null), server);
+            var node = UsersSession.Node(ServerExplorer.NAME, "Players", "Avatar packs");
+            var explorer = await UsersSession.Open(server, node);
+            var system = explorer.Rows.Cast<BLAvatarsPackListItem>().Single(pack => pack.IsSystem);
+            explorer.SetSelectedObjects(new[] { system });
+            Assert.Equal(ActionState.Normal, node.DefaultAction.CheckActionState(new ActionArgs(explorer, false)));
+            var context = new SessionContext(server);
+            var repository = new AvatarsPackRepository(server);
+
+            // As the edit action opens the pack's window; an image of the wrong size is refused.
+            var edit = AvatarsPackViewModel.EditPack(system.Id, system.IsSystem, repository, context);
+            await edit.Load();
+            Assert.Equal(("System", "Published"), (edit.Name, edit.Status));
+            var folder = Path.Combine(Path.GetTempPath(), "avatars-" + Guid.NewGuid().ToString("N"));
+            var shown = Dialogs.Answer("OK");
+            edit.AddFromFilesCommand.Execute(new[] { UsersSession.Image(folder, "big.png", 416, ImageFormat.Png), UsersSession.Image(folder, "star.png", 208, ImageFormat.Png) });
+            Assert.Contains("Image size must be 208x208.", Assert.Single(shown));
+            edit.SelectedAvatars.Add(Assert.Single(edit.Avatars));
+            Assert.False(edit.DeleteAvatarCommand.CanExecute(null));
+            Assert.True(await ReportsSession.Save(edit));
+
+            var view = AvatarsPackViewModel.ViewPack(system.Id, system.IsSystem, repository, context);
+            await view.Load();
+            Assert.True(view.IsReadOnly);
+            Assert.Equal("star.png", Assert.Single(view.Avatars).Name);
+        });
 
         [Fact]
         public async Task AnAffiliatesRevenueAdjustmentIsRecordedForEnabledAffiliatesOnly()

@@ -10,8 +10,8 @@ using Com.Torsatra.ServiceManager.TransportLayer;
 namespace Com.Torsatra.ServiceManager.Reports.Reports.Users.Player.Avatars.Pack
 {
 	/// <summary>
-	/// A pack of avatars players get: a standard one with its name and publish schedule, or the
-	/// system one, which has only its avatars.
+	/// A pack of avatars players get, with its name and publish schedule: a standard one, or the
+	/// system one, of which only the avatars are edited.
 	/// </summary>
 	public class AvatarsPack : ITransportable<TAvatarsPack>
 	{
@@ -33,10 +33,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Users.Player.Avatars.Pack
 			Name = transport.name;
 			IsSystem = transport.system;
 			Status = new AvatarsPackStatusEnumConverter(SessionDataCache.Instance[server].Constants.AvatarsPackStatusIds).CreateEnum(transport.status);
-			var timeZone = transport.timezone.Create();
-			Schedule = transport.publishDate == null || timeZone == null
-				? null
-				: new Schedule(transport.publishDate.Create(), transport.archiveDate.CreateNullable(), timeZone);
+			Schedule = new Schedule(transport.publishDate.Create(), transport.archiveDate.CreateNullable(), transport.timezone.Create());
 			avatars = (transport.avatars ?? new TAvatarContent[0]).Select(avatar => new AvatarContent(avatar, server)).ToList();
 		}
 
@@ -52,7 +49,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Users.Player.Avatars.Pack
 		public AvatarsPackStatus Status { get; }
 
 		/// <summary>
-		/// When the pack is published and archived; null for the system pack.
+		/// When the pack is published and archived.
 		/// </summary>
 		public Schedule Schedule { get; set; }
 

@@ -59,7 +59,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Users.Player.Avatars.Pack
 
 	/// <summary>
 	/// Publishes the selected standard avatar packs, with one archive date for all; the system
-	/// pack has no schedule, so a selection with it is not published.
+	/// pack is not published, so a selection with it is not either.
 	/// </summary>
 	internal class PublishAvatarsPacksAction : MultiSelectionReportAction
 	{
