@@ -205,7 +205,10 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
                 return Refuse("NOT_FOUND");
             }
 
+            // The Limit filter reads the types of the limits held, by their dictionary's rows.
+            var types = (args.restrictions ?? new TGameRestriction[0]).Select(restriction => restriction.type).ToList();
             row.restrictions = args.restrictions;
+            row.limitTypes = store.Rows("SYNTH_RESTRICTION_TYPE").Where(type => types.Contains((string)type["type"])).Select(type => type["guid"].ToObject<TGuid>()).ToArray();
             return new ServerCallReply(changedObjects: new object[] { store.Save(PLAYERS_RESTRICTIONS, row) });
         }
 

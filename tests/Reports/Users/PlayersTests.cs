@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
+using System.Windows.Forms;
 
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.CommManagers;
@@ -25,6 +27,7 @@ using Com.Torsatra.ServiceManager.ReportsBase;
 using Com.Torsatra.ServiceManager.Utils;
 using Com.Torsatra.ServiceManager.Reports.Reports.Common.BonusReward;
 using Com.Torsatra.ServiceManager.ReportsBase.Nodes;
+using Com.Torsatra.ServiceManager.Tests.Forms;
 
 using DevExpress.Mvvm;
 
@@ -102,7 +105,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
         }
 
         [Fact]
-        public async Task PlayersLimitsAreFilteredAndEditedOnlyForEnabledPlayers()
+        public void PlayersLimitsAreFilteredAndEditedInTheirFormOnlyForEnabledPlayers() => UsersSession.OnUiThread(async () =>
         {
             var server = await UsersSession.Login();
             var node = UsersSession.Node(ServerExplorer.NAME, "Players", "Players' limits");
@@ -110,35 +113,37 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
             Assert.Equal(2, explorer.Rows.Count);
 
             var filter = (PlayersRestrictionsFilter)explorer.CurrentFilter;
+            filter.Login.Value = "bob";
+            await explorer.LoadReport();
+            explorer.SetSelectedObjects(explorer.Rows);
+            Assert.Equal(ActionState.Disabled, node.DefaultAction.CheckActionState(new ActionArgs(explorer, false)));
             filter.LimitType.Select(new object[] { UsersSession.Id("restriction-type-loss") });
             filter.Login.Value = "ALI";
             await explorer.LoadReport();
             var alice = (PlayersRestrictionsReport)Assert.Single(explorer.Rows);
-            Assert.Equal("alice", alice.Player.Account);
             Assert.Equal("Loss limit, LimitsOnPokerSessions", alice.Limits);
 
-            // Only enabled players' limits can be edited.
-            var action = node.DefaultAction;
+            // The form shows both kinds of limits.
             explorer.SetSelectedObjects(new[] { alice });
-            Assert.Equal(ActionState.Normal, action.CheckActionState(new ActionArgs(explorer, false)));
-            filter.LimitType.Select(new object[0]);
-            filter.Login.Value = "bob";
+            node.DefaultAction.Call(new ActionArgs(explorer, false));
+            var form = await UsersSession.Opened<GameRestrictionsForm>();
+            var grids = Dialogs.Controls(form).OfType<DataGridView>().OrderBy(grid => grid.Top).ToList();
+            Assert.Equal(100m, ((GameRestriction)grids[0].Rows[0].DataBoundItem).ChipsLimit.Value.Value);
+            Assert.True((bool)grids[1].Rows[0].Cells[nameof(LimitsOnPokerSessionsGameRestriction.Cooldown)].Value);
+            grids[1].Rows[0].Cells[nameof(LimitsOnPokerSessionsGameRestriction.LossPeriod)].Value = 3600000L;
+            // The loss limit's row is removed as the Delete key removes the selected rows.
+            grids[0].Rows[0].Selected = true;
+            typeof(DataGridView).GetMethod("ProcessDeleteKey", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grids[0], new object[] { Keys.Delete });
+            Dialogs.Controls(form).OfType<Button>().Single(button => button.Text == "Save").PerformClick();
+            await UsersSession.Until(null, () => form.IsDisposed);
+
+            // Without its loss limit Alice is no longer listed under that limit.
             await explorer.LoadReport();
-            explorer.SetSelectedObjects(explorer.Rows);
-            Assert.Equal(ActionState.Disabled, action.CheckActionState(new ActionArgs(explorer, false)));
-
-            var logic = new GameRestrictionsActionLogic(alice.Player, server, explorer, false);
-            var restrictions = await logic.Load();
-            var loss = Assert.IsType<GameRestriction>(restrictions[0]);
-            Assert.Equal(100m, loss.ChipsLimit.Value.Value);
-            var poker = Assert.IsType<LimitsOnPokerSessionsGameRestriction>(restrictions[1]);
-            Assert.True(poker.Cooldown);
-            loss.ChipsLimit = new Money(80m, loss.ChipsLimit.Value.WalletId);
-            Assert.True(await logic.Save(restrictions));
-            Assert.Equal(80m, ((GameRestriction)(await logic.Load())[0]).ChipsLimit.Value.Value);
-
+            Assert.Empty(explorer.Rows);
+            var restrictions = await new GameRestrictionsActionLogic(alice.Player, server, explorer, false).Load();
+            Assert.Equal(3600000L, Assert.IsType<LimitsOnPokerSessionsGameRestriction>(Assert.Single(restrictions)).LossPeriod);
             await Assert.ThrowsAsync<InvalidOperationException>(() => new GameRestrictionsActionLogic(alice.Player, server, explorer, true).Save(restrictions));
-        }
+        });
 
         [Fact]
         public async Task PseudonymsAreValidatedThenImportedReplacingTheOldOnesAndDeleted()

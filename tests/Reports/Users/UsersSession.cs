@@ -60,6 +60,15 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
         }
 
         /// <summary>
+        /// The open form of the type, once it opens.
+        /// </summary>
+        public static async Task<T> Opened<T>() where T : Form
+        {
+            await Until(null, () => Application.OpenForms.OfType<T>().Any());
+            return Application.OpenForms.OfType<T>().Single();
+        }
+
+        /// <summary>
         /// Runs the test as the program runs a job on its UI thread: the test's continuations and
         /// the server's callbacks come back to this thread, whose message loop runs until the test ends.
         /// </summary>
