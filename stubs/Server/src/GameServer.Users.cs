@@ -54,8 +54,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
 
             AnswerGet<TPlayerPersonal>(MethodIdCM.GET_PLAYER_PERSONAL, PLAYER_PERSONAL);
             methods.Add(MethodIdCM.SET_PLAYER_PERSONAL.Name, args => SaveExisting(PLAYER_PERSONAL, (TPlayerPersonal)args[0]));
-            methods.Add(MethodIdCM.VERIFY_PLAYER.Name, args =>
-                store.Get<TPlayerPersonal>(PLAYER_PERSONAL, (TGuid)args[0]) == null ? Refuse("NOT_FOUND") : new ServerCallReply());
+            methods.Add(MethodIdCM.VERIFY_PLAYER.Name, args => VerifyPlayer((TGuid)args[0]));
 
             reports.Add(typeof(TAvatarsPacksFilter), filter => ListAvatarsPacks((TAvatarsPacksFilter)filter));
             AnswerGet<TAvatarsPack>(MethodIdCM.GET_AVATARS_PACK, AVATARS_PACKS);
@@ -101,6 +100,25 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         private ServerCallReply SaveExisting<T>(string table, T row) where T : TIdentifiableTransportObject
         {
             return store.Get<T>(table, row.guid) == null ? Refuse("NOT_FOUND") : new ServerCallReply(new object[] { store.Save(table, row) });
+        }
+
+        /// <summary>
+        /// The verification services confirm the player's stored email, phone, SSN and address that
+        /// are filled in; what is verified already stays so, forced or not.
+        /// </summary>
+        private ServerCallReply VerifyPlayer(TGuid id)
+        {
+            var player = store.Get<TPlayerPersonal>(PLAYER_PERSONAL, id);
+            if (player == null)
+            {
+                return Refuse("NOT_FOUND");
+            }
+
+            player.emailVerified |= !string.IsNullOrEmpty(player.email);
+            player.phoneVerified |= !string.IsNullOrEmpty(player.phone);
+            player.ssnVerified |= !string.IsNullOrEmpty(player.ssn);
+            player.addressVerified |= !string.IsNullOrEmpty(player.address);
+            return new ServerCallReply(changedObjects: new object[] { store.Save(PLAYER_PERSONAL, player) });
         }
 
         private ServerCallReply DeleteAll(string table, TGuid[] ids)

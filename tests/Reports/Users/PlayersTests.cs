@@ -205,7 +205,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
         }
 
         [Fact]
-        public async Task PlayerPersonalDataIsEditedBySectionAndSavedAndVerified()
+        public void PlayerPersonalDataIsEditedBySectionAndSavedAndVerified() => UsersSession.OnUiThread(async () =>
         {
             var server = await UsersSession.Login();
             var explorer = UsersSession.Explorer<PlayerExplorer>("player-1");
@@ -236,8 +236,26 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
             Assert.Null(saved.Birthday);
             Assert.Equal("123-45-6789", saved.Ssn);
 
-            Assert.True(await new VerificationService(server).VerifyPlayer(UsersSession.Id("player-1"), false));
-        }
+            // The window's Verify button has the server verify the stored data that is filled in.
+            var verify = EditPlayerPersonalAction.CreateViewModel(UsersSession.Id("player-1"), server);
+            await verify.Load();
+            verify.VerifyDataCommand.Execute(null);
+            for (var i = 0; i < 100 && !(await new PlayerPersonalRepository(server).Get(UsersSession.Id("player-1"))).Value.EmailVerified; i++)
+            {
+                await Task.Delay(10);
+            }
+
+            var verified = EditPlayerPersonalAction.CreateViewModel(UsersSession.Id("player-1"), server);
+            await verified.Load();
+            Assert.True(verified.ContactsViewModel.EmailViewModel.IsVerified);
+            Assert.True(verified.ContactsViewModel.PhoneViewModel.IsVerified);
+            Assert.True(verified.AddressInfoViewModel.IsVerified);
+            Assert.True((await new PlayerPersonalRepository(server).Get(UsersSession.Id("player-1"))).Value.SsnVerified);
+
+            var shown = Dialogs.Answer("OK");
+            Assert.False(await new VerificationService(server).VerifyPlayer(UsersSession.Id("player-9"), false));
+            Assert.Contains("NOT_FOUND", Assert.Single(shown));
+        });
 
         [Fact]
         public async Task RegistrationSettingsAreLoadedWithTheirPacksAndSavedBack()
