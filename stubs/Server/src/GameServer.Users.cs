@@ -66,7 +66,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             methods.Add(MethodIdCM.SET_REGISTRATION_SETTINGS.Name, args => SaveSingle(REGISTRATION_SETTINGS, (TRegistrationSettings)args[0]));
 
             reports.Add(typeof(TWebmasterSummaryInfoFilter), filter => ListWebmasterSummaries((TWebmasterSummaryInfoFilter)filter));
-            reports.Add(typeof(TWebmasterPersonalFilter), filter => OfWebmasters<TWebmasterPersonal>(WEBMASTER_PERSONAL, ((TWebmasterPersonalFilter)filter).webmasters, row => row.webmaster));
+            reports.Add(typeof(TWebmasterPersonalFilter), filter => ListWebmasterPersonal((TWebmasterPersonalFilter)filter));
             reports.Add(typeof(TAccAffAdjustmentsFilter), filter => OfWebmasters<TAccAffAdjustment>(AFFILIATE_ADJUSTMENTS, ((TAccAffAdjustmentsFilter)filter).webmasters, row => row.webmaster));
             reports.Add(typeof(TWebmasterChargebacksFilter), filter => OfWebmasters<TWebmasterChargeback>(AFFILIATE_CHARGEBACKS, ((TWebmasterChargebacksFilter)filter).webmasters, row => row.webmaster));
             reports.Add(typeof(TCampaignsFilter), filter => OfWebmasters<TCampaign>(CAMPAIGNS, ((TCampaignsFilter)filter).webmasters, row => row.webMaster));
@@ -327,8 +327,8 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         }
 
         /// <summary>
-        /// A row per affiliate of "webmasterPersonal": his full name and the sum of his revenue
-        /// adjustments.
+        /// A row per affiliate of "webmasterPersonal": his full name, the sum of his revenue
+        /// adjustments, and his balance: that sum less his chargebacks.
         /// </summary>
         private IReadOnlyList<object> ListWebmasterSummaries(TWebmasterSummaryInfoFilter filter)
         {
@@ -342,14 +342,17 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         {
             var webmaster = personal.webmaster;
             var adjustments = store.List<TAccAffAdjustment>(AFFILIATE_ADJUSTMENTS, null).Where(row => row.webmaster?.guid?.value == webmaster.guid.value).ToList();
+            var chargebacks = store.List<TWebmasterChargeback>(AFFILIATE_CHARGEBACKS, null).Where(row => row.webmaster?.guid?.value == webmaster.guid.value);
             var wallet = adjustments.FirstOrDefault()?.amount?.walletType ?? store.Rows("options").FirstOrDefault()?["defaultWalletId"]?.ToObject<TGuid>();
             var sum = adjustments.Sum(row => DecimalOf(row.amount?.value) ?? 0m);
+            Func<decimal, TMoney> money = value => new TMoney { value = new TDecimal { value = value.ToString(CultureInfo.InvariantCulture) }, walletType = wallet };
             return new TWebmasterSummaryInfo
             {
                 guid = webmaster.guid,
                 webmaster = webmaster,
                 fullName = string.Join(" ", new[] { personal.firstName, personal.lastName }.Where(name => !string.IsNullOrEmpty(name))),
-                adjustments = new TMoney { value = new TDecimal { value = sum.ToString(CultureInfo.InvariantCulture) }, walletType = wallet }
+                balance = money(sum - chargebacks.Sum(row => DecimalOf(row.amount?.value) ?? 0m)),
+                adjustments = money(sum)
             };
         }
 
@@ -401,6 +404,20 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             }
 
             return new ServerCallReply(changedObjects: new object[] { store.Save(WEBMASTER_PERSONAL, personal) });
+        }
+
+        /// <summary>
+        /// The affiliates' personal data, each with his campaign as the campaigns hold it.
+        /// </summary>
+        private IReadOnlyList<object> ListWebmasterPersonal(TWebmasterPersonalFilter filter)
+        {
+            var rows = OfWebmasters<TWebmasterPersonal>(WEBMASTER_PERSONAL, filter.webmasters, row => row.webmaster);
+            foreach (var row in rows.Cast<TWebmasterPersonal>().Where(row => row.refCampaign?.guid != null))
+            {
+                row.refCampaign = store.Get<TCampaign>(CAMPAIGNS, row.refCampaign.guid) ?? row.refCampaign;
+            }
+
+            return rows;
         }
 
         private IReadOnlyList<object> OfWebmasters<T>(string table, TGuid[] webmasters, Func<T, TWebmaster> webmasterOf) where T : TBaseTransportObject

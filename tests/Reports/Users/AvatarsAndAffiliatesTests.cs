@@ -127,7 +127,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
             var explorer = await UsersSession.Open(server, node);
             var rows = explorer.Rows.Cast<BLWebmasterSummaryInfo>().ToList();
             var partner1 = rows.Single(row => row.Webmaster.IdentifyName == "partner1");
-            Assert.Equal(25m, partner1.Adjustments.Value);
+            Assert.Equal((25m, -15m), (partner1.Adjustments.Value, partner1.Balance.Value));
             Assert.Equal("Paul Partner", partner1.FullName);
 
             var action = ActionManager.Instance.GetAction(typeof(ServerRevenueAdjustmentAction));
@@ -139,7 +139,8 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
             var logic = new AffiliateRevenueAdjustmentActionLogic(partner1.Webmaster, partner1.Adjustments, server);
             Assert.True(await logic.Save(-5m, "Correction"));
             await explorer.LoadReport();
-            Assert.Equal(20m, explorer.Rows.Cast<BLWebmasterSummaryInfo>().Single(row => row.Webmaster.IdentifyName == "partner1").Adjustments.Value);
+            partner1 = explorer.Rows.Cast<BLWebmasterSummaryInfo>().Single(row => row.Webmaster.IdentifyName == "partner1");
+            Assert.Equal((20m, -20m), (partner1.Adjustments.Value, partner1.Balance.Value));
 
             // The affiliate explorer lists only its affiliate's adjustments.
             var affiliate = UsersSession.Explorer<AffiliateExplorer>("webmaster-1");
@@ -169,24 +170,25 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
         public async Task AffiliatesPersonalDataAndCampaignsAreSavedFromTheirCardsAndNewAffiliatesRegistered()
         {
             var server = await UsersSession.Login();
-            var affiliate = await UsersSession.Open(server, UsersSession.Node(AffiliateExplorer.NAME, "Personal data"), UsersSession.Explorer<AffiliateExplorer>("webmaster-1"));
+            var affiliate = await UsersSession.Open(server, UsersSession.Node(AffiliateExplorer.NAME, "Campaigns"), UsersSession.Explorer<AffiliateExplorer>("webmaster-1"));
+            var campaign = (BLCampaign)Assert.Single(affiliate.Rows);
+            campaign.Name = "  ";
+            Assert.Equal(new[] { Com.Torsatra.ServiceManager.Reports.Properties.Resources.W_NEW_CAMPAIGN_NAME_NULL }, campaign.Verify());
+            campaign.Name = "Summer promo";
+            Assert.True(await ActionManager.Instance.SaveAction.DoSave(campaign));
+
+            // The personal data shows the renamed campaign, and its save keeps the new name.
+            await UsersSession.Open(server, UsersSession.Node(AffiliateExplorer.NAME, "Personal data"), affiliate);
             var personal = (BLWebmasterPersonal)Assert.Single(affiliate.Rows);
             Assert.Equal("partner1", personal.LoginReadonly);
-            Assert.Equal("Spring promo", personal.RefCampaign);
+            Assert.Equal("Summer promo", personal.RefCampaign);
             Assert.Equal("en", personal.Language.Selected.ToString());
             personal.City = "York";
             Assert.Empty(personal.Verify());
             Assert.True(await ActionManager.Instance.SaveAction.DoSave(personal));
             await affiliate.LoadReport();
             Assert.Equal("York", ((BLWebmasterPersonal)Assert.Single(affiliate.Rows)).City);
-
             await UsersSession.Open(server, UsersSession.Node(AffiliateExplorer.NAME, "Campaigns"), affiliate);
-            var campaign = (BLCampaign)Assert.Single(affiliate.Rows);
-            campaign.Name = "  ";
-            Assert.Equal(new[] { Com.Torsatra.ServiceManager.Reports.Properties.Resources.W_NEW_CAMPAIGN_NAME_NULL }, campaign.Verify());
-            campaign.Name = "Summer promo";
-            Assert.True(await ActionManager.Instance.SaveAction.DoSave(campaign));
-            await affiliate.LoadReport();
             Assert.Equal("Summer promo", ((BLCampaign)Assert.Single(affiliate.Rows)).Name);
 
             var newcomer = new BLNewWebmasterPersonal(server);
