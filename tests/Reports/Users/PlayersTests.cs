@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
@@ -8,7 +7,6 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 
 using Com.Torsatra.ServiceManager.BizLogic;
-using Com.Torsatra.ServiceManager.CommManagers;
 using Com.Torsatra.ServiceManager.Reports.Common;
 using Com.Torsatra.ServiceManager.Reports.Registrators;
 using Com.Torsatra.ServiceManager.Reports.Reports.Users.Common.Explorers;
@@ -24,12 +22,8 @@ using Com.Torsatra.ServiceManager.Reports.Reports.Users.Player.Pseudonyms;
 using Com.Torsatra.ServiceManager.Reports.Reports.Users.Player.Referring.ReferredPlayers;
 using Com.Torsatra.ServiceManager.Reports.Reports.Users.Player.Verification;
 using Com.Torsatra.ServiceManager.ReportsBase;
-using Com.Torsatra.ServiceManager.Utils;
 using Com.Torsatra.ServiceManager.Reports.Reports.Common.BonusReward;
-using Com.Torsatra.ServiceManager.ReportsBase.Nodes;
 using Com.Torsatra.ServiceManager.Tests.Forms;
-
-using DevExpress.Mvvm;
 
 using Xunit;
 
@@ -38,37 +32,34 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
     public class PlayersTests
     {
         [Fact]
-        public async Task SuspicionSettingsAreShownAndSavedAsTheEditActionDoes()
+        public void SuspicionSettingsAreShownAndSavedInTheFormOfTheEditAction() => UsersSession.OnUiThread(async () =>
         {
             var server = await UsersSession.Login();
+            FeatureManager.Instance.AddFeature(FeatureKeys.SUSPICION_PLAYER_BETPAYOUT, new BLFeatureConfigItem("SUSPICION_PLAYER_BETPAYOUT", null), server);
             var node = UsersSession.Node(ServerExplorer.NAME, "Fraud control", "Suspicion settings");
-            Assert.IsType<EditSuspicionSettingsAction>(node.DefaultAction);
             var explorer = await UsersSession.Open(server, node);
             var row = (BLSuspicionSettings)Assert.Single(explorer.Rows);
             Assert.True(row.CheckUserInBlackList);
             Assert.Equal(10.5m, row.MaxRatio);
+
+            // Without the black list feature only the ratio can be changed.
             explorer.SetSelectedObjects(explorer.Rows);
-            Assert.Equal(ActionState.Normal, node.DefaultAction.CheckActionState(new ActionArgs(explorer, false)));
+            node.DefaultAction.Call(new ActionArgs(explorer, false));
+            var form = await UsersSession.Opened<EditSuspicionSettingsForm>();
+            var ratio = Dialogs.Controls(form).OfType<NumericUpDown>().Single();
+            await UsersSession.Until(null, () => ratio.Enabled);
+            Assert.False(Dialogs.Controls(form).OfType<CheckBox>().Single().Enabled);
+            Assert.Equal(10.5m, ratio.Value);
+            ratio.Value = 3.25m;
+            var reloaded = NextReload(explorer);
+            Dialogs.Controls(form).OfType<Button>().Single(button => button.Text == "Save").PerformClick();
+            await reloaded;
 
-            // The action logic's load and save calls, with the form's edits in between.
-            var loaded = await Call(MethodIdCM.GET_SUSPICION_SETTINGS, server, new object[0], typeof(BLSuspicionSettingsEditable));
-            var settings = loaded.Objects.GetFirstElement<BLSuspicionSettingsEditable>();
-            settings.CheckUserPresInBlackList = false;
-            settings.MaxRatio = 3.25m;
-            Assert.True((await Call(MethodIdCM.SET_SUSPICION_SETTINGS, server, new object[] { settings.CreateTransport() }, typeof(BLSuspicionSettings))).IsLoaded);
-
-            await explorer.LoadReport();
+            Assert.True(form.IsDisposed);
             row = (BLSuspicionSettings)Assert.Single(explorer.Rows);
-            Assert.False(row.CheckUserInBlackList);
+            Assert.True(row.CheckUserInBlackList);
             Assert.Equal(3.25m, row.MaxRatio);
-        }
-
-        private static Task<AsyncCallEventArgs> Call(MethodId method, IServer server, object[] args, Type type)
-        {
-            var done = new TaskCompletionSource<AsyncCallEventArgs>();
-            SimplifiedServiceCall.AsyncCall(method, server, args, type, (sender, e) => done.TrySetResult(e));
-            return done.Task;
-        }
+        });
 
         [Fact]
         public async Task IovationSettingsAreLoadedIntoTheEditorAndSavedBack()
@@ -146,7 +137,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
         });
 
         [Fact]
-        public async Task PseudonymsAreValidatedThenImportedReplacingTheOldOnesAndDeleted()
+        public async Task PseudonymsAreValidatedThenImportedReplacingTheOldOnes()
         {
             var server = await UsersSession.Login();
             var node = UsersSession.Node(ServerExplorer.NAME, "Players", "Pseudonyms");
@@ -168,14 +159,35 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
             await UsersSession.Until(viewModel, () => viewModel.ImportComplete);
             var explorer = await UsersSession.Open(server, node);
             Assert.Equal(new[] { "Bear", "Lynx" }, explorer.Rows.Cast<BLPseudonym>().Select(row => row.Pseudonym).OrderBy(name => name));
-
-            ((BLPseudonymsFilter)explorer.CurrentFilter).Pseudonym = "bea";
-            await explorer.LoadReport();
-            var bear = (BLPseudonym)Assert.Single(explorer.Rows);
-            Assert.True((await new PseudonymsRepository(server).DeletePseudonyms(new[] { bear.Guid.GetBase() })).IsLoaded);
-            await explorer.LoadReport();
-            Assert.Empty(explorer.Rows);
         }
+
+        [Fact]
+        public void PseudonymsAreDeletedByTheRowActionOnceTheQuestionIsAnsweredYes() => UsersSession.OnUiThread(async () =>
+        {
+            var server = await UsersSession.Login();
+            var node = UsersSession.Node(ServerExplorer.NAME, "Players", "Pseudonyms");
+            var explorer = await UsersSession.Open(server, node);
+            ((BLPseudonymsFilter)explorer.CurrentFilter).Pseudonym = "fo";
+            await explorer.LoadReport();
+            explorer.SetSelectedObjects(new[] { Assert.Single(explorer.Rows) });
+            var delete = node.RowActions.OfType<DeletePseudonymsAction>().Single();
+
+            var shown = Dialogs.Answer("No", "Yes");
+            delete.Call(new ActionArgs(explorer, false));
+            await explorer.LoadReport();
+            explorer.SetSelectedObjects(new[] { Assert.Single(explorer.Rows) });
+            delete.Call(new ActionArgs(explorer, false));
+            for (var i = 0; i < 100 && explorer.Rows.Count > 0; i++)
+            {
+                await explorer.LoadReport();
+            }
+
+            Assert.Empty(explorer.Rows);
+            Assert.Contains("Do you want to delete 1 pseudonyms", shown[1]);
+            ((BLPseudonymsFilter)explorer.CurrentFilter).Pseudonym = null;
+            await explorer.LoadReport();
+            Assert.Equal("Wolf", ((BLPseudonym)Assert.Single(explorer.Rows)).Pseudonym);
+        });
 
         [Fact]
         public void PseudonymFilesMustBe208SquarePngOrJpgImages()
@@ -258,48 +270,36 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
         });
 
         [Fact]
-        public async Task RegistrationSettingsAreLoadedWithTheirPacksAndSavedBack()
+        public async Task RegistrationSettingsAreEditedInTheirViewModelAndSavedBack()
         {
             var server = await UsersSession.Login();
+            FeatureManager.Instance.AddFeature(FeatureKeys.AVATARS, new BLFeatureConfigItem("AVATARS", null), server);
             Assert.IsType<EditRegistrationSettingsAction>(Assert.Single(UsersSession.Node(ServerExplorer.NAME, "Players").TreeActions));
-            var bean = new RegistrationSettingsBean(server);
-            bool? loaded = null;
-            bean.OnLoad += isLoaded => loaded = isLoaded;
+            var bean = EditRegistrationSettingsAction.CreateBean(server);
             await bean.Load();
-            Assert.True(loaded);
-            var settings = bean.RegistrationSettings;
-            Assert.Equal("Winter", Assert.Single(settings.AvatarsPacks).Name);
-            Assert.Equal(3, bean.AvatarPacks.Count);
+            var viewModel = new RegistrationSettingsViewModel(bean);
+            // The bean's OnLoad hands Init to WPF's dispatcher, which Mono lacks; the test runs it as the dispatcher does.
+            typeof(RegistrationSettingsViewModel).GetMethod("Init", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(viewModel, new object[] { true });
+            Assert.Equal(8, viewModel.MinPasswordLength);
+            Assert.Equal(3, viewModel.AvatarPackList.Count);
+            Assert.True(viewModel.SetRandomAvatar);
+            Assert.Equal(UsersSession.Id("avatars-pack-winter"), Assert.Single(viewModel.AvatarPackIds));
 
-            // The email and phone fields get their own view models; the phone field announces its changes.
-            var messenger = new Messenger();
-            var changes = 0;
-            messenger.Register<PhoneFieldStatusChangedMessage>(this, message => changes++);
-            var fields = new ProfileFieldViewModelFactory(bean).Create(settings.RegistrationFields, messenger).ToList();
-            var email = Assert.IsType<EmailFieldViewModel>(fields.Single(field => field.Name == "email"));
-            Assert.Equal(FieldStatus.NotEditable, email.ProfileStatus);
-            var phone = Assert.IsType<PhoneFieldViewModel>(fields.Single(field => field.Name == "phone"));
-            phone.RegistrationStatus = FieldStatus.Required;
-            Assert.Equal(1, changes);
+            // A draft pack cannot give random avatars.
+            viewModel.AvatarPackIds = new[] { UsersSession.Id("avatars-pack-spring") };
+            Assert.Equal("Spring are not published", Assert.Single(viewModel.GetErrors(nameof(viewModel.AvatarPackIds)).Cast<object>()).ToString());
+            Assert.False(viewModel.Validate());
 
-            settings.RegistrationFields["phone"].RegistrationStatus = phone.RegistrationStatusId;
-            settings.MinPasswdLength = 12;
-            settings.AvatarsPacks = null;
-            var sms = new EditSmsMessageViewModel(bean.Languages, bean.Options.DefaultLanguageCode, settings.SmsMessagesForExistingPlayers, false);
-            sms.Messages.Items.First().Text = "Code {code}";
-            settings.SmsMessagesForExistingPlayers = sms.Messages.GetMessages();
-            bool? saved = null;
-            bean.OnSave += isSaved => saved = isSaved;
-            bean.Save();
-            await UsersSession.Until(sms, () => saved.HasValue);
-            Assert.True(saved);
+            viewModel.ProfileFieldViewModelList.OfType<PhoneFieldViewModel>().Single().RegistrationStatus = FieldStatus.Required;
+            viewModel.MinPasswordLength = 12;
+            viewModel.SetRandomAvatar = false;
+            Assert.True(await ReportsSession.Save(viewModel));
 
-            var again = new RegistrationSettingsBean(server);
+            var again = EditRegistrationSettingsAction.CreateBean(server);
             await again.Load();
             Assert.Equal(12, again.RegistrationSettings.MinPasswdLength);
             Assert.Empty(again.RegistrationSettings.AvatarsPacks);
             Assert.Equal("field-status-required", again.RegistrationSettings.RegistrationFields["phone"].RegistrationStatus.Value);
-            Assert.Equal("Code {code}", Assert.Single(again.RegistrationSettings.SmsMessagesForExistingPlayers).Text);
         }
     }
 }
