@@ -25,7 +25,8 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports
         [Fact]
         public async Task TheAdministratorHoldsEveryPermissionThatARegisteredActionNames()
         {
-            // Each area's registrator runs once, in the static constructor of the area's tests.
+            // Each area's registrator runs once, in the static constructor of the area's tests; the
+            // actions of the tests' own nodes are left out.
             foreach (var area in new[] { typeof(GlobalSession), typeof(ContestsSession), typeof(ClubGamesSession), typeof(UsersSession), typeof(CasinoTests), typeof(PokerSession) })
             {
                 RuntimeHelpers.RunClassConstructor(area.TypeHandle);
@@ -37,6 +38,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports
                 .Select(type => (string)type.GetField("NAME").GetRawConstantValue());
             var actions = explorers.SelectMany(ReportNodesManager.Instance.GetNodes).SelectMany(Walk)
                 .SelectMany(node => node.RowActions.Concat(node.TreeActions).Concat(new[] { node.DefaultAction }.Where(action => action != null)))
+                .Where(action => action.GetType().Assembly != typeof(AdminPermissionsTests).Assembly)
                 .ToList();
 
             Assert.Contains(actions, action => action is OpenAffiliatePromotionalCodeAction);

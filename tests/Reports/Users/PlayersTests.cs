@@ -54,6 +54,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
             var reloaded = NextReload(explorer);
             Dialogs.Controls(form).OfType<Button>().Single(button => button.Text == "Save").PerformClick();
             await reloaded;
+            await UsersSession.Until(null, () => form.IsDisposed);
 
             Assert.True(form.IsDisposed);
             row = (BLSuspicionSettings)Assert.Single(explorer.Rows);
