@@ -102,25 +102,6 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             return store.Get<T>(table, row.guid) == null ? Refuse("NOT_FOUND") : new ServerCallReply(new object[] { store.Save(table, row) });
         }
 
-        /// <summary>
-        /// The verification services confirm the player's stored email, phone, SSN and address that
-        /// are filled in; what is verified already stays so, forced or not.
-        /// </summary>
-        private ServerCallReply VerifyPlayer(TGuid id)
-        {
-            var player = store.Get<TPlayerPersonal>(PLAYER_PERSONAL, id);
-            if (player == null)
-            {
-                return Refuse("NOT_FOUND");
-            }
-
-            player.emailVerified |= !string.IsNullOrEmpty(player.email);
-            player.phoneVerified |= !string.IsNullOrEmpty(player.phone);
-            player.ssnVerified |= !string.IsNullOrEmpty(player.ssn);
-            player.addressVerified |= !string.IsNullOrEmpty(player.address);
-            return new ServerCallReply(changedObjects: new object[] { store.Save(PLAYER_PERSONAL, player) });
-        }
-
         private ServerCallReply DeleteAll(string table, TGuid[] ids)
         {
             foreach (var id in ids ?? new TGuid[0])
@@ -233,6 +214,25 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         private TPlayersRestriction RestrictionsOf(TGuid player)
         {
             return store.List<TPlayersRestriction>(PLAYERS_RESTRICTIONS, null).FirstOrDefault(row => row.player?.guid?.value == player?.value);
+        }
+
+        /// <summary>
+        /// The verification services confirm the player's stored email, phone, SSN and address that
+        /// are filled in; what is verified already stays so, forced or not.
+        /// </summary>
+        private ServerCallReply VerifyPlayer(TGuid id)
+        {
+            var player = store.Get<TPlayerPersonal>(PLAYER_PERSONAL, id);
+            if (player == null)
+            {
+                return Refuse("NOT_FOUND");
+            }
+
+            player.emailVerified |= !string.IsNullOrEmpty(player.email);
+            player.phoneVerified |= !string.IsNullOrEmpty(player.phone);
+            player.ssnVerified |= !string.IsNullOrEmpty(player.ssn);
+            player.addressVerified |= !string.IsNullOrEmpty(player.address);
+            return new ServerCallReply(changedObjects: new object[] { store.Save(PLAYER_PERSONAL, player) });
         }
 
         private IReadOnlyList<object> ListReferredPlayers(TReferredPlayersFilter filter)
