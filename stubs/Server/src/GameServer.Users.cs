@@ -54,8 +54,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
 
             AnswerGet<TPlayerPersonal>(MethodIdCM.GET_PLAYER_PERSONAL, PLAYER_PERSONAL);
             methods.Add(MethodIdCM.SET_PLAYER_PERSONAL.Name, args => SaveExisting(PLAYER_PERSONAL, (TPlayerPersonal)args[0]));
-            methods.Add(MethodIdCM.VERIFY_PLAYER.Name, args =>
-                store.Get<TPlayerPersonal>(PLAYER_PERSONAL, (TGuid)args[0]) == null ? Refuse("NOT_FOUND") : new ServerCallReply());
+            methods.Add(MethodIdCM.VERIFY_PLAYER.Name, args => VerifyPlayer((TGuid)args[0]));
 
             reports.Add(typeof(TAvatarsPacksFilter), filter => ListAvatarsPacks((TAvatarsPacksFilter)filter));
             AnswerGet<TAvatarsPack>(MethodIdCM.GET_AVATARS_PACK, AVATARS_PACKS);
@@ -67,7 +66,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             methods.Add(MethodIdCM.SET_REGISTRATION_SETTINGS.Name, args => SaveSingle(REGISTRATION_SETTINGS, (TRegistrationSettings)args[0]));
 
             reports.Add(typeof(TWebmasterSummaryInfoFilter), filter => ListWebmasterSummaries((TWebmasterSummaryInfoFilter)filter));
-            reports.Add(typeof(TWebmasterPersonalFilter), filter => OfWebmasters<TWebmasterPersonal>(WEBMASTER_PERSONAL, ((TWebmasterPersonalFilter)filter).webmasters, row => row.webmaster));
+            reports.Add(typeof(TWebmasterPersonalFilter), filter => ListWebmasterPersonal((TWebmasterPersonalFilter)filter));
             reports.Add(typeof(TAccAffAdjustmentsFilter), filter => OfWebmasters<TAccAffAdjustment>(AFFILIATE_ADJUSTMENTS, ((TAccAffAdjustmentsFilter)filter).webmasters, row => row.webmaster));
             reports.Add(typeof(TWebmasterChargebacksFilter), filter => OfWebmasters<TWebmasterChargeback>(AFFILIATE_CHARGEBACKS, ((TWebmasterChargebacksFilter)filter).webmasters, row => row.webmaster));
             reports.Add(typeof(TCampaignsFilter), filter => OfWebmasters<TCampaign>(CAMPAIGNS, ((TCampaignsFilter)filter).webmasters, row => row.webMaster));
@@ -209,13 +208,35 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
                 return Refuse("NOT_FOUND");
             }
 
+            // The Limit filter reads the types of the limits held, by their dictionary's rows.
+            var types = (args.restrictions ?? new TGameRestriction[0]).Select(restriction => restriction.type).ToList();
             row.restrictions = args.restrictions;
+            row.limitTypes = store.Rows("SYNTH_RESTRICTION_TYPE").Where(type => types.Contains((string)type["type"])).Select(type => type["guid"].ToObject<TGuid>()).ToArray();
             return new ServerCallReply(changedObjects: new object[] { store.Save(PLAYERS_RESTRICTIONS, row) });
         }
 
         private TPlayersRestriction RestrictionsOf(TGuid player)
         {
             return store.List<TPlayersRestriction>(PLAYERS_RESTRICTIONS, null).FirstOrDefault(row => row.player?.guid?.value == player?.value);
+        }
+
+        /// <summary>
+        /// The verification services confirm the player's stored email, phone, SSN and address that
+        /// are filled in; what is verified already stays so, forced or not.
+        /// </summary>
+        private ServerCallReply VerifyPlayer(TGuid id)
+        {
+            var player = store.Get<TPlayerPersonal>(PLAYER_PERSONAL, id);
+            if (player == null)
+            {
+                return Refuse("NOT_FOUND");
+            }
+
+            player.emailVerified |= !string.IsNullOrEmpty(player.email);
+            player.phoneVerified |= !string.IsNullOrEmpty(player.phone);
+            player.ssnVerified |= !string.IsNullOrEmpty(player.ssn);
+            player.addressVerified |= !string.IsNullOrEmpty(player.address);
+            return new ServerCallReply(changedObjects: new object[] { store.Save(PLAYER_PERSONAL, player) });
         }
 
         private IReadOnlyList<object> ListReferredPlayers(TReferredPlayersFilter filter)
@@ -310,8 +331,8 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         }
 
         /// <summary>
-        /// A row per affiliate of "webmasterPersonal": his full name and the sum of his revenue
-        /// adjustments.
+        /// A row per affiliate of "webmasterPersonal": his full name, the sum of his revenue
+        /// adjustments, and his balance: that sum less his chargebacks.
         /// </summary>
         private IReadOnlyList<object> ListWebmasterSummaries(TWebmasterSummaryInfoFilter filter)
         {
@@ -325,14 +346,17 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         {
             var webmaster = personal.webmaster;
             var adjustments = store.List<TAccAffAdjustment>(AFFILIATE_ADJUSTMENTS, null).Where(row => row.webmaster?.guid?.value == webmaster.guid.value).ToList();
+            var chargebacks = store.List<TWebmasterChargeback>(AFFILIATE_CHARGEBACKS, null).Where(row => row.webmaster?.guid?.value == webmaster.guid.value);
             var wallet = adjustments.FirstOrDefault()?.amount?.walletType ?? store.Rows("options").FirstOrDefault()?["defaultWalletId"]?.ToObject<TGuid>();
             var sum = adjustments.Sum(row => DecimalOf(row.amount?.value) ?? 0m);
+            Func<decimal, TMoney> money = value => new TMoney { value = new TDecimal { value = value.ToString(CultureInfo.InvariantCulture) }, walletType = wallet };
             return new TWebmasterSummaryInfo
             {
                 guid = webmaster.guid,
                 webmaster = webmaster,
                 fullName = string.Join(" ", new[] { personal.firstName, personal.lastName }.Where(name => !string.IsNullOrEmpty(name))),
-                adjustments = new TMoney { value = new TDecimal { value = sum.ToString(CultureInfo.InvariantCulture) }, walletType = wallet }
+                balance = money(sum - chargebacks.Sum(row => DecimalOf(row.amount?.value) ?? 0m)),
+                adjustments = money(sum)
             };
         }
 
@@ -384,6 +408,20 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             }
 
             return new ServerCallReply(changedObjects: new object[] { store.Save(WEBMASTER_PERSONAL, personal) });
+        }
+
+        /// <summary>
+        /// The affiliates' personal data, each with his campaign as the campaigns hold it.
+        /// </summary>
+        private IReadOnlyList<object> ListWebmasterPersonal(TWebmasterPersonalFilter filter)
+        {
+            var rows = OfWebmasters<TWebmasterPersonal>(WEBMASTER_PERSONAL, filter.webmasters, row => row.webmaster);
+            foreach (var row in rows.Cast<TWebmasterPersonal>().Where(row => row.refCampaign?.guid != null))
+            {
+                row.refCampaign = store.Get<TCampaign>(CAMPAIGNS, row.refCampaign.guid) ?? row.refCampaign;
+            }
+
+            return rows;
         }
 
         private IReadOnlyList<object> OfWebmasters<T>(string table, TGuid[] webmasters, Func<T, TWebmaster> webmasterOf) where T : TBaseTransportObject
