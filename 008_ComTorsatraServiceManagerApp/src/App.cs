@@ -1,5 +1,7 @@
 using System;
+using System.Configuration;
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -45,7 +47,8 @@ namespace Com.Torsatra.ServiceManager
             }
 
             Registration.RegisterAll();
-            ServerManager.Instance.SetChannel(url, new GameServer());
+            var filesFolder = ConfigurationManager.AppSettings["FilesFolder"];
+            ServerManager.Instance.SetChannel(url, new GameServer { FilesFolder = filesFolder == null ? null : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, filesFolder) });
             // The wait window stays until the next window is shown, so that the program does not
             // end with its last window.
             var waitWindow = new WaitWindow();

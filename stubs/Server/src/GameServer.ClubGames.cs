@@ -353,7 +353,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
 
         /// <summary>
         /// Keeps the sent sections in place of the stored ones; the defaults and the attributes stay
-        /// the server's. An icon or image sent with bytes is kept as a new stored file.
+        /// the server's. An icon or image sent with bytes is kept as a new stored file (KeepFiles).
         /// </summary>
         private ServerCallReply SetGameClientsAppearance(TGameClientsAppearance sent)
         {
@@ -363,29 +363,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
                 return Refuse("NOT_FOUND");
             }
 
-            TFileStorageItem Keep(TFileStorageItem file)
-            {
-                if (file?.bytes == null)
-                {
-                    return file;
-                }
-
-                var id = Guid.NewGuid().ToString();
-                return new TFileStorageItem { guid = new TGuid { value = id }, clientFileId = id, fileName = file.fileName };
-            }
-
-            foreach (var tag in new[] { sent.gamesInListHighlighting?.customTags, sent.gamesInListHighlighting?.tableAttributes, sent.gamesInListHighlighting?.tournamentAttributes,
-                         sent.gamesFilterAppearance?.customTags, sent.gamesFilterAppearance?.tableAttributes, sent.gamesFilterAppearance?.tournamentAttributes }
-                         .Where(tags => tags != null).SelectMany(tags => tags))
-            {
-                tag.icon = Keep(tag.icon);
-            }
-
-            foreach (var tile in sent.windfallTilesHighlighting?.tags ?? new TTileImageAppearance[0])
-            {
-                tile.image = Keep(tile.image);
-            }
-
+            KeepFiles(sent);
             stored.gamesInListHighlighting = sent.gamesInListHighlighting;
             stored.gamesFilterAppearance = sent.gamesFilterAppearance;
             stored.windfallTilesHighlighting = sent.windfallTilesHighlighting;

@@ -14,9 +14,9 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         /// <summary>
         /// Answers the Global area's calls from the "medals" (TMedal) and "playerAwards" (TPlayerAward)
         /// tables: the medal list and the award list by their filters, and creating, reading,
-        /// changing, (de)activating and deleting a medal; from the "news" table the news list, and
-        /// keeping, publishing, archiving and deleting news; the access rules of "accessRules"; the
-        /// payment systems list of "paymentSystems", and a payment system's settings of
+        /// changing (its images kept as files), (de)activating and deleting a medal; from the "news"
+        /// table the news list, and keeping, publishing, archiving and deleting news; the access
+        /// rules of "accessRules"; the payment systems list of "paymentSystems", and a payment system's settings of
         /// "paymentSystemSettings" read and kept, and its fees and limits of "paymentSystemAmounts"; the promotional codes of "promoCodes" (TPromoCodeListItem)
         /// by their filter, and (de)activating one, and the editor's calls (see AnswerPromoCodeEditor); a clan table's settings of "clanTableSettings" (keyed
         /// by the table's guid).
@@ -30,14 +30,19 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             {
                 var medal = (TMedal)args[0];
                 medal.guid = null;
+                KeepFiles(medal);
                 return new ServerCallReply(changedObjects: new object[] { store.Save("medals", medal) });
             });
             methods.Add(MethodIdCM.UPDATE_MEDAL.Name, args =>
             {
                 var medal = (TMedal)args[0];
-                return store.Get<TMedal>("medals", medal.guid) == null
-                    ? Refuse("NOT_FOUND")
-                    : new ServerCallReply(changedObjects: new object[] { store.Save("medals", medal) });
+                if (store.Get<TMedal>("medals", medal.guid) == null)
+                {
+                    return Refuse("NOT_FOUND");
+                }
+
+                KeepFiles(medal);
+                return new ServerCallReply(changedObjects: new object[] { store.Save("medals", medal) });
             });
             methods.Add(MethodIdCM.ACTIVATE_DEACTIVATE_MEDAL.Name, args =>
             {
@@ -111,9 +116,9 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         }
 
         /// <summary>
-        /// Keeps a payment system's settings and brings its list row in line: name, logo, state,
-        /// currencies, and the faces where deposits and cashouts are on (the default face not
-        /// being one).
+        /// Keeps a payment system's settings (its logo as a file) and brings its list row in line:
+        /// name, logo, state, currencies, and the faces where deposits and cashouts are on (the
+        /// default face not being one).
         /// </summary>
         private ServerCallReply SavePaymentSystemSettings(TPaymentSystemSettings settings)
         {
@@ -123,6 +128,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
                 return Refuse("NOT_FOUND");
             }
 
+            KeepFiles(settings);
             store.Save("paymentSystemSettings", settings);
             var faces = (settings.faceSettings ?? new TPaymentSystemFaceSettings[0]).Where(face => !face.isDefault).ToList();
             row.paymentSystemName = settings.paymentSystemName;
@@ -248,9 +254,9 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         }
 
         /// <summary>
-        /// Keeps a record: a new one (no guid) as a draft created now (by the first administrator,
-        /// as the stand-in does not tell the logins apart), a known one in place of the stored one,
-        /// keeping its status and dates. The list row comes back as the changed object.
+        /// Keeps a record and its images: a new one (no guid) as a draft created now by the logged-in
+        /// administrator, a known one in place of the stored one, keeping its status, dates and
+        /// creator. The list row comes back as the changed object.
         /// </summary>
         private ServerCallReply SetNews(TNews news)
         {
@@ -260,6 +266,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
                 return Refuse("NOT_FOUND");
             }
 
+            KeepFiles(news);
             var row = new StoredNews
             {
                 guid = news.guid, name = news.name, category = news.category, sites = news.sites, uacRuleGuid = news.uacRuleGuid,
@@ -267,7 +274,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
                 schedule = news.schedule, contentFormat = news.contentFormat, content = news.content, priority = news.priority,
                 status = stored?.status ?? new TGuid { value = NEWS_DRAFT },
                 creationDate = stored?.creationDate ?? DateTime.UtcNow,
-                creatorName = stored?.creatorName ?? (string)store.Rows("admins").FirstOrDefault()?["login"],
+                creatorName = stored?.creatorName ?? loggedIn?.login,
                 publishedDate = stored?.publishedDate,
                 archivedDate = stored?.archivedDate
             };
@@ -390,7 +397,8 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         /// <summary>
         /// The promotional code editor: a code of "promoCodeDetails" (TPromoCode; a code of the list
         /// with no details yet is built from its row), saving one (its list row in "promoCodes" is
-        /// made or renamed and sent back changed), an affiliate's campaigns of "campaigns", a code's
+        /// made or renamed and sent back changed; a new one's creator is the logged-in administrator),
+        /// a webmaster's campaigns of "campaigns", a code's
         /// aliases of "promoCodeAliases" (keyed by the code's guid in "promoCode") listed, added,
         /// deleted and exported as CSV, and the users of "foundUsers" whose login holds a text.
         /// </summary>
@@ -424,7 +432,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
                 }
 
                 var saved = store.Save("promoCodeDetails", promoCode);
-                var listItem = store.Get<TPromoCodeListItem>("promoCodes", saved.guid) ?? new TPromoCodeListItem { guid = saved.guid, creationDate = DateTime.UtcNow, creatorLogin = "admin" };
+                var listItem = store.Get<TPromoCodeListItem>("promoCodes", saved.guid) ?? new TPromoCodeListItem { guid = saved.guid, creationDate = DateTime.UtcNow, creatorLogin = loggedIn?.login };
                 listItem.name = saved.name;
                 listItem.active = saved.status?.value == "promo-code-status-active";
                 listItem.affiliate = saved.referrer;
@@ -439,9 +447,11 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             });
             methods.Add(MethodIdCM.GET_USER_CAMPAIGNS.Name, args =>
             {
+                // The campaigns are the affiliates' (webmasters'): a user of another type has none.
+                var isWebmaster = ((TGuid)args[0])?.value == ConstantOf("userTypes", "webmaster")?.value;
                 var userId = ((TGuid)args[1]).value;
                 return new ServerCallReply(store.Rows("campaigns")
-                                                 .Where(row => (string)row["webMaster"]?["guid"]?["value"] == userId)
+                                                 .Where(row => isWebmaster && (string)row["webMaster"]?["guid"]?["value"] == userId)
                                                  .Select(row => (object)new TEntityItem { guid = new TGuid { value = (string)row["guid"]["value"] }, name = (string)row["name"] })
                                                  .ToArray());
             });

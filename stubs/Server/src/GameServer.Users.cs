@@ -153,7 +153,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         }
 
         /// <summary>
-        /// A pseudonym that is taken already is refused.
+        /// A pseudonym that is taken already is refused; its image is kept as a file.
         /// </summary>
         private ServerCallReply SetPseudonym(TPseudonym pseudonym)
         {
@@ -163,6 +163,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             }
 
             pseudonym.guid = null;
+            KeepFiles(pseudonym);
             return new ServerCallReply(changedObjects: new object[] { store.Save(PSEUDONYMS, pseudonym) });
         }
 
@@ -265,10 +266,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
                 }
 
                 avatar.id = avatar.id ?? new TGuid { value = Guid.NewGuid().ToString() };
-                if (avatar.image != null && avatar.image.guid == null)
-                {
-                    avatar.image.guid = new TGuid { value = Guid.NewGuid().ToString() };
-                }
+                KeepFiles(avatar);
             }
 
             if (system)

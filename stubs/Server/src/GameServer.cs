@@ -37,6 +37,12 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         private readonly Dictionary<Type, string> tablesByRowType = new Dictionary<Type, string>();
 
         /// <summary>
+        /// The administrator who logged in last, whose session the calls are (a server stands in for
+        /// one client's connection).
+        /// </summary>
+        private TAdminLogin loggedIn;
+
+        /// <summary>
         /// A server holding the data of data/server.json.
         /// </summary>
         public GameServer()
@@ -102,6 +108,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             }
 
             var result = new TLoginResult { serverName = serverName, admin = admin.ToObject<TAdminLogin>() };
+            loggedIn = result.admin;
             return new ServerCallReply(new object[] { result });
         }
 

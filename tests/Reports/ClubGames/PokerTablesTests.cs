@@ -79,7 +79,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
             filter.DatePeriod = new BLDateTimeRange(null, null);
             await explorer.LoadReport();
             var rows = explorer.Rows.Cast<PokerTableGroupHistoryReport>().ToList();
-            Assert.Equal(3, rows.Count);
+            Assert.Equal(5, rows.Count); // with the two clan tables of data/global.json
             var holdem = rows.Single(row => row.Name == "Hold'em 1/2 #1");
             Assert.Equal("Texas Hold'em", holdem.GameType);
             Assert.Equal("US Dollar", holdem.MoneyType);

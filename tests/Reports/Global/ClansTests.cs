@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Threading.Tasks;
 
+using Com.Torsatra.ServiceManager.BaseUI;
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.Reports.Reports.Global.Clans.Common;
 using Com.Torsatra.ServiceManager.Reports.Common;
@@ -22,23 +23,29 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
             var server = await GlobalSession.Login();
             var explorer = await GlobalSession.Open(server, GlobalSession.Node(ServerExplorer.NAME, "Clans", "Tables history"));
             var filter = (ClanTablesHistoryReportServerFilter)explorer.CurrentFilter;
+            filter.DatePeriod = new BLDateTimeRange(null, null);
             filter.Clan = "Sharks";
             filter.Creator = "owner1";
             var transport = (TPokerTableFilter)filter.GetTransport();
             Assert.Equal("Sharks", transport.owner);
             Assert.Equal("owner1", transport.creator);
             Assert.Null(transport.ownerGuids);
-            // The stand-in's poker tables have no clan, so none matches.
+            await explorer.LoadReport();
+            var sharks = (ClanTablesHistoryReport)Assert.Single(explorer.Rows);
+            Assert.Equal(("Sharks den", "Player owner1", "Sharks", 380m, 19m), (sharks.Name, sharks.Creator, sharks.Clan.Name, sharks.Pot.Value, sharks.Rake.Value));
+            filter.Creator = "owner2";
             await explorer.LoadReport();
             Assert.Empty(explorer.Rows);
 
             var clan = new ClanExplorer();
-            clan.Load(new BLGUIDList(new[] { new BLBaseGUID("clan-1") }));
+            clan.Load(new BLGUIDList(new[] { new BLBaseGUID("clan-2") }));
             await GlobalSession.Open(server, GlobalSession.Node(ClanExplorer.NAME, "Tables history"), clan);
             var clanFilter = (ClanTablesHistoryReportClanFilter)clan.CurrentFilter;
-            Assert.Equal("clan-1", ((TPokerTableFilter)clanFilter.GetTransport()).ownerGuids.Single().value);
+            Assert.Equal("clan-2", ((TPokerTableFilter)clanFilter.GetTransport()).ownerGuids.Single().value);
             Assert.DoesNotContain("Clan", clanFilter.GetOrderProperties());
-            Assert.Empty(clan.Rows);
+            clanFilter.DatePeriod = new BLDateTimeRange(null, null);
+            await clan.LoadReport();
+            Assert.Equal("Dolphins pool", ((ClanTablesHistoryReport)Assert.Single(clan.Rows)).Name);
         }
 
         [Fact]
@@ -58,7 +65,12 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
                 ChatAccessNames = dictionaries.GetDictionary("DYID_CHAT_ACCESSIBILITY"),
                 InitiatorTypeNames = dictionaries.GetDictionary("DYID_INITIATOR_TYPE")
             };
-            var viewModel = new ClanTableSettingsViewModel(new BLBaseGUID("clan-table-1"), data, new ClanTableSettingsService(server));
+            // The settings of a table of the history, by the row's id as the action opens them.
+            var explorer = await GlobalSession.Open(server, GlobalSession.Node(ServerExplorer.NAME, "Clans", "Tables history"));
+            ((ClanTablesHistoryReportServerFilter)explorer.CurrentFilter).DatePeriod = new BLDateTimeRange(null, null);
+            ((ClanTablesHistoryReportServerFilter)explorer.CurrentFilter).Clan = "Sharks";
+            await explorer.LoadReport();
+            var viewModel = new ClanTableSettingsViewModel(Assert.Single(explorer.Rows).Guid, data, new ClanTableSettingsService(server));
             await viewModel.Load();
             Assert.True(viewModel.IsReadOnly && viewModel.RakeStructureViewModel.IsReadOnly);
             Assert.Equal(("Sharks", "Sharks den", "Texas Hold'em No Limit", "USD"), (viewModel.ClanName, viewModel.TableName, viewModel.GameType, viewModel.Currency));

@@ -12,6 +12,7 @@ using Com.Torsatra.ServiceManager.Reports.Reports.Global.Tools.News.Content.Bann
 using Com.Torsatra.ServiceManager.Reports.Reports.Global.Tools.News.Content.Text;
 using Com.Torsatra.ServiceManager.Reports.Reports.Global.Tools.News.Content.Text.View;
 using Com.Torsatra.ServiceManager.ReportsBase;
+using Com.Torsatra.ServiceManager.Tests.Forms;
 using Com.Torsatra.ServiceManager.TransportLayer;
 
 using NodaTime;
@@ -192,7 +193,14 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
             Assert.True(await ReportsSession.Save(editor));
 
             var siteAdmin = await ReportsSession.LoginAt(GlobalSession.Url, "siteadmin");
+            // Each record's creator is the administrator who added it.
+            var own = new NewsActionLogic(siteAdmin).CreateViewModel();
+            own.Create();
+            own.Name = "Demo only " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            ((TextLocalizedNewsContentViewModel)own.SelectedContentViewModel.LocalizedContentViewModels.First()).Title = "Hi";
+            Assert.True(await ReportsSession.Save(own));
             var explorer = await OpenNews(siteAdmin);
+            Assert.Equal(("admin", "siteadmin"), (Row(explorer, editor.Name).Creator, Row(explorer, own.Name).Creator));
             var both = Row(explorer, editor.Name);
             var demoOnly = Row(explorer, "Welcome");
             Assert.False(both.Editable);
@@ -229,17 +237,28 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
             Assert.Equal("Published", row.Status.Value);
             Assert.True(row.DisplayArchiveDate.Planned);
 
-            var repository = new NewsRepository(server);
-            Assert.True(await NewsArchiveAction.Archive(repository, new[] { (BLBaseGUID)row.Guid }));
-            await explorer.LoadReport();
+            // Archive asks first; a declined question leaves the news as it is, a confirmed one
+            // archives it and reloads the list.
+            var args = new ActionArgs(explorer, false);
+            var archive = ActionManager.Instance.GetAction(typeof(NewsArchiveAction));
+            explorer.SetSelectedObjects(new[] { row });
+            var shown = Dialogs.Answer("No");
+            archive.Call(args);
+            Assert.Contains("Do you want to archive 1 selected news?", Assert.Single(shown));
+            Dialogs.Answer("Yes");
+            var reload = GlobalSession.NextReload(explorer);
+            archive.Call(args);
+            await reload;
             row = Row(explorer, name);
             Assert.Equal("Archived", row.Status.Value);
             Assert.False(row.DisplayArchiveDate.Planned);
 
-            Assert.True((await repository.DeleteNews(new[] { (BLBaseGUID)row.Guid })).IsLoaded);
-            Assert.False((await repository.DeleteNews(new[] { (BLBaseGUID)row.Guid })).IsLoaded);
-            await explorer.LoadReport();
-            Assert.DoesNotContain(explorer.Rows, news => ((BLNewsListItem)news).NewsName == name);
+            explorer.SetSelectedObjects(new[] { row });
+            shown = Dialogs.Answer("Yes");
+            ActionManager.Instance.GetAction(typeof(DeleteNewsAction)).Call(args);
+            Assert.Contains("Do you want to delete selected news?", Assert.Single(shown));
+            await GlobalSession.ReloadUntil(explorer, () => explorer.Rows.All(news => ((BLNewsListItem)news).NewsName != name));
+            Assert.False((await new NewsRepository(server).DeleteNews(new[] { (BLBaseGUID)row.Guid })).IsLoaded);
         }
     }
 }

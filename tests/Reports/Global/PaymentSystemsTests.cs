@@ -1,15 +1,19 @@
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.Linq;
 using System.Threading.Tasks;
 
 using Com.Torsatra.ServiceManager.BaseUI;
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.CommManagers;
+using Com.Torsatra.ServiceManager.Reports.Registrators;
 using Com.Torsatra.ServiceManager.Reports.Reports.Global.Cashier.Settings.PaymentSystemSettings;
 using Com.Torsatra.ServiceManager.Reports.Reports.Global.Cashier.Settings.PaymentSystemSettings.FeesAndLimits;
 using Com.Torsatra.ServiceManager.Reports.Reports.Global.Cashier.Settings.PaymentSystemSettings.View;
 using Com.Torsatra.ServiceManager.ReportsBase;
 using Com.Torsatra.ServiceManager.Stubs.Server;
+using Com.Torsatra.ServiceManager.Tests.AutoUpdater;
+using Com.Torsatra.ServiceManager.UIComponents.UserGUI.Common;
 using Com.Torsatra.ServiceManager.UIComponents.WPF;
 
 using Xunit;
@@ -113,6 +117,48 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
             {
                 var descriptor = ReflectionManager.GetPropertiesDescriptor(typeof(BLPaymentSystemSettingsRow), new[] { server });
                 return (string)descriptor.GetPropertyDescriptor(property).ValueFormatter.Format(typeof(BLPaymentSystemSettingsRow).GetProperty(property).GetValue(r), r);
+            }
+        }
+
+        [Fact]
+        public async Task WithEmailNotificationsAPaymentSystemKeepsItsChosenTemplateAndItsLogoAcrossSaves()
+        {
+            using (var files = new UpdateFilesServer())
+            {
+                // A server of its own, whose kept files are served at its URL.
+                ServerManager.Instance.SetChannel(files.Url, new GameServer { FilesFolder = files.Root });
+                var server = await ReportsSession.LoginAt(files.Url);
+                FeatureManager.Instance.AddFeature(FeatureKeys.EMAIL_NOTIFICATION, new BLFeatureConfigItem("EMAIL_NOTIFICATION", null), server);
+                byte[] logo;
+                using (var bitmap = new Bitmap(166, 60))
+                {
+                    logo = bitmap.ToByteArray(ImageFormat.Png);
+                }
+
+                async Task<PaymentSystemSettingsViewModel> Open()
+                {
+                    var viewModel = new EditPaymentSystemSettingsActionLogic(new BLBaseGUID("payment-system-card"), server).CreateViewModel(out var bean);
+                    var loaded = new TaskCompletionSource<bool>();
+                    bean.OnLoadCompleted += ok => loaded.TrySetResult(ok);
+                    bean.Load();
+                    Assert.True(await loaded.Task);
+                    return viewModel;
+                }
+
+                // A template must be chosen; the choice and the logo are kept, and shown again.
+                var first = await Open();
+                Assert.True(first.EmailNotificationsEnabled);
+                Assert.False(first.Validate());
+                first.PlayerApprovedViewModel.SelectedKey = new BLBaseGUID("email-template-deposit-approved");
+                first.UploadImageViewModel.Image = logo;
+                Assert.True(await ReportsSession.Save(first));
+
+                var second = await Open();
+                Assert.Equal(new BLBaseGUID("email-template-deposit-approved"), second.PlayerApprovedViewModel.SelectedKey);
+                Assert.Equal(logo, second.UploadImageViewModel.Image);
+                Assert.True(await ReportsSession.Save(second));
+                var explorer = await GlobalSession.Open(server, GlobalSession.Node(ServerExplorer.NAME, "Cashier", "Payment systems"));
+                Assert.Equal(logo, explorer.Rows.Cast<BLPaymentSystemSettingsRow>().Single(row => row.PaymentSystemTypeName == "Card").Icon.Content);
             }
         }
 

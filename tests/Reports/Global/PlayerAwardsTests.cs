@@ -1,7 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
+using System.Windows.Forms;
 
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.CommManagers;
@@ -14,7 +18,10 @@ using Com.Torsatra.ServiceManager.Reports.Reports.Users.Common.Explorers;
 using Com.Torsatra.ServiceManager.ReportsBase;
 using Com.Torsatra.ServiceManager.ReportsBase.Nodes;
 using Com.Torsatra.ServiceManager.Stubs.Server;
+using Com.Torsatra.ServiceManager.Tests.AutoUpdater;
+using Com.Torsatra.ServiceManager.Tests.Forms;
 using Com.Torsatra.ServiceManager.TransportLayer;
+using Com.Torsatra.ServiceManager.UIComponents.UserGUI.Common;
 
 using Xunit;
 
@@ -31,6 +38,10 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
         {
             ServerManager.Instance.SetChannel(Url, new GameServer());
             GlobalRegistrator.Register();
+            // In the program a WinForms dialog or form opens on the UI thread, whose context is WPF's
+            // dispatcher; on a test's thread it would make WinForms' own the context, whose posts
+            // nothing runs while the test awaits.
+            WindowsFormsSynchronizationContext.AutoInstall = false;
         }
 
         public static Task<ServerConnect> Login() => ReportsSession.LoginAt(Url);
@@ -40,9 +51,24 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
         public static Task<BLControllerBase> Open(IServer server, BLReportNode node, BLControllerBase explorer = null) => ReportsSession.Open(server, node, explorer);
 
         /// <summary>
-        /// Waits for the explorer's next report load.
+        /// Loads the explorer's report again until the condition holds, for an action that does not
+        /// wait for the server.
         /// </summary>
-        public static Task NextReload(BLControllerBase explorer)
+        public static async Task ReloadUntil(BLControllerBase explorer, Func<bool> condition)
+        {
+            for (var i = 0; i < 100 && !condition(); i++)
+            {
+                await Task.Delay(50);
+                await explorer.LoadReport();
+            }
+
+            Assert.True(condition());
+        }
+
+        /// <summary>
+        /// Waits for the explorer's next report load; fails when none comes within ten seconds.
+        /// </summary>
+        public static async Task NextReload(BLControllerBase explorer)
         {
             var reloaded = new TaskCompletionSource<bool>();
             EventHandler handler = null;
@@ -52,7 +78,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
                 reloaded.TrySetResult(true);
             };
             explorer.ReportChanged += handler;
-            return reloaded.Task;
+            Assert.Same(reloaded.Task, await Task.WhenAny(reloaded.Task, Task.Delay(10000)));
         }
     }
 
@@ -201,12 +227,64 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
             Assert.Equal(ActionState.Normal, activate.CheckActionState(args));
 
             // Delete confirms in a dialog first; the server then drops the medal.
-            var deleted = await SimplifiedServiceCall.AsyncCallTask(MethodIdCM.DELETE_MEDAL, server, new object[] { Medal(explorer, name).Guid.PrepareGuid() });
-            Assert.True(deleted.IsLoaded);
-            await explorer.LoadReport();
-            Assert.DoesNotContain(explorer.Rows, row => ((BLMedalListItem)row).Name == name);
+            var shown = Dialogs.Answer("Yes");
+            ActionManager.Instance.GetAction(typeof(DeleteMedalAction)).Call(args);
+            Assert.Contains($"Delete the medal \"{name}\"?", Assert.Single(shown));
+            await GlobalSession.ReloadUntil(explorer, () => explorer.Rows.All(row => ((BLMedalListItem)row).Name != name));
             var again = await SimplifiedServiceCall.AsyncCallTask(MethodIdCM.UPDATE_MEDAL, server, new object[] { new TMedal { guid = new TGuid { value = "no-such-medal" } } });
             Assert.False(again.IsLoaded);
+        }
+
+        [Fact]
+        public async Task AMedalsImageComesBackWithItsRowAndItsEditFormSavesOnlyOnceTheMedalHasCome()
+        {
+            using (var files = new UpdateFilesServer())
+            {
+                // A server of its own, whose kept files are served at its URL.
+                ServerManager.Instance.SetChannel(files.Url, new GameServer { FilesFolder = files.Root });
+                var server = await ReportsSession.LoginAt(files.Url);
+                byte[] image;
+                using (var bitmap = new Bitmap(2, 2))
+                {
+                    image = bitmap.ToByteArray(ImageFormat.Png);
+                }
+
+                var create = new TestCreateMedalLogic(server);
+                var name = "Medal " + Guid.NewGuid().ToString("N");
+                create.Bean.LocalizedInfos[new LanguageCode("en")] = new MedalBean.LocalizedInfo(name, null);
+                create.Bean.SmallImage = image;
+                Assert.True(await Save(create.Bean));
+                var explorer = await GlobalSession.Open(server, GlobalSession.Node(ServerExplorer.NAME, "Player awards", "Medals"));
+                Assert.Equal(image, Medal(explorer, name).SmallImage.Content);
+                Assert.Null(Medal(explorer, name).BigImage);
+
+                // The form opens at once; its Save is off until the medal (and its image) has come.
+                explorer.SetSelectedObjects(new[] { Medal(explorer, name) });
+                ActionManager.Instance.GetAction(typeof(EditMedalAction)).Call(new ActionArgs(explorer, false));
+                var form = Application.OpenForms.OfType<MedalForm>().Single();
+                var save = Dialogs.Controls(form).OfType<Button>().Single(button => button.Text == "Save");
+                Assert.False(save.Enabled);
+                Pump(() => save.Enabled);
+                Assert.NotNull(Dialogs.Controls(form).OfType<PictureBox>().First().Image);
+                save.PerformClick();
+                Pump(() => form.IsDisposed);
+                await explorer.LoadReport();
+                Assert.Equal(image, Medal(explorer, name).SmallImage.Content);
+            }
+        }
+
+        /// <summary>
+        /// Runs the form's messages until the condition holds.
+        /// </summary>
+        private static void Pump(Func<bool> condition)
+        {
+            for (var i = 0; i < 400 && !condition(); i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(25);
+            }
+
+            Assert.True(condition());
         }
 
         [Fact]

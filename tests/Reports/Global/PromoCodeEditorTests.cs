@@ -37,7 +37,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
             ServerManager.Instance.SetChannel(Url, new GameServer());
         }
 
-        private static Task<ServerConnect> Login() => ReportsSession.LoginAt(Url);
+        private static Task<ServerConnect> Login(string login = "admin") => ReportsSession.LoginAt(Url, login);
 
         // PromoCodeViewModel holds WPF media colours, which Mono cannot load: the editor's jobs are
         // run here from the action registration through the repository and the stand-in, and the
@@ -45,7 +45,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
         [Fact]
         public async Task ACodeReferringAnAffiliateIsSavedAsHisListRowAndReadBackWithHisCampaignAndLimits()
         {
-            var server = await Login();
+            var server = await Login("usersadmin");
             Assert.Contains(typeof(CreatePromotionalCodeForAffiliateAction), Users.UsersSession.Node(AffiliateExplorer.NAME, "Summary").RowActionTypes);
             Assert.Equal(typeof(OpenAffiliatePromotionalCodeAction), GlobalSession.Node(AffiliateExplorer.NAME, "Promotional codes").DefaultActionType);
             Assert.Contains(typeof(CreatePromotionalCodeAction), GlobalSession.Node(ServerExplorer.NAME, "Cashier", "Promotional codes").TreeActionTypes);
@@ -54,6 +54,8 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
             var constants = SessionDataCache.Instance[server].Constants;
             var repository = new PromoCodeRepository(server);
             var campaigns = await new PromoCodeService(repository, null, typeof(BLPromoCodeListItemForAffiliate)).GetUserCampaigns(referrer.UserType, referrer.Guid);
+            // The campaigns are an affiliate's: asked as a player's, the id has none.
+            Assert.Empty(await repository.GetUserCampaigns(constants.UserTypes.Player, referrer.Guid));
             var promoCode = new BLPromoCode
             {
                 Name = "SPRING",
@@ -68,7 +70,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
             var saved = await new PromoCodeService(repository, null, typeof(BLPromoCodeListItemForAffiliate)).SavePromoCode(promoCode);
             var row = Assert.IsType<BLPromoCodeListItemForAffiliate>(Assert.Single(saved.ChangedObjects));
             Assert.True(row.Active);
-            Assert.Equal("partner1", row.AffiliateLogin);
+            Assert.Equal(("partner1", "usersadmin"), (row.AffiliateLogin, row.CreatorLogin));
 
             var loaded = (await repository.GetPromoCode(row.Guid)).Value;
             Assert.Equal(new BLBaseGUID("campaign-1"), loaded.ReferrerCampaignId);

@@ -5,14 +5,15 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Com.Torsatra.ServiceManager.BizLogic;
+using Com.Torsatra.ServiceManager.Reports.Common.GUI;
 using Com.Torsatra.ServiceManager.Reports.Common.Languages;
 
 namespace Com.Torsatra.ServiceManager.Reports.Reports.Global.PlayerAwards
 {
     /// <summary>
     /// The create and edit form of a medal: a name and description per language, the images, the
-    /// weight, the type and whether it is active. Save hands the values to the bean's Save and
-    /// closes once the server has the medal.
+    /// weight, the type and whether it is active. Save (for an edited medal, once it is loaded)
+    /// hands the values to the bean's Save and closes once the server has the medal.
     /// </summary>
     class MedalForm : Form
     {
@@ -68,6 +69,8 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Global.PlayerAwards
             cancel.Click += (sender, e) => Close();
             bean.OnLoadCompleted = loaded => OnUi(() => OnLoadCompleted(loaded));
             bean.OnSaveCompleted = saved => OnUi(() => OnSaveCompleted(saved));
+            // An edited medal is saved only once it has come from the server.
+            save.Enabled = bean.OperationType != OperationType.Edit;
 
             ShowBean();
         }
@@ -157,6 +160,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Global.PlayerAwards
                 return;
             }
             ShowBean();
+            save.Enabled = true;
         }
 
         private void OnSaveCompleted(bool saved)

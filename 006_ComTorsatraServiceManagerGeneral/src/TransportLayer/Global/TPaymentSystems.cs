@@ -35,7 +35,9 @@ namespace Com.Torsatra.ServiceManager.TransportLayer
 
     /// <summary>
     /// One payment system's settings as the server keeps them: name, logo, state, what it
-    /// supports, its currencies, its per-face settings and its payment means limits.
+    /// supports, its currencies, its per-face settings, its payment means limits, and the e-mail
+    /// template types it sends with the template chosen for each (templateIds, at the same index;
+    /// null: none chosen).
     /// </summary>
     [Serializable]
     public class TPaymentSystemSettings : TIdentifiableTransportObject
@@ -63,6 +65,8 @@ namespace Com.Torsatra.ServiceManager.TransportLayer
         public TPaymentMeansLimits paymentMeansLimits;
 
         public TGuid[] templatesInfos;
+
+        public TGuid[] templateIds;
 
         public bool failedDepositEmailTemplatesAreSupported;
     }

@@ -26,20 +26,18 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Global.Tools.News
 
         protected override void Execute(IList<BLBase> selectedObjects, IServer server)
         {
-            var news = GetNewsForArchive(selectedObjects);
-            var ids = news.Select(item => (BLBaseGUID)item.Guid).ToList();
-            if (MessageHelper.ShowQuestionMessage($"Do you want to archive {ids.Count} selected news?") == DialogResult.Yes)
-            {
-                Archive(new NewsRepository(news.First().Server), ids);
-            }
+            Execute((IReadOnlyList<BLBase>)selectedObjects.ToList(), null);
         }
 
-        /// <summary>
-        /// Archives the news; whether the server did it.
-        /// </summary>
-        internal static async System.Threading.Tasks.Task<bool> Archive(NewsRepository repository, IReadOnlyCollection<BLBaseGUID> ids)
+        protected override async void Execute(IReadOnlyList<BLBase> selectedObjects, IController controller)
         {
-            return (await repository.ArchiveNews(ids)).IsLoaded;
+            var news = GetNewsForArchive(selectedObjects.ToList());
+            var ids = news.Select(item => (BLBaseGUID)item.Guid).ToList();
+            if (MessageHelper.ShowQuestionMessage($"Do you want to archive {ids.Count} selected news?") == DialogResult.Yes
+                && (await new NewsRepository(news.First().Server).ArchiveNews(ids)).IsLoaded)
+            {
+                controller?.CurrentReportContext?.ReloadReport();
+            }
         }
 
         private static IReadOnlyList<BLNewsListItem> GetNewsForArchive(IList<BLBase> selectedObjects) =>

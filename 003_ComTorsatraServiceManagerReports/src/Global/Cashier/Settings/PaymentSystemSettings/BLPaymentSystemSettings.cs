@@ -30,6 +30,8 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Global.Cashier.Settings.Pa
             CashoutRequiresDeposit = transport.cashoutRequiresDeposit;
             PaymentMeansLimits = transport.paymentMeansLimits == null ? null : new BLPaymentMeansLimits(transport.paymentMeansLimits);
             PaymentSystemTemplatesInfos = (transport.templatesInfos ?? new TGuid[0]).Select(type => type.GetBaseGUID()).ToList();
+            Templates = PaymentSystemTemplatesInfos.Zip(transport.templateIds ?? new TGuid[0], (type, id) => (type, id))
+                                                   .ToDictionary(pair => pair.type, pair => pair.id.GetBaseGUID());
             FailedDepositEmailTemplatesAreSupported = transport.failedDepositEmailTemplatesAreSupported;
         }
 
@@ -65,6 +67,11 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Global.Cashier.Settings.Pa
         /// </summary>
         public IReadOnlyList<BLBaseGUID> PaymentSystemTemplatesInfos { get; }
 
+        /// <summary>
+        /// The template chosen for each e-mail template type the payment system sends (null: none).
+        /// </summary>
+        public IDictionary<BLBaseGUID, BLBaseGUID> Templates { get; }
+
         public bool FailedDepositEmailTemplatesAreSupported { get; }
 
         public TPaymentSystemSettings ConvertToTransport()
@@ -84,6 +91,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Global.Cashier.Settings.Pa
                 cashoutRequiresDeposit = CashoutRequiresDeposit,
                 paymentMeansLimits = PaymentMeansLimits?.ConvertToTransport(),
                 templatesInfos = TLConverter.PrepareGUIDArray(PaymentSystemTemplatesInfos.ToList()),
+                templateIds = PaymentSystemTemplatesInfos.Select(type => TLConverter.PrepareGuid(Templates.TryGetValue(type, out var id) ? id : null)).ToArray(),
                 failedDepositEmailTemplatesAreSupported = FailedDepositEmailTemplatesAreSupported
             };
         }

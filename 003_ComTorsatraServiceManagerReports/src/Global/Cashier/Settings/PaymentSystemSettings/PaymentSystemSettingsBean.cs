@@ -51,7 +51,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Global.Cashier.Settings.Pa
 
         /// <summary>
         /// The template choice of each e-mail template type the payment system sends, built at the
-        /// load.
+        /// load with the kept choice.
         /// </summary>
         public IDictionary<BLBaseGUID, MessageTemplatesViewModel> MessageTemplatesViewModels { get; } = new Dictionary<BLBaseGUID, MessageTemplatesViewModel>();
 
@@ -94,8 +94,10 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Global.Cashier.Settings.Pa
                                                     Settings = (BLPaymentSystemSettings)eventArgs.Objects[0];
                                                     foreach (var templateType in Settings.PaymentSystemTemplatesInfos)
                                                     {
-                                                        MessageTemplatesViewModels[templateType] = new MessageTemplatesViewModel(new MessageTemplateNavigationService(server, templateType))
+                                                        var templates = new MessageTemplatesViewModel(new MessageTemplateNavigationService(server, templateType))
                                                             { Items = ComboUtils.GetGuidItemViewModels((await new MessageTemplateRepository(server).GetTemplateItems(templateType)).Value) };
+                                                        templates.SelectedKey = Settings.Templates.TryGetValue(templateType, out var chosen) ? chosen : null;
+                                                        MessageTemplatesViewModels[templateType] = templates;
                                                     }
                                                 }
 
@@ -104,11 +106,16 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Global.Cashier.Settings.Pa
         }
 
         /// <summary>
-        /// Sends the settings to the server; OnSaveCompleted tells whether it kept them, and the
-        /// changed list row goes to the open reports.
+        /// Sends the settings, with the template chosen for each type, to the server; OnSaveCompleted
+        /// tells whether it kept them, and the changed list row goes to the open reports.
         /// </summary>
         public void Save()
         {
+            foreach (var templates in MessageTemplatesViewModels)
+            {
+                Settings.Templates[templates.Key] = templates.Value.SelectedKey;
+            }
+
             SimplifiedServiceCall.AsyncCall(MethodIdCM.SAVE_PAYMENT_SYSTEM_SETTINGS, server, new object[] { Settings.ConvertToTransport() },
                                             typeof(BLPaymentSystemSettingsRow), (sender, eventArgs) => OnSaveCompleted?.Invoke(eventArgs.IsLoaded));
         }

@@ -7,6 +7,7 @@ using Com.Torsatra.ServiceManager.Helpers;
 using Com.Torsatra.ServiceManager.Reports.Common;
 using Com.Torsatra.ServiceManager.Reports.Common.Dictionaries;
 using Com.Torsatra.ServiceManager.Reports.Common.GUI;
+using Com.Torsatra.ServiceManager.Reports.Registrators;
 using Com.Torsatra.ServiceManager.Reports.Reports.Common.Currencies;
 using Com.Torsatra.ServiceManager.Reports.Reports.Common.FindObjects.User;
 using Com.Torsatra.ServiceManager.Reports.Reports.Common.FindObjects.User.View;
@@ -99,7 +100,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Global.Cashier.Settings.Pr
                 DefaultLanguageCode = sessionData.Options.DefaultLanguageCode,
                 ReferringEnabled = true,
                 NewUserPromoUsageEnabled = true,
-                DepositsFeatureEnabled = true,
+                DepositsFeatureEnabled = new FeaturesService(server).HasFeature(FeatureKeys.DEPOSITS),
                 PeriodUnitTypeNames = dictionaries.GetDictionary(PERIOD_UNIT_TYPES_DICTIONARY),
                 WebDocPageUrl = new SessionContext(server).WebDocPageUrl,
                 TransactionPromoCodeType = constants.TransactionPromoCodeType,
