@@ -38,10 +38,6 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
         {
             ServerManager.Instance.SetChannel(Url, new GameServer());
             GlobalRegistrator.Register();
-            // In the program a WinForms dialog or form opens on the UI thread, whose context is WPF's
-            // dispatcher; on a test's thread it would make WinForms' own the context, whose posts
-            // nothing runs while the test awaits.
-            WindowsFormsSynchronizationContext.AutoInstall = false;
         }
 
         public static Task<ServerConnect> Login() => ReportsSession.LoginAt(Url);
@@ -109,7 +105,28 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
         public MedalBean Bean => bean;
     }
 
-    public class PlayerAwardsTests
+    /// <summary>
+    /// Tests whose jobs open WinForms dialogs or forms on the test's thread. In the program they open
+    /// on the UI thread, whose context (WPF's dispatcher) stays; under Mono a new control would make
+    /// WinForms' own the thread's context, whose posts nothing runs while the test awaits, so none is
+    /// installed while such a test runs.
+    /// </summary>
+    public abstract class WinFormsJobTests : IDisposable
+    {
+        private readonly bool autoInstall = WindowsFormsSynchronizationContext.AutoInstall;
+
+        protected WinFormsJobTests()
+        {
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+        }
+
+        public void Dispose()
+        {
+            WindowsFormsSynchronizationContext.AutoInstall = autoInstall;
+        }
+    }
+
+    public class PlayerAwardsTests : WinFormsJobTests
     {
         private static Task<bool> Save(MedalBean bean)
         {
