@@ -66,8 +66,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports
             ActionManager.Instance.GetAction(typeof(DisableJackpotAction)).Call(new ActionArgs(explorer, false));
 
             Assert.Contains("Disable jackpot?", Assert.Single(shown));
-            // The question left a WinForms context on the test's thread, which pumps no messages.
-            Assert.Same(reloaded, await Task.WhenAny(reloaded, Task.Delay(10000)).ConfigureAwait(false));
+            Assert.Same(reloaded, await Task.WhenAny(reloaded, Task.Delay(10000)));
             var gold = explorer.Rows.Cast<JackpotReport>().Single(row => row.Name == "Gold rush");
             Assert.Equal("jackpot-status-disabled", ((BLBaseGUID)gold.Status.Selected).Value);
         }

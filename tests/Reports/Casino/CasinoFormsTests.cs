@@ -26,12 +26,14 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
     /// <summary>
     /// The casino jobs done in WinForms forms (G7, G9-G11, G14, G15, G25, G26), from the row or tree
     /// action through the form, the save and opening again. The jobs run on this thread as on the
-    /// program's UI thread: their awaits come back through the WinForms message queue, which the
-    /// tests pump while they wait.
+    /// program's UI thread: their awaits come back to it, and the tests handle its messages while
+    /// they wait.
     /// </summary>
     public class CasinoFormsTests : IDisposable
     {
         private readonly SynchronizationContext context = SynchronizationContext.Current;
+
+        private static readonly UiThread thread = new UiThread();
 
         static CasinoFormsTests()
         {
@@ -41,7 +43,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
 
         public CasinoFormsTests()
         {
-            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            SynchronizationContext.SetSynchronizationContext(thread);
         }
 
         public void Dispose()
@@ -67,8 +69,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
                 watchdog.Start();
                 while (!condition() && DateTime.Now < end)
                 {
-                    Application.DoEvents();
-                    Thread.Sleep(10);
+                    thread.Pump();
                 }
             }
 

@@ -10,6 +10,8 @@ using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Settings
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Settings.TableGroups;
 using Com.Torsatra.ServiceManager.ReportsBase;
 
+using Com.Torsatra.ServiceManager.Tests.Forms;
+
 using Xunit;
 
 namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
@@ -46,19 +48,22 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
 
             // Declined, nothing is sent; agreed, the group is enabled, then disabled again.
             explorer.SetSelectedObjects(new[] { Row(explorer, "Omaha 5/10") });
-            var shown = ClubGamesSession.Answering(() => enable.Call(new ActionArgs(explorer, false)), "No");
+            var shown = Dialogs.Answer("No");
+            enable.Call(new ActionArgs(explorer, false));
             Assert.Contains(Resources.QUESTION_ENABLE_TABLE_GROUP, Assert.Single(shown));
             await explorer.LoadReport();
             Assert.False(Row(explorer, "Omaha 5/10").Active);
             explorer.SetSelectedObjects(new[] { Row(explorer, "Omaha 5/10") });
-            ClubGamesSession.Answering(() => enable.Call(new ActionArgs(explorer, false)), "Yes");
+            Dialogs.Answer("Yes");
+            enable.Call(new ActionArgs(explorer, false));
             await QuickSeatsTests.Until(explorer, () => Row(explorer, "Omaha 5/10").Active);
             ((PokerTableReportFilter)explorer.CurrentFilter).Active.Selected = true;
             await explorer.LoadReport();
             Assert.Equal(2, explorer.Rows.Count);
 
             explorer.SetSelectedObjects(new[] { Row(explorer, "Omaha 5/10") });
-            shown = ClubGamesSession.Answering(() => disable.Call(new ActionArgs(explorer, false)), "Yes");
+            shown = Dialogs.Answer("Yes");
+            disable.Call(new ActionArgs(explorer, false));
             Assert.Contains(Resources.QUESTION_DISABLE_TABLE_GROUP, Assert.Single(shown));
             await QuickSeatsTests.Until(explorer, () => explorer.Rows.Count == 1);
             Assert.Equal("Hold'em 1/2", ((PokerTableReport)Assert.Single(explorer.Rows)).Name);

@@ -8,6 +8,8 @@ using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Settings
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Settings.QuickSeats.Report.ChangeStatus;
 using Com.Torsatra.ServiceManager.ReportsBase;
 
+using Com.Torsatra.ServiceManager.Tests.Forms;
+
 using Xunit;
 
 namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
@@ -109,12 +111,14 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
             var delete = ActionManager.Instance.GetAction(typeof(DeleteQuickSeatAction));
             explorer.SetSelectedObjects(new[] { Row(explorer, "Old banner") });
 
-            var shown = ClubGamesSession.Answering(() => delete.Call(new ActionArgs(explorer, false)), "No");
+            var shown = Dialogs.Answer("No");
+            delete.Call(new ActionArgs(explorer, false));
             Assert.Contains("delete quick seat 'Old banner'", Assert.Single(shown));
             await explorer.LoadReport();
             explorer.SetSelectedObjects(new[] { Row(explorer, "Old banner") });
 
-            ClubGamesSession.Answering(() => delete.Call(new ActionArgs(explorer, false)), "Yes");
+            Dialogs.Answer("Yes");
+            delete.Call(new ActionArgs(explorer, false));
             await Until(explorer, () => Row(explorer, "Old banner") == null);
         }
     }

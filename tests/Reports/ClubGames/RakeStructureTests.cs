@@ -41,20 +41,6 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
 
         public static Task<ServerConnect> Login() => ReportsSession.LoginAt(Url, "pokeradmin");
 
-        /// <summary>
-        /// Makes the call, pressing the buttons of the dialogs it shows, and returns their texts. A
-        /// dialog leaves WinForms' synchronization context on the thread, where no loop runs, so the
-        /// thread gets its own back for the test's awaits to go on.
-        /// </summary>
-        public static List<string> Answering(Action call, params string[] buttons)
-        {
-            var context = SynchronizationContext.Current;
-            var shown = Dialogs.Answer(buttons);
-            call();
-            SynchronizationContext.SetSynchronizationContext(context);
-            return shown;
-        }
-
         public static BLReportNode Node(params string[] path)
         {
             var node = ReportNodesManager.Instance.GetNodes(ServerExplorer.NAME).First(n => n.Caption == path[0]);

@@ -21,7 +21,7 @@ using Xunit;
 
 namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
 {
-    public class NewsTests : WinFormsJobTests
+    public class NewsTests
     {
         private static async Task Eventually(Func<bool> condition)
         {

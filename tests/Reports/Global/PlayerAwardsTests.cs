@@ -105,28 +105,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
         public MedalBean Bean => bean;
     }
 
-    /// <summary>
-    /// Tests whose jobs open WinForms dialogs or forms on the test's thread. In the program they open
-    /// on the UI thread, whose context (WPF's dispatcher) stays; under Mono a new control would make
-    /// WinForms' own the thread's context, whose posts nothing runs while the test awaits, so none is
-    /// installed while such a test runs.
-    /// </summary>
-    public abstract class WinFormsJobTests : IDisposable
-    {
-        private readonly bool autoInstall = WindowsFormsSynchronizationContext.AutoInstall;
-
-        protected WinFormsJobTests()
-        {
-            WindowsFormsSynchronizationContext.AutoInstall = false;
-        }
-
-        public void Dispose()
-        {
-            WindowsFormsSynchronizationContext.AutoInstall = autoInstall;
-        }
-    }
-
-    public class PlayerAwardsTests : WinFormsJobTests
+    public class PlayerAwardsTests
     {
         private static Task<bool> Save(MedalBean bean)
         {

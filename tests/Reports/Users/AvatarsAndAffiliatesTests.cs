@@ -29,7 +29,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
     public class AvatarsAndAffiliatesTests
     {
         [Fact]
-        public void AvatarPacksAreShownOnlyWithTheFeatureAndCreatedEditedViewedAndPublished() => UsersSession.OnUiThread(async () =>
+        public void AvatarPacksAreShownOnlyWithTheFeatureAndCreatedEditedViewedAndPublished() => UiThread.Run(async () =>
         {
             var server = await UsersSession.Login();
             var explorer = new ServerExplorer();
@@ -89,7 +89,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
         });
 
         [Fact]
-        public void TheSystemPackIsViewedAndItsAvatarsEditedButNotDeleted() => UsersSession.OnUiThread(async () =>
+        public void TheSystemPackIsViewedAndItsAvatarsEditedButNotDeleted() => UiThread.Run(async () =>
         {
             var server = await UsersSession.Login();
             FeatureManager.Instance.AddFeature(FeatureKeys.AVATARS, new BLFeatureConfigItem("AVATARS", null), server);

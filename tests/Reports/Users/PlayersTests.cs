@@ -32,7 +32,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
     public class PlayersTests
     {
         [Fact]
-        public void SuspicionSettingsAreShownAndSavedInTheFormOfTheEditAction() => UsersSession.OnUiThread(async () =>
+        public void SuspicionSettingsAreShownAndSavedInTheFormOfTheEditAction() => UiThread.Run(async () =>
         {
             var server = await UsersSession.Login();
             FeatureManager.Instance.AddFeature(FeatureKeys.SUSPICION_PLAYER_BETPAYOUT, new BLFeatureConfigItem("SUSPICION_PLAYER_BETPAYOUT", null), server);
@@ -97,7 +97,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
         }
 
         [Fact]
-        public void PlayersLimitsAreFilteredAndEditedInTheirFormOnlyForEnabledPlayers() => UsersSession.OnUiThread(async () =>
+        public void PlayersLimitsAreFilteredAndEditedInTheirFormOnlyForEnabledPlayers() => UiThread.Run(async () =>
         {
             var server = await UsersSession.Login();
             var node = UsersSession.Node(ServerExplorer.NAME, "Players", "Players' limits");
@@ -163,7 +163,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
         }
 
         [Fact]
-        public void PseudonymsAreDeletedByTheRowActionOnceTheQuestionIsAnsweredYes() => UsersSession.OnUiThread(async () =>
+        public void PseudonymsAreDeletedByTheRowActionOnceTheQuestionIsAnsweredYes() => UiThread.Run(async () =>
         {
             var server = await UsersSession.Login();
             var node = UsersSession.Node(ServerExplorer.NAME, "Players", "Pseudonyms");
@@ -218,7 +218,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
         }
 
         [Fact]
-        public void PlayerPersonalDataIsEditedBySectionAndSavedAndVerified() => UsersSession.OnUiThread(async () =>
+        public void PlayerPersonalDataIsEditedBySectionAndSavedAndVerified() => UiThread.Run(async () =>
         {
             var server = await UsersSession.Login();
             var explorer = UsersSession.Explorer<PlayerExplorer>("player-1");

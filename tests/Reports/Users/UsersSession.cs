@@ -69,38 +69,6 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
         }
 
         /// <summary>
-        /// Runs the test as the program runs a job on its UI thread: the test's continuations and
-        /// the server's callbacks come back to this thread, whose message loop runs until the test ends.
-        /// </summary>
-        public static void OnUiThread(Func<Task> test)
-        {
-            var previous = SynchronizationContext.Current;
-            var autoInstall = WindowsFormsSynchronizationContext.AutoInstall;
-            var context = new UiThreadContext();
-            SynchronizationContext.SetSynchronizationContext(context);
-            // Under Mono a new control puts a WinForms context of its own in place of any other;
-            // .NET, like the program's WPF thread, keeps the thread's context.
-            WindowsFormsSynchronizationContext.AutoInstall = false;
-            try
-            {
-                var run = test();
-                for (var i = 0; i < 6000 && !run.IsCompleted; i++)
-                {
-                    Application.DoEvents();
-                    context.RunPosted();
-                }
-
-                Assert.True(run.IsCompleted, "The test did not end within 30 seconds.");
-                run.GetAwaiter().GetResult();
-            }
-            finally
-            {
-                WindowsFormsSynchronizationContext.AutoInstall = autoInstall;
-                SynchronizationContext.SetSynchronizationContext(previous);
-            }
-        }
-
-        /// <summary>
         /// A square image file of the size in a new folder.
         /// </summary>
         public static string Image(string folder, string name, int size, ImageFormat format)
@@ -113,30 +81,6 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
             }
 
             return path;
-        }
-
-        /// <summary>
-        /// The UI thread's context: what is posted to it runs on that thread, in the order posted.
-        /// </summary>
-        private class UiThreadContext : SynchronizationContext
-        {
-            private readonly BlockingCollection<Action> posted = new BlockingCollection<Action>();
-
-            public override void Post(SendOrPostCallback callback, object state)
-            {
-                posted.Add(() => callback(state));
-            }
-
-            /// <summary>
-            /// Runs what was posted, waiting a little for it.
-            /// </summary>
-            public void RunPosted()
-            {
-                if (posted.TryTake(out var action, 5))
-                {
-                    action();
-                }
-            }
         }
     }
 }
