@@ -89,6 +89,26 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
         }
 
         /// <summary>
+        /// Done once the server hands back what a call changed on it, as the main window hears of it:
+        /// a form closes on Save before its save is done.
+        /// </summary>
+        private static Task Changed(IServer server)
+        {
+            var changed = new TaskCompletionSource<bool>();
+            EventHandler<AsyncCallEventArgs> handler = null;
+            handler = (sender, e) =>
+            {
+                if (sender == server)
+                {
+                    SimplifiedServiceCall.ObjectsChanged -= handler;
+                    changed.TrySetResult(true);
+                }
+            };
+            SimplifiedServiceCall.ObjectsChanged += handler;
+            return changed.Task;
+        }
+
+        /// <summary>
         /// The form of the type, once it opened.
         /// </summary>
         private static T Opened<T>() where T : Form
@@ -173,8 +193,10 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
             var form = Edit<EditJackpotInfoForm>(explorer, "Lucky sevens");
             Type(Field<TextEdit>(form, "currentAmountTextEdit"), "60");
             var shown = Dialogs.Answer("Yes");
+            var saved = Changed(server);
             Click(Field<SimpleButton>(form, "saveButton"));
             Until(() => form.IsDisposed);
+            Wait(saved);
             Assert.Contains("Jackpot", shown.Single());
 
             var again = Edit<EditJackpotInfoForm>(explorer, "Lucky sevens");
@@ -195,8 +217,10 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
             Assert.True(save.Enabled);
             Type(percent, "2.5");
             Type(Field<TextEdit>(form, "targetAmountTextEdit"), "6000");
+            var saved = Changed(server);
             Click(save);
             Until(() => form.IsDisposed);
+            Wait(saved);
 
             var again = Edit<EditGoldJackpotForm>(explorer, "Gold rush");
             Assert.Equal(2.5, again.EditedSettings.Percent);
@@ -218,8 +242,10 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
             Type(amount, "90");
             Assert.True(adjust.Enabled);
             Field<MemoEdit>(form, "commentMemoEdit").Text = "Top up";
+            var saved = Changed(server);
             Click(adjust);
             Until(() => form.IsDisposed);
+            Wait(saved);
 
             var again = Edit<EditContestJackpotForm>(explorer, "Weekly drop jackpot");
             Assert.Equal("90", Field<TextEdit>(again, "currentAmountTextEdit").Text);
@@ -235,8 +261,10 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
             Assert.Equal("Edit windfall settings", form.EditSettingsButton.Text);
             Type(form.CurrentAmountTextEdit, "300");
             form.CommentMemoEdit.Text = "Top up";
+            var saved = Changed(server);
             Click(form.SaveButton);
             Until(() => form.IsDisposed);
+            Wait(saved);
 
             var again = Edit<WindfallJackpotForm>(explorer, "Windfall $1 jackpot");
             Until(() => again.SaveButton.Enabled);
@@ -273,16 +301,20 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
             var explorer = Wait(ReportsSession.Open(server, ReportsSession.Node(ServerExplorer.NAME, "Casino", "Chat advertisements")));
             var form = EditAdvertisement(explorer);
             Type(Field<TextEdit>(form, "textEdit"), "Play Book of Gold tonight");
+            var saved = Changed(server);
             Click(Field<SimpleButton>(form, "saveButton"));
             Until(() => form.IsDisposed);
+            Wait(saved);
 
             ReportsSession.Node(ServerExplorer.NAME, "Casino").TreeActions.OfType<AddAdvertisementsAction>().Single().Call(new ActionArgs(explorer, true));
             var add = Opened<AdvertisementsForm>();
             var save = Field<SimpleButton>(add, "saveButton");
             Until(() => save.Enabled);
             Type(Field<TextEdit>(add, "textEdit"), "Poker tonight");
+            saved = Changed(server);
             Click(save);
             Until(() => add.IsDisposed);
+            Wait(saved);
 
             Wait(explorer.LoadReport());
             Assert.Equal(new[] { "Play Book of Gold tonight", "Poker tonight" }, explorer.Rows.Cast<AdvertisementReport>().Select(row => row.Text).OrderBy(text => text));
