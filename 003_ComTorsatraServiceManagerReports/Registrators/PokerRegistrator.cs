@@ -64,6 +64,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Registrators
             };
             sitNGo.TreeActionTypes.Add(typeof(CreateSitNGoSettingAction));
             sitNGo.RowActionTypes.Add(typeof(OpenSitNGoSettingAction));
+            sitNGo.RowActionTypes.Add(typeof(CloneSitNGoSettingAction));
             sitNGo.RowActionTypes.Add(typeof(EditSatelliteSeriesAction));
             sitNGo.RowActionTypes.Add(typeof(CloneSatelliteSeriesAction));
             folder.Children.Add(sitNGo);

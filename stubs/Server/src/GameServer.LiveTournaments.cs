@@ -13,7 +13,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         /// <summary>
         /// Answers the live tournaments list: the live settings the Tournaments area keeps (read and
         /// saved there through GET_ and SAVE_TOURNAMENT_SETTING) that match the filter's name and
-        /// statuses; a setting without a name is listed under its first caption.
+        /// statuses, under the name the editor gave them.
         /// </summary>
         private void AnswerLiveTournaments()
         {
@@ -27,7 +27,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
                 .Select(setting => new TBaseTournamentSettingListItem
                 {
                     guid = setting.guid,
-                    name = setting.name ?? setting.captions?.FirstOrDefault(caption => !string.IsNullOrEmpty(caption.text))?.text,
+                    name = setting.name,
                     status = setting.status,
                     seriesId = setting.seriesId
                 })

@@ -44,7 +44,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             methods.Add(MethodIdCM.CREATE_PAYOUT_TABLE.Name, args => SavePayoutTable((TPayoutStructure)args[0], true));
             methods.Add(MethodIdCM.UPDATE_PAYOUT_TABLE.Name, args => SavePayoutTable((TPayoutStructure)args[0], false));
             AnswerGet<TTournamentSetting>(MethodIdCM.GET_TOURNAMENT_SETTING, TOURNAMENT_SETTINGS);
-            AnswerSave<TTournamentSetting>(MethodIdCM.SAVE_TOURNAMENT_SETTING, TOURNAMENT_SETTINGS);
+            methods.Add(MethodIdCM.SAVE_TOURNAMENT_SETTING.Name, args => SaveTournamentSetting((TTournamentSetting)args[0]));
             methods.Add(MethodIdCM.FIND_TOURNAMENT.Name, args => FindTournaments((TFindTournamentsArgs)args[0]));
             methods.Add(MethodIdCM.FIND_TOURNAMENT_BY_IDS.Name, args => FindTournamentsByIds((TGuid[])args[0]));
             AnswerGet<TCanceledTournamentState>(MethodIdCM.GET_CANCELED_TOURNAMENT_STATE, CANCELED_TOURNAMENTS);
@@ -57,6 +57,22 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             dictionaryMethods.Add(DictionaryServiceMethodIdCM.GET_TOURNAMENT_SCHEDULE_NEXT_START.Name, args => GetNextStart((TGetTournamentScheduleNextStartArgs)args[0]));
             dictionaryMethods.Add(DictionaryServiceMethodIdCM.GET_TOURNAMENT_SCHEDULE_TIMELINE.Name, args => GetTimeline((TGetTournamentScheduleTimelineArgs)args[0]));
             dictionaryMethods.Add(DictionaryServiceMethodIdCM.GET_ACTIVE_AND_COMPLETED_TOURNAMENTS_BY_SETTINGS.Name, args => GetActiveAndCompleted((TGuid)args[0], (int)args[1]));
+        }
+
+        /// <summary>
+        /// Keeps a new setting (one without a guid) as a virgin one with a new guid, and a changed one
+        /// with its kept status; an unknown setting is refused.
+        /// </summary>
+        private ServerCallReply SaveTournamentSetting(TTournamentSetting setting)
+        {
+            var kept = setting.guid?.value == null ? null : store.Get<TTournamentSetting>(TOURNAMENT_SETTINGS, setting.guid);
+            if (setting.guid?.value != null && kept == null)
+            {
+                return Refuse("NOT_FOUND");
+            }
+
+            setting.status = kept?.status ?? new TGuid { value = SETTING_STATUS_VIRGIN };
+            return new ServerCallReply(changedObjects: new object[] { store.Save(TOURNAMENT_SETTINGS, setting) });
         }
 
         private ServerCallReply GetPayoutTableItems(TPayoutStructureItemsFilter filter)

@@ -66,6 +66,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
             general.GuaranteedPrizeViewModel.GuaranteedPrize = 1000m;
             notify.NotifyPlayers = true;
             picker.SelectedKey = new BLBaseGUID("email-template-tournament-results");
+            Tournaments.TournamentsTests.NameAndGame(create, "Templates");
             Assert.True(await Save(create));
 
             var edit = await logic.CreateViewModel(OperationType.Edit, "Virgin", create.Setting.Guid);

@@ -131,19 +131,22 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
             Assert.StartsWith("View Live Tournament", view.Caption);
             Assert.True(view.LiveTournamentSettingGeneralViewModel.IsReadOnly && view.LiveTournamentSettingScheduleViewModel.IsReadOnly);
 
-            // Clone: a new setting with the stored values; the stored one stays as it was.
+            // Clone: a new virgin setting with the stored values, listed under its new name; the stored
+            // one stays as it was.
             var clone = await logic.CreateViewModel(OperationType.Clone, null, row.Guid);
             Assert.Equal(("Clone Live Tournament", true, null), (clone.Caption, clone.IsCreateMode, clone.SettingId));
             Assert.False(clone.LiveTournamentSettingGeneralViewModel.GamesIsReadOnly);
             clone.LiveTournamentSettingGeneralViewModel.BuyIn = 300m;
+            var name = "Monday Main Event " + Guid.NewGuid();
+            clone.LiveTournamentSettingGeneralViewModel.SelectedLocalizedTextViewModel.Name = name;
             Assert.True(await Save(clone));
             var repository = new TournamentSettingRepository(server);
-            var settings = (await ReportsSession.Open(server, ReportsSession.Node(ServerExplorer.NAME, PokerRegistrator.FOLDER, PokerRegistrator.LIVE_TOURNAMENTS)))
-                .Rows.Cast<BLLiveTournament>().Where(r => r.Name == "Sunday Main Event").ToList();
-            Assert.True(settings.Count >= 2);
+            var rows = (await ReportsSession.Open(server, ReportsSession.Node(ServerExplorer.NAME, PokerRegistrator.FOLDER, PokerRegistrator.LIVE_TOURNAMENTS)))
+                .Rows.Cast<BLLiveTournament>().ToList();
+            Assert.Equal("Sunday Main Event", rows.Single(r => r.Guid.Value == StoredId).Name);
             Assert.Equal(200m, (await repository.Get(row.Guid)).Value.BuyIn);
-            var copies = await Task.WhenAll(settings.Where(r => r.Guid.Value != StoredId).Select(r => repository.Get(r.Guid)));
-            Assert.Contains(copies, copy => copy.Value.BuyIn == 300m && copy.Value.Status == null && copy.Value.GameName == "TexasHoldemNL");
+            var copy = (await repository.Get(rows.Single(r => r.Name == name).Guid)).Value;
+            Assert.Equal((300m, "setting-status-virgin", "TexasHoldemNL"), (copy.BuyIn, copy.Status.Value, copy.GameName));
         }
 
         [Fact]

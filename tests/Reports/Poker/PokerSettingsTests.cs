@@ -6,6 +6,7 @@ using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.CommManagers;
 using Com.Torsatra.ServiceManager.General;
 using Com.Torsatra.ServiceManager.Reports.Common;
+using Com.Torsatra.ServiceManager.Reports.Common.GUI;
 using Com.Torsatra.ServiceManager.Reports.Common.ServerConstants;
 using Com.Torsatra.ServiceManager.Reports.Registrators;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common;
@@ -70,35 +71,72 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
             Assert.Equal(ActionState.Disabled, State(edit, explorer, row));
         }
 
+        /// <summary>
+        /// A new Sit'n'Go setting in its editor (the tree action's logic), filled in as an admin does:
+        /// a name in German only, the game, buy-in and fee.
+        /// </summary>
+        private static async Task<TournamentSettingViewModel> NewSitNGo(IServer server, string name)
+        {
+            var viewModel = await new TournamentSettingActionLogic(server, TourneyTypes.SitAndGo).CreateViewModel(OperationType.Create, null, null);
+            var general = viewModel.TournamentSettingGeneralViewModel;
+            general.LocalizedTextViewModels.Single(text => text.LanguageCode.Code == "de").Name = name;
+            general.GameSelectionSingleSelectViewModel.SelectedKey = "TexasHoldemNL";
+            general.BuyInViewModel.BuyIn = 10m;
+            general.BuyInViewModel.Fee = 1m;
+            general.BuyInViewModel.BuyInChangedCommand.Execute(null);
+            return viewModel;
+        }
+
         [Fact]
-        public async Task SitNGoListShowsTheSitNGoSettingsAndOpensForEditingOnlyVirginOrClosedOnes()
+        public async Task T1_T2_T3_ASitNGoMadeInItsEditorIsListedOpensForEditingAndIsSavedAgainAndCloned()
         {
             var server = await PokerSession.Login();
-            var statuses = SessionDataCache.Instance[server].Constants.TourneySettingsStatuses;
+            await new PokerPayoutTableRepository(server).CreatePayoutTable(
+                new BLFloatPayoutTable("Sit'n'Go table " + Guid.NewGuid(), BLFloatPayoutTable.GetDefaultColumns(), null));
+            var node = Node(PokerRegistrator.SIT_N_GO);
+            Assert.IsType<CreateSitNGoSettingAction>(node.TreeActions.Single());
+            Assert.IsType<OpenSitNGoSettingAction>(node.DefaultAction);
+            Assert.Contains(node.RowActions, action => action is CloneSitNGoSettingAction);
+
+            // T3 (create): a name is needed in some language.
             var name = "SnG " + Guid.NewGuid();
-            var repository = new TournamentSettingRepository(server);
-            Assert.True(await repository.Save(new BLTournamentSetting(TourneyTypes.SitAndGo, server) { Name = name, Status = statuses.Virgin, BuyIn = 10m, Fee = 1m }));
-            Assert.True(await repository.Save(new BLTournamentSetting(TourneyTypes.SitAndGo, server) { Name = name + " running", Status = statuses.Active }));
-            Assert.True(await repository.Save(new BLTournamentSetting(TourneyTypes.SitAndGo, server) { Name = name + " satellite", Status = statuses.Virgin, SeriesId = new BLBaseGUID("series-1") }));
-            Assert.True(await repository.Save(new BLTournamentSetting(TourneyTypes.Regular, server) { Name = name + " regular", Status = statuses.Virgin }));
+            var create = await NewSitNGo(server, "");
+            Assert.Equal("Create Sit'n'Go setting", create.Caption);
+            Assert.False(create.Validate());
+            create.TournamentSettingGeneralViewModel.LocalizedTextViewModels.Single(text => text.LanguageCode.Code == "de").Name = name;
+            Assert.True(await ReportsSession.Save(create, TimeSpan.FromSeconds(10)));
 
-            // T1: only Sit'n'Go settings are listed, with the buy-in as "buy-in + fee".
+            // T1: listed under its name as a new (virgin) setting with "buy-in + fee"; T2: it opens for
+            // editing, the running one of the server for viewing only, and not at all for an admin with
+            // neither permission.
             var explorer = await Open(server, PokerRegistrator.SIT_N_GO);
-            var rows = explorer.Rows.Cast<BLSitNGo>().Where(r => r.Name.StartsWith(name)).OrderBy(r => r.Name).ToList();
-            Assert.Equal(new[] { name, name + " running", name + " satellite" }, rows.Select(r => r.Name));
-            Assert.Equal("10 + 1", rows[0].BuyInCostDetails);
-            Assert.Equal(TournamentType.Poker, rows[0].TournamentType);
-
-            // T2: the admin may edit, but only a Virgin or Closed setting of no satellite series opens
-            // for editing; an admin with neither permission cannot open it at all.
+            var row = explorer.Rows.Cast<BLSitNGo>().Single(r => r.Name == name);
+            Assert.Equal(("Virgin", "10 + 1", TournamentType.Poker), (row.Status.GetCurrentItemText, row.BuyInCostDetails, row.TournamentType));
             var logic = new OpenTournamentSettingActionLogic(server, TourneyTypes.SitAndGo);
-            Assert.True(logic.EditSettingEnabled(rows[0]));
-            Assert.False(logic.EditSettingEnabled(rows[1]));
-            Assert.False(logic.EditSettingEnabled(rows[2]));
+            Assert.True(logic.EditSettingEnabled(row));
+            Assert.False(logic.EditSettingEnabled(explorer.Rows.Cast<BLSitNGo>().Single(r => r.Name == "Turbo Sit'n'Go")));
             var siteAdmin = await ServerManager.Instance.Login(PokerSession.Url, "siteadmin", "siteadmin");
-            Assert.Throws<TorsatraException>(() => new OpenTournamentSettingActionLogic(siteAdmin, TourneyTypes.SitAndGo).Call(rows[0]));
-            Assert.IsType<OpenSitNGoSettingAction>(Node(PokerRegistrator.SIT_N_GO).DefaultAction);
-            Assert.IsType<CreateSitNGoSettingAction>(Node(PokerRegistrator.SIT_N_GO).TreeActions.Single());
+            Assert.Throws<TorsatraException>(() => new OpenTournamentSettingActionLogic(siteAdmin, TourneyTypes.SitAndGo).Call(row));
+
+            // T3 (edit): the name and the game come back (the game is kept), and a change is saved.
+            var editor = new TournamentSettingActionLogic(server, TourneyTypes.SitAndGo);
+            var edit = await editor.CreateViewModel(OperationType.Edit, row.Status.GetCurrentItemText, row.Guid);
+            var general = edit.TournamentSettingGeneralViewModel;
+            Assert.Equal($"Edit Sit'n'Go setting '{name}' #{row.Guid}", edit.Caption);
+            Assert.Equal((name, "TexasHoldemNL", true), (general.SelectedLocalizedTextViewModel.Name, general.GameSelectionSingleSelectViewModel.SelectedKey, general.GamesIsReadOnly));
+            general.BuyInViewModel.BuyIn = 20m;
+            Assert.True(await ReportsSession.Save(edit, TimeSpan.FromSeconds(10)));
+
+            // T3 (clone): a new virgin setting under its own name; the stored one stays as it was.
+            var clone = await editor.CreateViewModel(OperationType.Clone, null, row.Guid);
+            Assert.Equal(("Clone Sit'n'Go setting", null, false), (clone.Caption, clone.SettingId, clone.TournamentSettingGeneralViewModel.GamesIsReadOnly));
+            clone.TournamentSettingGeneralViewModel.LocalizedTextViewModels.Single(text => text.LanguageCode.Code == "de").Name = name + " copy";
+            Assert.True(await ReportsSession.Save(clone, TimeSpan.FromSeconds(10)));
+            await explorer.LoadReport();
+            var rows = explorer.Rows.Cast<BLSitNGo>().Where(r => r.Name.StartsWith(name)).OrderBy(r => r.Name).ToList();
+            Assert.Equal(new[] { (name, "20 + 1", "Virgin"), (name + " copy", "20 + 1", "Virgin") },
+                rows.Select(r => (r.Name, r.BuyInCostDetails, r.Status.GetCurrentItemText)));
+            Assert.Equal(row.Guid, rows[0].Guid);
         }
     }
 }

@@ -43,7 +43,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
 
         private static BLTournamentSetting SitNGo(IServer server, string name, decimal buyIn, TourneySettingStatus? status = null)
         {
-            var setting = new BLTournamentSetting(TourneyTypes.SitAndGo, server) { Name = name, BuyIn = buyIn, Fee = buyIn / 10 };
+            var setting = new BLTournamentSetting(TourneyTypes.SitAndGo, server) { Name = name, BuyIn = buyIn, Fee = buyIn / 10, GameName = "TexasHoldemNL" };
             ((BLBaseTournamentSetting)setting).Status = status;
             setting.SetPayoutTable(PayoutStructureType.CashByPlace, new BLBaseGUID("payout-satellite-cash"));
             return setting;
@@ -113,10 +113,11 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
             var dear = SitNGo(server, "Target", 50m);
             series.AddTournamentLink(new BLTournamentSeriesLink(cheap));
             series.AddTournamentLink(new BLTournamentSeriesLink(dear));
-            Assert.Equal(new[] { "Series name must be set", "Step: Payout table must be set" }, series.Verify());
+            Assert.Equal(new[] { "Series name must be set", "Step: Game must be set", "Step: Payout table must be set" }, series.Verify());
 
             series.Name = "New series " + Guid.NewGuid();
             cheap.SetPayoutTable(PayoutStructureType.TicketsByPrizePool, new BLBaseGUID("payout-satellite-tickets"));
+            cheap.GameName = "OmahaPL";
             series.SetTicketUpTournamentSetting(series.Links[0], dear);
             Assert.Empty(series.Verify());
             Assert.True(await bean.SaveSeries());

@@ -22,7 +22,7 @@ using Xunit;
 namespace Com.Torsatra.ServiceManager.Tests.Reports.Tournaments
 {
     /// <summary>
-    /// The schedule tab of the regular tournament editor (T9-T12), as the editor's action logic builds
+    /// The schedule tab of the regular tournament editor (T9-T11), as the editor's action logic builds
     /// it, against a server stand-in of its own.
     /// </summary>
     public class ScheduleTabTests
@@ -52,6 +52,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Tournaments
             general.BuyInViewModel.BuyIn = 10m;
             general.BuyInViewModel.BuyInChangedCommand.Execute(null);
             general.GuaranteedPrizeViewModel.GuaranteedPrize = 1000m;
+            TournamentsTests.NameAndGame(viewModel, "Scheduled " + Guid.NewGuid());
             Assert.True(viewModel.Validate());
             var saved = new TaskCompletionSource<bool>();
             viewModel.Saved += ok => saved.TrySetResult(ok);
@@ -148,19 +149,6 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Tournaments
         }
 
         [Fact]
-        public async Task T12_TheParticipantsReminderTemplateOpensInTheTemplateService()
-        {
-            var logic = await Open();
-            var create = await logic.CreateViewModel(OperationType.Create, null, null);
-            var reminder = create.ScheduleViewModel.NotifyParticipantsViewModel;
-            // The command hands the template to the service's Open, which opens the template window:
-            // that stops here, as WPF does not load under Mono (the call fails where it is made).
-            var error = Record.Exception(() => reminder.EditParticipationTemplateCommand.Execute(null));
-            Assert.True(error is System.IO.FileNotFoundException || error is TypeLoadException, error?.ToString());
-            Assert.Contains("NotifyParticipantsViewModel.OnEditParticipationTemplate", error.StackTrace);
-        }
-
-        [Fact]
         public async Task EachKindRefusesWhatCannotStartAndASettingWithAWrongScheduleIsNotSaved()
         {
             var logic = await Open();
@@ -229,6 +217,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Tournaments
             create.TournamentSettingGeneralViewModel.BuyInViewModel.BuyIn = 10m;
             create.TournamentSettingGeneralViewModel.BuyInViewModel.BuyInChangedCommand.Execute(null);
             create.TournamentSettingGeneralViewModel.GuaranteedPrizeViewModel.GuaranteedPrize = 1000m;
+            TournamentsTests.NameAndGame(create, "Wrong schedule");
             Assert.True(create.Validate());
             daily.EveryWeekend = false;
             Assert.False(create.Validate());

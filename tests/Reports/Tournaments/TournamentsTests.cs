@@ -24,7 +24,6 @@ using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Sched
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Schedule.Timeline;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Search.Tournament;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.History;
-using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.General.Password;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.Schedule.Disable;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.Schedule.Periods;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.History.Common;
@@ -80,6 +79,15 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Tournaments
                 }
             };
             return viewModel;
+        }
+
+        /// <summary>
+        /// Names the setting in the editor's first language and plays it in Texas Hold'em, as an admin does.
+        /// </summary>
+        internal static void NameAndGame(TournamentSettingViewModel viewModel, string name)
+        {
+            viewModel.TournamentSettingGeneralViewModel.LocalizedTextViewModels.First().Name = name;
+            viewModel.TournamentSettingGeneralViewModel.GameSelectionSingleSelectViewModel.SelectedKey = "TexasHoldemNL";
         }
 
         private static Task<AsyncCallEventArgs> Save(PayoutStructuresViewModel viewModel)
@@ -218,6 +226,18 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Tournaments
             general.SingleKnockoutViewModel.KnockoutPercent = 0;
             Assert.False(general.SingleKnockoutViewModel.Validate());
             general.SingleKnockoutViewModel.KnockoutPercent = 60;
+            NameAndGame(create, "Regular " + Guid.NewGuid());
+
+            // Re-entry lets a player enter again (no single entry); an add-on turns rebuys on.
+            var buyIn = general.BuyInViewModel;
+            Assert.False(buyIn.LateRegistrationViewModel.OptionChecked || buyIn.AddonViewModel.OptionChecked || buyIn.ReEntryViewModel.OptionChecked);
+            buyIn.ReEntryViewModel.OptionChecked = true;
+            buyIn.AddonViewModel.OptionChecked = true;
+            buyIn.AddonViewModel.CheckOptionCommand.Execute(null);
+            Assert.True(general.RebuysViewModel.OptionChecked);
+            general.RebuysViewModel.RebuyChips = 1500m;
+            general.RebuysViewModel.RebuyTimeOut = 30;
+            buyIn.AddonViewModel.AddonChips = 3000m;
 
             var saved = new TaskCompletionSource<bool>();
             create.Saved += ok => saved.TrySetResult(ok);
@@ -233,6 +253,8 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Tournaments
             Assert.True(edit.TournamentSettingGeneralViewModel.SingleKnockoutViewModel.OptionChecked);
             Assert.Equal(60, edit.TournamentSettingGeneralViewModel.SingleKnockoutViewModel.KnockoutPercent);
             Assert.StartsWith("Edit tournament setting", edit.Caption);
+            Assert.Equal((3000m, false), (create.Setting.AddonChips, create.Setting.SingleEntry));
+            Assert.True(edit.TournamentSettingGeneralViewModel.BuyInViewModel.ReEntryViewModel.OptionChecked);
         }
 
         [Fact]
@@ -251,6 +273,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Tournaments
             general.GuaranteedPrizeViewModel.GuaranteedPrize = 1000m;
             general.BountyViewModel.OptionChecked = true;
             general.BountyViewModel.JackpotViewModel.SelectedKey = new BLBaseGUID("jackpot-bounty-1");
+            NameAndGame(create, "Bounty " + Guid.NewGuid());
             var saved = new TaskCompletionSource<bool>();
             create.Saved += ok => saved.TrySetResult(ok);
             create.SaveCommand.Execute(null);
@@ -407,13 +430,44 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Tournaments
         }
 
         [Fact]
-        public void PasswordIsSixDigits()
+        public async Task T6_AGeneratedPasswordIsKeptWithTheSettingAndAnUncheckedOneNeedsNone()
         {
-            // T6: a generated password is six digits, zero-padded.
-            var service = new PasswordService("000000");
-            var passwords = Enumerable.Range(0, 50).Select(_ => service.GeneratePassword()).ToList();
-            Assert.All(passwords, password => Assert.Matches("^[0-9]{6}$", password));
-            Assert.True(passwords.Distinct().Count() > 1);
+            var server = await Login(FeatureKeys.POKER_TOURNAMENTS);
+            await new PokerPayoutTableRepository(server).CreatePayoutTable(
+                new BLFloatPayoutTable("Password table " + Guid.NewGuid(), BLFloatPayoutTable.GetDefaultColumns(), null));
+            var logic = new TournamentSettingActionLogic(server, TourneyTypes.Regular);
+            var create = await logic.CreateViewModel(OperationType.Create, null, null);
+            NameAndGame(create, "Private " + Guid.NewGuid());
+            create.TournamentSettingGeneralViewModel.BuyInViewModel.BuyIn = 10m;
+            create.TournamentSettingGeneralViewModel.BuyInViewModel.BuyInChangedCommand.Execute(null);
+            create.TournamentSettingGeneralViewModel.GuaranteedPrizeViewModel.GuaranteedPrize = 1000m;
+
+            // Checked (as its check box does), one password for all starts must be given: six digits
+            // are generated.
+            var password = create.TournamentSettingGeneralViewModel.PasswordViewModel;
+            password.OptionChecked = true;
+            password.PasswordVisibilityChangedCommand.Execute(null);
+            password.PasswordModel.Password = " ";
+            Assert.False(create.Validate());
+            password.PasswordModel.GeneratePasswordCommand.Execute(null);
+            var generated = password.PasswordModel.Password;
+            Assert.Matches("^[0-9]{6}$", generated);
+            Assert.True(await ReportsSession.Save(create, TimeSpan.FromSeconds(10)));
+            var constants = SessionDataCache.Instance[server].Constants;
+            var stored = (await new TournamentSettingRepository(server).Get(create.Setting.Guid)).Value;
+            Assert.Equal((constants.PasswordTypes.SingleForAll, generated), (stored.PasswordType, stored.Password));
+
+            // Reopened with it; unchecked, the setting is saved without a password.
+            var edit = await logic.CreateViewModel(OperationType.Edit, "Virgin", create.Setting.Guid);
+            password = edit.TournamentSettingGeneralViewModel.PasswordViewModel;
+            Assert.True(password.OptionChecked && password.IsSinglePassword);
+            Assert.Equal(generated, password.PasswordModel.Password);
+            password.OptionChecked = false;
+            password.PasswordVisibilityChangedCommand.Execute(null);
+            password.PasswordModel.Password = "";
+            Assert.True(await ReportsSession.Save(edit, TimeSpan.FromSeconds(10)));
+            stored = (await new TournamentSettingRepository(server).Get(create.Setting.Guid)).Value;
+            Assert.Equal((constants.PasswordTypes.NoPassword, null), (stored.PasswordType, stored.Password));
         }
     }
 }

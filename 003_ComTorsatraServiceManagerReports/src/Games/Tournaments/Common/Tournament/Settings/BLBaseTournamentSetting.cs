@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.BizLogic.Interfaces;
 using Com.Torsatra.ServiceManager.Reports.Common;
@@ -153,7 +154,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.T
         /// <summary>
         /// A player enters once: no multi-entry and no re-entry.
         /// </summary>
-        public bool SingleEntry { get; private set; }
+        public bool SingleEntry { get; set; }
 
         /// <summary>
         /// The individual passwords of the starts; null for none.
@@ -276,6 +277,15 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.T
             SetText(descriptions, languageCode, text);
         }
 
+        /// <summary>
+        /// Names the setting by its caption in the first language that has one, in the order the
+        /// captions were set.
+        /// </summary>
+        public void SetNameFromCaptions()
+        {
+            Name = captions.Select(text => text.Text?.Trim()).FirstOrDefault(text => !string.IsNullOrEmpty(text));
+        }
+
         private static void SetText(List<LocalizedHtmlText> texts, LanguageCode languageCode, string text)
         {
             texts.RemoveAll(item => item.LanguageCode.Equals(languageCode));
@@ -283,12 +293,17 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.T
         }
 
         /// <summary>
-        /// The mistakes that keep the setting from being saved, one text each: a setting pays out by
-        /// a payout table.
+        /// The mistakes that keep the setting from being saved, one text each: a setting is played in
+        /// a game and pays out by a payout table.
         /// </summary>
         public virtual ICollection<string> Verify()
         {
             var errors = new List<string>();
+            if (string.IsNullOrEmpty(GameName))
+            {
+                errors.Add("Game must be set");
+            }
+
             if (PayoutTableId == null)
             {
                 errors.Add("Payout table must be set");

@@ -4,7 +4,9 @@ using System.Linq;
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.Helpers;
 using Com.Torsatra.ServiceManager.Reports.Common;
+using Com.Torsatra.ServiceManager.Reports.Common.Games;
 using Com.Torsatra.ServiceManager.Reports.Common.GUI;
+using Com.Torsatra.ServiceManager.Reports.Common.Languages;
 using Com.Torsatra.ServiceManager.Reports.Common.ServerConstants;
 using Com.Torsatra.ServiceManager.Reports.Registrators;
 using Com.Torsatra.ServiceManager.Reports.Reports.Common.CurrencyFilter;
@@ -86,6 +88,15 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.T
         public PocketType? SelectedPocketType { get; set; }
 
         public string CompPointsShortName { get; set; } = "CP";
+
+        /// <summary>
+        /// The games of the server by name.
+        /// </summary>
+        public IDictionary<string, BLBaseGame> Games => context.SessionData.GamesConfig.GamesDictionary;
+
+        public IReadOnlyList<Language> Languages => context.SessionData.Languages;
+
+        public LanguageCode DefaultLanguageCode => context.SessionData.Options?.DefaultLanguageCode;
 
         public BLKnockoutTypes KnockoutTypes => Constants.KnockoutType;
 

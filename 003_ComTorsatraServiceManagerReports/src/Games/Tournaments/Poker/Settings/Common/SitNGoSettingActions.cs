@@ -30,6 +30,26 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Se
     }
 
     /// <summary>
+    /// Row action of the Sit'n'Go settings list: opens a copy of the selected setting, saved as a new
+    /// one.
+    /// </summary>
+    internal class CloneSitNGoSettingAction : SingleSelectionAction
+    {
+        public override string GetCaption()
+        {
+            return "Clone Sit'n'Go setting";
+        }
+
+        protected override string Permission => "Create tournament setting";
+
+        protected override void Execute(BLBase selectedObject)
+        {
+            var setting = (BLBaseTournamentSettingReport)selectedObject;
+            new TournamentSettingActionLogic(setting.Server, TourneyTypes.SitAndGo).Clone(setting.Guid);
+        }
+    }
+
+    /// <summary>
     /// Tree action of the Sit'n'Go settings list: opens an empty Sit'n'Go setting editor.
     /// </summary>
     internal class CreateSitNGoSettingAction : ServerTreeAction

@@ -17,10 +17,13 @@ using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tourn
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.Common.NotifyPlayers;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.General;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.General.Addon;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.General.Bounty;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.General.BuyIn;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.General.Entries;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.General.GuaranteedPrize;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.General.Knockout;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.General.LateRegistration;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.General.MoveBuyIn;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.General.Password;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.General.PauseOnFinalTable;
@@ -64,13 +67,22 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Se
             Show(OperationType.View, tournamentSettingStatus, tournamentSettingId);
         }
 
+        /// <summary>
+        /// Opens a copy of the setting, which is saved as a new one.
+        /// </summary>
+        public void Clone(BLBaseGUID tournamentSettingId)
+        {
+            Show(OperationType.Clone, null, tournamentSettingId);
+        }
+
         public void Open(BLBaseGUID tournamentSettingId, bool editable)
         {
             Show(editable ? OperationType.Edit : OperationType.View, null, tournamentSettingId);
         }
 
         /// <summary>
-        /// The editor's view model, loaded: a new setting with its defaults, or the stored one.
+        /// The editor's view model, loaded: a new setting with its defaults, or the stored one
+        /// (without its id, status and series for a clone).
         /// </summary>
         public async Task<TournamentSettingViewModel> CreateViewModel(OperationType operationType, string tournamentSettingStatus, BLBaseGUID tournamentSettingId)
         {
@@ -81,6 +93,13 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Se
             if (setting == null)
             {
                 throw new General.TorsatraException($"The tournament setting {tournamentSettingId} is not found");
+            }
+
+            if (operationType == OperationType.Clone)
+            {
+                setting.Guid = null;
+                setting.Status = null;
+                setting.SeriesId = null;
             }
 
             var bean = new TournamentSettingsBean(server, operationType, setting.TourneyType, setting.SeriesId != null)
@@ -122,7 +141,13 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Se
         {
             var context = new SessionContext(server);
             return new TournamentSettingGeneralViewModel(
-                new BuyInViewModel(messenger, context.ServerFormatProvider),
+                new BuyInViewModel(messenger, context.ServerFormatProvider)
+                {
+                    LateRegistrationViewModel = new LateRegistrationViewModel(messenger),
+                    AddonViewModel = new AddonViewModel(messenger),
+                    ReEntryViewModel = new ReEntryViewModel(messenger),
+                    MultiEntryViewModel = new MultiEntryViewModel(messenger)
+                },
                 new PrizeViewModel(messenger, new PokerPayoutTableNavigationService(server)),
                 new NotifyPlayersViewModel(new MessageTemplateNavigationService(server)),
                 new RebuysViewModel(messenger),

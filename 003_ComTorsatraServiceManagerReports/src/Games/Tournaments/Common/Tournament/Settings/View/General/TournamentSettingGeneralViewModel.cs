@@ -1,5 +1,9 @@
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
+using Com.Torsatra.ServiceManager.Reports.Common.GUI;
+using Com.Torsatra.ServiceManager.Reports.Reports.Common.GameFilterItem.View;
+using Com.Torsatra.ServiceManager.Reports.Reports.Common.LocalizedText;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.Common.NotifyPlayers;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.General.Bounty;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.General.BuyIn;
@@ -10,16 +14,25 @@ using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tourn
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.General.PauseOnFinalTable;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.General.Prize;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.General.Rebuys;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Settings.LiveTournaments;
 using Com.Torsatra.ServiceManager.UIComponents.WPF;
 
 namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.General
 {
     /// <summary>
-    /// The general part of a tournament setting's editor: buy-in, prizes and the options. It hands
+    /// The general part of a tournament setting's editor: the name and description in each language
+    /// and the game (as the live tournament editor has them), buy-in, prizes and the options. It hands
     /// loading, defaults, the setting and saving on to each panel, panels first, options after.
     /// </summary>
     internal class TournamentSettingGeneralViewModel : BaseValidateViewModel
     {
+        private TournamentSettingsBean bean;
+        private BLBaseTournamentSetting tournamentSetting;
+        private LocalizedTextComparer comparer;
+        private ObservableCollection<LocalizedParametersViewModel> localizedTextViewModels;
+        private LocalizedTextViewModel selectedLocalizedTextViewModel;
+        private bool gamesIsReadOnly;
+
         public TournamentSettingGeneralViewModel(
             BuyInViewModel buyInViewModel,
             PrizeViewModel prizeViewModel,
@@ -51,6 +64,34 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.T
             PrizeViewModel.SingleKnockoutViewModel = singleKnockoutViewModel;
             PrizeViewModel.MultipleKnockoutViewModel = multipleKnockoutViewModel;
             PrizeViewModel.BountyViewModel = bountyViewModel;
+
+            // The games offered are those of the wallet chosen in the buy-in panel.
+            GameSelectionSingleSelectViewModel = new GameTypeSingleSelectViewModel();
+            BuyInViewModel.CurrencySingleSelectViewModel.SelectedItemChanged += pocketWallet =>
+                GameSelectionSingleSelectViewModel.SetGames(LiveTournamentSettingActionLogic.GetGames(bean.Games, pocketWallet));
+        }
+
+        public ObservableCollection<LocalizedParametersViewModel> LocalizedTextViewModels
+        {
+            get => localizedTextViewModels;
+            set => SetPropertyValue(ref localizedTextViewModels, value);
+        }
+
+        public LocalizedTextViewModel SelectedLocalizedTextViewModel
+        {
+            get => selectedLocalizedTextViewModel;
+            set => SetPropertyValue(ref selectedLocalizedTextViewModel, value);
+        }
+
+        public GameTypeSingleSelectViewModel GameSelectionSingleSelectViewModel { get; }
+
+        /// <summary>
+        /// The game of a stored setting is not changed.
+        /// </summary>
+        public bool GamesIsReadOnly
+        {
+            get => gamesIsReadOnly;
+            set => SetPropertyValue(ref gamesIsReadOnly, value);
         }
 
         public BuyInViewModel BuyInViewModel { get; }
@@ -82,12 +123,20 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.T
             new BaseTournamentSettingOptionViewModel[]
             {
                 RebuysViewModel, GuaranteedPrizeViewModel, SingleKnockoutViewModel, MultipleKnockoutViewModel,
-                BountyViewModel, MoveBuyInViewModel, PauseOnFinalTableViewModel, PasswordViewModel
+                BountyViewModel, MoveBuyInViewModel, PauseOnFinalTableViewModel, PasswordViewModel,
+                BuyInViewModel.LateRegistrationViewModel, BuyInViewModel.AddonViewModel, BuyInViewModel.ReEntryViewModel, BuyInViewModel.MultiEntryViewModel
             };
 
         public void Load(TournamentSettingsBean bean)
         {
+            this.bean = bean;
             IsReadOnly = bean.IsGeneralSettingsReadOnly;
+            GameSelectionSingleSelectViewModel.IsReadOnly = IsReadOnly;
+            comparer = new LocalizedTextComparer(bean.DefaultLanguageCode);
+            LocalizedTextViewModels = new ObservableCollection<LocalizedParametersViewModel>(bean.Languages
+                .Select(language => new LocalizedParametersViewModel(language) { NameChanged = OnNameChanged, IsReadOnly = IsReadOnly })
+                .OrderBy(model => model, comparer));
+            SelectedLocalizedTextViewModel = LocalizedTextViewModels.First();
             foreach (var panel in Panels)
             {
                 panel.Load(bean);
@@ -134,6 +183,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.T
 
         public void SetTournamentSetting(BLBaseTournamentSetting setting)
         {
+            tournamentSetting = setting;
             foreach (var panel in Panels)
             {
                 panel.SetTournamentSetting(setting);
@@ -156,6 +206,34 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.T
             {
                 option.Init(setting);
             }
+
+            // The password panel keeps neither the password nor its type; the type's setter also
+            // tells the panel whether an empty password is an error.
+            PasswordViewModel.SelectedPasswordType = PasswordViewModel.OptionChecked ? setting.PasswordType : bean.PasswordTypes.SingleForAll;
+            PasswordViewModel.PasswordModel.Password = PasswordViewModel.OptionChecked ? setting.Password : null;
+            GamesIsReadOnly = (bean.OperationType == OperationType.Edit && setting.Guid != null) || IsReadOnly;
+            GameSelectionSingleSelectViewModel.SelectedKey = setting.GameName;
+            foreach (var model in LocalizedTextViewModels)
+            {
+                model.Name = setting.Captions.FirstOrDefault(text => text.LanguageCode.Equals(model.LanguageCode))?.Text;
+                model.Text = setting.Descriptions.FirstOrDefault(text => text.LanguageCode.Equals(model.LanguageCode))?.Text;
+            }
+
+            LocalizedTextViewModels = new ObservableCollection<LocalizedParametersViewModel>(LocalizedTextViewModels.OrderBy(model => model, comparer));
+            SelectedLocalizedTextViewModel = LocalizedTextViewModels.FirstOrDefault(model => !string.IsNullOrEmpty(model.Name)) ?? SelectedLocalizedTextViewModel;
+        }
+
+        /// <summary>
+        /// A name in any one language satisfies every row, so all rows are revalidated together.
+        /// </summary>
+        private void OnNameChanged()
+        {
+            var hasName = LocalizedTextViewModels.Any(model => !string.IsNullOrEmpty(model.Name?.Trim()));
+            foreach (var model in LocalizedTextViewModels)
+            {
+                model.HasName = hasName;
+                model.Validate(nameof(model.Name));
+            }
         }
 
         /// <summary>
@@ -173,14 +251,30 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.T
             {
                 option.Save();
             }
+
+            if (PasswordViewModel.OptionChecked)
+            {
+                tournamentSetting.PasswordType = PasswordViewModel.SelectedPasswordType;
+                tournamentSetting.Password = PasswordViewModel.IsSinglePassword ? PasswordViewModel.PasswordModel.Password : null;
+            }
+
+            tournamentSetting.GameName = GameSelectionSingleSelectViewModel.SelectedKey;
+            foreach (var model in LocalizedTextViewModels)
+            {
+                tournamentSetting.SetCaption(model.LanguageCode, model.Name);
+                tournamentSetting.SetDescription(model.LanguageCode, model.Text);
+            }
+
+            tournamentSetting.SetNameFromCaptions();
         }
 
         /// <summary>
-        /// Every panel and every checked option must be valid.
+        /// Every panel, every checked option and the names must be valid.
         /// </summary>
         public override bool Validate()
         {
-            return Panels.Cast<BaseValidateViewModel>().Concat(Options).Select(viewModel => viewModel.Validate()).ToList().All(valid => valid);
+            return Panels.Cast<BaseValidateViewModel>().Concat(Options).Concat(LocalizedTextViewModels)
+                .Select(viewModel => viewModel.Validate()).ToList().All(valid => valid);
         }
     }
 }

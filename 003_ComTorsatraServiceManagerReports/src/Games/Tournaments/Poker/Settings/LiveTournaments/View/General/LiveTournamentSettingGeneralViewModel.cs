@@ -313,6 +313,8 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Se
 				tournamentSetting.SetDescription(model.LanguageCode, model.Text);
 			}
 
+			tournamentSetting.SetNameFromCaptions();
+
 
 			if (TagsVisible) {
 				// A null tag selection is saved as null, not as an empty list.

@@ -3,16 +3,38 @@ using DevExpress.Mvvm;
 namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.General.Addon
 {
     /// <summary>
-    /// The add-on option of a tournament setting; other panels hear when it is checked.
+    /// The add-on option of a tournament setting: its prize part, fee and chips; other panels hear
+    /// when it is checked.
     /// </summary>
     internal class AddonViewModel : BaseTournamentSettingOptionViewModel
     {
         private readonly IMessenger messenger;
+        private decimal addonPrizeFee;
+        private decimal addonFee;
+        private decimal addonChips;
 
         public AddonViewModel(IMessenger messenger)
             : base(TounamentSettingOptionType.Addon)
         {
             this.messenger = messenger;
+        }
+
+        public decimal AddonPrizeFee
+        {
+            get => addonPrizeFee;
+            set => SetPropertyValue(ref addonPrizeFee, value);
+        }
+
+        public decimal AddonFee
+        {
+            get => addonFee;
+            set => SetPropertyValue(ref addonFee, value);
+        }
+
+        public decimal AddonChips
+        {
+            get => addonChips;
+            set => SetPropertyValue(ref addonChips, value);
         }
 
         public override void SetDefault()
@@ -21,11 +43,18 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.T
         }
 
         /// <summary>
-        /// The setting keeps no values of the option, so it starts unchecked.
+        /// The setting has an add-on while an add-on gives chips.
         /// </summary>
         protected override bool CalcCheckOption(BLBaseTournamentSetting tournamentSetting)
         {
-            return false;
+            return tournamentSetting.AddonChips != decimal.Zero;
+        }
+
+        protected override void InitCheckedOption(BLBaseTournamentSetting tournamentSetting)
+        {
+            AddonPrizeFee = tournamentSetting.AddonPrizeFee;
+            AddonFee = tournamentSetting.AddonFee;
+            AddonChips = tournamentSetting.AddonChips;
         }
 
         protected override void OnCheckOption(bool optionChecked)
@@ -35,10 +64,16 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.T
 
         protected override void SaveInternal()
         {
+            tournamentSetting.AddonPrizeFee = AddonPrizeFee;
+            tournamentSetting.AddonFee = AddonFee;
+            tournamentSetting.AddonChips = AddonChips;
         }
 
         protected override void Reset()
         {
+            tournamentSetting.AddonPrizeFee = decimal.Zero;
+            tournamentSetting.AddonFee = decimal.Zero;
+            tournamentSetting.AddonChips = decimal.Zero;
         }
     }
 }

@@ -3,7 +3,8 @@ using DevExpress.Mvvm;
 namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.General.Entries
 {
     /// <summary>
-    /// The re-entry option of a tournament setting; other panels hear when it is checked.
+    /// The re-entry option of a tournament setting: on, a player may enter more than once (the setting is
+    /// not single entry); other panels hear when it is checked.
     /// </summary>
     internal class ReEntryViewModel : BaseTournamentSettingOptionViewModel
     {
@@ -20,12 +21,9 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.T
             OptionChecked = false;
         }
 
-        /// <summary>
-        /// The setting keeps no values of the option, so it starts unchecked.
-        /// </summary>
         protected override bool CalcCheckOption(BLBaseTournamentSetting tournamentSetting)
         {
-            return false;
+            return !tournamentSetting.SingleEntry;
         }
 
         protected override void OnCheckOption(bool optionChecked)
@@ -35,10 +33,15 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.T
 
         protected override void SaveInternal()
         {
+            tournamentSetting.SingleEntry = false;
         }
 
+        /// <summary>
+        /// Runs before a checked entry option saves, which then takes single entry off again.
+        /// </summary>
         protected override void Reset()
         {
+            tournamentSetting.SetSingleEntry();
         }
     }
 }
