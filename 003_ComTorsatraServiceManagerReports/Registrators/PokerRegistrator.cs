@@ -49,7 +49,10 @@ namespace Com.Torsatra.ServiceManager.Reports.Registrators
         public static void Register()
         {
             var folder = new BLReportNode(FOLDER);
-            folder.Children.Add(new BLReportNode(TM_ADJUSTMENTS, typeof(BLTournamentMoneyAdjustment), typeof(BLTournamentMoneyAdjustmentFilter)));
+            folder.Children.Add(new BLReportNode(TM_ADJUSTMENTS, typeof(BLTournamentMoneyAdjustment), typeof(BLTournamentMoneyAdjustmentFilter))
+            {
+                Features = new FeaturesSet(FeatureOperator.And, new Feature(FeatureKeys.SATELLITES))
+            });
             var payoutTables = new BLReportNode(PAYOUT_TABLES, typeof(BLPayoutTablesListItem), typeof(BLPayoutTablesListFilter))
             {
                 DefaultActionType = typeof(ViewPayoutTableAction)
@@ -70,7 +73,8 @@ namespace Com.Torsatra.ServiceManager.Reports.Registrators
             folder.Children.Add(sitNGo);
             var windfallSettings = new BLReportNode(WINDFALL_SETTINGS, typeof(BLPokerWindfallSettings), typeof(BLPokerWindfallSettingsFilter))
             {
-                DefaultActionType = typeof(OpenPokerWindfallSettingsAction)
+                DefaultActionType = typeof(OpenPokerWindfallSettingsAction),
+                Features = new FeaturesSet(FeatureOperator.And, new Feature(FeatureKeys.WINDFALL))
             };
             windfallSettings.TreeActionTypes.Add(typeof(CreatePokerWindfallSettingsAction));
             windfallSettings.RowActionTypes.Add(typeof(OpenPokerWindfallSettingsAction));
@@ -95,7 +99,10 @@ namespace Com.Torsatra.ServiceManager.Reports.Registrators
             ReportNodesManager.Instance.RegisterNode(ServerExplorer.NAME, folder);
 
             ReportNodesManager.Instance.RegisterNode(PlayerExplorer.NAME,
-                new BLReportNode(TM_ADJUSTMENTS, typeof(BLPlayerTournamentMoneyAdjustment), typeof(BLPlayerTournamentMoneyAdjustmentFilter)));
+                new BLReportNode(TM_ADJUSTMENTS, typeof(BLPlayerTournamentMoneyAdjustment), typeof(BLPlayerTournamentMoneyAdjustmentFilter))
+                {
+                    Features = new FeaturesSet(FeatureOperator.And, new Feature(FeatureKeys.SATELLITES))
+                });
             var summary = new BLReportNode(PLAYER_SUMMARY, typeof(BLPlayerSummaryInfo), typeof(BLPlayerSummaryInfoFilter));
             summary.RowActionTypes.Add(typeof(AdjustTournamentMoneyAction));
             summary.RowActionTypes.Add(typeof(TournamentMoneyMultiAdjustmentAction));

@@ -148,6 +148,11 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
             var single = ActionManager.Instance.GetAction(typeof(AdjustTournamentMoneyAction));
             var mass = ActionManager.Instance.GetAction(typeof(TournamentMoneyMultiAdjustmentAction));
             explorer.SetSelectedObjects(new BLBase[] { summaries[1] });
+
+            // Tournament money is a part of the satellites feature: without it neither action is offered.
+            Assert.Equal(ActionState.Hidden, single.CheckActionState(new ActionArgs(explorer, false)));
+            Assert.Equal(ActionState.Hidden, mass.CheckActionState(new ActionArgs(explorer, false)));
+            FeatureManager.Instance.AddFeature(FeatureKeys.SATELLITES, new BLFeatureConfigItem(FeatureKeys.SATELLITES.ToString(), null), server);
             Assert.Equal(ActionState.Normal, single.CheckActionState(new ActionArgs(explorer, false)));
             Assert.Equal(ActionState.Normal, mass.CheckActionState(new ActionArgs(explorer, false)));
             explorer.SetSelectedObjects(new BLBase[] { summaries[0] });

@@ -11,6 +11,7 @@ using Com.Torsatra.ServiceManager.Reports.Common.ServerConstants;
 using Com.Torsatra.ServiceManager.Reports.Registrators;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.PayoutTable;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Satellite.Settings.SatelliteSeries;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Settings.Common;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Settings.PayoutTables;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Settings.Sit_N_Go;
@@ -137,6 +138,28 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
             Assert.Equal(new[] { (name, "20 + 1", "Virgin"), (name + " copy", "20 + 1", "Virgin") },
                 rows.Select(r => (r.Name, r.BuyInCostDetails, r.Status.GetCurrentItemText)));
             Assert.Equal(row.Guid, rows[0].Guid);
+        }
+
+        [Fact]
+        public async Task TheWindfallSettingsTheSatelliteSeriesAndTournamentMoneyAreOfferedOnlyWithTheirFeatures()
+        {
+            var server = await PokerSession.Login();
+            var folder = ReportNodesManager.Instance.GetNodes(ServerExplorer.NAME).Single(n => n.Caption == PokerRegistrator.FOLDER);
+            var explorer = await Open(server, PokerRegistrator.SIT_N_GO);
+            var create = folder.TreeActions.OfType<CreateSatelliteSeriesAction>().Single();
+            string[] Shown() => explorer.GetVisibleNodes(folder.Children, server).Select(node => node.Caption).ToArray();
+            Assert.DoesNotContain(PokerRegistrator.WINDFALL_SETTINGS, Shown());
+            Assert.DoesNotContain(PokerRegistrator.TM_ADJUSTMENTS, Shown());
+            Assert.Equal(ActionState.Hidden, create.CheckActionState(new ActionArgs(explorer, true)));
+
+            foreach (var feature in new[] { FeatureKeys.WINDFALL, FeatureKeys.SATELLITES })
+            {
+                FeatureManager.Instance.AddFeature(feature, new BLFeatureConfigItem(feature.ToString(), null), server);
+            }
+
+            Assert.Contains(PokerRegistrator.WINDFALL_SETTINGS, Shown());
+            Assert.Contains(PokerRegistrator.TM_ADJUSTMENTS, Shown());
+            Assert.Equal(ActionState.Normal, create.CheckActionState(new ActionArgs(explorer, true)));
         }
     }
 }

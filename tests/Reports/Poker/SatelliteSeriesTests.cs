@@ -52,7 +52,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
         [Fact]
         public async Task StoredSeriesOpensFromItsSitNGoRowWithItsLinksAndIsSavedAsACopy()
         {
-            var server = await PokerSession.Login();
+            var server = await PokerSession.LoginWithSatellites();
             var single = SitNGo(server, "Not in a series " + Guid.NewGuid(), 3m);
             Assert.True(await new TournamentSettingRepository(server).Save(single));
             var folder = ReportsSession.Node(ServerExplorer.NAME, PokerRegistrator.FOLDER);

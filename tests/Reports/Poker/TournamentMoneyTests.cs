@@ -37,6 +37,16 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
 
         public static Task<ServerConnect> Login() => ReportsSession.LoginAt(Url);
 
+        /// <summary>
+        /// A login to the server that runs satellites (the tournament money feature).
+        /// </summary>
+        public static async Task<ServerConnect> LoginWithSatellites()
+        {
+            var server = await Login();
+            FeatureManager.Instance.AddFeature(FeatureKeys.SATELLITES, new BLFeatureConfigItem(FeatureKeys.SATELLITES.ToString(), null), server);
+            return server;
+        }
+
         public static BLPlayer Player(IServer server, string guid, string account, int shortId) =>
             TLConverter.GetPlayer(new TPlayer { guid = new TGuid { value = guid }, account = account, shortId = shortId }, server);
     }
@@ -90,7 +100,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
         [Fact]
         public async Task OnePlayersReportListsOnlyThatPlayerAndANegativeAmountIsAWithdrawal()
         {
-            var server = await PokerSession.Login();
+            var server = await PokerSession.LoginWithSatellites();
             var player = PokerSession.Player(server, "player-poker-2", "tmgrinder", 5102);
             Assert.True(await Save(new TestTournamentMoneyAdjustmentLogic(new[] { player }, server).ViewModel, -10m, "one player"));
             Assert.True(await Save(new TestTournamentMoneyAdjustmentLogic(new[] { PokerSession.Player(server, "player-poker-1", "pokerfan", 5101) }, server).ViewModel, 5m, "one player"));

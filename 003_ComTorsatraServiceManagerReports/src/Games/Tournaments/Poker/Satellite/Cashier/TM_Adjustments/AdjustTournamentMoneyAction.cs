@@ -1,4 +1,6 @@
 using Com.Torsatra.ServiceManager.BizLogic;
+using Com.Torsatra.ServiceManager.Reports.Common;
+using Com.Torsatra.ServiceManager.Reports.Registrators;
 using Com.Torsatra.ServiceManager.Reports.Reports.Users.Common;
 using Com.Torsatra.ServiceManager.Reports.Reports.Users.Common.Ajustments;
 using Com.Torsatra.ServiceManager.Reports.Reports.Users.Player.SummaryInfo;
@@ -12,6 +14,12 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Sa
     internal class AdjustTournamentMoneyAction : SingleSelectionAction
     {
         public override string GetCaption() => "TM adjustment";
+
+        /// <summary>
+        /// Hidden unless the server has the satellites (tournament money) feature.
+        /// </summary>
+        public override ActionState CheckActionState(ActionArgs args) =>
+            new FeaturesService(args.Controller.CurrentServer).HasFeature(FeatureKeys.SATELLITES) ? base.CheckActionState(args) : ActionState.Hidden;
 
         protected override string Permission => "Make TM adjustment (Player Explorer)";
 

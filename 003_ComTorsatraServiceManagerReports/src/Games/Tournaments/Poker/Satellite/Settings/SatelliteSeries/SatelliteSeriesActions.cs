@@ -1,4 +1,6 @@
 using Com.Torsatra.ServiceManager.BizLogic;
+using Com.Torsatra.ServiceManager.Reports.Common;
+using Com.Torsatra.ServiceManager.Reports.Registrators;
 using Com.Torsatra.ServiceManager.Reports.Properties;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.Report.SitNGo;
 using Com.Torsatra.ServiceManager.ReportsBase;
@@ -15,6 +17,12 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Sa
         {
             return Resources.CREATE_POKER_SATELLITE_SERIES;
         }
+
+        /// <summary>
+        /// Hidden unless the server has the satellites (tournament money) feature.
+        /// </summary>
+        public override ActionState CheckActionState(ActionArgs args) =>
+            new FeaturesService(args.Controller.CurrentServer).HasFeature(FeatureKeys.SATELLITES) ? base.CheckActionState(args) : ActionState.Hidden;
 
         protected override string Permission => "Create tournament setting";
 
@@ -34,6 +42,12 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Sa
         {
             return Resources.EDIT_POKER_SATELLITE_SERIES;
         }
+
+        /// <summary>
+        /// Hidden unless the server has the satellites (tournament money) feature.
+        /// </summary>
+        public override ActionState CheckActionState(ActionArgs args) =>
+            new FeaturesService(args.Controller.CurrentServer).HasFeature(FeatureKeys.SATELLITES) ? base.CheckActionState(args) : ActionState.Hidden;
 
         public override PermissionsInfo GetPermissions()
         {
@@ -62,6 +76,12 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Sa
         {
             return "Clone poker satellite series";
         }
+
+        /// <summary>
+        /// Hidden unless the server has the satellites (tournament money) feature.
+        /// </summary>
+        public override ActionState CheckActionState(ActionArgs args) =>
+            new FeaturesService(args.Controller.CurrentServer).HasFeature(FeatureKeys.SATELLITES) ? base.CheckActionState(args) : ActionState.Hidden;
 
         public override PermissionsInfo GetPermissions()
         {
