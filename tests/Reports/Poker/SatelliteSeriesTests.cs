@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using System.Windows.Forms;
 
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.General;
@@ -211,6 +212,87 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
             var change = new TournamentSettingChange(new[] { stored, added });
             Assert.Equal(new[] { added }, change.LinksForChange);
             Assert.Contains("'Main event'", change.GetQuestion(OperationType.Create));
+        }
+
+        /// <summary>
+        /// The test thread as the program's UI thread: awaits come back to it through its queue, which
+        /// it runs, with the form's messages, while it waits; a dialog nobody answers is closed after 10 s.
+        /// </summary>
+        private class UiThread : System.Threading.SynchronizationContext
+        {
+            private readonly System.Collections.Concurrent.ConcurrentQueue<Action> queue = new System.Collections.Concurrent.ConcurrentQueue<Action>();
+
+            public override void Post(System.Threading.SendOrPostCallback callback, object state)
+            {
+                queue.Enqueue(() => callback(state));
+            }
+
+            public T Wait<T>(Task<T> task)
+            {
+                using (var watchdog = new Timer { Interval = 10000 })
+                {
+                    watchdog.Tick += (sender, e) => Application.OpenForms.Cast<Form>().Where(form => form.Modal).ToList().ForEach(form => form.Close());
+                    watchdog.Start();
+                    for (var end = DateTime.Now.AddSeconds(30); !task.IsCompleted && DateTime.Now < end; System.Threading.Thread.Sleep(10))
+                    {
+                        while (queue.TryDequeue(out var callback))
+                        {
+                            callback();
+                        }
+
+                        Application.DoEvents();
+                    }
+                }
+
+                Assert.True(task.IsCompleted);
+                return task.Result;
+            }
+        }
+
+        [Fact]
+        public void ASitNGoMadeInItsEditorJoinsANewSeriesAndIsShownInTheForm()
+        {
+            var context = System.Threading.SynchronizationContext.Current;
+            var ui = new UiThread();
+            System.Threading.SynchronizationContext.SetSynchronizationContext(ui);
+            try
+            {
+                var server = ui.Wait(PokerSession.LoginWithSatellites());
+                var logic = new SatelliteSeriesActionLogic(server);
+                var messenger = new Messenger();
+                var bean = logic.CreateBean(OperationType.Create, null, messenger);
+                using (var form = new TournamentSatelliteSeriesForm())
+                {
+                    var presenter = new TournamentSatelliteSeriesPresenter(messenger, form, logic.CreatePocketWalletCategories(), bean);
+                    presenter.Load();
+                    presenter.Show();
+                    System.Threading.SynchronizationContext.SetSynchronizationContext(ui);
+                    ui.Wait(bean.Load().ContinueWith(task => true));
+
+                    // "Add Sit'n'Go" opens the editor, whose save hands the new setting (with no
+                    // schedule) to the series.
+                    var editor = ui.Wait(new TournamentSettingActionLogic(server, TourneyTypes.SitAndGo).CreateViewModel(OperationType.Create, null, null));
+                    var name = "Step " + Guid.NewGuid();
+                    editor.TournamentSettingGeneralViewModel.LocalizedTextViewModels.First().Name = name;
+                    editor.TournamentSettingGeneralViewModel.GameSelectionSingleSelectViewModel.SelectedKey = "TexasHoldemNL";
+                    editor.TournamentSettingGeneralViewModel.BuyInViewModel.BuyIn = 5m;
+                    editor.TournamentSettingGeneralViewModel.BuyInViewModel.BuyInChangedCommand.Execute(null);
+                    BLBaseTournamentSetting made = null;
+                    editor.SetSaver(edited => Task.FromResult((made = edited) != null));
+                    Assert.True(ui.Wait(ReportsSession.Save(editor)));
+                    Assert.Null(made.Schedule);
+                    bean.OnAddTournamentSetting(made);
+                    Application.DoEvents();
+
+                    Assert.Contains(name + ": ", presenter.GetNodeDisplayValue(form.SelectedNodeItem));
+                    Assert.Contains("Texas Hold'em No Limit", presenter.GetNodeDisplayValue(form.SelectedNodeItem));
+                    form.Close();
+                }
+            }
+            finally
+            {
+                System.Threading.SynchronizationContext.SetSynchronizationContext(context);
+            }
         }
     }
 }

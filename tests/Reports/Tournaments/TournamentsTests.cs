@@ -127,6 +127,12 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Tournaments
             Assert.Equal(create.Name, edit.Name);
             Assert.True(edit.PayoutStructureViewModel.ContainsItems);
 
+            // T18: viewing shows the stored table read-only and offers no save.
+            var view = CreatePayoutTableViewModel(server);
+            await view.View(PayoutStructureType.CashByPlace, row.Guid.GetBase());
+            Assert.Equal((create.Name, true, true), (view.Name, view.IsReadOnly, view.PayoutStructureViewModel.IsReadOnly));
+            Assert.False(view.SaveCommand.CanExecute(null));
+
             var items = await repository.GetPayoutTableItemsByTypes(new[] { PayoutStructureType.CashByPlace });
             Assert.Contains(items.Value, item => item.Name == create.Name);
             Assert.Empty((await repository.GetPayoutTableItemsByTypes(new[] { PayoutStructureType.Windfall })).Value.Where(item => item.Name == create.Name));

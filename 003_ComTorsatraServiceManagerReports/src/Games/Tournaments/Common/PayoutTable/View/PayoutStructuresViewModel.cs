@@ -134,11 +134,12 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.P
         {
             OperationType = OperationType.View;
             AddPayoutStructureTypes(payoutStructureType);
-            // The form and the current structure view model are both set read-only; the structure
-            // view model must already exist here because selecting the type above creates it
-            // through the type-changed command.
+            // The form and the current structure view model are both set read-only, and nothing is
+            // saved; the structure view model must already exist here because selecting the type
+            // above creates it through the type-changed command.
             IsReadOnly = true;
             PayoutStructureViewModel.IsReadOnly = true;
+            SaveEnabled = false;
             return Load(payoutStructureId);
         }
 

@@ -493,8 +493,9 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Sa
 
             var tourneyType = tournamentSetting.TourneyType;
             var scheduleTypes = constants.ScheduleTypes;
-            // A repeating sit-and-go whose finish date is already past gets only this notice.
-            if (tourneyType == TourneyTypes.SitAndGo && !tournamentSetting.Schedule.Type.Equals(scheduleTypes.Once)) {
+            // A repeating sit-and-go whose finish date is already past gets only this notice; a
+            // sit-and-go made in its editor has no schedule.
+            if (tourneyType == TourneyTypes.SitAndGo && tournamentSetting.Schedule != null && !tournamentSetting.Schedule.Type.Equals(scheduleTypes.Once)) {
                 var schedule = tournamentSetting.Schedule as BLBasePeriodicalSchedule;
                 if (schedule != null) {
                     if (schedule.FinishDate != null) {
