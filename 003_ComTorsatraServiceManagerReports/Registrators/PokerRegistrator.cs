@@ -1,6 +1,7 @@
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.PayoutTable;
 using Com.Torsatra.ServiceManager.Reports.Common.ExplorerLink;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.History.RemoteActivity;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.History.Cancel;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.History.Common;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.History.Windfall.TablesHistory;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Satellite.Cashier.TM_Adjustments;
@@ -19,12 +20,13 @@ namespace Com.Torsatra.ServiceManager.Reports.Registrators
 {
     /// <summary>
     /// Registers the Games/Tournaments/Poker area: in the Server Explorer the "Poker tournaments"
-    /// folder with the tournament money adjustments report, the payout tables list (create, edit,
-    /// view), the Sit'n'Go settings list (create, open), the windfall settings list (create, open),
-    /// the live tournaments list (create, open, clone; with the live tournaments feature), the tournament players (their logins
-    /// open the Player Explorer) and the windfall tables (send a chat message); in the Player
-    /// Explorer the player's tournament money adjustments and his summary (TM adjustment of one or
-    /// more players).
+    /// folder with the tournament money adjustments report (with the satellites feature), the payout
+    /// tables list (create, edit, view), the Sit'n'Go settings list (create, open, clone), the windfall
+    /// settings list (create, open; with the windfall feature), the live tournaments list (create, open,
+    /// clone; with the live tournaments feature), the tournament players (their logins open the Player
+    /// Explorer; the prizes of a canceled tournament are distributed from its rows) and the windfall
+    /// tables (send a chat message); in the Player Explorer the player's tournament money adjustments
+    /// and his summary (TM adjustment of one or more players).
     /// </summary>
     internal static class PokerRegistrator
     {
@@ -90,6 +92,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Registrators
             folder.Children.Add(liveTournaments);
             var tournamentPlayers = new BLReportNode(TOURNAMENT_PLAYERS, typeof(BLTournamentPlayers), typeof(BLTournamentPlayersFilter));
             tournamentPlayers.RowActionTypes.Add(typeof(GiveBonusForTournamentPlayerAction));
+            tournamentPlayers.RowActionTypes.Add(typeof(DistributePrizesAction));
             folder.Children.Add(tournamentPlayers);
             ActionManager.Instance.OpenExplorerAction.RegisterExplorer(typeof(UserExplorerLink), PlayerExplorer.NAME, link => ((ExplorerLink)link).Id);
             var windfallTables = new BLReportNode(WINDFALL_TABLES, typeof(BLPokerWindfallTable), typeof(BLPokerWindfallTableFilter));

@@ -145,8 +145,12 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         }
 
         /// <summary>
-        /// Refuses a rule the canceled tournament does not allow; otherwise describes what the rule
-        /// would pay out of the tournament's fees and pools.
+        /// Refuses a rule the canceled tournament does not allow; otherwise tells what the rule pays
+        /// each of the tournament's players ("tournamentPlayers", their chips the finishing stack)
+        /// out of the prize pool: each player's contribution (the tournament's total cost in
+        /// "tournaments") and the overlay left. Half equally, half by chips; the lowest prize (a
+        /// contribution) to each, the rest by chips; the contributions back; nothing (the pool goes
+        /// to the house); a ticket to each.
         /// </summary>
         private ServerCallReply CalculateRuleParameters(TCanceledTournamentCalculateRuleParametersArgs args)
         {
@@ -161,13 +165,31 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
                 return Refuse("RULE_NOT_ALLOWED");
             }
 
-            var memo = new[]
+            var players = store.List<TTournamentPlayer>(TOURNAMENT_PLAYERS, null).Where(player => player.tournamentId?.value == state.guid.value).ToList();
+            var contribution = Number(store.Get<TTournamentShortInfo>(TOURNAMENTS, state.guid)?.caption?.totalCost);
+            var pool = players.Count * contribution + Number(state.remainingOverlay);
+            var chips = players.Sum(player => Number(player.finishingStack));
+            var rule = ConstantName("prizesDistributionRules", args.distributionRule);
+            string Amount(decimal amount) => amount.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture);
+            string Payout(TTournamentPlayer player)
             {
-                $"Rule: {ConstantName("prizesDistributionRules", args.distributionRule)}",
-                $"House fee returned: {Number(state.playersHouseFee)}",
-                $"Knockout pool left: {Number(state.remainingKoPool)}",
-                $"Overlay left: {Number(state.remainingOverlay)}"
-            };
+                var share = chips == 0 ? 0m : Number(player.finishingStack) / chips;
+                switch (rule)
+                {
+                    case "halfEquallyHalfByChips":
+                        return Amount(pool / 2 / players.Count + pool / 2 * share);
+                    case "lowestPrizeRestByChips":
+                        return Amount(contribution + (pool - players.Count * contribution) * share);
+                    case "returnContributions":
+                        return Amount(contribution);
+                    case "ticketToAll":
+                        return "a ticket";
+                    default:
+                        return Amount(0m);
+                }
+            }
+
+            var memo = new[] { $"Rule: {rule}", $"Prize pool: {Amount(pool)}" }.Concat(players.Select(player => $"{player.user?.account}: {Payout(player)}"));
             var parameters = new TPrizeDistributionRuleParameters { memoText = memo.Select(text => new TTextSource { text = text }).ToArray() };
             return new ServerCallReply(new object[] { parameters });
         }

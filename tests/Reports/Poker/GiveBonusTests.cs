@@ -25,15 +25,15 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
             explorer.SetSelectedObjects(explorer.Rows);
             Assert.Equal(ActionState.Normal, action.CheckActionState(new ActionArgs(explorer, false)));
 
-            // What the action hands the dialog: the rows' players, windfaller's two entries as one player.
+            // What the action hands the dialog: the rows' players, windfaller's three entries as one player.
             var bonus = new GiveBonusAction(explorer.Rows.Cast<BLBaseTournamentPlayers>().Select(row => row.Player), server);
-            Assert.Equal(new[] { "pokerfan", "windfaller" }, bonus.Players.Select(player => player.Account).OrderBy(name => name));
+            Assert.Equal(new[] { "pokerfan", "tmgrinder", "windfaller" }, bonus.Players.Select(player => player.Account).OrderBy(name => name));
             Assert.Contains(new BLBaseGUID("wallet-tokens"), bonus.Wallets.Keys);
 
             var result = await bonus.Give(new BLBaseGUID("wallet-usd"), 15m, "Final table");
             Assert.True(result.IsLoaded);
             var kept = result.ChangedObjects.Cast<TPlayerBonus>().ToList();
-            Assert.Equal(new[] { "player-history-1", "player-poker-1" }, kept.Select(row => row.player.value).OrderBy(id => id));
+            Assert.Equal(new[] { "player-history-1", "player-poker-1", "player-poker-2" }, kept.Select(row => row.player.value).OrderBy(id => id));
             Assert.All(kept, row => Assert.Equal("wallet-usd", row.amount.walletType.value));
             Assert.All(kept, row => Assert.Equal("Final table", row.comment));
             Assert.All(kept, row => Assert.NotNull(row.guid));

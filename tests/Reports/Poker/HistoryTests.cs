@@ -7,6 +7,10 @@ using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.Reports.Base;
 using Com.Torsatra.ServiceManager.Reports.Common.GUI.EditTextDialog;
 using Com.Torsatra.ServiceManager.Reports.Registrators;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.DistributePrizes;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.DistributePrizes.CanceledPlayers.View;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.DistributePrizes.TournamentState;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.History.Cancel;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Common.SendChatMessage;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.History.Common;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.History.Windfall.TablesHistory;
@@ -96,7 +100,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
         {
             var server = await PokerSession.Login();
             var rows = await TournamentPlayers(server, filter => { });
-            Assert.Equal(new[] { "windfaller", "pokerfan", "windfaller" }, rows.Select(row => row.PlayerLogin));
+            Assert.Equal(new[] { "windfaller", "pokerfan", "windfaller", "windfaller", "tmgrinder" }, rows.Select(row => row.PlayerLogin));
 
             var banned = rows[1];
             Assert.Equal("PokerFan #2 [banned, CAPTCHA, 3rd-party soft]", banned.NicknameValue.ToString());
@@ -124,7 +128,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
         {
             var server = await PokerSession.Login();
             Assert.Equal("pokerfan", Assert.Single(await TournamentPlayers(server, filter => filter.WasBanned.Selected = true)).PlayerLogin);
-            Assert.Equal(2, (await TournamentPlayers(server, filter => filter.WasBanned.Selected = false)).Length);
+            Assert.Equal(4, (await TournamentPlayers(server, filter => filter.WasBanned.Selected = false)).Length);
             Assert.Equal("tournament-player-1", Assert.Single(await TournamentPlayers(server, filter => filter.Hud = true)).Guid.Value);
             Assert.Equal("pokerfan", Assert.Single(await TournamentPlayers(server,
                 filter => filter.ThirdPartySoft.Select(new object[] { new BLBaseGUID("third-party-soft-hud") }))).PlayerLogin);
@@ -159,6 +163,56 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
             Assert.Equal(ActionState.Disabled, single.CheckActionState(new ActionArgs(explorer, false)));
             explorer.SetSelectedObjects(summaries.Cast<BLBase>().ToList());
             Assert.Equal(ActionState.Disabled, mass.CheckActionState(new ActionArgs(explorer, false)));
+        }
+
+        [Fact]
+        public async Task T19_T20_TheCanceledTournamentsPrizesAreDistributedFromItsPlayersRowsOnceByAnAllowedRule()
+        {
+            var server = await PokerSession.Login();
+            var node = ReportsSession.Node(ServerExplorer.NAME, PokerRegistrator.FOLDER, PokerRegistrator.TOURNAMENT_PLAYERS);
+            var action = ActionManager.Instance.GetAction(Assert.Single(node.RowActionTypes, type => type == typeof(DistributePrizesAction)));
+            var explorer = await ReportsSession.Open(server, node);
+            var rows = explorer.Rows.Cast<BLTournamentPlayers>().ToList();
+            explorer.SetSelectedObjects(new BLBase[] { rows.First(row => row.EnvironmentName == "Sunday Windfall") });
+            Assert.Equal(ActionState.Disabled, action.CheckActionState(new ActionArgs(explorer, false)));
+            var canceled = rows.First(row => row.EnvironmentName == "Friday Deepstack");
+            explorer.SetSelectedObjects(new BLBase[] { canceled });
+            Assert.Equal(ActionState.Normal, action.CheckActionState(new ActionArgs(explorer, false)));
+
+            // T19: the state loads with its allowed rules; without the prize zone the default rule is
+            // half equally, half by chips; the lobby timeout is the server's.
+            var viewModel = DistributePrizesAction.CreateViewModel(canceled.ContextId, server);
+            await viewModel.Load();
+            Assert.Equal(("Tournament", "Friday Deepstack", 3), (viewModel.TournamentType, viewModel.TournamentName, viewModel.RulesList.Count));
+            Assert.Equal((PrizesDistributionRule.HalfEquallyHalfByChips, 60, false), (viewModel.SelectedRule, viewModel.Period, viewModel.ViewSettingEnabled));
+            Assert.True(viewModel.TournamentIsVisible);
+            viewModel.RuleChangedCommand.Execute(null);
+
+            // T20: each rule pays the players out of the pool of their contributions (2 x 110) and
+            // the overlay left (1200): half of it equally and half by chips (30000 and 10000), or each
+            // his contribution back.
+            async Task<string> Payouts(PrizesDistributionRule rule)
+            {
+                var preview = new CanceledPlayersViewModel(viewModel.TournamentName, new CanceledTournamentRepository(server), canceled.ContextId, rule,
+                    viewModel.RuleViewModel.CreateConfig(), DistributePrizesAction.CreateData(server));
+                await preview.Load();
+                return preview.PayoutsHtml;
+            }
+
+            Assert.Contains("windfaller: 887.5", await Payouts(PrizesDistributionRule.HalfEquallyHalfByChips));
+            Assert.Contains("tmgrinder: 532.5", await Payouts(PrizesDistributionRule.HalfEquallyHalfByChips));
+            Assert.Contains("tmgrinder: 110", await Payouts(PrizesDistributionRule.ReturnContributions));
+            Assert.Null(await Payouts(PrizesDistributionRule.TicketToAll));
+
+            viewModel.Period = 0;
+            Assert.False(viewModel.Validate());
+            viewModel.Period = 2;
+            viewModel.PeriodType = DatePeriod.Hour;
+            viewModel.ShowInLobby = false;
+            Assert.True(await ReportsSession.Save(viewModel));
+            var repository = new CanceledTournamentRepository(server);
+            Assert.False(((CanceledTournamentState)(await repository.GetState(canceled.ContextId)).Objects.Single()).Visibility);
+            Assert.False((await repository.DistributePrizes(new DistributePrizesArgs(canceled.ContextId, PrizesDistributionRule.ReturnContributions, null, 10, true))).IsLoaded);
         }
     }
 }

@@ -9,13 +9,8 @@ using Com.Torsatra.ServiceManager.Helpers;
 using Com.Torsatra.ServiceManager.Reports.Common;
 using Com.Torsatra.ServiceManager.Reports.Common.GUI;
 using Com.Torsatra.ServiceManager.Reports.Registrators;
-using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.DistributePrizes;
 using Com.Torsatra.ServiceManager.General;
 using Com.Torsatra.ServiceManager.Reports.Common.ServerConstants;
-using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.DistributePrizes.CanceledPlayers.View;
-using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.DistributePrizes.HalfEquallyHalfByChipsRule;
-using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.DistributePrizes.TournamentState;
-using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.DistributePrizes.View;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.PayoutTable;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.PayoutTable.Float;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.PayoutTable.View;
@@ -365,56 +360,6 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Tournaments
             var tournaments = await repository.GetActiveAndCompletedTournaments(new BLBaseGUID("setting-sunday"), 5);
             Assert.Equal("Sunday Million", tournaments.Value.Active.Single().Caption);
             Assert.Equal("Sunday Warm-up", tournaments.Value.Completed.Single().Caption);
-        }
-
-        [Fact]
-        public async Task CanceledTournamentPrizesAreDistributedOnceByAnAllowedRule()
-        {
-            var server = await Login();
-            var context = new SessionContext(server);
-            var tournamentId = new BLBaseGUID("tournament-friday-deepstack");
-            var repository = new CanceledTournamentRepository(server);
-            var data = new DistributePrizesData
-            {
-                TournamentTypeNames = new Dictionary<BLBaseGUID, string> { [context.Constants.TourneyTypes.Regular] = "Tournament" },
-                RuleNames = Enum.GetValues(typeof(PrizesDistributionRule)).Cast<PrizesDistributionRule>().ToDictionary(rule => rule, rule => rule.ToString()),
-                WebDocPageUrl = context.WebDocPageUrl
-            };
-            var viewModel = new DistributePrizesViewModel(tournamentId, repository, new TournamentRepository(server), data,
-                new RuleViewModelFactory(), () => { }, false);
-
-            // T19: the state loads with its allowed rules; without the prize zone the default rule is
-            // half equally, half by chips; the lobby timeout is the server's.
-            await viewModel.Load();
-            Assert.Equal("Friday Deepstack", viewModel.TournamentName);
-            Assert.Equal(3, viewModel.RulesList.Count);
-            Assert.Equal(PrizesDistributionRule.HalfEquallyHalfByChips, viewModel.SelectedRule);
-            Assert.Equal(60, viewModel.Period);
-            Assert.True(viewModel.TournamentIsVisible);
-            viewModel.RuleChangedCommand.Execute(null);
-            Assert.IsType<HalfEquallyHalfByChipsConfig>(viewModel.RuleViewModel.CreateConfig());
-
-            // T20: the payouts a rule would make.
-            var preview = new CanceledPlayersViewModel(viewModel.TournamentName, repository, tournamentId, PrizesDistributionRule.HalfEquallyHalfByChips,
-                viewModel.RuleViewModel.CreateConfig(), data);
-            await preview.Load();
-            Assert.Contains("Overlay left: 1200", preview.PayoutsHtml);
-            var notAllowed = await repository.CalculateRuleParameters(new CalculateRuleParametersArgs(tournamentId, PrizesDistributionRule.TicketToAll, null));
-            Assert.False(notAllowed.IsLoaded);
-
-            viewModel.Period = 0;
-            Assert.False(viewModel.Validate());
-            viewModel.Period = 2;
-            viewModel.PeriodType = DatePeriod.Hour;
-            viewModel.ShowInLobby = false;
-            var saved = new TaskCompletionSource<bool>();
-            viewModel.Saved += ok => saved.TrySetResult(ok);
-            viewModel.SaveCommand.Execute(null);
-            Assert.True(await saved.Task);
-
-            var state = (await repository.GetState(tournamentId)).Objects.Cast<CanceledTournamentState>().Single();
-            Assert.False(state.Visibility);
-            Assert.False((await repository.DistributePrizes(new DistributePrizesArgs(tournamentId, PrizesDistributionRule.HalfEquallyHalfByChips, null, 10, true))).IsLoaded);
         }
 
         [Fact]
