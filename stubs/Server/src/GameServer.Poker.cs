@@ -49,7 +49,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
 
         /// <summary>
         /// Refuses an amount of zero, no players, or a player the store does not know (then no row
-        /// is kept); else keeps one adjustment per player.
+        /// is kept); else keeps one adjustment per player, made by the admin logged in.
         /// </summary>
         private ServerCallReply AdjustTournamentMoney(TAdjustTournamentMoneyArgs args)
         {
@@ -72,6 +72,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
                 type = new TGuid { value = amount > 0 ? TM_DEPOSIT : TM_WITHDRAWAL },
                 amount = args.amount,
                 comment = args.comment,
+                initiator = adminLogin,
                 date = DateTime.Now
             })).ToArray();
             return new ServerCallReply(changedObjects: saved);

@@ -37,6 +37,11 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         private readonly Dictionary<Type, string> tablesByRowType = new Dictionary<Type, string>();
 
         /// <summary>
+        /// The login of the admin who logged in last: what the stand-in keeps as the initiator of a change.
+        /// </summary>
+        private string adminLogin;
+
+        /// <summary>
         /// A server holding the data of data/server.json.
         /// </summary>
         public GameServer()
@@ -101,6 +106,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
                 return Refuse(WRONG_LOGIN_OR_PASSWORD);
             }
 
+            adminLogin = (string)admin["login"];
             var result = new TLoginResult { serverName = serverName, admin = admin.ToObject<TAdminLogin>() };
             return new ServerCallReply(new object[] { result });
         }

@@ -9,6 +9,7 @@ using Com.Torsatra.ServiceManager.Reports.Base;
 using Com.Torsatra.ServiceManager.Reports.Common;
 using Com.Torsatra.ServiceManager.Reports.Registrators;
 using Com.Torsatra.ServiceManager.Reports.Reports.Common.Ajustments;
+using Com.Torsatra.ServiceManager.Reports.Reports.Common.Filters.Initiator;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Satellite.Cashier.TM_Adjustments;
 using Com.Torsatra.ServiceManager.Reports.Reports.Users.Common;
 using Com.Torsatra.ServiceManager.Reports.Reports.Users.Common.Explorers;
@@ -79,12 +80,13 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
             explorer.Rows.Cast<BLTournamentMoneyAdjustment>().Where(row => row.Comment == comment).ToList();
 
         [Fact]
-        public async Task MassAdjustmentIsListedPerPlayerInTheServerExplorerReport()
+        public async Task MassAdjustmentInTheChosenWalletIsListedPerPlayerWithItsInitiatorInTheServerExplorerReport()
         {
-            var server = await PokerSession.Login();
+            var server = await PokerSession.LoginWithSatellites();
             var players = new[] { PokerSession.Player(server, "player-poker-1", "pokerfan", 5101), PokerSession.Player(server, "player-poker-2", "tmgrinder", 5102) };
-            var viewModel = new TestTournamentMoneyAdjustmentLogic(players, server).ViewModel;
+            var viewModel = (PlayerTournamentMoneyAdjustmentViewModel)new TestTournamentMoneyAdjustmentLogic(players, server).ViewModel;
             Assert.Equal("pokerfan, tmgrinder", viewModel.Target);
+            viewModel.Wallet = new BLBaseGUID("wallet-eur");
             Assert.True(await Save(viewModel, 25m, "mass refund"));
 
             var node = ReportNodesManager.Instance.GetNodes(ServerExplorer.NAME).Single(n => n.Caption == PokerRegistrator.FOLDER).Children.Single(n => n.Caption == PokerRegistrator.TM_ADJUSTMENTS);
@@ -95,6 +97,15 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
             Assert.All(rows, row => Assert.Equal("Deposit", row.Type.ToString()));
             Assert.Equal(new[] { "demo", "casino" }, rows.Select(row => row.Face));
             Assert.Equal(5101, rows.First().ShortId.Value);
+            Assert.All(rows, row => Assert.Equal(("admin", new BLBaseGUID("wallet-eur")), (row.Initiator, row.Amount.WalletId)));
+
+            var filter = (BLTournamentMoneyAdjustmentFilter)explorer.CurrentFilter;
+            filter.InitiatorFilters = new InitiatorFilters(new[] { new InitiatorFilter(InitiatorType.Admin, "admin") });
+            await explorer.LoadReport();
+            Assert.Equal(2, Rows(explorer, "mass refund").Count);
+            filter.InitiatorFilters = new InitiatorFilters(new[] { new InitiatorFilter(InitiatorType.Admin, "siteadmin") });
+            await explorer.LoadReport();
+            Assert.Empty(Rows(explorer, "mass refund"));
         }
 
         [Fact]
