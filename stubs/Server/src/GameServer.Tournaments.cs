@@ -44,7 +44,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             methods.Add(MethodIdCM.CREATE_PAYOUT_TABLE.Name, args => SavePayoutTable((TPayoutStructure)args[0], true));
             methods.Add(MethodIdCM.UPDATE_PAYOUT_TABLE.Name, args => SavePayoutTable((TPayoutStructure)args[0], false));
             AnswerGet<TTournamentSetting>(MethodIdCM.GET_TOURNAMENT_SETTING, TOURNAMENT_SETTINGS);
-            AnswerSave<TTournamentSetting>(MethodIdCM.SAVE_TOURNAMENT_SETTING, TOURNAMENT_SETTINGS);
+            methods.Add(MethodIdCM.SAVE_TOURNAMENT_SETTING.Name, args => SaveTournamentSetting((TTournamentSetting)args[0]));
             methods.Add(MethodIdCM.FIND_TOURNAMENT.Name, args => FindTournaments((TFindTournamentsArgs)args[0]));
             methods.Add(MethodIdCM.FIND_TOURNAMENT_BY_IDS.Name, args => FindTournamentsByIds((TGuid[])args[0]));
             AnswerGet<TCanceledTournamentState>(MethodIdCM.GET_CANCELED_TOURNAMENT_STATE, CANCELED_TOURNAMENTS);
@@ -57,6 +57,22 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             dictionaryMethods.Add(DictionaryServiceMethodIdCM.GET_TOURNAMENT_SCHEDULE_NEXT_START.Name, args => GetNextStart((TGetTournamentScheduleNextStartArgs)args[0]));
             dictionaryMethods.Add(DictionaryServiceMethodIdCM.GET_TOURNAMENT_SCHEDULE_TIMELINE.Name, args => GetTimeline((TGetTournamentScheduleTimelineArgs)args[0]));
             dictionaryMethods.Add(DictionaryServiceMethodIdCM.GET_ACTIVE_AND_COMPLETED_TOURNAMENTS_BY_SETTINGS.Name, args => GetActiveAndCompleted((TGuid)args[0], (int)args[1]));
+        }
+
+        /// <summary>
+        /// Keeps a new setting (one without a guid) as a virgin one with a new guid, and a changed one
+        /// with its kept status; an unknown setting is refused.
+        /// </summary>
+        private ServerCallReply SaveTournamentSetting(TTournamentSetting setting)
+        {
+            var kept = setting.guid?.value == null ? null : store.Get<TTournamentSetting>(TOURNAMENT_SETTINGS, setting.guid);
+            if (setting.guid?.value != null && kept == null)
+            {
+                return Refuse("NOT_FOUND");
+            }
+
+            setting.status = kept?.status ?? new TGuid { value = SETTING_STATUS_VIRGIN };
+            return new ServerCallReply(changedObjects: new object[] { store.Save(TOURNAMENT_SETTINGS, setting) });
         }
 
         private ServerCallReply GetPayoutTableItems(TPayoutStructureItemsFilter filter)
@@ -129,8 +145,12 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         }
 
         /// <summary>
-        /// Refuses a rule the canceled tournament does not allow; otherwise describes what the rule
-        /// would pay out of the tournament's fees and pools.
+        /// Refuses a rule the canceled tournament does not allow; otherwise tells what the rule pays
+        /// each of the tournament's players ("tournamentPlayers", their chips the finishing stack)
+        /// out of the prize pool: each player's contribution (the tournament's total cost in
+        /// "tournaments") and the overlay left. Half equally, half by chips; the lowest prize (a
+        /// contribution) to each, the rest by chips; the contributions back; nothing (the pool goes
+        /// to the house); a ticket to each.
         /// </summary>
         private ServerCallReply CalculateRuleParameters(TCanceledTournamentCalculateRuleParametersArgs args)
         {
@@ -145,13 +165,31 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
                 return Refuse("RULE_NOT_ALLOWED");
             }
 
-            var memo = new[]
+            var players = store.List<TTournamentPlayer>(TOURNAMENT_PLAYERS, null).Where(player => player.tournamentId?.value == state.guid.value).ToList();
+            var contribution = Number(store.Get<TTournamentShortInfo>(TOURNAMENTS, state.guid)?.caption?.totalCost);
+            var pool = players.Count * contribution + Number(state.remainingOverlay);
+            var chips = players.Sum(player => Number(player.finishingStack));
+            var rule = ConstantName("prizesDistributionRules", args.distributionRule);
+            string Amount(decimal amount) => amount.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture);
+            string Payout(TTournamentPlayer player)
             {
-                $"Rule: {ConstantName("prizesDistributionRules", args.distributionRule)}",
-                $"House fee returned: {Number(state.playersHouseFee)}",
-                $"Knockout pool left: {Number(state.remainingKoPool)}",
-                $"Overlay left: {Number(state.remainingOverlay)}"
-            };
+                var share = chips == 0 ? 0m : Number(player.finishingStack) / chips;
+                switch (rule)
+                {
+                    case "halfEquallyHalfByChips":
+                        return Amount(pool / 2 / players.Count + pool / 2 * share);
+                    case "lowestPrizeRestByChips":
+                        return Amount(contribution + (pool - players.Count * contribution) * share);
+                    case "returnContributions":
+                        return Amount(contribution);
+                    case "ticketToAll":
+                        return "a ticket";
+                    default:
+                        return Amount(0m);
+                }
+            }
+
+            var memo = new[] { $"Rule: {rule}", $"Prize pool: {Amount(pool)}" }.Concat(players.Select(player => $"{player.user?.account}: {Payout(player)}"));
             var parameters = new TPrizeDistributionRuleParameters { memoText = memo.Select(text => new TTextSource { text = text }).ToArray() };
             return new ServerCallReply(new object[] { parameters });
         }

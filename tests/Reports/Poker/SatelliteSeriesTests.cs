@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using System.Windows.Forms;
 
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.General;
@@ -17,6 +18,8 @@ using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Settin
 using Com.Torsatra.ServiceManager.ReportsBase;
 
 using DevExpress.Mvvm;
+
+using Com.Torsatra.ServiceManager.Tests.Forms;
 
 using Xunit;
 
@@ -43,7 +46,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
 
         private static BLTournamentSetting SitNGo(IServer server, string name, decimal buyIn, TourneySettingStatus? status = null)
         {
-            var setting = new BLTournamentSetting(TourneyTypes.SitAndGo, server) { Name = name, BuyIn = buyIn, Fee = buyIn / 10 };
+            var setting = new BLTournamentSetting(TourneyTypes.SitAndGo, server) { Name = name, BuyIn = buyIn, Fee = buyIn / 10, GameName = "TexasHoldemNL" };
             ((BLBaseTournamentSetting)setting).Status = status;
             setting.SetPayoutTable(PayoutStructureType.CashByPlace, new BLBaseGUID("payout-satellite-cash"));
             return setting;
@@ -52,7 +55,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
         [Fact]
         public async Task StoredSeriesOpensFromItsSitNGoRowWithItsLinksAndIsSavedAsACopy()
         {
-            var server = await PokerSession.Login();
+            var server = await PokerSession.LoginWithSatellites();
             var single = SitNGo(server, "Not in a series " + Guid.NewGuid(), 3m);
             Assert.True(await new TournamentSettingRepository(server).Save(single));
             var folder = ReportsSession.Node(ServerExplorer.NAME, PokerRegistrator.FOLDER);
@@ -113,10 +116,11 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
             var dear = SitNGo(server, "Target", 50m);
             series.AddTournamentLink(new BLTournamentSeriesLink(cheap));
             series.AddTournamentLink(new BLTournamentSeriesLink(dear));
-            Assert.Equal(new[] { "Series name must be set", "Step: Payout table must be set" }, series.Verify());
+            Assert.Equal(new[] { "Series name must be set", "Step: Game must be set", "Step: Payout table must be set" }, series.Verify());
 
             series.Name = "New series " + Guid.NewGuid();
             cheap.SetPayoutTable(PayoutStructureType.TicketsByPrizePool, new BLBaseGUID("payout-satellite-tickets"));
+            cheap.GameName = "OmahaPL";
             series.SetTicketUpTournamentSetting(series.Links[0], dear);
             Assert.Empty(series.Verify());
             Assert.True(await bean.SaveSeries());
@@ -211,5 +215,40 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
             Assert.Equal(new[] { added }, change.LinksForChange);
             Assert.Contains("'Main event'", change.GetQuestion(OperationType.Create));
         }
+
+        [Fact]
+        public void ASitNGoMadeInItsEditorJoinsANewSeriesAndIsShownInTheForm() => UiThread.Run(async () =>
+        {
+            var server = await PokerSession.LoginWithSatellites();
+            var logic = new SatelliteSeriesActionLogic(server);
+            var messenger = new Messenger();
+            var bean = logic.CreateBean(OperationType.Create, null, messenger);
+            using (var form = new TournamentSatelliteSeriesForm())
+            {
+                var presenter = new TournamentSatelliteSeriesPresenter(messenger, form, logic.CreatePocketWalletCategories(), bean);
+                presenter.Load();
+                presenter.Show();
+                await bean.Load();
+
+                // "Add Sit'n'Go" opens the editor, whose save hands the new setting (with no
+                // schedule) to the series.
+                var editor = await new TournamentSettingActionLogic(server, TourneyTypes.SitAndGo).CreateViewModel(OperationType.Create, null, null);
+                var name = "Step " + Guid.NewGuid();
+                editor.TournamentSettingGeneralViewModel.LocalizedTextViewModels.First().Name = name;
+                editor.TournamentSettingGeneralViewModel.GameSelectionSingleSelectViewModel.SelectedKey = "TexasHoldemNL";
+                editor.TournamentSettingGeneralViewModel.BuyInViewModel.BuyIn = 5m;
+                editor.TournamentSettingGeneralViewModel.BuyInViewModel.BuyInChangedCommand.Execute(null);
+                BLBaseTournamentSetting made = null;
+                editor.SetSaver(edited => Task.FromResult((made = edited) != null));
+                Assert.True(await ReportsSession.Save(editor));
+                Assert.Null(made.Schedule);
+                bean.OnAddTournamentSetting(made);
+                Application.DoEvents();
+
+                Assert.Contains(name + ": ", presenter.GetNodeDisplayValue(form.SelectedNodeItem));
+                Assert.Contains("Texas Hold'em No Limit", presenter.GetNodeDisplayValue(form.SelectedNodeItem));
+                form.Close();
+            }
+        });
     }
 }

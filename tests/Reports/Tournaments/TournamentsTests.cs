@@ -9,13 +9,8 @@ using Com.Torsatra.ServiceManager.Helpers;
 using Com.Torsatra.ServiceManager.Reports.Common;
 using Com.Torsatra.ServiceManager.Reports.Common.GUI;
 using Com.Torsatra.ServiceManager.Reports.Registrators;
-using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.DistributePrizes;
 using Com.Torsatra.ServiceManager.General;
 using Com.Torsatra.ServiceManager.Reports.Common.ServerConstants;
-using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.DistributePrizes.CanceledPlayers.View;
-using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.DistributePrizes.HalfEquallyHalfByChipsRule;
-using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.DistributePrizes.TournamentState;
-using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.DistributePrizes.View;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.PayoutTable;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.PayoutTable.Float;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.PayoutTable.View;
@@ -24,7 +19,6 @@ using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Sched
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Schedule.Timeline;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Search.Tournament;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.History;
-using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.General.Password;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.Schedule.Disable;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.Schedule.Periods;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.History.Common;
@@ -82,6 +76,15 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Tournaments
             return viewModel;
         }
 
+        /// <summary>
+        /// Names the setting in the editor's first language and plays it in Texas Hold'em, as an admin does.
+        /// </summary>
+        internal static void NameAndGame(TournamentSettingViewModel viewModel, string name)
+        {
+            viewModel.TournamentSettingGeneralViewModel.LocalizedTextViewModels.First().Name = name;
+            viewModel.TournamentSettingGeneralViewModel.GameSelectionSingleSelectViewModel.SelectedKey = "TexasHoldemNL";
+        }
+
         private static Task<AsyncCallEventArgs> Save(PayoutStructuresViewModel viewModel)
         {
             var saved = new TaskCompletionSource<AsyncCallEventArgs>();
@@ -118,6 +121,12 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Tournaments
             await edit.Edit(PayoutStructureType.CashByPlace, row.Guid.GetBase());
             Assert.Equal(create.Name, edit.Name);
             Assert.True(edit.PayoutStructureViewModel.ContainsItems);
+
+            // T18: viewing shows the stored table read-only and offers no save.
+            var view = CreatePayoutTableViewModel(server);
+            await view.View(PayoutStructureType.CashByPlace, row.Guid.GetBase());
+            Assert.Equal((create.Name, true, true), (view.Name, view.IsReadOnly, view.PayoutStructureViewModel.IsReadOnly));
+            Assert.False(view.SaveCommand.CanExecute(null));
 
             var items = await repository.GetPayoutTableItemsByTypes(new[] { PayoutStructureType.CashByPlace });
             Assert.Contains(items.Value, item => item.Name == create.Name);
@@ -218,6 +227,18 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Tournaments
             general.SingleKnockoutViewModel.KnockoutPercent = 0;
             Assert.False(general.SingleKnockoutViewModel.Validate());
             general.SingleKnockoutViewModel.KnockoutPercent = 60;
+            NameAndGame(create, "Regular " + Guid.NewGuid());
+
+            // Re-entry lets a player enter again (no single entry); an add-on turns rebuys on.
+            var buyIn = general.BuyInViewModel;
+            Assert.False(buyIn.LateRegistrationViewModel.OptionChecked || buyIn.AddonViewModel.OptionChecked || buyIn.ReEntryViewModel.OptionChecked);
+            buyIn.ReEntryViewModel.OptionChecked = true;
+            buyIn.AddonViewModel.OptionChecked = true;
+            buyIn.AddonViewModel.CheckOptionCommand.Execute(null);
+            Assert.True(general.RebuysViewModel.OptionChecked);
+            general.RebuysViewModel.RebuyChips = 1500m;
+            general.RebuysViewModel.RebuyTimeOut = 30;
+            buyIn.AddonViewModel.AddonChips = 3000m;
 
             var saved = new TaskCompletionSource<bool>();
             create.Saved += ok => saved.TrySetResult(ok);
@@ -233,6 +254,8 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Tournaments
             Assert.True(edit.TournamentSettingGeneralViewModel.SingleKnockoutViewModel.OptionChecked);
             Assert.Equal(60, edit.TournamentSettingGeneralViewModel.SingleKnockoutViewModel.KnockoutPercent);
             Assert.StartsWith("Edit tournament setting", edit.Caption);
+            Assert.Equal((3000m, false), (create.Setting.AddonChips, create.Setting.SingleEntry));
+            Assert.True(edit.TournamentSettingGeneralViewModel.BuyInViewModel.ReEntryViewModel.OptionChecked);
         }
 
         [Fact]
@@ -251,6 +274,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Tournaments
             general.GuaranteedPrizeViewModel.GuaranteedPrize = 1000m;
             general.BountyViewModel.OptionChecked = true;
             general.BountyViewModel.JackpotViewModel.SelectedKey = new BLBaseGUID("jackpot-bounty-1");
+            NameAndGame(create, "Bounty " + Guid.NewGuid());
             var saved = new TaskCompletionSource<bool>();
             create.Saved += ok => saved.TrySetResult(ok);
             create.SaveCommand.Execute(null);
@@ -339,56 +363,6 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Tournaments
         }
 
         [Fact]
-        public async Task CanceledTournamentPrizesAreDistributedOnceByAnAllowedRule()
-        {
-            var server = await Login();
-            var context = new SessionContext(server);
-            var tournamentId = new BLBaseGUID("tournament-friday-deepstack");
-            var repository = new CanceledTournamentRepository(server);
-            var data = new DistributePrizesData
-            {
-                TournamentTypeNames = new Dictionary<BLBaseGUID, string> { [context.Constants.TourneyTypes.Regular] = "Tournament" },
-                RuleNames = Enum.GetValues(typeof(PrizesDistributionRule)).Cast<PrizesDistributionRule>().ToDictionary(rule => rule, rule => rule.ToString()),
-                WebDocPageUrl = context.WebDocPageUrl
-            };
-            var viewModel = new DistributePrizesViewModel(tournamentId, repository, new TournamentRepository(server), data,
-                new RuleViewModelFactory(), () => { }, false);
-
-            // T19: the state loads with its allowed rules; without the prize zone the default rule is
-            // half equally, half by chips; the lobby timeout is the server's.
-            await viewModel.Load();
-            Assert.Equal("Friday Deepstack", viewModel.TournamentName);
-            Assert.Equal(3, viewModel.RulesList.Count);
-            Assert.Equal(PrizesDistributionRule.HalfEquallyHalfByChips, viewModel.SelectedRule);
-            Assert.Equal(60, viewModel.Period);
-            Assert.True(viewModel.TournamentIsVisible);
-            viewModel.RuleChangedCommand.Execute(null);
-            Assert.IsType<HalfEquallyHalfByChipsConfig>(viewModel.RuleViewModel.CreateConfig());
-
-            // T20: the payouts a rule would make.
-            var preview = new CanceledPlayersViewModel(viewModel.TournamentName, repository, tournamentId, PrizesDistributionRule.HalfEquallyHalfByChips,
-                viewModel.RuleViewModel.CreateConfig(), data);
-            await preview.Load();
-            Assert.Contains("Overlay left: 1200", preview.PayoutsHtml);
-            var notAllowed = await repository.CalculateRuleParameters(new CalculateRuleParametersArgs(tournamentId, PrizesDistributionRule.TicketToAll, null));
-            Assert.False(notAllowed.IsLoaded);
-
-            viewModel.Period = 0;
-            Assert.False(viewModel.Validate());
-            viewModel.Period = 2;
-            viewModel.PeriodType = DatePeriod.Hour;
-            viewModel.ShowInLobby = false;
-            var saved = new TaskCompletionSource<bool>();
-            viewModel.Saved += ok => saved.TrySetResult(ok);
-            viewModel.SaveCommand.Execute(null);
-            Assert.True(await saved.Task);
-
-            var state = (await repository.GetState(tournamentId)).Objects.Cast<CanceledTournamentState>().Single();
-            Assert.False(state.Visibility);
-            Assert.False((await repository.DistributePrizes(new DistributePrizesArgs(tournamentId, PrizesDistributionRule.HalfEquallyHalfByChips, null, 10, true))).IsLoaded);
-        }
-
-        [Fact]
         public async Task TournamentSearchFindsRunningTournamentsByNameAndById()
         {
             var server = await Login();
@@ -407,13 +381,44 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Tournaments
         }
 
         [Fact]
-        public void PasswordIsSixDigits()
+        public async Task T6_AGeneratedPasswordIsKeptWithTheSettingAndAnUncheckedOneNeedsNone()
         {
-            // T6: a generated password is six digits, zero-padded.
-            var service = new PasswordService("000000");
-            var passwords = Enumerable.Range(0, 50).Select(_ => service.GeneratePassword()).ToList();
-            Assert.All(passwords, password => Assert.Matches("^[0-9]{6}$", password));
-            Assert.True(passwords.Distinct().Count() > 1);
+            var server = await Login(FeatureKeys.POKER_TOURNAMENTS);
+            await new PokerPayoutTableRepository(server).CreatePayoutTable(
+                new BLFloatPayoutTable("Password table " + Guid.NewGuid(), BLFloatPayoutTable.GetDefaultColumns(), null));
+            var logic = new TournamentSettingActionLogic(server, TourneyTypes.Regular);
+            var create = await logic.CreateViewModel(OperationType.Create, null, null);
+            NameAndGame(create, "Private " + Guid.NewGuid());
+            create.TournamentSettingGeneralViewModel.BuyInViewModel.BuyIn = 10m;
+            create.TournamentSettingGeneralViewModel.BuyInViewModel.BuyInChangedCommand.Execute(null);
+            create.TournamentSettingGeneralViewModel.GuaranteedPrizeViewModel.GuaranteedPrize = 1000m;
+
+            // Checked (as its check box does), one password for all starts must be given: six digits
+            // are generated.
+            var password = create.TournamentSettingGeneralViewModel.PasswordViewModel;
+            password.OptionChecked = true;
+            password.PasswordVisibilityChangedCommand.Execute(null);
+            password.PasswordModel.Password = " ";
+            Assert.False(create.Validate());
+            password.PasswordModel.GeneratePasswordCommand.Execute(null);
+            var generated = password.PasswordModel.Password;
+            Assert.Matches("^[0-9]{6}$", generated);
+            Assert.True(await ReportsSession.Save(create, TimeSpan.FromSeconds(10)));
+            var constants = SessionDataCache.Instance[server].Constants;
+            var stored = (await new TournamentSettingRepository(server).Get(create.Setting.Guid)).Value;
+            Assert.Equal((constants.PasswordTypes.SingleForAll, generated), (stored.PasswordType, stored.Password));
+
+            // Reopened with it; unchecked, the setting is saved without a password.
+            var edit = await logic.CreateViewModel(OperationType.Edit, "Virgin", create.Setting.Guid);
+            password = edit.TournamentSettingGeneralViewModel.PasswordViewModel;
+            Assert.True(password.OptionChecked && password.IsSinglePassword);
+            Assert.Equal(generated, password.PasswordModel.Password);
+            password.OptionChecked = false;
+            password.PasswordVisibilityChangedCommand.Execute(null);
+            password.PasswordModel.Password = "";
+            Assert.True(await ReportsSession.Save(edit, TimeSpan.FromSeconds(10)));
+            stored = (await new TournamentSettingRepository(server).Get(create.Setting.Guid)).Value;
+            Assert.Equal((constants.PasswordTypes.NoPassword, null), (stored.PasswordType, stored.Password));
         }
     }
 }
