@@ -13,8 +13,6 @@ namespace Com.Torsatra.ServiceManager.Reports.Common.GUI
 
         Edit,
 
-        NEW,
-
         New,
 
         Setup,

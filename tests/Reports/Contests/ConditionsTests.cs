@@ -8,6 +8,7 @@ using Com.Torsatra.ServiceManager.Reports.Reports.Common.Conditions;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.ExtendedConditionsControl;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.TournamentsLbpTable;
+using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.TournamentsLbpTable.LbpTable;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.TournamentsLbpTable.View;
 
 using Xunit;
@@ -35,7 +36,8 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
             // The conditions control's builder, as the view joins it to the editor.
             tlt.SimpleExpression = false;
             var builder = new ExtendedConditionsBuilder(tlt.ConditionObjects, tlt.FormulaParameterMenuItems);
-            var row = new LbpTableConditionsControlNodesFactory(null).CreateCondition();
+            // The row's table gives the winner points: a leaderboard without points is refused.
+            var row = new ExtendedCondition(string.Empty, new LbpTableData(new TltPointsTable(new[] { new TltPointsTableRow(1, null, 10m) }, 0m, null)));
             tlt.Conditions.Add(row);
             tlt.ConditionErrors = builder.Check(tlt.Conditions);
             Assert.True(tlt.HasErrors);

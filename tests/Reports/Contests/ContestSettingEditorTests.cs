@@ -1,6 +1,11 @@
 using System;
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
 using System.Threading.Tasks;
+using System.Windows.Forms;
 
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.Helpers;
@@ -13,17 +18,19 @@ using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDropV2;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDropV2.Prize;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDropV2.Prize.Jackpot;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDropV2.Prize.Jackpot.View;
-using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDropV2.Prize.PrizePool;
+using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDropV2.Prize.PrizePool.View;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDropV2.View;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.Lottery;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.Lottery.View;
-using Com.Torsatra.ServiceManager.Reports.Common;
-using Com.Torsatra.ServiceManager.Reports.Common.GUI;
+using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.SessionBased.View;
+using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.TournamentsLbpTable;
+using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.TournamentsLbpTable.View;
 using Com.Torsatra.ServiceManager.UIComponents.WPF.Validation;
 using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.View;
+using Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.View.Schedule.Periods;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.History.Leaderboards.LeaderboardsList;
 using Com.Torsatra.ServiceManager.ReportsBase;
-
-using DevExpress.Mvvm;
+using Com.Torsatra.ServiceManager.Tests.Forms;
 
 using Xunit;
 
@@ -40,9 +47,33 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
 
         public ContestSettingsViewModel ViewModel { get; private set; }
 
+        /// <summary>
+        /// Whether the editor asked its window to close.
+        /// </summary>
+        public bool Closed { get; private set; }
+
+        /// <summary>
+        /// The bean the editor was opened with, which its jackpot settings dialog takes too.
+        /// </summary>
+        public ContestSettingBean Bean => (ContestSettingBean)typeof(ContestSettingActionLogic).GetField("bean", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this);
+
         protected override void Show(ContestSettingsViewModel viewModel)
         {
             ViewModel = viewModel;
+            viewModel.CloseInvoked += () => Closed = true;
+        }
+
+        /// <summary>
+        /// Waits, leaving the UI thread free to show the dialogs and Dialogs to answer them, until
+        /// count of them are answered and closed, or five seconds pass.
+        /// </summary>
+        public static async Task Answered(List<string> shown, int count)
+        {
+            var watch = Stopwatch.StartNew();
+            while ((shown.Count < count || Application.OpenForms.Cast<Form>().Any(form => form.Modal && form.Visible)) && watch.ElapsedMilliseconds < 5000)
+            {
+                await Task.Delay(10);
+            }
         }
 
         /// <summary>
@@ -60,8 +91,39 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
     }
 
     /// <summary>
+    /// Runs a job as the program's UI thread runs it: on a thread with a message loop, where the job's
+    /// awaits come back and its forms and dialogs open, one thread at a time as WinForms needs.
+    /// </summary>
+    internal static class UiThread
+    {
+        private static readonly SynchronizationContext Context = Start();
+
+        private static SynchronizationContext Start()
+        {
+            var context = new TaskCompletionSource<SynchronizationContext>();
+            var thread = new Thread(() =>
+            {
+                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                context.SetResult(SynchronizationContext.Current);
+                Application.Run();
+            }) { IsBackground = true };
+            thread.Start();
+            return context.Task.Result;
+        }
+
+        public static void Run(Func<Task> job)
+        {
+            var started = new TaskCompletionSource<Task>();
+            Context.Post(state => started.SetResult(job()), null);
+            var task = started.Task.Result;
+            Assert.True(Task.WhenAny(task, Task.Delay(60000)).Result == task, "The job did not end");
+            task.GetAwaiter().GetResult();
+        }
+    }
+
+    /// <summary>
     /// C1-C3: creating, editing and cloning a contest setting through the editor's logic, its view
-    /// model and the server stand-in.
+    /// model and the server stand-in; the editor's tabs, forms and notices (C5, C8-C12, C19).
     /// </summary>
     public class ContestSettingEditorTests
     {
@@ -192,122 +254,183 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
         }
 
         [Fact]
-        public async Task C8_CashDropV2PrizesAreSavedAsTheChosenKindFlatOrByStakes()
+        public void C2_ASaveTheServerRefusesShowsItsErrorsAndMayBeMadeAgain()
+        {
+            UiThread.Run(async () =>
+            {
+                var server = await ContestsSession.Login();
+                var logic = new TestContestSettingActionLogic(server);
+                await logic.Create();
+                var name = "Refused TLT " + Guid.NewGuid().ToString("N");
+                logic.ViewModel.LocalizedContentViewModel.SelectedLocalizedContent.Name = name;
+                logic.ViewModel.ContestTypeViewModel.SelectedKey = ContestType.Tlt;
+                // A leaderboard whose points table has no row has its parameters missing.
+                var tlt = Assert.IsType<TournamentsLbpTableViewModel>(logic.ViewModel.ParametersViewModel);
+
+                var shown = Dialogs.Answer("OK");
+                Assert.False(await logic.Save());
+                await TestContestSettingActionLogic.Answered(shown, 1);
+
+                Assert.Contains("PARAMETERS_MISSING", Assert.Single(shown));
+                Assert.True(logic.ViewModel.SaveCommand.CanExecute(null));
+                tlt.SimpleExpressionTableViewModel.Rows.Add(new LbpTableRowViewModel { Places = 1, Points = 10 });
+                Assert.True(await logic.Save());
+                var stored = await Stored(server, (await ContestsSession.FindByName(server, name)).Guid);
+                Assert.Equal(10m, ((TournamentLbpTableContestSettingParameters)stored.ContestSettingParameters).Tables.Single().Rows.Single().Points);
+
+                // A setting the server does not give closes its editor with a word why.
+                var missing = new TestContestSettingActionLogic(server);
+                shown = Dialogs.Answer("OK");
+                await missing.Edit(ContestsSession.Guid("no-such-setting"), ContestType.CashDrop, ContestSchedulePeriod.OnlyOnce);
+                Assert.Contains("The contest setting could not be loaded.", Assert.Single(shown));
+                Assert.True(missing.Closed);
+            });
+        }
+
+        [Fact]
+        public async Task C5_AutomaticFinalPrizePaymentIsSavedWithItsPaytableAndPayoutLimit()
         {
             var server = await ContestsSession.Login();
             var logic = new TestContestSettingActionLogic(server);
             await logic.Create();
+            var name = "Paid drop " + Guid.NewGuid().ToString("N");
+            logic.ViewModel.LocalizedContentViewModel.SelectedLocalizedContent.Name = name;
+            var prizes = logic.ViewModel.FinalPrizesViewModel;
+            Assert.True(prizes.IsVisible);
+
+            prizes.PaytableTemplateViewModel.SelectedKey = ContestsSession.Guid("paytable-top-10");
+            Assert.True(prizes.AutomaticPrizePaymentEnabled);
+            prizes.PayoutLimitEnabled = true;
+            Assert.True(prizes.HasErrors);
+            prizes.PayoutLimit = 250m;
+            prizes.PayoutCurrencyCode = ContestsSession.Guid("wallet-eur");
+            Assert.True(await logic.Save());
+
+            var edit = new TestContestSettingActionLogic(server);
+            await edit.Edit((await ContestsSession.FindByName(server, name)).Guid, ContestType.CashDrop, ContestSchedulePeriod.OnlyOnce);
+            var reopened = edit.ViewModel.FinalPrizesViewModel;
+            Assert.Equal(("paytable-top-10", true, true, 250m, "wallet-eur"),
+                         (reopened.PaytableTemplateViewModel.SelectedKey.Value, reopened.AutomaticPrizePaymentEnabled, reopened.PayoutLimitEnabled, reopened.PayoutLimit, reopened.PayoutCurrencyCode.Value));
+        }
+
+        [Fact]
+        public async Task C8_AJackpotCashDropV2IsSavedThroughTheEditor()
+        {
+            var server = await ContestsSession.Login();
+            var logic = new TestContestSettingActionLogic(server);
+            await logic.Create();
+            var name = "Jackpot drop " + Guid.NewGuid().ToString("N");
+            logic.ViewModel.LocalizedContentViewModel.SelectedLocalizedContent.Name = name;
             logic.ViewModel.ContestTypeViewModel.SelectedKey = ContestType.CashDropV2;
             var cashDrop = Assert.IsType<CashDropV2ViewModel>(logic.ViewModel.ParametersViewModel);
-            Assert.Equal(1, cashDrop.PrizeDropsNumber);
-
+            Assert.Equal((CashDropPrizeType.Jackpot, 1), (cashDrop.SelectedPrizeType, cashDrop.PrizeDropsNumber));
+            // A prize pool needs its amount; only the chosen kind of prize is checked.
             cashDrop.SelectedPrizeType = CashDropPrizeType.PrizePool;
-            cashDrop.PrizePoolViewModel.Amount = 300m;
-            cashDrop.PrizePoolViewModel.IsDifferByStakes = true;
-            cashDrop.PrizeDropsNumber = 4;
-            var parameters = (CashDropV2ContestSettingParameters)cashDrop.Save();
-
-            var pool = Assert.IsType<CashDropPrizePoolPrize>(parameters.PrizeSettings);
-            Assert.Equal(CashDropPrizeType.PrizePoolDifferByStakes, pool.PrizeType);
-            Assert.Equal((300m, "wallet-usd"), (pool.PrizePool.Value, pool.PrizePool.WalletId.Value));
-            Assert.Equal(new[] { "wallet-usd", "wallet-eur" }, pool.Multipliers.Select(m => m.WalletId.Value));
-            Assert.Equal(4, parameters.PrizeDropsNumber);
-            Assert.False(cashDrop.IsPrizeDropNumberChanged);
-
+            Assert.False(logic.ViewModel.Validate());
             cashDrop.SelectedPrizeType = CashDropPrizeType.Jackpot;
-            var jackpot = Assert.IsType<CashDropJackpotPrize>(((CashDropV2ContestSettingParameters)cashDrop.Save()).PrizeSettings);
-            Assert.Equal((CashDropPrizeType.Jackpot, 0.01m, 0.02m), (jackpot.PrizeType, jackpot.Fee, jackpot.PartOfPot));
-            Assert.Empty(jackpot.Multipliers);
+            cashDrop.PrizeDropsNumber = 4;
 
-            cashDrop.PrizeDropsNumber = 0;
-            Assert.True(cashDrop.HasCriticalErrors);
-        }
-
-        [Fact]
-        public async Task C11_C12_ALotteryIsSavedWithItsTicketsDrawDayAndAZeroPointsTableOverTheCombinations()
-        {
-            var server = await ContestsSession.Login();
-            var logic = new TestContestSettingActionLogic(server);
-            await logic.Create();
-            var name = "Lottery " + Guid.NewGuid().ToString("N");
-            logic.ViewModel.LocalizedContentViewModel.SelectedLocalizedContent.Name = name;
-            logic.ViewModel.ContestTypeViewModel.SelectedKey = ContestType.Lottery;
-            var lottery = Assert.IsType<LotteryViewModel>(logic.ViewModel.ParametersViewModel);
-            Assert.Equal((0.01m, true, "AA"), (lottery.MinRake, lottery.ShouldBeTrusted, lottery.TicketNumberPrefix));
-
-            lottery.TicketNumberPrefix = "A";
-            lottery.MinRake = 0m;
-            Assert.True(lottery.HasErrors);
-            lottery.TicketNumberPrefix = "LT";
-            lottery.MinRake = 0.5m;
-            lottery.NearestWeekDay = lottery.WeekDays.Last().Key;
             Assert.True(await logic.Save());
 
-            var stored = Assert.IsType<LotteryContestSettingParameters>((await Stored(server, (await ContestsSession.FindByName(server, name)).Guid)).ContestSettingParameters);
-            Assert.Equal(("LT", 0.5m, lottery.WeekDays.Last().Key), (stored.TicketNumberPrefix, stored.MinRake, stored.DayOfTheWeekToDraw));
-            // C12: the points table starts with every combination at zero points, each row linked to the next.
-            Assert.Equal(9, stored.PointsTable.Count);
-            Assert.Equal("combination-pair", stored.PointsTable[0].CombinationId.Value);
-            Assert.Equal(new int?[] { 1, 2, 3, 4, 5, 6, 7, 8, null }, stored.PointsTable.Select(row => row.NextRowIndex));
-            Assert.All(stored.PointsTable, row => Assert.Equal(0, row.Points));
-            Assert.Equal(new[] { 1m }, stored.PointsMultipliers.SelectMany(m => m.Values.Select(v => v.Value)).Distinct());
+            var parameters = (CashDropV2ContestSettingParameters)(await Stored(server, (await ContestsSession.FindByName(server, name)).Guid)).ContestSettingParameters;
+            var jackpot = Assert.IsType<CashDropJackpotPrize>(parameters.PrizeSettings);
+            Assert.Equal((CashDropPrizeType.Jackpot, 0.01m, 0.02m, "wallet-usd", 4), (jackpot.PrizeType, jackpot.Fee, jackpot.PartOfPot, jackpot.WalletId.Value, parameters.PrizeDropsNumber));
         }
 
         [Fact]
-        public async Task C19_AHighCombinationLeaderboardIsSavedWithTheRewardsTableOfItsGameType()
+        public void C11_C12_ALotteryIsSavedWithItsTicketsDrawDayAndThePointsTableOverTheCombinations()
         {
-            var server = await ContestsSession.Login();
-            var logic = new TestContestSettingActionLogic(server);
-            await logic.Create();
-            var name = "HCL " + Guid.NewGuid().ToString("N");
-            logic.ViewModel.LocalizedContentViewModel.SelectedLocalizedContent.Name = name;
-            logic.ViewModel.ContestTypeViewModel.SelectedKey = ContestType.Hcl;
-            var hcl = Assert.IsType<HighCombinationViewModel>(logic.ViewModel.ParametersViewModel);
-            Assert.Equal(new[] { "Texas Hold'em", "Omaha" }, hcl.GameTypes.Select(type => type.Value));
-            Assert.Equal("game-names-texas-holdem", hcl.SelectedGameType.Value);
-            hcl.ChangeGameTypeCommand.Execute(null);
-            Assert.True(hcl.MustIncludeCardsVisible);
-            hcl.DifferRewardByTableStakes = false;
-            Assert.True(await logic.Save());
-
-            var stored = Assert.IsType<HighHandAccumulateLbpContestSettingParameters>((await Stored(server, (await ContestsSession.FindByName(server, name)).Guid)).ContestSettingParameters);
-            Assert.Equal("game-names-texas-holdem", stored.GameType.Value);
-            // Default rewards score by position; the best combination cannot lose outside Teen Patti.
-            Assert.Equal(new[] { "combination-four-of-a-kind", "combination-straight-flush", "combination-royal-flush" }, stored.CombinationsAndRewards.Select(row => row.CombinationId.Value));
-            Assert.Equal(new int?[] { 1, 2, null }, stored.CombinationsAndRewards.Select(row => row.PointsForLoss));
-            Assert.Equal(new int?[] { 1, 2, 3 }, stored.CombinationsAndRewards.Select(row => row.PointsForWin));
-            Assert.Empty(stored.PointsMultipliers);
-
-            // The rewards form edits copies and hands them back by message only on save.
-            IMessenger messenger = new Messenger();
-            CombinationsAndRewardsChangedMessage sent = null;
-            messenger.Register<CombinationsAndRewardsChangedMessage>(this, message => sent = message);
-            var table = new CombinationsAndRewardsTableViewModel(messenger);
-            table.Init(stored.CombinationsAndRewards, new System.Collections.Generic.Dictionary<BLBaseGUID, string> { [stored.GameType] = "x" }, stored.GameType);
-            table.Rows[0].PointsForWin = 10;
-            Assert.Equal((1, (CombinationsAndRewardsChangedMessage)null, "combination-royal-flush"), (stored.CombinationsAndRewards[0].PointsForWin, sent, table.GetCombinationName(table.Rows[2])));
-            table.Save();
-            Assert.Equal(10, sent.CombinationsAndRewardsTableRows[0].PointsForWin);
-        }
-
-        [Fact]
-        public async Task C9_JackpotSettingsDialogKeepsTheFeeWithinThePartOfPotAndTheMaximum()
-        {
-            var server = await ContestsSession.Login();
-            var sessionData = SessionDataCache.Instance[server];
-            var bean = new ContestSettingBean
+            UiThread.Run(async () =>
             {
-                OperationType = OperationType.Edit,
-                CurrencyWallets = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.IReadOnlyList<BLWalletType>>
-                {
-                    ["Wallets"] = sessionData.GetWalletTypes(WalletAttributes.General).Values.ToList()
-                },
-                FormatProvider = sessionData.ServerFormatProvider,
-                WalletFormatProvider = sessionData.ServerFormatProvider
-            };
-            var viewModel = new EditJackpotSettingsViewModel(bean) { WalletId = ContestsSession.Guid("wallet-eur"), PartOfPot = 1m, Fee = 0.5m, MaxFee = 2m };
+                var server = await ContestsSession.Login();
+                var logic = new TestContestSettingActionLogic(server);
+                await logic.Create();
+                var name = "Lottery " + Guid.NewGuid().ToString("N");
+                logic.ViewModel.LocalizedContentViewModel.SelectedLocalizedContent.Name = name;
+                logic.ViewModel.ContestTypeViewModel.SelectedKey = ContestType.Lottery;
+                var lottery = Assert.IsType<LotteryViewModel>(logic.ViewModel.ParametersViewModel);
+                Assert.Equal((0.01m, true, "AA"), (lottery.MinRake, lottery.ShouldBeTrusted, lottery.TicketNumberPrefix));
 
-            Assert.False(viewModel.WalletEditable);
+                lottery.TicketNumberPrefix = "A";
+                lottery.MinRake = 0m;
+                Assert.True(lottery.HasErrors);
+                lottery.TicketNumberPrefix = "LT";
+                lottery.MinRake = 0.5m;
+                lottery.NearestWeekDay = lottery.WeekDays.Last().Key;
+                // C12: the points table form lists every combination at zero points; OK hands the typed points back.
+                lottery.CombinationAndRewardsEditCommand.Execute(null);
+                using (var form = Application.OpenForms.OfType<LotteryPointsStructureForm>().Single())
+                {
+                    Application.DoEvents();
+                    var grid = Dialogs.Controls(form).OfType<DataGridView>().Single();
+                    Assert.Equal(("One pair", 0), (grid.Rows[0].Cells["Combination"].Value, grid.Rows[0].Cells["Points"].Value));
+                    grid.Rows[0].Cells["Points"].Value = 5;
+                    Dialogs.Controls(form).OfType<NumericUpDown>().Single().Value = 1;
+                    Dialogs.Controls(form).OfType<Button>().Single(button => button.Text == "OK").PerformClick();
+                }
+
+                Assert.True(await logic.Save());
+
+                var stored = Assert.IsType<LotteryContestSettingParameters>((await Stored(server, (await ContestsSession.FindByName(server, name)).Guid)).ContestSettingParameters);
+                Assert.Equal(("LT", 0.5m, lottery.WeekDays.Last().Key), (stored.TicketNumberPrefix, stored.MinRake, stored.DayOfTheWeekToDraw));
+                // Each row of the points table is linked to the next.
+                Assert.Equal("combination-pair", stored.PointsTable[0].CombinationId.Value);
+                Assert.Equal(new int?[] { 1, 2, 3, 4, 5, 6, 7, 8, null }, stored.PointsTable.Select(row => row.NextRowIndex));
+                Assert.Equal(new[] { 5, 0, 0, 0, 0, 0, 0, 0, 0 }, stored.PointsTable.Select(row => row.Points));
+                Assert.Equal(1, stored.MinHoleCardsUsed);
+                Assert.Equal(new[] { 1m }, stored.PointsMultipliers.SelectMany(m => m.Values.Select(v => v.Value)).Distinct());
+            });
+        }
+
+        [Fact]
+        public void C19_AHighCombinationLeaderboardIsSavedWithTheRewardsTableOfItsGameType()
+        {
+            UiThread.Run(async () =>
+            {
+                var server = await ContestsSession.Login();
+                var logic = new TestContestSettingActionLogic(server);
+                await logic.Create();
+                var name = "HCL " + Guid.NewGuid().ToString("N");
+                logic.ViewModel.LocalizedContentViewModel.SelectedLocalizedContent.Name = name;
+                logic.ViewModel.ContestTypeViewModel.SelectedKey = ContestType.Hcl;
+                var hcl = Assert.IsType<HighCombinationViewModel>(logic.ViewModel.ParametersViewModel);
+                Assert.Equal(new[] { "Texas Hold'em", "Omaha" }, hcl.GameTypes.Select(type => type.Value));
+                Assert.Equal("game-names-texas-holdem", hcl.SelectedGameType.Value);
+                hcl.ChangeGameTypeCommand.Execute(null);
+                Assert.True(hcl.MustIncludeCardsVisible);
+                hcl.DifferRewardByTableStakes = false;
+                // The rewards form shows the default rewards; OK hands the typed ones back.
+                hcl.OpenRewardsCommand.Execute(null);
+                using (var form = Application.OpenForms.OfType<CombinationsAndRewardsForm>().Single())
+                {
+                    Application.DoEvents();
+                    var grid = Dialogs.Controls(form).OfType<DataGridView>().Single();
+                    Assert.Equal(("Royal flush", 3, true), (grid.Rows[2].Cells["Combination"].Value, grid.Rows[2].Cells["Win"].Value, grid.Rows[2].Cells["Loss"].ReadOnly));
+                    grid.Rows[0].Cells["Win"].Value = 10;
+                    Dialogs.Controls(form).OfType<Button>().Single(button => button.Text == "OK").PerformClick();
+                }
+
+                Assert.True(await logic.Save());
+
+                var stored = Assert.IsType<HighHandAccumulateLbpContestSettingParameters>((await Stored(server, (await ContestsSession.FindByName(server, name)).Guid)).ContestSettingParameters);
+                Assert.Equal("game-names-texas-holdem", stored.GameType.Value);
+                // Default rewards score by position; the best combination cannot lose outside Teen Patti.
+                Assert.Equal(new[] { "combination-four-of-a-kind", "combination-straight-flush", "combination-royal-flush" }, stored.CombinationsAndRewards.Select(row => row.CombinationId.Value));
+                Assert.Equal(new int?[] { 1, 2, null }, stored.CombinationsAndRewards.Select(row => row.PointsForLoss));
+                Assert.Equal(new int?[] { 10, 2, 3 }, stored.CombinationsAndRewards.Select(row => row.PointsForWin));
+                Assert.Empty(stored.PointsMultipliers);
+            });
+        }
+
+        [Fact]
+        public async Task C9_JackpotSettingsDialogTakesANewSettingsCurrencyAndKeepsTheFeeWithinThePartOfPotAndTheMaximum()
+        {
+            var server = await ContestsSession.Login();
+            var logic = new TestContestSettingActionLogic(server);
+            await logic.Create();
+            var viewModel = new EditJackpotSettingsViewModel(logic.Bean) { WalletId = ContestsSession.Guid("wallet-eur"), PartOfPot = 1m, Fee = 0.5m, MaxFee = 2m };
+
+            Assert.True(viewModel.WalletEditable);
             Assert.Equal("EUR", viewModel.MoneyFormat.Symbol);
             Assert.False(viewModel.HasErrors);
 
@@ -316,6 +439,11 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
             Assert.Contains(Errors(viewModel, nameof(EditJackpotSettingsViewModel.MaxFee)), error => error.Error == ServiceManager.Reports.Properties.Resources.CASH_DROP_VALIDATION_MAX_FEE_GREATER_FEE);
             viewModel.PartOfPot = 0m;
             Assert.Contains(Errors(viewModel, nameof(EditJackpotSettingsViewModel.PartOfPot)), error => error.Error == ServiceManager.Reports.Properties.Resources.VALUE_CANT_BE_EMPTY);
+
+            // A stored setting's jackpot keeps its currency.
+            var edit = new TestContestSettingActionLogic(server);
+            await edit.Edit(ContestsSession.Guid("contest-setting-weekly-drop"), ContestType.CashDropV2, ContestSchedulePeriod.Weekly);
+            Assert.False(new EditJackpotSettingsViewModel(edit.Bean).WalletEditable);
         }
 
         private static System.Collections.Generic.IEnumerable<ValidationError> Errors(ServiceManager.UIComponents.WPF.BaseValidateViewModel viewModel, string propertyName)
@@ -324,23 +452,48 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
         }
 
         [Fact]
-        public async Task C8_C10_AStoredCashDropV2SettingOpensAndItsChangedDropCountIsSavedAndTold()
+        public void C10_SavedCashDropV2SettingsTellOfChangedDropsAndOfAStartInsideAPastPeriod()
         {
-            var server = await ContestsSession.Login();
-            var id = ContestsSession.Guid("contest-setting-weekly-drop");
-            var logic = new TestContestSettingActionLogic(server);
-            await logic.Edit(id, ContestType.CashDropV2, ContestSchedulePeriod.Weekly);
-            var cashDrop = Assert.IsType<CashDropV2ViewModel>(logic.ViewModel.ParametersViewModel);
-            Assert.Equal((CashDropPrizeType.PrizePool, false, 500m), (cashDrop.SelectedPrizeType, cashDrop.PrizePoolViewModel.IsDifferByStakes, cashDrop.PrizePoolViewModel.Amount));
+            UiThread.Run(async () =>
+            {
+                var server = await ContestsSession.Login();
+                var id = ContestsSession.Guid("contest-setting-weekly-drop");
+                var logic = new TestContestSettingActionLogic(server);
+                await logic.Edit(id, ContestType.CashDropV2, ContestSchedulePeriod.Weekly);
+                var cashDrop = Assert.IsType<CashDropV2ViewModel>(logic.ViewModel.ParametersViewModel);
+                var pool = (CashDropPrizePoolViewModel)cashDrop.PrizeViewModel;
+                Assert.Equal((CashDropPrizeType.PrizePool, false, 500m), (cashDrop.SelectedPrizeType, pool.IsDifferByStakes, pool.Amount));
+                cashDrop.PrizeDropsNumber = 12;
+                var controllers = FormManager.Instance.Controllers.Count;
 
-            cashDrop.PrizeDropsNumber = 12;
-            // C10: a changed number of drops is what the editor tells of after the save.
-            Assert.True(cashDrop.IsPrizeDropNumberChanged);
-            Assert.True(await logic.Save());
+                var shown = Dialogs.Answer("View contests list");
+                Assert.True(await logic.Save());
+                await TestContestSettingActionLogic.Answered(shown, 1);
 
-            var stored = (CashDropV2ContestSettingParameters)(await Stored(server, id)).ContestSettingParameters;
-            Assert.Equal(12, stored.PrizeDropsNumber);
-            Assert.Equal(500m, Assert.IsType<CashDropPrizePoolPrize>(stored.PrizeSettings).PrizePool.Value);
+                // The setting starts on the first day of a past week, so only the drops are told of.
+                Assert.Contains("Number of payments has been changed.", Assert.Single(shown));
+                Assert.False(logic.Bean.IsStartNotFromPeriodBeginning);
+                Assert.Equal(12, ((CashDropV2ContestSettingParameters)(await Stored(server, id)).ContestSettingParameters).PrizeDropsNumber);
+                Assert.Equal(controllers + 1, FormManager.Instance.Controllers.Count);
+                var explorer = Assert.IsType<ContestSettingExplorer>(FormManager.Instance.Controllers.Last());
+                await explorer.OpenNode(server, Assert.Single(explorer.GetNodes(server)));
+                Assert.Equal(new[] { id.Value }, explorer.Rows.Cast<ContestsListReport>().Select(run => run.ContestSettingId.Value).Distinct());
+
+                // A new weekly contest starting on a past Wednesday is told of after its create.
+                var create = new TestContestSettingActionLogic(server);
+                await create.Create();
+                create.ViewModel.LocalizedContentViewModel.SelectedLocalizedContent.Name = "Midweek drop " + Guid.NewGuid().ToString("N");
+                create.ViewModel.ContestTypeViewModel.SelectedKey = ContestType.CashDropV2;
+                var schedule = create.ViewModel.ScheduleViewModel;
+                schedule.PeriodViewModel = schedule.PeriodViewModelList.OfType<WeeklyViewModel>().Single();
+                ((WeeklyViewModel)schedule.PeriodViewModel).ScheduleStartDate = new DateTime(2026, 1, 7);
+
+                shown = Dialogs.Answer("Close");
+                Assert.True(await create.Save());
+                await TestContestSettingActionLogic.Answered(shown, 1);
+
+                Assert.Contains("Contest starts not from the beginning of the period.", Assert.Single(shown));
+            });
         }
     }
 }

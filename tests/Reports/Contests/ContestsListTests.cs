@@ -39,12 +39,13 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
             await explorer.LoadReport();
             Assert.Equal("Weekly cash drop #3", ((ContestsListReport)Assert.Single(explorer.Rows)).Name);
 
-            // In the Server Explorer the list is of every setting's contests.
+            // In the Server Explorer the list is of every setting's contests; the one-off contest being
+            // paid is its setting's current contest.
             var all = new ServerExplorer();
             await all.OpenNode(server, ContestsSession.Node("Contests list"));
-            ((BLContestsListFilter)all.CurrentFilter).Statuses.Select(new object[] { ContestStatus.ReadyToPay });
+            ((BLContestsListFilter)all.CurrentFilter).Statuses.Select(new object[] { ContestStatus.Paying });
             await all.LoadReport();
-            Assert.Equal("Autumn cash drop #1", ((ContestsListReport)Assert.Single(all.Rows)).Name);
+            Assert.Equal(new[] { "Weekly cash drop #2", "Autumn cash drop #1" }, all.Rows.Cast<ContestsListReport>().Select(run => run.Name));
         }
     }
 }

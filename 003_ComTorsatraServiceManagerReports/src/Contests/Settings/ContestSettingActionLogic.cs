@@ -67,12 +67,6 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings
             context = new SessionContext(server);
         }
 
-        /// <summary>
-        /// The report row the editor was opened from; the cash drop notices after a save jump from it
-        /// to the contests list. None when opened from the tree.
-        /// </summary>
-        public ContestSettingsReport Report { get; set; }
-
         public Task Create()
         {
             return Open(OperationType.Create, null, null);
@@ -114,6 +108,12 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings
                 viewModel.Load();
                 Show(viewModel);
                 await Load(settingId);
+                if (bean.ContestSetting == null)
+                {
+                    // The server gave no setting to edit: the editor closes with a word why.
+                    MessageHelper.ShowErrorMessage("The contest setting could not be loaded.");
+                    viewModel.CloseCommand.Execute(null);
+                }
             }
             catch (Exception e)
             {
@@ -265,29 +265,27 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings
         }
 
         /// <summary>
-        /// This is async void, so errors are caught here. After a saved cash drop V2 setting opened
-        /// from its report row, tells of a changed number of drops and of a start in the past.
+        /// This is async void, so errors are caught here. The server's refusal is shown after the
+        /// editor hears it. After a saved cash drop V2 setting, tells of a changed number of drops and
+        /// of a start in the past, not at the beginning of its period, with a link from the saved
+        /// setting's row to its contests list.
         /// </summary>
         private async void Save()
         {
             try
             {
                 var result = await repository.SaveContestSetting(bean.ContestSetting);
-                if (result.IsLoaded)
-                {
-                    bean.ContestSetting = result.Value;
-                }
-
                 bean.RaiseOnSave(result.IsLoaded);
-                if (result.IsLoaded && Report != null && result.Value.ContestType == ContestType.CashDropV2)
+                GUIUtils.ShowLogicErrorMessages(result.LogicErrors);
+                if (result.IsLoaded && bean.ContestSetting.ContestType == ContestType.CashDropV2)
                 {
-                    var infoShower = new CashDropInfoShower(linksManager, Report);
+                    var infoShower = new CashDropInfoShower(linksManager, (ContestSettingsReport)result.ChangedObjects.Single());
                     if (bean.IsPrizeDropNumberChanged)
                     {
                         infoShower.ShowDropNumberChanged();
                     }
 
-                    if (result.Value.Schedule.StartDate < DateTime.Now)
+                    if (bean.IsStartNotFromPeriodBeginning)
                     {
                         infoShower.ShowStartDateInPast();
                     }

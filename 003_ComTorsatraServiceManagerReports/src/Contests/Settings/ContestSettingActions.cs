@@ -42,8 +42,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings
         protected override void Execute(BLBase selectedObject)
         {
             var row = (ContestSettingsReport)selectedObject;
-            new ContestSettingActionLogic(row.Server, ReportLinksManager.Instance) { Report = row }
-                .Edit(row.Guid, row.Type, row.SchedulePeriod ?? ContestSchedulePeriod.OnlyOnce);
+            new ContestSettingActionLogic(row.Server, ReportLinksManager.Instance).Edit(row.Guid, row.Type, row.SchedulePeriod ?? ContestSchedulePeriod.OnlyOnce);
         }
     }
 
@@ -67,7 +66,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings
         protected override void Execute(BLBase selectedObject)
         {
             var row = (ContestSettingsReport)selectedObject;
-            new ContestSettingActionLogic(row.Server, ReportLinksManager.Instance) { Report = row }.Clone(row.Guid);
+            new ContestSettingActionLogic(row.Server, ReportLinksManager.Instance).Clone(row.Guid);
         }
     }
 }

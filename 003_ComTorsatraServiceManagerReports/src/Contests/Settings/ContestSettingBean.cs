@@ -101,6 +101,12 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings
         public bool IsPrizeDropNumberChanged { get; set; }
 
         /// <summary>
+        /// Set on save when the schedule's first contest starts in the past, not at the beginning of
+        /// its period.
+        /// </summary>
+        public bool IsStartNotFromPeriodBeginning { get; set; }
+
+        /// <summary>
         /// Raised with true once the setting and the editor's data are loaded, false on failure.
         /// </summary>
         public event Action<bool> OnLoad;

@@ -86,14 +86,12 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings
         }
 
         /// <summary>
-        /// Saves the setting, a new one when it has no id; gives the setting as the server stored it.
+        /// Saves the setting, a new one when it has no id; the changed object is the report row of the
+        /// setting as the server stored it, and a refusal gives the server's logic errors.
         /// </summary>
-        public async Task<CallResult<ContestSetting>> SaveContestSetting(ContestSetting setting)
+        public Task<AsyncCallEventArgs> SaveContestSetting(ContestSetting setting)
         {
-            var result = await SimplifiedServiceCall.AsyncCallTask(MethodIdCM.SAVE_CONTEST_SETTING, server, new object[] { setting.CreateTransport(server) });
-            return result.IsLoaded
-                ? new CallResult<ContestSetting>(result.ChangedObjects.Cast<TContestSetting>().Single().Create(server))
-                : CallResult<ContestSetting>.Empty;
+            return SimplifiedServiceCall.AsyncCallTask(MethodIdCM.SAVE_CONTEST_SETTING, server, new object[] { setting.CreateTransport(server) }, typeof(ContestSettingsReport));
         }
     }
 }

@@ -232,7 +232,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.View
         {
             this.bean = bean;
             bean.OnLoad += OnLoad;
-            bean.OnSave += OnSave;
+            bean.OnSave += OnSaved;
 
             Caption = GetCaption(bean.OperationType);
 
@@ -468,11 +468,22 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.View
             contestSetting.RegistrationRequired = RegistrationRequired;
             // True only for CashDropV2 parameters reporting a changed prize drop number.
             bean.IsPrizeDropNumberChanged = ParametersViewModel is CashDropV2ViewModel {IsPrizeDropNumberChanged: true};
-            // Saving is disabled before bean.Save runs, and nothing here turns it back on. With no
-            // Save handler, nothing is persisted.
+            bean.IsStartNotFromPeriodBeginning = ScheduleViewModel.PeriodViewModel.IsStartNotFromPeriodBeginning();
+            // Saving is disabled while bean.Save runs; OnSaved turns it back on when the server
+            // refuses. With no Save handler, nothing is persisted.
             SaveEnabled = false;
             bean.Save?.Invoke();
             return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// The bean's answer to a save: a saved setting closes the editor, a refused one may be saved
+        /// again.
+        /// </summary>
+        private void OnSaved(bool isSaved)
+        {
+            SaveEnabled = !isSaved;
+            OnSave(isSaved);
         }
 
         /// <summary>

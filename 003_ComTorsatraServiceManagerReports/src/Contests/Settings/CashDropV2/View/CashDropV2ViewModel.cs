@@ -46,8 +46,6 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDrop
                 { CashDropPrizeType.Jackpot, jackpotViewModel },
                 { CashDropPrizeType.PrizePool, prizePoolViewModel }
             };
-            JackpotViewModel = jackpotViewModel;
-            PrizePoolViewModel = prizePoolViewModel;
             GamesFilterViewModel = gamesFilterViewModel;
             AccessRulesViewModel = accessRulesViewModel;
             PrizeTypes = ComboUtils.GetItemViewModels(new Dictionary<CashDropPrizeType, string>
@@ -60,10 +58,6 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDrop
         public GamesFilterViewModel GamesFilterViewModel { get; }
 
         public AccessRuleSingleSelectionViewModel AccessRulesViewModel { get; }
-
-        public CashDropJackpotViewModel JackpotViewModel { get; }
-
-        public CashDropPrizePoolViewModel PrizePoolViewModel { get; }
 
         public ObservableCollection<ItemViewModel<CashDropPrizeType>> PrizeTypes { get; }
 

@@ -47,6 +47,13 @@ internal abstract class PeriodViewModel : BaseValidateViewModel
     }
 
     /// <summary>
+    /// Whether the first contest starts in the past, not at the beginning of its period, so that
+    /// some of its drops may be missed. A one-off contest is a period of its own.
+    /// </summary>
+    public virtual bool IsStartNotFromPeriodBeginning()
+        => false;
+
+    /// <summary>
     /// InZoneLeniently shifts a time in a daylight-saving gap forward and picks the earlier of two
     /// repeated times, so the result always exists in the zone.
     /// </summary>

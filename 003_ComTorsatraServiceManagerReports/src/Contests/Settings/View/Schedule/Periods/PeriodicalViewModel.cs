@@ -131,6 +131,13 @@ internal abstract class PeriodicalViewModel : PeriodViewModel
             PeriodsCount = LotteryPeriod
         };
 
+    /// <summary>
+    /// The start's period is the one that holds its first minute, since an hourly period counts
+    /// midnight itself to the hour before.
+    /// </summary>
+    public override bool IsStartNotFromPeriodBeginning()
+        => ScheduleStartDate < Now && period.GetPeriodStart(ScheduleStartDate.AddMinutes(1)) != ScheduleStartDate;
+
     public override void OnTimeZoneChanged()
     {
         // The field is set directly, so no property notification is raised.

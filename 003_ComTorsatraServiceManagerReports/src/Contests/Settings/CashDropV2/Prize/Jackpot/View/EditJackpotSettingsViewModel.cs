@@ -28,7 +28,7 @@ class EditJackpotSettingsViewModel : SaveViewModel
         provider = bean.WalletFormatProvider;
 
         // The wallet can be changed only for new or cloned settings.
-        WalletEditable = bean.OperationType == OperationType.NEW || bean.OperationType == OperationType.Clone;
+        WalletEditable = bean.OperationType == OperationType.Create || bean.OperationType == OperationType.Clone;
     }
 
 
