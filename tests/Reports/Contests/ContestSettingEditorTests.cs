@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
@@ -91,33 +92,54 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
     }
 
     /// <summary>
-    /// Runs a job as the program's UI thread runs it: on a thread with a message loop, where the job's
-    /// awaits come back and its forms and dialogs open, one thread at a time as WinForms needs.
+    /// Runs a job as the program's UI thread runs it: on one thread with a message loop, where the job's
+    /// awaits come back (between the loop's turns) and its forms and dialogs open, as WinForms needs.
     /// </summary>
-    internal static class UiThread
+    internal class UiThread : SynchronizationContext
     {
-        private static readonly SynchronizationContext Context = Start();
+        private static readonly UiThread Instance = new UiThread();
 
-        private static SynchronizationContext Start()
+        private readonly ConcurrentQueue<Action> work = new ConcurrentQueue<Action>();
+
+        private UiThread()
         {
-            var context = new TaskCompletionSource<SynchronizationContext>();
-            var thread = new Thread(() =>
-            {
-                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-                context.SetResult(SynchronizationContext.Current);
-                Application.Run();
-            }) { IsBackground = true };
-            thread.Start();
-            return context.Task.Result;
+            new Thread(Loop) { IsBackground = true }.Start();
         }
 
         public static void Run(Func<Task> job)
         {
             var started = new TaskCompletionSource<Task>();
-            Context.Post(state => started.SetResult(job()), null);
+            Instance.Post(state => started.SetResult(job()), null);
             var task = started.Task.Result;
             Assert.True(Task.WhenAny(task, Task.Delay(60000)).Result == task, "The job did not end");
             task.GetAwaiter().GetResult();
+        }
+
+        public override void Post(SendOrPostCallback callback, object state)
+        {
+            work.Enqueue(() => callback(state));
+        }
+
+        public override SynchronizationContext CreateCopy()
+        {
+            return this;
+        }
+
+        private void Loop()
+        {
+            // A form opened here would otherwise put a context of its own in the place of this one.
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            SetSynchronizationContext(this);
+            while (true)
+            {
+                while (work.TryDequeue(out var action))
+                {
+                    action();
+                }
+
+                Application.DoEvents();
+                Thread.Sleep(5);
+            }
         }
     }
 
