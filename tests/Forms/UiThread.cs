@@ -9,56 +9,74 @@ using Xunit;
 namespace Com.Torsatra.ServiceManager.Tests.Forms
 {
     /// <summary>
-    /// The program's UI thread, for tests that open WinForms forms and dialogs. Under Mono a new control
-    /// puts WinForms' context in place of the thread's own, and that context posts to the first thread
-    /// that ever made one; .NET, like the program's WPF thread, keeps the thread's context. So the tests
-    /// keep theirs (WinForms installs none: see ModuleInitializer), and a test that waits on its thread
-    /// runs its continuations and the server's callbacks there, in the order posted.
+    /// Runs a job as the program's UI thread runs it: on one thread with a message loop, where the job's
+    /// awaits come back (between the loop's turns) and its forms and dialogs open, as WinForms needs.
+    /// Under Mono, WinForms used from several threads hangs, and a new control puts WinForms' context in
+    /// place of the thread's own (see ModuleInitializer), so every test that opens a form or a dialog
+    /// runs here.
     /// </summary>
     internal class UiThread : SynchronizationContext
     {
-        private readonly BlockingCollection<Action> posted = new BlockingCollection<Action>();
+        private static readonly UiThread Instance = new UiThread();
 
-        public override void Post(SendOrPostCallback callback, object state)
+        private readonly ConcurrentQueue<Action> work = new ConcurrentQueue<Action>();
+
+        private UiThread()
         {
-            posted.Add(() => callback(state));
+            new Thread(Loop) { IsBackground = true }.Start();
+        }
+
+        public static void Run(Func<Task> job)
+        {
+            var started = new TaskCompletionSource<Task>();
+            Instance.Post(state => started.SetResult(job()), null);
+            var task = started.Task.Result;
+            Assert.True(Task.WhenAny(task, Task.Delay(60000)).Result == task, "The job did not end");
+            task.GetAwaiter().GetResult();
         }
 
         /// <summary>
-        /// Handles the window messages and runs what was posted, waiting a little for it.
+        /// As Run, for a job that waits on the UI thread itself, turning the loop (Pump) while it waits.
         /// </summary>
-        public void Pump()
+        public static void Run(Action job)
         {
-            Application.DoEvents();
-            if (posted.TryTake(out var action, 5))
+            Run(() =>
+            {
+                job();
+                return Task.CompletedTask;
+            });
+        }
+
+        /// <summary>
+        /// One turn of the loop, from a job that waits on the UI thread: what was posted, then the messages.
+        /// </summary>
+        public static void Pump()
+        {
+            while (Instance.work.TryDequeue(out var action))
             {
                 action();
             }
+
+            Application.DoEvents();
         }
 
-        /// <summary>
-        /// Runs the test as the program runs a job on its UI thread: the test's continuations and the
-        /// server's callbacks come back to this thread, whose messages are handled until the test ends.
-        /// </summary>
-        public static void Run(Func<Task> test)
+        public override void Post(SendOrPostCallback callback, object state)
         {
-            var previous = Current;
-            var thread = new UiThread();
-            SetSynchronizationContext(thread);
-            try
-            {
-                var run = test();
-                for (var i = 0; i < 6000 && !run.IsCompleted; i++)
-                {
-                    thread.Pump();
-                }
+            work.Enqueue(() => callback(state));
+        }
 
-                Assert.True(run.IsCompleted, "The test did not end within 30 seconds.");
-                run.GetAwaiter().GetResult();
-            }
-            finally
+        public override SynchronizationContext CreateCopy()
+        {
+            return this;
+        }
+
+        private void Loop()
+        {
+            SetSynchronizationContext(this);
+            while (true)
             {
-                SetSynchronizationContext(previous);
+                Pump();
+                Thread.Sleep(5);
             }
         }
     }

@@ -53,7 +53,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports
         }
 
         [Fact]
-        public async Task AnActionsChangeReachesTheReportOpenInTheMainWindow()
+        public void AnActionsChangeReachesTheReportOpenInTheMainWindow() => UiThread.Run(async () =>
         {
             var server = await ReportsSession.LoginToOwnServer("casinoadmin");
             var explorer = new ServerExplorer();
@@ -69,7 +69,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports
             Assert.Same(reloaded, await Task.WhenAny(reloaded, Task.Delay(10000)));
             var gold = explorer.Rows.Cast<JackpotReport>().Single(row => row.Name == "Gold rush");
             Assert.Equal("jackpot-status-disabled", ((BLBaseGUID)gold.Status.Selected).Value);
-        }
+        });
 
         [Fact]
         public async Task SummedMoneyIsWrittenAsTheReportsMoneyIs()

@@ -16,7 +16,7 @@ namespace Com.Torsatra.ServiceManager.Tests.UIComponents
         }
 
         [Fact]
-        public void AQuestionWithADefaultButtonOpensAndGivesThePressedButton()
+        public void AQuestionWithADefaultButtonOpensAndGivesThePressedButton() => UiThread.Run(() =>
         {
             var shown = Dialogs.Answer("Keep");
 
@@ -24,10 +24,10 @@ namespace Com.Torsatra.ServiceManager.Tests.UIComponents
 
             Assert.Equal("Keep", pressed);
             Assert.Contains("Delete the pack?", shown.Single());
-        }
+        });
 
         [Fact]
-        public void ABaseFormOpensWithNoErrorBox()
+        public void ABaseFormOpensWithNoErrorBox() => UiThread.Run(() =>
         {
             using (var form = new PlainForm())
             {
@@ -36,6 +36,6 @@ namespace Com.Torsatra.ServiceManager.Tests.UIComponents
 
                 Assert.Equal(new Form[] { form }, Application.OpenForms.Cast<Form>());
             }
-        }
+        });
     }
 }

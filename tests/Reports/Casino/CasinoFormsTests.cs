@@ -25,35 +25,26 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
 {
     /// <summary>
     /// The casino jobs done in WinForms forms (G7, G9-G11, G14, G15, G25, G26), from the row or tree
-    /// action through the form, the save and opening again. The jobs run on this thread as on the
-    /// program's UI thread: their awaits come back to it, and the tests handle its messages while
-    /// they wait.
+    /// action through the form, the save and opening again. The jobs run on the UI thread, whose loop
+    /// the tests turn while they wait.
     /// </summary>
     public class CasinoFormsTests : IDisposable
     {
-        private readonly SynchronizationContext context = SynchronizationContext.Current;
-
-        private static readonly UiThread thread = new UiThread();
-
         static CasinoFormsTests()
         {
             // The casino reports are registered once, by the casino tests.
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(CasinoTests).TypeHandle);
         }
 
-        public CasinoFormsTests()
-        {
-            SynchronizationContext.SetSynchronizationContext(thread);
-        }
-
         public void Dispose()
         {
-            foreach (var form in Application.OpenForms.Cast<Form>().ToList())
+            UiThread.Run(() =>
             {
-                form.Dispose();
-            }
-
-            SynchronizationContext.SetSynchronizationContext(context);
+                foreach (var form in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    form.Dispose();
+                }
+            });
         }
 
         /// <summary>
@@ -69,7 +60,8 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
                 watchdog.Start();
                 while (!condition() && DateTime.Now < end)
                 {
-                    thread.Pump();
+                    UiThread.Pump();
+                    Thread.Sleep(5);
                 }
             }
 
@@ -171,7 +163,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
         }
 
         [Fact]
-        public void EditJackpotIsOfferedOnTheJackpotRowsOfEveryKindItEditsButTheOldContestJackpot()
+        public void EditJackpotIsOfferedOnTheJackpotRowsOfEveryKindItEditsButTheOldContestJackpot() => UiThread.Run(() =>
         {
             var (_, explorer) = OpenJackpots();
             var rows = explorer.Rows.Cast<JackpotReport>().ToList();
@@ -184,10 +176,10 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
                 Assert.Equal(row.JackpotType == JackpotType.ContestJackpot ? ActionState.Disabled : ActionState.Normal,
                     action.CheckActionState(new ActionArgs(explorer, false)));
             }
-        }
+        });
 
         [Fact]
-        public void G7_ASlotJackpotBelowItsInitialAmountIsRaisedToItOnceTheUserAgrees()
+        public void G7_ASlotJackpotBelowItsInitialAmountIsRaisedToItOnceTheUserAgrees() => UiThread.Run(() =>
         {
             var (server, explorer) = OpenJackpots();
             var form = Edit<EditJackpotInfoForm>(explorer, "Lucky sevens");
@@ -202,10 +194,10 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
             var again = Edit<EditJackpotInfoForm>(explorer, "Lucky sevens");
             Assert.Equal(100m, again.CurrentAmount);
             Assert.Equal("Casino", again.OnwerName);
-        }
+        });
 
         [Fact]
-        public void G9_AGoldJackpotsSettingsAreSavedFromItsFormAndItOpensAgainWithTheirStatus()
+        public void G9_AGoldJackpotsSettingsAreSavedFromItsFormAndItOpensAgainWithTheirStatus() => UiThread.Run(() =>
         {
             var (server, explorer) = OpenJackpots();
             var form = Edit<EditGoldJackpotForm>(explorer, "Gold rush");
@@ -226,10 +218,10 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
             Assert.Equal(2.5, again.EditedSettings.Percent);
             Assert.Equal(6000m, again.EditedSettings.TargetAmount.Value);
             Assert.Equal("admin", again.EditedSettings.CreatorName);
-        }
+        });
 
         [Fact]
-        public void G10_AContestJackpotsAmountIsAdjustedWithACommentAndItOpensAgainWithItsContest()
+        public void G10_AContestJackpotsAmountIsAdjustedWithACommentAndItOpensAgainWithItsContest() => UiThread.Run(() =>
         {
             var (server, explorer) = OpenJackpots();
             var form = Edit<EditContestJackpotForm>(explorer, "Weekly drop jackpot");
@@ -250,10 +242,10 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
             var again = Edit<EditContestJackpotForm>(explorer, "Weekly drop jackpot");
             Assert.Equal("90", Field<TextEdit>(again, "currentAmountTextEdit").Text);
             Assert.Equal("For every 10.00 of pot pay 0.10 USD jackpot fee", Field<LabelControl>(again, "feeLabelControl").Text);
-        }
+        });
 
         [Fact]
-        public void G11_AWindfallJackpotsAmountIsSavedWithACommentAndKeepsItsWindfallSettings()
+        public void G11_AWindfallJackpotsAmountIsSavedWithACommentAndKeepsItsWindfallSettings() => UiThread.Run(() =>
         {
             var (server, explorer) = OpenJackpots();
             var form = Edit<WindfallJackpotForm>(explorer, "Windfall $1 jackpot");
@@ -270,10 +262,10 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
             Until(() => again.SaveButton.Enabled);
             Assert.Equal("300", again.CurrentAmountTextEdit.Text);
             Assert.Equal("Edit windfall settings", again.EditSettingsButton.Text);
-        }
+        });
 
         [Fact]
-        public void G14_G15_AJackpotInUseIsNotDisabledAndTheMessageSaysWhereAnUnusedOneIsDisabledAndEnabledOnceConfirmed()
+        public void G14_G15_AJackpotInUseIsNotDisabledAndTheMessageSaysWhereAnUnusedOneIsDisabledAndEnabledOnceConfirmed() => UiThread.Run(() =>
         {
             var (server, explorer) = OpenJackpots();
             var shown = Dialogs.Answer("OK", "OK");
@@ -292,10 +284,10 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
             Dialogs.Answer("OK");
             Run(typeof(EnableJackpotAction), explorer, Row(explorer, "Gold rush"));
             Until(() => Status(explorer, "Gold rush") == "jackpot-status-active");
-        }
+        });
 
         [Fact]
-        public void G25_G26_AnAdvertisementIsEditedFromItsRowWithItsImageKeptAndAnotherAddedFromTheTree()
+        public void G25_G26_AnAdvertisementIsEditedFromItsRowWithItsImageKeptAndAnotherAddedFromTheTree() => UiThread.Run(() =>
         {
             var server = Wait(ReportsSession.LoginToOwnServer("casinoadmin"));
             var explorer = Wait(ReportsSession.Open(server, ReportsSession.Node(ServerExplorer.NAME, "Casino", "Chat advertisements")));
@@ -319,7 +311,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
             Wait(explorer.LoadReport());
             Assert.Equal(new[] { "Play Book of Gold tonight", "Poker tonight" }, explorer.Rows.Cast<AdvertisementReport>().Select(row => row.Text).OrderBy(text => text));
             EditAdvertisement(explorer);
-        }
+        });
 
         /// <summary>
         /// Opens the editor from the row of the seed advertisement, once its stored image shows.

@@ -24,7 +24,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
         }
 
         [Fact]
-        public async Task TableListShowsTableGroupsAndEnableDisableFollowTheirStatus()
+        public void TableListShowsTableGroupsAndEnableDisableFollowTheirStatus() => UiThread.Run(async () =>
         {
             var server = await ClubGamesSession.Login();
             var node = ClubGamesSession.Node("Poker settings", "Poker tables");
@@ -67,7 +67,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
             Assert.Contains(Resources.QUESTION_DISABLE_TABLE_GROUP, Assert.Single(shown));
             await QuickSeatsTests.Until(explorer, () => explorer.Rows.Count == 1);
             Assert.Equal("Hold'em 1/2", ((PokerTableReport)Assert.Single(explorer.Rows)).Name);
-        }
+        });
 
         [Fact]
         public async Task TableHistoryFiltersByStatusAndGameAndKnowsItsSettings()

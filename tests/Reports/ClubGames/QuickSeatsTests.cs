@@ -105,7 +105,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
         }
 
         [Fact]
-        public async Task DeleteAsksFirstAndTheDeletedBlockLeavesTheList()
+        public void DeleteAsksFirstAndTheDeletedBlockLeavesTheList() => UiThread.Run(async () =>
         {
             var (_, explorer) = await Open();
             var delete = ActionManager.Instance.GetAction(typeof(DeleteQuickSeatAction));
@@ -120,6 +120,6 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
             Dialogs.Answer("Yes");
             delete.Call(new ActionArgs(explorer, false));
             await Until(explorer, () => Row(explorer, "Old banner") == null);
-        }
+        });
     }
 }

@@ -92,58 +92,6 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
     }
 
     /// <summary>
-    /// Runs a job as the program's UI thread runs it: on one thread with a message loop, where the job's
-    /// awaits come back (between the loop's turns) and its forms and dialogs open, as WinForms needs.
-    /// </summary>
-    internal class UiThread : SynchronizationContext
-    {
-        private static readonly UiThread Instance = new UiThread();
-
-        private readonly ConcurrentQueue<Action> work = new ConcurrentQueue<Action>();
-
-        private UiThread()
-        {
-            new Thread(Loop) { IsBackground = true }.Start();
-        }
-
-        public static void Run(Func<Task> job)
-        {
-            var started = new TaskCompletionSource<Task>();
-            Instance.Post(state => started.SetResult(job()), null);
-            var task = started.Task.Result;
-            Assert.True(Task.WhenAny(task, Task.Delay(60000)).Result == task, "The job did not end");
-            task.GetAwaiter().GetResult();
-        }
-
-        public override void Post(SendOrPostCallback callback, object state)
-        {
-            work.Enqueue(() => callback(state));
-        }
-
-        public override SynchronizationContext CreateCopy()
-        {
-            return this;
-        }
-
-        private void Loop()
-        {
-            // A form opened here would otherwise put a context of its own in the place of this one.
-            WindowsFormsSynchronizationContext.AutoInstall = false;
-            SetSynchronizationContext(this);
-            while (true)
-            {
-                while (work.TryDequeue(out var action))
-                {
-                    action();
-                }
-
-                Application.DoEvents();
-                Thread.Sleep(5);
-            }
-        }
-    }
-
-    /// <summary>
     /// C1-C3: creating, editing and cloning a contest setting through the editor's logic, its view
     /// model and the server stand-in; the editor's tabs, forms and notices (C5, C8-C12, C19).
     /// </summary>

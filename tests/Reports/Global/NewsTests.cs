@@ -217,7 +217,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
         }
 
         [Fact]
-        public async Task PublishArchiveAndDeleteChangeTheSelectedNews()
+        public void PublishArchiveAndDeleteChangeTheSelectedNews() => UiThread.Run(async () =>
         {
             var server = await GlobalSession.Login();
             var name = await AddNews(server);
@@ -259,6 +259,6 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
             Assert.Contains("Do you want to delete selected news?", Assert.Single(shown));
             await GlobalSession.ReloadUntil(explorer, () => explorer.Rows.All(news => ((BLNewsListItem)news).NewsName != name));
             Assert.False((await new NewsRepository(server).DeleteNews(new[] { (BLBaseGUID)row.Guid })).IsLoaded);
-        }
+        });
     }
 }

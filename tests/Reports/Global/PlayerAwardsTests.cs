@@ -197,7 +197,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
         }
 
         [Fact]
-        public async Task DeactivateAndActivateApplyOnlyToMedalsInTheOtherStateAndReloadTheList()
+        public void DeactivateAndActivateApplyOnlyToMedalsInTheOtherStateAndReloadTheList() => UiThread.Run(async () =>
         {
             var server = await GlobalSession.Login();
             var create = new TestCreateMedalLogic(server);
@@ -229,10 +229,10 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
             await GlobalSession.ReloadUntil(explorer, () => explorer.Rows.All(row => ((BLMedalListItem)row).Name != name));
             var again = await SimplifiedServiceCall.AsyncCallTask(MethodIdCM.UPDATE_MEDAL, server, new object[] { new TMedal { guid = new TGuid { value = "no-such-medal" } } });
             Assert.False(again.IsLoaded);
-        }
+        });
 
         [Fact]
-        public async Task AMedalsImageComesBackWithItsRowAndItsEditFormSavesOnlyOnceTheMedalHasCome()
+        public void AMedalsImageComesBackWithItsRowAndItsEditFormSavesOnlyOnceTheMedalHasCome() => UiThread.Run(async () =>
         {
             using (var files = new UpdateFilesServer())
             {
@@ -267,7 +267,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
                 await explorer.LoadReport();
                 Assert.Equal(image, Medal(explorer, name).SmallImage.Content);
             }
-        }
+        });
 
         /// <summary>
         /// Runs the form's messages until the condition holds.
@@ -276,7 +276,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
         {
             for (var i = 0; i < 400 && !condition(); i++)
             {
-                Application.DoEvents();
+                UiThread.Pump();
                 Thread.Sleep(25);
             }
 
