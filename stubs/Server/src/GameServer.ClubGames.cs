@@ -221,7 +221,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         /// <summary>
         /// Keeps the sent config in place of the stored one; a value sent as null (a section whose
         /// feature the client lacks) stays as stored. The animations keep their default files, which
-        /// the client never sends; a sent file with bytes is kept as a new stored file, a file sent
+        /// the client never sends; a sent file with bytes is kept as a new stored file (KeepFiles), a file sent
         /// by guid stays the one stored, no file means the default plays.
         /// </summary>
         private ServerCallReply SetCommonGameConfig(TCommonGameConfig sent)
@@ -259,13 +259,12 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             }
         }
 
-        private static TAnimationConfig KeepAnimation(TAnimationConfig stored, TAnimationConfig sent)
+        private TAnimationConfig KeepAnimation(TAnimationConfig stored, TAnimationConfig sent)
         {
             sent.defaultFile = stored.defaultFile;
             if (sent.file?.bytes != null)
             {
-                var id = Guid.NewGuid().ToString();
-                sent.file = new TFileStorageItem { guid = new TGuid { value = id }, clientFileId = id, fileName = sent.file.fileName };
+                KeepFiles(sent.file);
             }
             else if (sent.file != null)
             {
