@@ -36,14 +36,22 @@ namespace Com.Torsatra.ServiceManager.Tests.Forms
         }
 
         /// <summary>
-        /// As Run, for a job that waits on the UI thread itself, turning the loop (Pump) while it waits.
+        /// As Run, for a job that waits on the UI thread itself, turning the loop (Pump) while it waits;
+        /// its failure fails the test, not the loop.
         /// </summary>
         public static void Run(Action job)
         {
             Run(() =>
             {
-                job();
-                return Task.CompletedTask;
+                try
+                {
+                    job();
+                    return Task.CompletedTask;
+                }
+                catch (Exception e)
+                {
+                    return Task.FromException(e);
+                }
             });
         }
 

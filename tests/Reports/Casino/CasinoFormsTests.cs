@@ -1,12 +1,8 @@
 using System;
 using System.Linq;
-using System.Reflection;
-using System.Threading;
-using System.Threading.Tasks;
 using System.Windows.Forms;
 
 using Com.Torsatra.ServiceManager.BizLogic;
-using Com.Torsatra.ServiceManager.CommManagers;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Common;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Games.JackpotInfo;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Games.JackpotInfo.Casino;
@@ -20,6 +16,8 @@ using Com.Torsatra.ServiceManager.Tests.Forms;
 using DevExpress.XtraEditors;
 
 using Xunit;
+
+using static Com.Torsatra.ServiceManager.Tests.Forms.Driver;
 
 namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
 {
@@ -45,98 +43,6 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
                     form.Dispose();
                 }
             });
-        }
-
-        /// <summary>
-        /// Pumps the messages until the condition holds; after 30 s it fails, closing after 10 s a
-        /// dialog that nobody answers.
-        /// </summary>
-        private static void Until(Func<bool> condition)
-        {
-            var end = DateTime.Now.AddSeconds(30);
-            using (var watchdog = new System.Windows.Forms.Timer { Interval = 10000 })
-            {
-                watchdog.Tick += (sender, e) => Application.OpenForms.Cast<Form>().Where(form => form.Modal).ToList().ForEach(form => form.Close());
-                watchdog.Start();
-                while (!condition() && DateTime.Now < end)
-                {
-                    UiThread.Pump();
-                    Thread.Sleep(5);
-                }
-            }
-
-            Assert.True(condition());
-        }
-
-        private static T Wait<T>(Task<T> task)
-        {
-            Wait((Task)task);
-            return task.Result;
-        }
-
-        private static void Wait(Task task)
-        {
-            Until(() => task.IsCompleted);
-            task.Wait();
-        }
-
-        /// <summary>
-        /// Done once the server hands back what a call changed on it, as the main window hears of it:
-        /// a form closes on Save before its save is done.
-        /// </summary>
-        private static Task Changed(IServer server)
-        {
-            var changed = new TaskCompletionSource<bool>();
-            EventHandler<AsyncCallEventArgs> handler = null;
-            handler = (sender, e) =>
-            {
-                if (sender == server)
-                {
-                    SimplifiedServiceCall.ObjectsChanged -= handler;
-                    changed.TrySetResult(true);
-                }
-            };
-            SimplifiedServiceCall.ObjectsChanged += handler;
-            return changed.Task;
-        }
-
-        /// <summary>
-        /// The form of the type, once it opened.
-        /// </summary>
-        private static T Opened<T>() where T : Form
-        {
-            T form = null;
-            Until(() => (form = Application.OpenForms.OfType<T>().LastOrDefault()) != null);
-            return form;
-        }
-
-        private static T Field<T>(Form form, string name)
-        {
-            return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-        }
-
-        /// <summary>
-        /// Types the text into the box as a user does.
-        /// </summary>
-        private static void Type(TextEdit edit, string text)
-        {
-            edit.Focus();
-            edit.Text = text;
-            Application.DoEvents();
-        }
-
-        /// <summary>
-        /// Clicks the button as a user does: the focus leaves the box being edited first, and a box
-        /// that refuses its text keeps the focus and the click is lost.
-        /// </summary>
-        private static void Click(Button button)
-        {
-            button.Focus();
-            Application.DoEvents();
-            if (button.Focused)
-            {
-                button.PerformClick();
-            }
         }
 
         private static (IServer, BLControllerBase) OpenJackpots()

@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
+using System.Windows.Forms;
 
 using Com.Torsatra.ServiceManager.BaseUI;
 using Com.Torsatra.ServiceManager.BizLogic;
@@ -9,15 +10,20 @@ using Com.Torsatra.ServiceManager.Reports.Common;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Common;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Games;
 using Com.Torsatra.ServiceManager.ReportsBase;
+using Com.Torsatra.ServiceManager.Tests.Forms;
+
+using DevExpress.XtraEditors;
 
 using Xunit;
+
+using static Com.Torsatra.ServiceManager.Tests.Forms.Driver;
 
 namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
 {
     /// <summary>
     /// G23: a game's parameters wizard (game math, autocontrol, comfortable play, jackpot shares),
-    /// from the "Edit game settings" row of the remote games list to the server stand-in and back.
-    /// The WinForms wizard itself does not run under Mono, so the tests stop at its action logic.
+    /// from the "Edit game settings" row of the remote games list through the WinForms wizard to the
+    /// server stand-in and back.
     /// </summary>
     public class GameWizardTests
     {
@@ -33,45 +39,58 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
             return ActionManager.Instance.GetAction(typeof(EditGameSettingsAction)).CheckActionState(new ActionArgs(explorer, false));
         }
 
-        [Fact]
-        public async Task G23_EditGameSettingsLoadsTheGamesWizardAndKeepsWhatIsSaved()
+        /// <summary>
+        /// Opens the wizard of the row from its "Edit game settings" action.
+        /// </summary>
+        private static GameSettingsForm Edit(BLControllerBase explorer, BLBase row)
         {
-            var server = await ReportsSession.LoginToOwnServer();
-            var explorer = await ReportsSession.Open(server, ReportsSession.Node(ServerExplorer.NAME, "Casino", "Remote games"));
+            Assert.Equal(ActionState.Normal, State(explorer, row));
+            ActionManager.Instance.GetAction(typeof(EditGameSettingsAction)).Call(new ActionArgs(explorer, false));
+            return Opened<GameSettingsForm>();
+        }
+
+        [Fact]
+        public void G23_TheGamesWizardSavesItsPagesAndOpensAgainWithThem() => UiThread.Run(() =>
+        {
+            var server = Wait(ReportsSession.LoginToOwnServer());
+            var explorer = Wait(ReportsSession.Open(server, ReportsSession.Node(ServerExplorer.NAME, "Casino", "Remote games")));
             var rows = explorer.Rows.Cast<RemoteGameReport>().ToDictionary(row => row.GameName);
-            Assert.Equal(ActionState.Normal, State(explorer, rows["Lucky Sevens"]));
             // A game the server sent no wizard config for has no wizard.
             Assert.Equal(ActionState.Disabled, State(explorer, rows["Aggregated Roulette"]));
 
-            var logic = new EditGameSettingsActionLogic(server);
-            var wizard = (await logic.Load("Lucky Sevens")).Value;
-            var gameMath = Assert.IsType<BLCasinoGameMath>(wizard.GameMath);
-            Assert.Equal(new[] { 92d, 95d, 97d }, gameMath.AllowedPayoutPercents);
-            Assert.Equal(500m, wizard.Autocontrol.BankAvailableAmount.Value);
-            Assert.True(wizard.ComfortablePlay.SupportsComfortablePlay);
-            var jackpot = Assert.Single(wizard.Jackpots.Jackpots);
-            Assert.Equal(0.025, jackpot.Percent, 6);
-            Assert.Equal(40, wizard.Jackpots.JackpotsPercent);
+            var form = Edit(explorer, rows["Lucky Sevens"]);
+            var percents = Field<ComboBox>(form.GameMathSettingsControl, "payoutPercentsCombo");
+            Assert.Equal(new[] { 92d, 95d, 97d }, percents.Items.Cast<double>());
+            Assert.Equal(95d, (double)percents.SelectedItem);
+            percents.SelectedItem = 97d;
+            var next = Field<SimpleButton>(form, "nextButton");
+            Click(next);
+            var autocontrol = Field<CheckBox>(form.AutocontrolControl, "autoControlCheck");
+            Assert.True(autocontrol.Checked);
+            autocontrol.Checked = false;
+            Field<CheckBox>(form.AutocontrolControl, "comfortablePlayCheck").Checked = false;
+            Click(next);
+            var total = Field<TextBox>(form.JackpotsSettingsControl, "totalJackpotsBox");
+            Assert.Equal("40", total.Text);
+            // A total above 100 % is refused and the click on Save is lost.
+            var save = Field<SimpleButton>(form, "saveButton");
+            Type(total, "120");
+            Click(save);
+            Assert.True(total.Focused);
+            Type(total, "60");
+            Click(save);
+            Until(() => form.IsDisposed);
 
-            // Edited as the wizard's Save fills it: a new game math, the pages' values, the total share.
-            wizard.GameMath = new BLCasinoGameMath { PayoutPercent = 97, UsePayoutPercent = true, SupportsPayoutPercent = true };
-            wizard.Autocontrol.Controlled = false;
-            wizard.ComfortablePlay.MaxLossChain = 0;
-            jackpot.CurrentAmount = new Money(120m, jackpot.WalletId);
-            wizard.Jackpots.JackpotsPercent = 60;
-            Assert.True(await logic.Save("Lucky Sevens", wizard));
-
-            var saved = (await logic.Load("Lucky Sevens")).Value;
-            Assert.Equal(97, saved.GameMath.PayoutPercent);
+            var again = Edit(explorer, rows["Lucky Sevens"]);
+            percents = Field<ComboBox>(again.GameMathSettingsControl, "payoutPercentsCombo");
             // The server keeps its own list of allowed percents, which the client does not send.
-            Assert.Equal(new[] { 92d, 95d, 97d }, ((BLCasinoGameMath)saved.GameMath).AllowedPayoutPercents);
-            Assert.False(saved.Autocontrol.Controlled);
-            Assert.Equal(0, saved.ComfortablePlay.MaxLossChain);
-            Assert.Equal(60, saved.Jackpots.JackpotsPercent);
-            Assert.Equal(120m, Assert.Single(saved.Jackpots.Jackpots).CurrentAmount.Value);
-
-            Assert.False((await logic.Load("Aggregated Roulette")).IsLoaded);
-        }
+            Assert.Equal(new[] { 92d, 95d, 97d }, percents.Items.Cast<double>());
+            Assert.Equal(97d, (double)percents.SelectedItem);
+            Assert.False(Field<CheckBox>(again.AutocontrolControl, "autoControlCheck").Checked);
+            Assert.False(Field<CheckBox>(again.AutocontrolControl, "comfortablePlayCheck").Checked);
+            Assert.Equal("60", Field<TextBox>(again.JackpotsSettingsControl, "totalJackpotsBox").Text);
+            again.Dispose();
+        });
 
         [Fact]
         public async Task OnlyEditedJackpotsAreSentAndTheirCurrentAmountOnlyWhenItChanged()

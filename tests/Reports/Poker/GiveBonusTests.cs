@@ -1,5 +1,7 @@
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
+using System.Windows.Forms;
 
 using Com.Torsatra.ServiceManager.BaseUI;
 using Com.Torsatra.ServiceManager.BizLogic;
@@ -7,37 +9,48 @@ using Com.Torsatra.ServiceManager.Reports.Registrators;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.History.Common;
 using Com.Torsatra.ServiceManager.Reports.Reports.Users.Player.SummaryInfo;
 using Com.Torsatra.ServiceManager.ReportsBase;
+using Com.Torsatra.ServiceManager.Tests.Forms;
 using Com.Torsatra.ServiceManager.TransportLayer;
 
 using Xunit;
+
+using static Com.Torsatra.ServiceManager.Tests.Forms.Driver;
 
 namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
 {
     public class GiveBonusTests
     {
         [Fact]
-        public async Task T22_TheSelectedTournamentPlayersGetTheBonusOnceEach()
+        public void T22_TheSelectedTournamentPlayersGetTheBonusTypedInTheDialogOnceEach() => UiThread.Run(() =>
         {
-            var server = await PokerSession.Login();
+            var server = Wait(PokerSession.Login());
             var node = ReportsSession.Node(ServerExplorer.NAME, PokerRegistrator.FOLDER, PokerRegistrator.TOURNAMENT_PLAYERS);
-            var explorer = await ReportsSession.Open(server, node);
-            var action = ActionManager.Instance.GetAction(Assert.Single(node.RowActionTypes, type => type == typeof(GiveBonusForTournamentPlayerAction)));
+            var explorer = Wait(ReportsSession.Open(server, node));
             explorer.SetSelectedObjects(explorer.Rows);
-            Assert.Equal(ActionState.Normal, action.CheckActionState(new ActionArgs(explorer, false)));
+            ActionManager.Instance.GetAction(Assert.Single(node.RowActionTypes, type => type == typeof(GiveBonusForTournamentPlayerAction))).Call(new ActionArgs(explorer, false));
+            var form = Opened<GiveBonusForm>();
+            // The rows' players, windfaller's three entries as one player.
+            Assert.Equal("Give a bonus: windfaller, pokerfan, tmgrinder", form.Text);
+            var wallet = Field<ComboBox>(form, "walletEdit");
+            Assert.Contains("Tokens", wallet.Items.Cast<object>().Select(wallet.GetItemText));
+            wallet.SelectedIndex = wallet.FindStringExact("US Dollar");
+            Type(Field<TextBox>(form, "commentEdit"), "Final table");
+            // A bonus of nothing is not given.
+            var give = Field<Button>(form, "giveButton");
+            var shown = Dialogs.Answer("OK");
+            Click(give);
+            Until(() => shown.Count == 1);
+            Assert.Contains("The bonus amount must be above zero.", shown[0]);
+            Type(Field<NumericUpDown>(form, "amountEdit"), "15");
+            var saved = Changed(server);
+            Click(give);
+            Until(() => form.IsDisposed);
 
-            // What the action hands the dialog: the rows' players, windfaller's three entries as one player.
-            var bonus = new GiveBonusAction(explorer.Rows.Cast<BLBaseTournamentPlayers>().Select(row => row.Player), server);
-            Assert.Equal(new[] { "pokerfan", "tmgrinder", "windfaller" }, bonus.Players.Select(player => player.Account).OrderBy(name => name));
-            Assert.Contains(new BLBaseGUID("wallet-tokens"), bonus.Wallets.Keys);
-
-            var result = await bonus.Give(new BLBaseGUID("wallet-usd"), 15m, "Final table");
-            Assert.True(result.IsLoaded);
-            var kept = result.ChangedObjects.Cast<TPlayerBonus>().ToList();
+            var kept = Wait(saved).ChangedObjects.Cast<TPlayerBonus>().ToList();
             Assert.Equal(new[] { "player-history-1", "player-poker-1", "player-poker-2" }, kept.Select(row => row.player.value).OrderBy(id => id));
-            Assert.All(kept, row => Assert.Equal("wallet-usd", row.amount.walletType.value));
-            Assert.All(kept, row => Assert.Equal("Final table", row.comment));
+            Assert.All(kept, row => Assert.Equal(("wallet-usd", 15m, "Final table"), (row.amount.walletType.value, decimal.Parse(row.amount.value.value, CultureInfo.InvariantCulture), row.comment)));
             Assert.All(kept, row => Assert.NotNull(row.guid));
-        }
+        });
 
         [Fact]
         public async Task ABonusWithoutWalletOrAmountIsNotSentAndAnUnknownPlayerIsRefused()
