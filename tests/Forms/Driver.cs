@@ -90,6 +90,15 @@ namespace Com.Torsatra.ServiceManager.Tests.Forms
         }
 
         /// <summary>
+        /// The context menu a click showed, of those Mono's ToolStripManager keeps.
+        /// </summary>
+        public static ContextMenuStrip ShownMenu()
+        {
+            var toolStrips = (System.Collections.Generic.List<WeakReference>)typeof(ToolStripManager).GetField("toolstrips", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            return toolStrips.Select(toolStrip => toolStrip.Target).OfType<ContextMenuStrip>().Last(menu => menu.Visible);
+        }
+
+        /// <summary>
         /// Types the text into the box as a user does.
         /// </summary>
         public static void Type(Control edit, string text)

@@ -1,131 +1,142 @@
-using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
+using System.Windows.Forms;
 
 using Com.Torsatra.ServiceManager.BizLogic;
+using Com.Torsatra.ServiceManager.CommManagers;
 using Com.Torsatra.ServiceManager.Reports.Common;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Common.GameClientsAppearance;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Common.GameClientsAppearance.GamesFilterAppearance;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Common.GameClientsAppearance.GamesInListHighlighting;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Common.GameClientsAppearance.HighlightWindfallTiles;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Common.GameClientsAppearance.Tags;
-using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Common.GameClientsAppearance.Tags.View;
+using Com.Torsatra.ServiceManager.ReportsBase;
+using Com.Torsatra.ServiceManager.Stubs.Server;
+using Com.Torsatra.ServiceManager.Tests.AutoUpdater;
+using Com.Torsatra.ServiceManager.Tests.Forms;
 
 using Xunit;
+
+using static Com.Torsatra.ServiceManager.Tests.Forms.Driver;
 
 namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
 {
     public class AppearanceTests
     {
         /// <summary>
-        /// Stands for the menu of a section's Add button: a test chooses a tag as a click would.
-        /// </summary>
-        private class TestTagsMenu : IGamesClientsTagsMenu
-        {
-            public event Action<TagType, string> TagSelected;
-
-            public IReadOnlyDictionary<TagType, IReadOnlyList<string>> Tags { get; private set; }
-
-            public void SetTags(IReadOnlyDictionary<TagType, IReadOnlyList<string>> tags) => Tags = tags;
-
-            public void Choose(TagType type, string tag) => TagSelected?.Invoke(type, tag);
-        }
-
-        /// <summary>
-        /// Stands for the games list section's control: its Save puts the presenter's rows into the
-        /// section, as the control does.
-        /// </summary>
-        private class TestGamesListControl : IAppearanceControl
-        {
-            public Action OnSave { get; set; }
-
-            public void Save() => OnSave?.Invoke();
-        }
-
-        /// <summary>
-        /// A login to a server stand-in of the test's own; the service the editor's action logic
-        /// builds, and the appearance it loads.
+        /// A login to a server stand-in of the test's own; the appearance the editor's action logic
+        /// loads.
         /// </summary>
         private static async Task<(IServer, GameClientsAppearanceService, GameClientsAppearanceData)> Open()
         {
-            var folder = ClubGamesSession.Node("Poker settings");
-            Assert.Contains(folder.TreeActions, action => action is EditGameClientsAppearanceAction);
             var server = await ReportsSession.LoginToOwnServer("pokeradmin");
             var service = new GameClientsAppearanceActionLogic(server).Service;
-            return (server, service, await Load(server));
-        }
-
-        private static async Task<GameClientsAppearanceData> Load(IServer server)
-        {
-            var data = await new GameClientsAppearanceActionLogic(server).Service.Load();
+            var data = await service.Load();
             Assert.True(data.IsLoaded);
-            return data.Value;
+            return (server, service, data.Value);
         }
 
-        [Fact]
-        public async Task GamesListHighlightingEditsEachTagsLookPerClientAndSavesIt()
+        /// <summary>
+        /// Opens the editor from the "Game clients appearance" action of the "Poker settings" folder,
+        /// on the tab of the section.
+        /// </summary>
+        private static T Edit<T>(BLControllerBase explorer) where T : Control
         {
-            var (server, service, data) = await Open();
-            var menu = new TestTagsMenu();
-            var presenter = new GamesInListHighlightingTagsPresenter(menu, data.PredefinedTags);
-            Assert.Equal(new[] { "Deep", "Fast" }, menu.Tags[TagType.TableAttribute]);
-            Assert.Equal(new[] { "Knockout", "Turbo" }, menu.Tags[TagType.TournamentAttribute]);
-            var section = data.Appearance.GamesInListHighlighting;
-            presenter.SetTags(section.Tags);
+            ClubGamesSession.Node("Poker settings").TreeActions.OfType<EditGameClientsAppearanceAction>().Single().Call(new ActionArgs(explorer, true));
+            var section = Dialogs.Controls(Opened<GameClientsAppearanceForm>()).OfType<T>().Single();
+            Select(section);
+            return section;
+        }
+
+        private static void Select(Control section)
+        {
+            ((TabControl)section.Parent.Parent).SelectedTab = (TabPage)section.Parent;
+            Application.DoEvents();
+        }
+
+        private static Button Button(Control section, string text) => Dialogs.Controls(section).OfType<Button>().Single(button => button.Text == text);
+
+        private static ToolStripMenuItem Item(ToolStripItemCollection items, string text) => items.OfType<ToolStripMenuItem>().Single(item => item.Text == text);
+
+        private static DataGridView Grid(Control section) => Dialogs.Controls(section).OfType<DataGridView>().Single();
+
+        private static IEnumerable<string> Tags(Control section) => Grid(section).Rows.Cast<DataGridViewRow>().Select(row => (string)row.Cells["Tag"].Value);
+
+        [Fact]
+        public void P26_P28_TheSectionsAreEditedInTheEditorOfPokerSettingsSavedAndOpenedAgain() => UiThread.Run(() =>
+        {
+            // Stored images are served, as the editor downloads a tile's image.
+            using var files = new UpdateFilesServer();
+            ServerManager.Instance.SetChannel(files.Url, new GameServer { FilesFolder = files.Root });
+            var server = Wait(ReportsSession.LoginAt(files.Url, "pokeradmin"));
+            var explorer = Wait(ReportsSession.Open(server, ClubGamesSession.Node("Poker settings")));
+            var list = Edit<GamesInListHighlightingControl>(explorer);
+            var form = list.FindForm();
             // Desktop and mobile entries of a tag make one row; custom tags come first.
-            Assert.Equal(new[] { (TagType.CustomTag, "featured"), (TagType.TableAttribute, "Fast") }, presenter.Tags.Select(row => (row.Type, row.Tag)));
-            var featured = presenter.Tags[0];
-            Assert.Equal((255, 0, 0, 700), (featured.DesktopColor.R, featured.DesktopColor.G, featured.DesktopColor.B, featured.DesktopWeight));
-            Assert.Equal((0, 255, 0, 400), (featured.MobileColor.R, featured.MobileColor.G, featured.MobileColor.B, featured.MobileWeight));
+            Assert.Equal(new[] { "featured", "Fast" }, Tags(list));
+            Click(Button(list, "Add"));
+            var menu = ShownMenu();
+            Assert.Equal(new[] { "Deep", "Fast" }, Item(menu.Items, "TableAttribute").DropDownItems.Cast<ToolStripItem>().Select(item => item.Text));
+            // A tag chosen twice makes one row.
+            Item(Item(menu.Items, "TournamentAttribute").DropDownItems, "Turbo").PerformClick();
+            Item(Item(menu.Items, "TournamentAttribute").DropDownItems, "Turbo").PerformClick();
+            menu.Close();
+            var grid = Grid(list);
+            Assert.Equal(new[] { "featured", "Fast", "Turbo" }, Tags(list));
+            grid.Rows[2].Cells["DesktopColor"].Value = Color.Blue;
+            grid.Rows[2].Cells["DesktopWeight"].Value = 700;
+            grid.CurrentCell = grid.Rows[1].Cells["Tag"];
+            Click(Button(list, "Remove"));
 
-            menu.Choose(TagType.TournamentAttribute, "Turbo");
-            menu.Choose(TagType.TournamentAttribute, "Turbo");
-            menu.Choose(TagType.CustomTag, " ");
-            Assert.Equal(3, presenter.Tags.Count);
-            presenter.Tags[2].DesktopColor = Color.FromArgb(0, 0, 255);
-            presenter.Tags[2].DesktopWeight = 700;
-            presenter.RemoveTag(presenter.Tags[1]);
-            section.SetTags(presenter.GetTags());
-            Assert.True((await service.Save(data.Appearance)).IsLoaded);
+            // The games filter copies the list's rows not yet saved, or its defaults once highlighting is off.
+            var filter = Dialogs.Controls(form).OfType<GamesFilterAppearanceControl>().Single();
+            Select(filter);
+            Assert.Equal(new[] { "vip" }, Tags(filter));
+            Click(Button(filter, "Copy from games list highlighting"));
+            Assert.Equal(new[] { "vip", "featured", "Turbo" }, Tags(filter));
+            Select(list);
+            Dialogs.Controls(list).OfType<CheckBox>().Single().Checked = false;
+            Select(filter);
+            Click(Button(filter, "Copy from games list highlighting"));
+            Assert.Equal("new", Tags(filter).Last());
 
-            var again = await Load(server);
-            var rows = again.Appearance.GamesInListHighlighting.Tags;
-            Assert.Equal(new[] { "featured", "Turbo" }, rows.Select(row => row.Tag));
-            // Colours go as HTML, a known colour by its name ("Red" or "#FF0000" alike).
-            Assert.Equal((Color.Blue.ToArgb(), 700), (ColorTranslator.FromHtml(rows[1].DesktopColor).ToArgb(), rows[1].DesktopWeight));
-            Assert.Equal(Color.Red.ToArgb(), ColorTranslator.FromHtml(rows[0].DesktopColor).ToArgb());
-            Assert.True(again.Appearance.GamesInListHighlighting.Enabled);
-        }
+            // A blank tile tag adds nothing, nor a tag twice; a tile is kept with its image.
+            var tiles = Dialogs.Controls(form).OfType<WindfallTilesHighlightingControl>().Single();
+            Select(tiles);
+            foreach (var tag in new[] { " ", "jackpot", "jackpot" })
+            {
+                Type(Dialogs.Controls(tiles).OfType<TextBox>().Single(), tag);
+                Click(Button(tiles, "Add"));
+            }
 
-        [Fact]
-        public async Task GamesFilterCopiesTheListsDesktopTagsOrItsDefaultsWhenHighlightingIsOff()
-        {
-            var (server, service, data) = await Open();
-            var appearance = data.Appearance;
-            var listPresenter = new GamesInListHighlightingTagsPresenter(new TestTagsMenu(), data.PredefinedTags);
-            listPresenter.SetTags(appearance.GamesInListHighlighting.Tags);
-            var listControl = new TestGamesListControl { OnSave = () => appearance.GamesInListHighlighting.SetTags(listPresenter.GetTags()) };
-            var presenter = new GamesFilterAppearanceTagsPresenter(new TestTagsMenu(), listControl, data.PredefinedTags);
-            presenter.SetTags(appearance.GamesFilterAppearance.Tags);
-            Assert.Equal(new[] { "vip" }, presenter.Tags.Select(row => row.Tag));
+            Assert.Equal(new[] { "jackpot" }, Tags(tiles));
+            var image = new MemoryStream();
+            new Bitmap(8, 8).Save(image, ImageFormat.Png);
+            // Mono's grid makes no column of an image's bytes: the image goes into the row as the cell's file dialog puts it.
+            ((TileImagesRow)Grid(tiles).Rows[0].DataBoundItem).DesktopIconData = image.ToArray();
+            Dialogs.Controls(tiles).OfType<CheckBox>().Single().Checked = true;
+            Click(Dialogs.Controls(form).OfType<Button>().Single(button => button.Text == "Save"));
+            Until(() => form.IsDisposed);
 
-            // A row added to the list but not yet saved into its section is copied too.
-            listPresenter.AddTag(TagType.TournamentAttribute, "Knockout");
-            presenter.CopyFromGamesInListHighlighting(appearance.GamesInListHighlighting, appearance.DefaultGamesInListHighlighting);
-            Assert.Equal(new[] { "vip", "featured", "Fast", "Knockout" }, presenter.Tags.Select(row => row.Tag));
-
-            appearance.GamesInListHighlighting.Enabled = false;
-            presenter.CopyFromGamesInListHighlighting(appearance.GamesInListHighlighting, appearance.DefaultGamesInListHighlighting);
-            Assert.Equal("new", presenter.Tags.Last().Tag);
-
-            appearance.GamesFilterAppearance.SetTags(presenter.GetTags());
-            Assert.True((await service.Save(appearance)).IsLoaded);
-            var again = await Load(server);
-            Assert.Equal(new[] { (TagType.CustomTag, "vip"), (TagType.CustomTag, "featured"), (TagType.CustomTag, "new"), (TagType.TableAttribute, "Fast"), (TagType.TournamentAttribute, "Knockout") },
-                again.Appearance.GamesFilterAppearance.Tags.Select(tag => (tag.Type, tag.Tag)));
-            Assert.False(again.Appearance.GamesInListHighlighting.Enabled);
-        }
+            list = Edit<GamesInListHighlightingControl>(explorer);
+            Assert.Equal(new[] { "featured", "Turbo" }, Tags(list));
+            // Both clients' looks of a tag come back in its row.
+            var (featured, turbo) = (Grid(list).Rows[0].Cells, Grid(list).Rows[1].Cells);
+            Assert.Equal((Color.Lime.ToArgb(), 400), (((Color)featured["MobileColor"].Value).ToArgb(), (int)featured["MobileWeight"].Value));
+            Assert.Equal((Color.Blue.ToArgb(), 700), (((Color)turbo["DesktopColor"].Value).ToArgb(), (int)turbo["DesktopWeight"].Value));
+            Assert.False(Dialogs.Controls(list).OfType<CheckBox>().Single().Checked);
+            form = list.FindForm();
+            Assert.Equal(new[] { "vip", "featured", "new", "Turbo" }, Tags(Dialogs.Controls(form).OfType<GamesFilterAppearanceControl>().Single()));
+            tiles = Dialogs.Controls(form).OfType<WindfallTilesHighlightingControl>().Single();
+            Assert.Equal(new[] { "jackpot" }, Tags(tiles));
+            Assert.Equal(image.ToArray(), ((TileImagesRow)Grid(tiles).Rows[0].DataBoundItem).DesktopIconData);
+            Assert.True(Dialogs.Controls(tiles).OfType<CheckBox>().Single().Checked);
+            form.Dispose();
+        });
 
         [Fact]
         public async Task WindfallTilesSendAnImageEntryPerClientThatHasOne()
