@@ -260,28 +260,14 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
                 var form = Application.OpenForms.OfType<MedalForm>().Single();
                 var save = Dialogs.Controls(form).OfType<Button>().Single(button => button.Text == "Save");
                 Assert.False(save.Enabled);
-                Pump(() => save.Enabled);
+                Driver.Until(() => save.Enabled);
                 Assert.NotNull(Dialogs.Controls(form).OfType<PictureBox>().First().Image);
                 save.PerformClick();
-                Pump(() => form.IsDisposed);
+                Driver.Until(() => form.IsDisposed);
                 await explorer.LoadReport();
                 Assert.Equal(image, Medal(explorer, name).SmallImage.Content);
             }
         });
-
-        /// <summary>
-        /// Runs the form's messages until the condition holds.
-        /// </summary>
-        private static void Pump(Func<bool> condition)
-        {
-            for (var i = 0; i < 400 && !condition(); i++)
-            {
-                UiThread.Pump();
-                Thread.Sleep(25);
-            }
-
-            Assert.True(condition());
-        }
 
         [Fact]
         public async Task AwardsListFiltersByPlayerAndTheIssuedLinkOpensTheMedalsAwards()
