@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Threading.Tasks;
 
@@ -8,6 +9,8 @@ using Com.Torsatra.ServiceManager.ReportsBase;
 using Com.Torsatra.ServiceManager.ReportsBase.Nodes;
 using Com.Torsatra.ServiceManager.Stubs.Server;
 using Com.Torsatra.ServiceManager.UIComponents.WPF;
+
+using Xunit;
 
 namespace Com.Torsatra.ServiceManager.Tests.Reports
 {
@@ -76,6 +79,21 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports
             explorer = explorer ?? new ServerExplorer();
             await explorer.OpenNode(server, node);
             return explorer;
+        }
+
+        /// <summary>
+        /// Loads the explorer's report again until the condition holds, for an action that does not
+        /// wait for the server.
+        /// </summary>
+        public static async Task ReloadUntil(BLControllerBase explorer, Func<bool> condition)
+        {
+            for (var i = 0; i < 100 && !condition(); i++)
+            {
+                await Task.Delay(50);
+                await explorer.LoadReport();
+            }
+
+            Assert.True(condition());
         }
 
         public static BLBaseGUID Guid(string value) => new BLBaseGUID(value);

@@ -56,7 +56,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
             explorer.SetSelectedObjects(new[] { Row(explorer, "Omaha 5/10") });
             Dialogs.Answer("Yes");
             enable.Call(new ActionArgs(explorer, false));
-            await QuickSeatsTests.Until(explorer, () => Row(explorer, "Omaha 5/10").Active);
+            await ReportsSession.ReloadUntil(explorer, () => Row(explorer, "Omaha 5/10").Active);
             ((PokerTableReportFilter)explorer.CurrentFilter).Active.Selected = true;
             await explorer.LoadReport();
             Assert.Equal(2, explorer.Rows.Count);
@@ -65,7 +65,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
             shown = Dialogs.Answer("Yes");
             disable.Call(new ActionArgs(explorer, false));
             Assert.Contains(Resources.QUESTION_DISABLE_TABLE_GROUP, Assert.Single(shown));
-            await QuickSeatsTests.Until(explorer, () => explorer.Rows.Count == 1);
+            await ReportsSession.ReloadUntil(explorer, () => explorer.Rows.Count == 1);
             Assert.Equal("Hold'em 1/2", ((PokerTableReport)Assert.Single(explorer.Rows)).Name);
         });
 

@@ -21,20 +21,6 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
             return explorer.Rows.Cast<QuickSeatBlockReport>().SingleOrDefault(row => row.Name == name);
         }
 
-        /// <summary>
-        /// Reloads the report until the condition holds: the actions' calls are not waited for.
-        /// </summary>
-        internal static async Task Until(ServerExplorer explorer, Func<bool> condition)
-        {
-            for (var i = 0; i < 100 && !condition(); i++)
-            {
-                await Task.Delay(20);
-                await explorer.LoadReport();
-            }
-
-            Assert.True(condition());
-        }
-
         private static async Task<(IServer, ServerExplorer)> Open()
         {
             var server = await ClubGamesSession.Login();
@@ -89,10 +75,10 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
 
             explorer.SetSelectedObjects(new[] { holdem, wizard });
             activate.Call(new ActionArgs(explorer, false));
-            await Until(explorer, () => Row(explorer, "Find a table").Status == QuickSeatBlockStatus.Active);
+            await ReportsSession.ReloadUntil(explorer, () => Row(explorer, "Find a table").Status == QuickSeatBlockStatus.Active);
             explorer.SetSelectedObjects(new[] { Row(explorer, "Hold'em tables") });
             deactivate.Call(new ActionArgs(explorer, false));
-            await Until(explorer, () => Row(explorer, "Hold'em tables").Status == QuickSeatBlockStatus.Inactive);
+            await ReportsSession.ReloadUntil(explorer, () => Row(explorer, "Hold'em tables").Status == QuickSeatBlockStatus.Inactive);
 
             // The category opens with its blocks as they were, in their new status.
             var (editor, initData) = QuickSeatCategoryTests.Editor(server, holdem, new TestDialogService());
@@ -119,7 +105,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
 
             Dialogs.Answer("Yes");
             delete.Call(new ActionArgs(explorer, false));
-            await Until(explorer, () => Row(explorer, "Old banner") == null);
+            await ReportsSession.ReloadUntil(explorer, () => Row(explorer, "Old banner") == null);
         });
     }
 }

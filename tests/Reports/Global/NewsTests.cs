@@ -257,7 +257,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
             shown = Dialogs.Answer("Yes");
             ActionManager.Instance.GetAction(typeof(DeleteNewsAction)).Call(args);
             Assert.Contains("Do you want to delete selected news?", Assert.Single(shown));
-            await GlobalSession.ReloadUntil(explorer, () => explorer.Rows.All(news => ((BLNewsListItem)news).NewsName != name));
+            await ReportsSession.ReloadUntil(explorer, () => explorer.Rows.All(news => ((BLNewsListItem)news).NewsName != name));
             Assert.False((await new NewsRepository(server).DeleteNews(new[] { (BLBaseGUID)row.Guid })).IsLoaded);
         });
     }

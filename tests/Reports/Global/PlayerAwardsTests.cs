@@ -47,21 +47,6 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
         public static Task<BLControllerBase> Open(IServer server, BLReportNode node, BLControllerBase explorer = null) => ReportsSession.Open(server, node, explorer);
 
         /// <summary>
-        /// Loads the explorer's report again until the condition holds, for an action that does not
-        /// wait for the server.
-        /// </summary>
-        public static async Task ReloadUntil(BLControllerBase explorer, Func<bool> condition)
-        {
-            for (var i = 0; i < 100 && !condition(); i++)
-            {
-                await Task.Delay(50);
-                await explorer.LoadReport();
-            }
-
-            Assert.True(condition());
-        }
-
-        /// <summary>
         /// Waits for the explorer's next report load; fails when none comes within ten seconds.
         /// </summary>
         public static async Task NextReload(BLControllerBase explorer)
@@ -226,7 +211,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
             var shown = Dialogs.Answer("Yes");
             ActionManager.Instance.GetAction(typeof(DeleteMedalAction)).Call(args);
             Assert.Contains($"Delete the medal \"{name}\"?", Assert.Single(shown));
-            await GlobalSession.ReloadUntil(explorer, () => explorer.Rows.All(row => ((BLMedalListItem)row).Name != name));
+            await ReportsSession.ReloadUntil(explorer, () => explorer.Rows.All(row => ((BLMedalListItem)row).Name != name));
             var again = await SimplifiedServiceCall.AsyncCallTask(MethodIdCM.UPDATE_MEDAL, server, new object[] { new TMedal { guid = new TGuid { value = "no-such-medal" } } });
             Assert.False(again.IsLoaded);
         });
