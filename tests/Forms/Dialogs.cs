@@ -43,6 +43,26 @@ namespace Com.Torsatra.ServiceManager.Tests.Forms
         }
 
         /// <summary>
+        /// Picks the file in the next file dialog shown on this thread, as a user does: types its path into
+        /// the dialog's file name box (its one box that takes typing) and presses Open.
+        /// </summary>
+        public static void Pick(string file)
+        {
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (sender, e) =>
+            {
+                var box = Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).SelectMany(Controls).OfType<ComboBox>().FirstOrDefault(b => b.DropDownStyle == ComboBoxStyle.DropDown);
+                if (box != null)
+                {
+                    timer.Dispose();
+                    box.Text = file;
+                    Answer("Open");
+                }
+            };
+            timer.Start();
+        }
+
+        /// <summary>
         /// The message of a MessageBox, which Mono's message box form paints itself rather than in a label.
         /// </summary>
         private static string MessageBoxText(Form dialog)

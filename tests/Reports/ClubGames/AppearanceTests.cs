@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 
@@ -116,8 +117,13 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
             Assert.Equal(new[] { "jackpot" }, Tags(tiles));
             var image = new MemoryStream();
             new Bitmap(8, 8).Save(image, ImageFormat.Png);
-            // Mono's grid makes no column of an image's bytes: the image goes into the row as the cell's file dialog puts it.
-            ((TileImagesRow)Grid(tiles).Rows[0].DataBoundItem).DesktopIconData = image.ToArray();
+            var file = Path.GetTempFileName();
+            File.WriteAllBytes(file, image.ToArray());
+            // A double click on the icon's cell picks its file; the icon shows, an empty one too.
+            Dialogs.Pick(file);
+            typeof(DataGridView).GetMethod("OnCellDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Grid(tiles), new object[] { new DataGridViewCellEventArgs(Grid(tiles).Columns["DesktopIconData"].Index, 0) });
+            Assert.Equal((8, null), (((Image)Grid(tiles).Rows[0].Cells["DesktopIconData"].FormattedValue).Width, Grid(tiles).Rows[0].Cells["MobileIconData"].FormattedValue));
+            File.Delete(file);
             Dialogs.Controls(tiles).OfType<CheckBox>().Single().Checked = true;
             Click(Dialogs.Controls(form).OfType<Button>().Single(button => button.Text == "Save"));
             Until(() => form.IsDisposed);
@@ -133,7 +139,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
             Assert.Equal(new[] { "vip", "featured", "new", "Turbo" }, Tags(Dialogs.Controls(form).OfType<GamesFilterAppearanceControl>().Single()));
             tiles = Dialogs.Controls(form).OfType<WindfallTilesHighlightingControl>().Single();
             Assert.Equal(new[] { "jackpot" }, Tags(tiles));
-            Assert.Equal(image.ToArray(), ((TileImagesRow)Grid(tiles).Rows[0].DataBoundItem).DesktopIconData);
+            Assert.Equal(image.ToArray(), Grid(tiles).Rows[0].Cells["DesktopIconData"].Value);
             Assert.True(Dialogs.Controls(tiles).OfType<CheckBox>().Single().Checked);
             form.Dispose();
         });

@@ -25,9 +25,8 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.Transpor
 {
     /// <summary>
     /// Converts a contest setting between the model and the server's transport. The parameters go
-    /// by their own converters: cash drop, tournaments leaderboard table, high combination and
-    /// high-hand bonus. Cash drop V2 parameters have no converter in this build (their bonus prizes
-    /// need the promotions' bonus settings), so they are refused.
+    /// by their own converters: cash drop, cash drop V2, lottery, tournaments leaderboard table, high
+    /// combination, high-hand bonus and mission-based; parameters of another kind are refused.
     /// </summary>
     internal static class ContestSettingTransportConverter
     {
