@@ -47,6 +47,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Common.ServerConstants
             TournamentStatuses = new BLTournamentStatuses(transport?.tournamentStatuses);
             TournamentPlayerStatus = new BLTournamentPlayerStatus(transport?.tournamentPlayerStatuses);
             KnockoutType = new BLKnockoutTypes(transport?.knockoutTypes);
+            LateRegistrationTypes = new BLLateRegistrationTypes(transport?.lateRegistrationTypes);
             PasswordTypes = new BLPasswordTypes(transport?.passwordTypes);
             TournamentBreakTypes = new BLTournamentBreakType(transport?.tournamentBreakTypes);
             TournamentResultNotificationType = new BLTournamentResultNotificationType(transport?.tournamentResultNotificationTypes);
@@ -140,6 +141,8 @@ namespace Com.Torsatra.ServiceManager.Reports.Common.ServerConstants
         public BLWalletPocket WalletPocket { get; } = new BLWalletPocket();
 
         public BLKnockoutTypes KnockoutType { get; }
+
+        public BLLateRegistrationTypes LateRegistrationTypes { get; }
 
         public BLPasswordTypes PasswordTypes { get; }
 

@@ -207,6 +207,23 @@ namespace Com.Torsatra.ServiceManager.Reports.Common.ServerConstants
     }
 
     /// <summary>
+    /// The ids of the kinds of late registration of a tournament: a plain one, or one that protects
+    /// the players registered late.
+    /// </summary>
+    public class BLLateRegistrationTypes
+    {
+        public BLLateRegistrationTypes(TLateRegistrationTypes transport)
+        {
+            Regular = transport?.regular.GetBaseGUID();
+            WithProtection = transport?.withProtection.GetBaseGUID();
+        }
+
+        public BLBaseGUID Regular { get; }
+
+        public BLBaseGUID WithProtection { get; }
+    }
+
+    /// <summary>
     /// The ids of the kinds of tournament password.
     /// </summary>
     public class BLPasswordTypes

@@ -140,6 +140,8 @@ namespace Com.Torsatra.ServiceManager.TransportLayer
 
         public TKnockoutTypes knockoutTypes;
 
+        public TLateRegistrationTypes lateRegistrationTypes;
+
         public TPasswordTypes passwordTypes;
 
         public TTournamentBreakTypes tournamentBreakTypes;

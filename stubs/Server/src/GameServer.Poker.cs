@@ -103,7 +103,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
 
         /// <summary>
         /// The Sit'n'Go settings the Tournaments area keeps that match the filter's name and statuses,
-        /// each with its payout table's name.
+        /// each with its game, its payout table's name and what an add-on costs (none without one).
         /// </summary>
         private IReadOnlyList<object> ListSitNGoSettings(TSitNGoSettingsFilter filter)
         {
@@ -116,9 +116,11 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
                     status = setting.status,
                     seriesId = setting.seriesId,
                     walletType = setting.walletType,
+                    game = setting.gameName,
                     buyIn = setting.buyIn,
                     fee = setting.fee,
                     rebuyCost = setting.rebuyFee,
+                    addonCost = (DecimalOf(setting.addonChips) ?? 0) == 0 ? null : new TDecimal { value = ((DecimalOf(setting.addonPrizeFee) ?? 0) + (DecimalOf(setting.addonFee) ?? 0)).ToString(CultureInfo.InvariantCulture) },
                     guaranteedPrize = setting.guaranteedPrize,
                     chipsPerPlayer = setting.chipsPerPlayer,
                     payoutTableName = setting.payoutTableId == null ? null : store.Get<TPayoutStructure>(PAYOUT_TABLES, setting.payoutTableId)?.name

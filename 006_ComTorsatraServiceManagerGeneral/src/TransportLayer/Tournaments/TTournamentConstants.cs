@@ -141,6 +141,18 @@ namespace Com.Torsatra.ServiceManager.TransportLayer
     }
 
     /// <summary>
+    /// The ids of the kinds of late registration of a tournament: a plain one, or one that protects
+    /// the players registered late.
+    /// </summary>
+    [Serializable]
+    public class TLateRegistrationTypes : TBaseTransportObject
+    {
+        public TGuid regular;
+
+        public TGuid withProtection;
+    }
+
+    /// <summary>
     /// The ids of the kinds of tournament password.
     /// </summary>
     [Serializable]

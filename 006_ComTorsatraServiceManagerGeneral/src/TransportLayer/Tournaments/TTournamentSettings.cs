@@ -176,6 +176,21 @@ namespace Com.Torsatra.ServiceManager.TransportLayer
 
         public bool singleEntry;
 
+        public bool reEntry;
+
+        public bool multiEntry;
+
+        public TDecimal addonPrizeFee;
+
+        public TDecimal addonFee;
+
+        public TDecimal addonChips;
+
+        /// <summary>
+        /// Null when the tournament has no late registration.
+        /// </summary>
+        public TGuid lateRegistrationType;
+
         public string[] passwords;
 
         public string[] tags;

@@ -157,6 +157,16 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.T
         public bool SingleEntry { get; set; }
 
         /// <summary>
+        /// A player knocked out may enter again.
+        /// </summary>
+        public bool ReEntry { get; set; }
+
+        /// <summary>
+        /// A player may enter more than once at a time.
+        /// </summary>
+        public bool MultiEntry { get; set; }
+
+        /// <summary>
         /// The individual passwords of the starts; null for none.
         /// </summary>
         public IReadOnlyList<string> Passwords { get; set; }
@@ -213,6 +223,11 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.T
         public decimal AddonFee { get; set; }
 
         public decimal AddonChips { get; set; }
+
+        /// <summary>
+        /// The kind of late registration; null for none.
+        /// </summary>
+        public BLBaseGUID LateRegistrationType { get; set; }
 
         public bool Shootout { get; set; }
 

@@ -100,6 +100,8 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.T
 
         public BLKnockoutTypes KnockoutTypes => Constants.KnockoutType;
 
+        public BLLateRegistrationTypes LateRegistrationTypes => Constants.LateRegistrationTypes;
+
         public BLPasswordTypes PasswordTypes => Constants.PasswordTypes;
 
         public BLTournamentResultNotificationType TournamentResultNotificationType => Constants.TournamentResultNotificationType;

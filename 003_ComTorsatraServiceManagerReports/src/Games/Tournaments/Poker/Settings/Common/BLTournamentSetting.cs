@@ -101,6 +101,13 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Se
                 SetSingleEntry();
             }
 
+            ReEntry = transport.reEntry;
+            MultiEntry = transport.multiEntry;
+            AddonPrizeFee = GetDecimal(transport.addonPrizeFee);
+            AddonFee = GetDecimal(transport.addonFee);
+            AddonChips = GetDecimal(transport.addonChips);
+            LateRegistrationType = transport.lateRegistrationType.GetBaseGUID();
+
             Passwords = transport.passwords;
             Tags = transport.tags ?? new string[0];
             TeenPattiGameParams = transport.teenPattiGameParams == null ? null : new TeenPattiGameParams(transport.teenPattiGameParams);
@@ -182,6 +189,12 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Se
                 liveTournamentPrizePool = TLConverter.PrepareDecimal(LiveTournamentPrizePool),
                 breakScheduleType = TLConverter.PrepareGuid(BreakScheduleType),
                 singleEntry = SingleEntry,
+                reEntry = ReEntry,
+                multiEntry = MultiEntry,
+                addonPrizeFee = TLConverter.PrepareDecimal(AddonPrizeFee),
+                addonFee = TLConverter.PrepareDecimal(AddonFee),
+                addonChips = TLConverter.PrepareDecimal(AddonChips),
+                lateRegistrationType = TLConverter.PrepareGuid(LateRegistrationType),
                 passwords = Passwords?.ToArray(),
                 tags = Tags?.ToArray(),
                 teenPattiGameParams = TeenPattiGameParams?.CreateTransport(),

@@ -124,7 +124,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.T
             {
                 RebuysViewModel, GuaranteedPrizeViewModel, SingleKnockoutViewModel, MultipleKnockoutViewModel,
                 BountyViewModel, MoveBuyInViewModel, PauseOnFinalTableViewModel, PasswordViewModel,
-                BuyInViewModel.LateRegistrationViewModel, BuyInViewModel.AddonViewModel, BuyInViewModel.ReEntryViewModel, BuyInViewModel.MultiEntryViewModel
+                BuyInViewModel.LateRegistrationViewModel, BuyInViewModel.LateRegistrationProtectionViewModel, BuyInViewModel.AddonViewModel, BuyInViewModel.ReEntryViewModel, BuyInViewModel.MultiEntryViewModel
             };
 
         public void Load(TournamentSettingsBean bean)

@@ -23,7 +23,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.T
 
         protected override bool CalcCheckOption(BLBaseTournamentSetting tournamentSetting)
         {
-            return !tournamentSetting.SingleEntry;
+            return tournamentSetting.ReEntry;
         }
 
         protected override void OnCheckOption(bool optionChecked)
@@ -33,6 +33,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.T
 
         protected override void SaveInternal()
         {
+            tournamentSetting.ReEntry = true;
             tournamentSetting.SingleEntry = false;
         }
 
@@ -41,6 +42,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.T
         /// </summary>
         protected override void Reset()
         {
+            tournamentSetting.ReEntry = false;
             tournamentSetting.SetSingleEntry();
         }
     }

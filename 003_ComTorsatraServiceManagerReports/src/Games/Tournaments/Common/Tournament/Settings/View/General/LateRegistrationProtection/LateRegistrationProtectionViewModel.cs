@@ -1,9 +1,12 @@
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.General.LateRegistration;
 using DevExpress.Mvvm;
 
 namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.General.LateRegistrationProtection
 {
     /// <summary>
-    /// The late registration protection option of a tournament setting; other panels hear when it is checked.
+    /// The late registration protection option of a tournament setting: enabled while late
+    /// registration is checked, and checked while its kind is the one with protection; the late
+    /// registration panel hears when it is checked and keeps the kind.
     /// </summary>
     internal class LateRegistrationProtectionViewModel : BaseTournamentSettingOptionViewModel
     {
@@ -13,6 +16,16 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.T
             : base(TounamentSettingOptionType.LateRegistrationProtection)
         {
             this.messenger = messenger;
+            messenger.Register<LateRegistrationTypeChangedMessage>(this, OnLateRegistrationTypeChanged);
+        }
+
+        /// <summary>
+        /// Off until late registration is checked.
+        /// </summary>
+        public override void Load(TournamentSettingsBean bean)
+        {
+            base.Load(bean);
+            EnableOption(false);
         }
 
         public override void SetDefault()
@@ -20,12 +33,9 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.T
             OptionChecked = false;
         }
 
-        /// <summary>
-        /// The setting keeps no values of the option, so it starts unchecked.
-        /// </summary>
         protected override bool CalcCheckOption(BLBaseTournamentSetting tournamentSetting)
         {
-            return false;
+            return bean.LateRegistrationTypes.WithProtection.Equals(tournamentSetting.LateRegistrationType);
         }
 
         protected override void OnCheckOption(bool optionChecked)
@@ -33,12 +43,21 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.T
             messenger.Send(new LateRegistrationProtectionCheckedMessage(optionChecked));
         }
 
+        /// <summary>
+        /// The late registration panel writes the kind.
+        /// </summary>
         protected override void SaveInternal()
         {
         }
 
         protected override void Reset()
         {
+        }
+
+        private void OnLateRegistrationTypeChanged(LateRegistrationTypeChangedMessage message)
+        {
+            EnableOption(message.OptionChecked);
+            OptionChecked = message.OptionChecked && bean.LateRegistrationTypes.WithProtection.Equals(message.LateRegistrationType);
         }
     }
 }
