@@ -6,6 +6,7 @@ using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.CommManagers;
 using Com.Torsatra.ServiceManager.General;
 using Com.Torsatra.ServiceManager.Reports.Common;
+using Com.Torsatra.ServiceManager.Reports.Common.CheckOption;
 using Com.Torsatra.ServiceManager.Reports.Common.GUI;
 using Com.Torsatra.ServiceManager.Reports.Common.ServerConstants;
 using Com.Torsatra.ServiceManager.Reports.Registrators;
@@ -74,10 +75,12 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
 
         /// <summary>
         /// A new Sit'n'Go setting in its editor (the tree action's logic), filled in as an admin does:
-        /// a name in German only, the game, buy-in and fee.
+        /// a name in German only, the game, buy-in and fee (a payout table is made for it to pick).
         /// </summary>
         private static async Task<TournamentSettingViewModel> NewSitNGo(IServer server, string name)
         {
+            await new PokerPayoutTableRepository(server).CreatePayoutTable(
+                new BLFloatPayoutTable("Sit'n'Go table " + Guid.NewGuid(), BLFloatPayoutTable.GetDefaultColumns(), null));
             var viewModel = await new TournamentSettingActionLogic(server, TourneyTypes.SitAndGo).CreateViewModel(OperationType.Create, null, null);
             var general = viewModel.TournamentSettingGeneralViewModel;
             general.LocalizedTextViewModels.Single(text => text.LanguageCode.Code == "de").Name = name;
@@ -92,8 +95,6 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
         public async Task T1_T2_T3_ASitNGoMadeInItsEditorIsListedOpensForEditingAndIsSavedAgainAndCloned()
         {
             var server = await PokerSession.Login();
-            await new PokerPayoutTableRepository(server).CreatePayoutTable(
-                new BLFloatPayoutTable("Sit'n'Go table " + Guid.NewGuid(), BLFloatPayoutTable.GetDefaultColumns(), null));
             var node = Node(PokerRegistrator.SIT_N_GO);
             Assert.IsType<CreateSitNGoSettingAction>(node.TreeActions.Single());
             Assert.IsType<OpenSitNGoSettingAction>(node.DefaultAction);
@@ -138,6 +139,69 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
             Assert.Equal(new[] { (name, "20 + 1", "Virgin"), (name + " copy", "20 + 1", "Virgin") },
                 rows.Select(r => (r.Name, r.BuyInCostDetails, r.Status.GetCurrentItemText)));
             Assert.Equal(row.Guid, rows[0].Guid);
+        }
+
+        /// <summary>
+        /// Checks an option's box, as the editor's check box does.
+        /// </summary>
+        private static void Check(IOptionViewModel option)
+        {
+            option.OptionChecked = true;
+            option.CheckOptionCommand.Execute(null);
+        }
+
+        [Fact]
+        public async Task AKnockoutSitNGoKeepsItsBountyWhenEditedWithTheKnockoutLicenceOrWithout()
+        {
+            var server = await PokerSession.Login();
+            FeatureManager.Instance.AddFeature(FeatureKeys.KNOCKOUT_TOURNAMENTS, new BLFeatureConfigItem(nameof(FeatureKeys.KNOCKOUT_TOURNAMENTS), null), server);
+            var create = await NewSitNGo(server, "Knockout " + Guid.NewGuid());
+            Check(create.TournamentSettingGeneralViewModel.SingleKnockoutViewModel);
+            create.TournamentSettingGeneralViewModel.BuyInViewModel.KnockoutBounty = 3m;
+            Assert.True(await ReportsSession.Save(create, TimeSpan.FromSeconds(10)));
+
+            // Opened for editing, by this admin and by one whose server has no knockout licence, the
+            // bounty is shown, and a changed buy-in is saved with it.
+            foreach (var admin in new[] { server, await PokerSession.Login() })
+            {
+                var edit = await new TournamentSettingActionLogic(admin, TourneyTypes.SitAndGo).CreateViewModel(OperationType.Edit, "Virgin", create.Setting.Guid);
+                var buyIn = edit.TournamentSettingGeneralViewModel.BuyInViewModel;
+                Assert.Equal((true, 3m), (buyIn.KnockoutBountyVisible, buyIn.KnockoutBounty));
+                buyIn.BuyIn = 11m;
+                Assert.True(await ReportsSession.Save(edit, TimeSpan.FromSeconds(10)));
+                var stored = (await new TournamentSettingRepository(server).Get(create.Setting.Guid)).Value;
+                Assert.Equal((11m, 3m, SessionDataCache.Instance[server].Constants.KnockoutType.Single), (stored.BuyIn, stored.KnockoutBounty, stored.KnockoutType));
+            }
+        }
+
+        [Fact]
+        public async Task ASitNGosAddonLateRegistrationAndReEntryAloneAreListedAndOpenAgainAsSaved()
+        {
+            var server = await PokerSession.Login();
+            var name = "Add-on " + Guid.NewGuid();
+            var create = await NewSitNGo(server, name);
+            var buyIn = create.TournamentSettingGeneralViewModel.BuyInViewModel;
+            Check(buyIn.AddonViewModel);
+            (buyIn.AddonViewModel.AddonPrizeFee, buyIn.AddonViewModel.AddonFee, buyIn.AddonViewModel.AddonChips) = (1m, 0.1m, 1500m);
+            (buyIn.RebuysViewModel.RebuyChips, buyIn.RebuysViewModel.RebuyTimeOut) = (1500m, 30);
+            Assert.False(buyIn.LateRegistrationProtectionViewModel.OptionEnabled);
+            Check(buyIn.LateRegistrationViewModel);
+            Check(buyIn.LateRegistrationProtectionViewModel);
+            Check(buyIn.ReEntryViewModel);
+            Assert.True(await ReportsSession.Save(create, TimeSpan.FromSeconds(10)));
+
+            // Listed with its game and what its add-on costs.
+            var explorer = await Open(server, PokerRegistrator.SIT_N_GO);
+            var row = explorer.Rows.Cast<BLSitNGo>().Single(r => r.Name == name);
+            Assert.Equal(("TexasHoldemNL", "1.1"), (row.Game, row.AddonCostDetails));
+
+            // Opened again: the add-on, late registration with its protection, and re-entry without multi-entry.
+            var edit = await new TournamentSettingActionLogic(server, TourneyTypes.SitAndGo).CreateViewModel(OperationType.Edit, "Virgin", row.Guid);
+            buyIn = edit.TournamentSettingGeneralViewModel.BuyInViewModel;
+            Assert.Equal((1m, 0.1m, 1500m), (buyIn.AddonViewModel.AddonPrizeFee, buyIn.AddonViewModel.AddonFee, buyIn.AddonViewModel.AddonChips));
+            Assert.Equal((true, true, true, true, false), (buyIn.AddonViewModel.OptionChecked, buyIn.LateRegistrationViewModel.OptionChecked,
+                buyIn.LateRegistrationProtectionViewModel.OptionChecked, buyIn.ReEntryViewModel.OptionChecked, buyIn.MultiEntryViewModel.OptionChecked));
+            Assert.Equal(SessionDataCache.Instance[server].Constants.LateRegistrationTypes.WithProtection, buyIn.LateRegistrationViewModel.LateRegistrationType);
         }
 
         [Fact]
