@@ -5,6 +5,7 @@ using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.CommManagers;
 using Com.Torsatra.ServiceManager.Reports.Base;
 using Com.Torsatra.ServiceManager.ReportsBase;
+using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Choice;
 
 namespace Com.Torsatra.ServiceManager.Reports.Common
 {
@@ -13,7 +14,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Common
     /// may see.
     /// </summary>
     [Serializable]
-    public class FaceFilter
+    public class FaceFilter : IChoiceValue
     {
         private readonly List<string> faces;
         private readonly List<string> selectedFaces = new List<string>();
@@ -45,6 +46,12 @@ namespace Com.Torsatra.ServiceManager.Reports.Common
             selectedFaces.Clear();
             selectedFaces.AddRange(chosen);
         }
+
+        IReadOnlyDictionary<object, string> IChoiceValue.Offered => faces.ToDictionary(face => (object)face, face => face);
+
+        IReadOnlyList<object> IChoiceValue.Chosen => selectedFaces;
+
+        void IChoiceValue.Choose(IReadOnlyList<object> values) => Select(values.Cast<string>());
 
         public override string ToString()
         {

@@ -177,12 +177,13 @@ namespace Com.Torsatra.ServiceManager.ReportsBase
         }
 
         /// <summary>
-        /// The values of the filter panel go into the filter, and the report loads again with it.
+        /// The values of the filter panel go into the filter, and the report loads again with it. A
+        /// value the filter does not take (a bad number) fails the task, as a load's error does.
         /// </summary>
-        public Task ApplyFilter()
+        public async Task ApplyFilter()
         {
             FilterLayout?.Save();
-            return LoadReport();
+            await LoadReport();
         }
 
         /// <summary>

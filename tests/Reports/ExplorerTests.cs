@@ -4,10 +4,13 @@ using System.Threading.Tasks;
 
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.Reports.Registrators;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.History.GameSessions;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Games.JackpotInfo;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.History.Common;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.History.Windfall.TablesHistory;
 using Com.Torsatra.ServiceManager.Reports.Reports.Global.Cashier.Settings.PromotionalCodes;
 using Com.Torsatra.ServiceManager.Reports.Reports.Users.Common.Explorers;
+using Com.Torsatra.ServiceManager.Reports.Reports.Users.Player.PlayersLimit;
 using Com.Torsatra.ServiceManager.Reports.Reports.Users.Player.Referring.ReferredPlayers;
 using Com.Torsatra.ServiceManager.ReportsBase;
 using Com.Torsatra.ServiceManager.Tests.Forms;
@@ -17,6 +20,8 @@ using Com.Torsatra.ServiceManager.Tests.Reports.Poker;
 using Com.Torsatra.ServiceManager.Tests.Reports.Users;
 using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Items;
 using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value;
+using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Choice;
+using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Range;
 
 using Xunit;
 
@@ -50,6 +55,66 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports
             Assert.Equal("partner", ((BLPromoCodeListFilter)explorer.CurrentFilter).Name);
             Assert.Equal("PARTNER1", ((BLPromoCodeListItem)Assert.Single(explorer.Rows)).Name);
             Assert.False(explorer.FilterLayout.IsChanged);
+        }
+
+        private static ILayoutItemValueViewModel Field(BLControllerBase explorer, string caption) =>
+            explorer.FilterLayout.Items.OfType<GroupLayoutItemViewModel>().Single().Items.Single(field => field.Caption == caption).ValueViewModel;
+
+        [Fact]
+        public async Task APeriodChangedInThePanelLoadsItsRowsAndOnlyFilterFieldsAreShown()
+        {
+            var server = await ReportsSession.LoginToOwnServer("casinoadmin");
+            var explorer = await ReportsSession.Open(server, ReportsSession.Node(ServerExplorer.NAME, "Casino", "Game sessions"));
+            Assert.Empty(explorer.Rows);
+            Assert.Single(explorer.FilterLayout.Items);
+            Assert.DoesNotContain(explorer.FilterLayout.Items.OfType<GroupLayoutItemViewModel>().Single().Items, field => field.Caption == "Ids" || field.Caption == "PageSize");
+
+            var period = (RangeLayoutItemValueViewModel)Field(explorer, "Start date");
+            period.From = new System.DateTime(2026, 12, 1);
+            period.To = "2026-12-31";
+            await explorer.ApplyFilter();
+
+            Assert.Equal(2, explorer.Rows.Count);
+            Assert.Equal(new System.DateTime(2026, 12, 31), ((CasinoGameSessionReportFilter)explorer.CurrentFilter).StartDatePeriod.To);
+
+            // The end date starts unset: a period typed in it is a new one; only finished sessions have one.
+            ((RangeLayoutItemValueViewModel)Field(explorer, "End date")).From = "2026-12-01";
+            await explorer.ApplyFilter();
+            Assert.Equal("Book of Gold", ((BLGameSession)Assert.Single(explorer.Rows)).Game);
+        }
+
+        [Fact]
+        public async Task AStatusTickedInThePanelLoadsItsRows()
+        {
+            var server = await UsersSession.Login();
+            var explorer = await UsersSession.Open(server, UsersSession.Node(ServerExplorer.NAME, "Players", "Players' limits"));
+            Assert.Equal(2, explorer.Rows.Count);
+
+            var status = (ChoiceLayoutItemValueViewModel)Field(explorer, "Status");
+            foreach (var item in status.Items.Items)
+            {
+                item.IsSelected = item.Value == "Disabled";
+            }
+
+            Assert.True(explorer.FilterLayout.IsChanged);
+            await explorer.ApplyFilter();
+            Assert.Equal("bob", ((PlayersRestrictionsReport)Assert.Single(explorer.Rows)).Player.Account);
+        }
+
+        [Fact]
+        public async Task ABadNumberInThePanelIsTheLoadsErrorAndAnEmptiedOneClearsIt()
+        {
+            var server = await PokerSession.Login();
+            var explorer = await ReportsSession.Open(server, ReportsSession.Node(ServerExplorer.NAME, PokerRegistrator.FOLDER, PokerRegistrator.WINDFALL_TABLES));
+            var shortId = (SimpleValueLayoutItemValueViewModel<object>)Field(explorer, "Short ID");
+
+            shortId.Value = "12x";
+            var load = explorer.ApplyFilter();
+            Assert.Contains("12x", (await Assert.ThrowsAnyAsync<System.Exception>(() => load)).Message);
+
+            shortId.Value = "";
+            await explorer.ApplyFilter();
+            Assert.Null(((BLPokerWindfallTableFilter)explorer.CurrentFilter).PlayerShortId);
         }
 
         [Fact]

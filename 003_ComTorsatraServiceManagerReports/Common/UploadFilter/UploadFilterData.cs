@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Text;
+using Com.Torsatra.ServiceManager.Utils;
 
 namespace Com.Torsatra.ServiceManager.Reports.Common.UploadFilter
 {
@@ -9,7 +11,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Common.UploadFilter
     /// uploaded from a file; an uploaded list replaces the typed value.
     /// </summary>
     [Serializable]
-    public class UploadFilterData<T>
+    public class UploadFilterData<T> : ITextValue
     {
         private List<T> uploaded;
 
@@ -43,6 +45,12 @@ namespace Com.Torsatra.ServiceManager.Reports.Common.UploadFilter
             var list = values?.Where(value => value != null).Distinct().ToList();
             uploaded = list == null || list.Count == 0 ? null : list;
             Value = default;
+        }
+
+        string ITextValue.Text
+        {
+            get => Value?.ToString();
+            set => Value = (T)TypeHelper.ChangeType(string.IsNullOrWhiteSpace(value) ? null : value, typeof(T));
         }
 
         public override string ToString()

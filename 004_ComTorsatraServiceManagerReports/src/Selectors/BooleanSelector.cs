@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Choice;
 
 namespace Com.Torsatra.ServiceManager.ReportsBase.Selectors
 {
@@ -7,7 +9,7 @@ namespace Com.Torsatra.ServiceManager.ReportsBase.Selectors
     /// chosen means either.
     /// </summary>
     [Serializable]
-    public class BooleanSelector : ICloneable
+    public class BooleanSelector : ICloneable, IChoiceValue
     {
         public BooleanSelector(string trueText, string falseText)
         {
@@ -23,6 +25,15 @@ namespace Com.Torsatra.ServiceManager.ReportsBase.Selectors
         /// The chosen side; null for either.
         /// </summary>
         public bool? Selected { get; set; }
+
+        IReadOnlyDictionary<object, string> IChoiceValue.Offered => new Dictionary<object, string> { { true, TrueText }, { false, FalseText } };
+
+        IReadOnlyList<object> IChoiceValue.Chosen => Selected == null ? new object[0] : new object[] { Selected.Value };
+
+        /// <summary>
+        /// One side ticked is that side; both or none, either.
+        /// </summary>
+        void IChoiceValue.Choose(IReadOnlyList<object> values) => Selected = values.Count == 1 ? (bool)values[0] : (bool?)null;
 
         public object Clone()
         {

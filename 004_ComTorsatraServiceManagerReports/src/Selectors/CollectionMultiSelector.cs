@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Choice;
 
 namespace Com.Torsatra.ServiceManager.ReportsBase.Selectors
 {
@@ -9,7 +10,7 @@ namespace Com.Torsatra.ServiceManager.ReportsBase.Selectors
     /// entered. None chosen means all.
     /// </summary>
     [Serializable]
-    public class CollectionMultiSelector : ICloneable
+    public class CollectionMultiSelector : ICloneable, IChoiceValue
     {
         private readonly List<object> items;
         private List<object> selectedItems = new List<object>();
@@ -37,6 +38,12 @@ namespace Com.Torsatra.ServiceManager.ReportsBase.Selectors
 
             selectedItems = chosen;
         }
+
+        IReadOnlyDictionary<object, string> IChoiceValue.Offered => items.Distinct().ToDictionary(item => item, item => item.ToString());
+
+        IReadOnlyList<object> IChoiceValue.Chosen => selectedItems;
+
+        void IChoiceValue.Choose(IReadOnlyList<object> values) => Select(values);
 
         public object Clone()
         {

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Choice;
 
 namespace Com.Torsatra.ServiceManager.ReportsBase.Selectors
 {
@@ -9,7 +10,7 @@ namespace Com.Torsatra.ServiceManager.ReportsBase.Selectors
     /// A choice of any items offered in named groups; it enumerates the chosen items.
     /// </summary>
     [Serializable]
-    public abstract class GroupedMultiSelector<TGroup, TItem> : IEnumerable<TItem>, ICloneable
+    public abstract class GroupedMultiSelector<TGroup, TItem> : IEnumerable<TItem>, ICloneable, IChoiceValue
     {
         private Dictionary<TGroup, IReadOnlyList<TItem>> groups = new Dictionary<TGroup, IReadOnlyList<TItem>>();
         private List<TItem> selectedItems = new List<TItem>();
@@ -57,6 +58,12 @@ namespace Com.Torsatra.ServiceManager.ReportsBase.Selectors
         /// A new, empty selector of the same kind, for Clone.
         /// </summary>
         protected abstract GroupedMultiSelector<TGroup, TItem> Create();
+
+        IReadOnlyDictionary<object, string> IChoiceValue.Offered => AllItems().Distinct().ToDictionary(item => (object)item, item => item.ToString());
+
+        IReadOnlyList<object> IChoiceValue.Chosen => selectedItems.Cast<object>().ToList();
+
+        void IChoiceValue.Choose(IReadOnlyList<object> values) => Select(values.Cast<TItem>());
 
         public object Clone()
         {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Choice;
 
 namespace Com.Torsatra.ServiceManager.ReportsBase.Selectors
 {
@@ -9,7 +10,7 @@ namespace Com.Torsatra.ServiceManager.ReportsBase.Selectors
     /// name.
     /// </summary>
     [Serializable]
-    public class ListSelector : ICloneable
+    public class ListSelector : ICloneable, IChoiceValue
     {
         private readonly Dictionary<object, string> items;
         private List<object> selectedItems;
@@ -43,6 +44,12 @@ namespace Com.Torsatra.ServiceManager.ReportsBase.Selectors
 
             selectedItems = chosen;
         }
+
+        IReadOnlyDictionary<object, string> IChoiceValue.Offered => items;
+
+        IReadOnlyList<object> IChoiceValue.Chosen => selectedItems;
+
+        void IChoiceValue.Choose(IReadOnlyList<object> values) => Select(values);
 
         public object Clone()
         {

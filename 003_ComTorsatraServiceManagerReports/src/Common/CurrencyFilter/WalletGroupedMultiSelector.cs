@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.Reports.Common;
+using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Choice;
 
 namespace Com.Torsatra.ServiceManager.Reports.Reports.Common.CurrencyFilter
 {
@@ -10,10 +11,11 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Common.CurrencyFilter
     /// A choice of any of the server's general wallets (currencies); none chosen means all.
     /// </summary>
     [Serializable]
-    public class WalletGroupedMultiSelector
+    public class WalletGroupedMultiSelector : IChoiceValue
     {
         private readonly List<BLBaseGUID> walletIds;
         private readonly List<BLBaseGUID> selected = new List<BLBaseGUID>();
+        private readonly Dictionary<object, string> names;
 
         public WalletGroupedMultiSelector(IServer server)
             : this(server, WalletAttributes.General)
@@ -25,7 +27,9 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Common.CurrencyFilter
         /// </summary>
         public WalletGroupedMultiSelector(IServer server, WalletAttributes attributes)
         {
-            walletIds = SessionDataCache.Instance[server].GetWalletTypes(attributes).Keys.ToList();
+            var walletTypes = SessionDataCache.Instance[server].GetWalletTypes(attributes);
+            walletIds = walletTypes.Keys.ToList();
+            names = walletTypes.ToDictionary(walletType => (object)walletType.Key, walletType => walletType.Value.Name);
         }
 
         public IReadOnlyList<BLBaseGUID> WalletIds => walletIds;
@@ -45,6 +49,12 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Common.CurrencyFilter
             selected.Clear();
             selected.AddRange(chosen);
         }
+
+        IReadOnlyDictionary<object, string> IChoiceValue.Offered => names;
+
+        IReadOnlyList<object> IChoiceValue.Chosen => selected;
+
+        void IChoiceValue.Choose(IReadOnlyList<object> values) => Select(values.Cast<BLBaseGUID>());
 
         public IReadOnlyList<BLBaseGUID> GetSelectedIds()
         {

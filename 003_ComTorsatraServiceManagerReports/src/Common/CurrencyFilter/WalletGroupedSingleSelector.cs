@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.Reports.Common;
+using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Choice;
 
 namespace Com.Torsatra.ServiceManager.Reports.Reports.Common.CurrencyFilter
 {
@@ -12,15 +13,18 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Common.CurrencyFilter
     /// (no wallet).
     /// </summary>
     [Serializable]
-    public class WalletGroupedSingleSelector
+    public class WalletGroupedSingleSelector : IChoiceValue
     {
         private readonly List<BLBaseGUID> walletIds;
         private BLBaseGUID selected;
+        private readonly Dictionary<object, string> names;
 
         public WalletGroupedSingleSelector(IServer server, bool userPreferred)
         {
             var sessionData = SessionDataCache.Instance[server];
-            walletIds = sessionData.GetWalletTypes(WalletAttributes.General).Keys.ToList();
+            var walletTypes = sessionData.GetWalletTypes(WalletAttributes.General);
+            walletIds = walletTypes.Keys.ToList();
+            names = walletTypes.ToDictionary(walletType => (object)walletType.Key, walletType => walletType.Value.Name);
             UserPreferred = userPreferred;
             selected = userPreferred ? null : sessionData.Options.DefaultWalletId;
         }
@@ -34,6 +38,15 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Common.CurrencyFilter
         /// The wallets offered.
         /// </summary>
         public IReadOnlyList<BLBaseGUID> WalletIds => walletIds;
+
+        IReadOnlyDictionary<object, string> IChoiceValue.Offered => names;
+
+        IReadOnlyList<object> IChoiceValue.Chosen => selected == null ? new object[0] : new object[] { selected };
+
+        /// <summary>
+        /// The wallet ticked last is chosen; none ticked, the user's preferred one.
+        /// </summary>
+        void IChoiceValue.Choose(IReadOnlyList<object> values) => Selected = (BLBaseGUID)values.LastOrDefault();
 
         /// <summary>
         /// The chosen wallet; null for the user's preferred one. A wallet not offered, or null where

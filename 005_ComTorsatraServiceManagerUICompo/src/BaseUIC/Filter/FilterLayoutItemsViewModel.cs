@@ -47,6 +47,15 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.Filter
     }
 
     /// <summary>
+    /// A report filter shows only its filter fields (FilterCategory); its other properties (its
+    /// server, paging, the ids it is narrowed to) are no user's fields.
+    /// </summary>
+    protected override bool CheckProperty(DescWrapper propDesc)
+    {
+      return base.CheckProperty(propDesc) && (!(ViewedObject is BLBaseFilter) || propDesc.CategoryName == new FilterCategoryAttribute().Category);
+    }
+
+    /// <summary>
     /// Each lockable field is subscribed and tracked as it is created, so OnLockedStateChanged can
     /// see all of them.
     /// </summary>

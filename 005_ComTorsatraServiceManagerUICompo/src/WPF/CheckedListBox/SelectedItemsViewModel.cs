@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.ComponentModel;
 using System.Linq;
 using Com.Torsatra.ServiceManager.UIComponents.WPF.Items;
 
@@ -18,6 +19,8 @@ namespace Com.Torsatra.ServiceManager.UIComponents.WPF.CheckedListBox
         private ObservableCollection<ItemViewModel<T>> items;
 
         private IReadOnlyList<T> selectedItems;
+
+        private bool tickingItems;
 
         #endregion
 
@@ -65,6 +68,14 @@ namespace Com.Torsatra.ServiceManager.UIComponents.WPF.CheckedListBox
             {
                 if (this.SetPropertyValue(ref this.selectedItems, value))
                 {
+                    // The items' check marks follow the selection.
+                    this.tickingItems = true;
+                    foreach (var item in this.items ?? new ObservableCollection<ItemViewModel<T>>())
+                    {
+                        item.IsSelected = value != null && value.Contains(item.Key);
+                    }
+
+                    this.tickingItems = false;
                     // Recomputes the tri-state flag; setting it back to true or false reselects
                     // all or none through SelectItems.
                     this.AllItemsSelected = IsAllItemsSelected(value, this.Items);
@@ -146,6 +157,18 @@ namespace Com.Torsatra.ServiceManager.UIComponents.WPF.CheckedListBox
             return null;
         }
 
+        /// <summary>
+        /// An item ticked or unticked in the list changes the selection; the selection ticking its
+        /// items does not.
+        /// </summary>
+        private void OnItemPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (!this.tickingItems && e.PropertyName == nameof(ItemViewModel<T>.IsSelected))
+            {
+                this.SelectedItems = this.items.Where(item => item.IsSelected).Select(item => item.Key).ToList();
+            }
+        }
+
         #endregion
 
         #region Public Methods
@@ -158,6 +181,11 @@ namespace Com.Torsatra.ServiceManager.UIComponents.WPF.CheckedListBox
             this.Items = new ObservableCollection<ItemViewModel<T>>(
                 items.Select(
                     pair => new ItemViewModel<T>(pair.Key, pair.Value, true, true)));
+            foreach (var item in this.Items)
+            {
+                item.PropertyChanged += this.OnItemPropertyChanged;
+            }
+
             this.AllItemsSelected = true;
         }
 

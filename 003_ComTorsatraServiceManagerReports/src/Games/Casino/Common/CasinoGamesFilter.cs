@@ -5,6 +5,7 @@ using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.Reports.Common.Dictionaries;
 using Com.Torsatra.ServiceManager.Reports.Reports.Common.GameFilterItem;
 using Com.Torsatra.ServiceManager.ReportsBase.Selectors;
+using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Choice;
 
 namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Common
 {
@@ -12,7 +13,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Common
     /// A choice of the server's casino games (its game names dictionary); none chosen means all.
     /// </summary>
     [Serializable]
-    public class CasinoGamesFilter
+    public class CasinoGamesFilter : IChoiceValue
     {
         private readonly List<GameFilterItem> games;
         private readonly List<GameFilterItem> selected = new List<GameFilterItem>();
@@ -48,6 +49,12 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Common
         {
             return selected.Select(game => game.Name);
         }
+
+        IReadOnlyDictionary<object, string> IChoiceValue.Offered => games.ToDictionary(game => (object)game.Name, game => game.Name);
+
+        IReadOnlyList<object> IChoiceValue.Chosen => selected.Select(game => game.Name).ToList();
+
+        void IChoiceValue.Choose(IReadOnlyList<object> values) => Select(values.Cast<string>());
 
         public override string ToString()
         {

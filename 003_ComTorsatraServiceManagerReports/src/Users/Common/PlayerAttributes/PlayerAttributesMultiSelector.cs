@@ -4,6 +4,7 @@ using System.Linq;
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.Reports.Common.Dictionaries;
 using Com.Torsatra.ServiceManager.ReportsBase.Selectors;
+using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Choice;
 
 namespace Com.Torsatra.ServiceManager.Reports.Reports.Users.Common.PlayerAttributes
 {
@@ -12,7 +13,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Users.Common.PlayerAttribu
     /// left out, or required to be set (true) or not set (false) on the players.
     /// </summary>
     [Serializable]
-    public class PlayerAttributesMultiSelector : ICloneable
+    public class PlayerAttributesMultiSelector : ICloneable, IChoiceValue
     {
         public const string DICTIONARY_ID = "DYID_PLAYER_ATTRIBUTES";
 
@@ -53,6 +54,29 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Users.Common.PlayerAttribu
             else
             {
                 states.Remove(attribute);
+            }
+        }
+
+        IReadOnlyDictionary<object, string> IChoiceValue.Offered => Items.ToDictionary(item => (object)item.Key, item => item.Value);
+
+        IReadOnlyList<object> IChoiceValue.Chosen => states.Where(state => state.Value).Select(state => (object)state.Key).ToList();
+
+        /// <summary>
+        /// A ticked attribute is required to be set; an unticked one that was is left out, one
+        /// required not to be set stays so.
+        /// </summary>
+        void IChoiceValue.Choose(IReadOnlyList<object> values)
+        {
+            foreach (var attribute in Items.Keys)
+            {
+                if (values.Contains(attribute))
+                {
+                    states[attribute] = true;
+                }
+                else if (states.TryGetValue(attribute, out var state) && state)
+                {
+                    states.Remove(attribute);
+                }
             }
         }
 

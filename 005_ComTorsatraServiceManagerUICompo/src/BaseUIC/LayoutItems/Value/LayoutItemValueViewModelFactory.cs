@@ -1,13 +1,18 @@
+using System;
 using Com.Torsatra.ServiceManager.BaseUI;
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Bool;
+using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Choice;
+using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Range;
+using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Text;
 
 namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value
 {
     /// <summary>
-    /// Creates the editor of a field by its type: a check box for bool and a plain value editor for
-    /// everything else (a bool? too, which may hold no value). Reports override Create for their own
-    /// editors.
+    /// Creates the editor of a field by its type: a check box for bool, the items to tick for a
+    /// choice, the ends of a range, the text of a value typed as text, a plain value emptied to none
+    /// for a nullable type (a bool? too), and a plain value editor for everything else. Reports
+    /// override Create for their own editors.
     /// </summary>
     public class LayoutItemValueViewModelFactory
     {
@@ -16,6 +21,26 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value
             if (propDesc.PropertyType == typeof(bool))
             {
                 return new BoolLayoutItemValueViewModel(propDesc.RightText);
+            }
+
+            if (typeof(IChoiceValue).IsAssignableFrom(propDesc.PropertyType))
+            {
+                return new ChoiceLayoutItemValueViewModel();
+            }
+
+            if (RangeLayoutItemValueViewModel.IsRange(propDesc.PropertyType))
+            {
+                return new RangeLayoutItemValueViewModel(propDesc.PropertyType);
+            }
+
+            if (typeof(ITextValue).IsAssignableFrom(propDesc.PropertyType))
+            {
+                return new TextLayoutItemValueViewModel();
+            }
+
+            if (Nullable.GetUnderlyingType(propDesc.PropertyType) != null)
+            {
+                return new NullableValueLayoutItemValueViewModel();
             }
 
             return new SimpleValueLayoutItemValueViewModel<object>();

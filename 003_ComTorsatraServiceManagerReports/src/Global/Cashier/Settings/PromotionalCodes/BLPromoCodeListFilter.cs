@@ -31,7 +31,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Global.Cashier.Settings.Pr
         {
         }
 
-        [CommonCategory]
+        [FilterCategory]
         [DisplayText("Promotional code")]
         public string Name { get; set; }
 

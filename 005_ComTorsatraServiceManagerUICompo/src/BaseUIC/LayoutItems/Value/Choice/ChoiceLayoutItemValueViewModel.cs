@@ -1,0 +1,50 @@
+using System.Collections.Generic;
+using System.Linq;
+using Com.Torsatra.ServiceManager.UIComponents.WPF.CheckedListBox;
+
+namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Choice
+{
+    /// <summary>
+    /// Editor of a choice: its offered items to tick in a checked list. The field keeps the choice's
+    /// own object, which takes the ticked items; a field left unset (null) offers nothing.
+    /// </summary>
+    public class ChoiceLayoutItemValueViewModel : LayoutItemValueViewModel<IChoiceValue>
+    {
+        private static readonly object[] None = new object[0];
+
+        private IChoiceValue choice;
+        private IReadOnlyList<object> initialItems = None;
+
+        public ChoiceLayoutItemValueViewModel()
+        {
+            Items.PropertyChanged += (sender, e) =>
+            {
+                if (e.PropertyName == nameof(Items.SelectedItems))
+                {
+                    RaiseValueChangedEvent(Ticked(), initialItems);
+                }
+            };
+        }
+
+        public SelectedItemsViewModel<object> Items { get; } = new SelectedItemsViewModel<object>();
+
+        public override IChoiceValue GetValue()
+        {
+            choice?.Choose(Ticked());
+            return choice;
+        }
+
+        public override void SetValue(IChoiceValue value)
+        {
+            choice = value;
+            initialItems = value?.Chosen.ToList() ?? (IReadOnlyList<object>)None;
+            Items.Init(value?.Offered ?? new Dictionary<object, string>());
+            Items.SelectedItems = initialItems.ToList();
+        }
+
+        private IReadOnlyList<object> Ticked()
+        {
+            return Items.SelectedItems ?? None;
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value
+{
+    /// <summary>
+    /// Editor of a value that may be none, such as a number or a yes/no: an emptied box is none.
+    /// </summary>
+    public class NullableValueLayoutItemValueViewModel : SimpleValueLayoutItemValueViewModel<object>
+    {
+        public override object GetValue()
+        {
+            return Value is string text && string.IsNullOrWhiteSpace(text) ? null : Value;
+        }
+    }
+}

@@ -1,0 +1,96 @@
+using System;
+using Com.Torsatra.ServiceManager.BaseUI;
+using Com.Torsatra.ServiceManager.BizLogic;
+using Com.Torsatra.ServiceManager.Utils;
+
+namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Range
+{
+    /// <summary>
+    /// Editor of a range of dates, numbers or money: its From and To. The field keeps the range's own
+    /// object, which takes the ends (a field left unset gets a new range of its type once an end is
+    /// given); an emptied end is open, one that is not a value of the range's kind throws.
+    /// </summary>
+    public class RangeLayoutItemValueViewModel : LayoutItemValueViewModel<object>
+    {
+        private readonly Type type;
+        private object range;
+        private object from;
+        private object to;
+        private object initialFrom;
+        private object initialTo;
+
+        public RangeLayoutItemValueViewModel(Type type)
+        {
+            this.type = type;
+        }
+
+        /// <summary>
+        /// Whether the type is one of the ranges: BLDateTimeRange (and the ranges built on it),
+        /// BLIntRangeFilter or BLDecimalRange.
+        /// </summary>
+        public static bool IsRange(Type type)
+        {
+            return typeof(BLDateTimeRange).IsAssignableFrom(type) || type == typeof(BLIntRangeFilter) || type == typeof(BLDecimalRange);
+        }
+
+        public object From
+        {
+            get => from;
+            set
+            {
+                if (SetPropertyValue(ref from, value))
+                {
+                    RaiseValueChangedEvent(Equals(from, initialFrom) && Equals(to, initialTo));
+                }
+            }
+        }
+
+        public object To
+        {
+            get => to;
+            set
+            {
+                if (SetPropertyValue(ref to, value))
+                {
+                    RaiseValueChangedEvent(Equals(from, initialFrom) && Equals(to, initialTo));
+                }
+            }
+        }
+
+        public override object GetValue()
+        {
+            if (range == null && (Clear(from) != null || Clear(to) != null))
+            {
+                range = Activator.CreateInstance(type);
+            }
+
+            if (range != null)
+            {
+                SetEnd(nameof(From), from);
+                SetEnd(nameof(To), to);
+            }
+
+            return range;
+        }
+
+        public override void SetValue(object value)
+        {
+            range = value;
+            initialFrom = value == null ? null : TypeHelper.GetPropertyValue(value.GetType(), nameof(From), value);
+            initialTo = value == null ? null : TypeHelper.GetPropertyValue(value.GetType(), nameof(To), value);
+            From = initialFrom;
+            To = initialTo;
+        }
+
+        private void SetEnd(string name, object value)
+        {
+            var property = range.GetType().GetProperty(name);
+            property.SetValue(range, TypeHelper.ChangeType(Clear(value), property.PropertyType));
+        }
+
+        private static object Clear(object value)
+        {
+            return value is string text && string.IsNullOrWhiteSpace(text) ? null : value;
+        }
+    }
+}
