@@ -1,3 +1,5 @@
+using System.Globalization;
+using System.Text.RegularExpressions;
 using Com.Torsatra.ServiceManager.BaseUI;
 
 namespace Com.Torsatra.ServiceManager.Reports.Base
@@ -8,9 +10,9 @@ namespace Com.Torsatra.ServiceManager.Reports.Base
     public static class LocalValidityMasks
     {
         /// <summary>
-        /// An amount of money: up to two decimals, negative allowed.
+        /// An amount of money: up to two decimals after the current culture's separator, negative allowed.
         /// </summary>
-        public static readonly ValidityData Currency = new ValidityData("-?[0-9]{1,15}([.,][0-9]{1,2})?", true);
+        public static ValidityData Currency => new ValidityData("-?[0-9]{1,15}(" + DecimalSeparator + "[0-9]{1,2})?", true);
 
         /// <summary>
         /// A whole number, negative allowed.
@@ -20,13 +22,18 @@ namespace Com.Torsatra.ServiceManager.Reports.Base
         public static readonly ValidityData Integer3 = new ValidityData("[0-9]{1,3}", true);
 
         /// <summary>
-        /// A percent from 0 to 100 with up to two decimals.
+        /// A percent from 0 to 100 with up to two decimals after the current culture's separator.
         /// </summary>
-        public static readonly ValidityData Percent = new ValidityData("(100([.,]0{1,2})?|[0-9]{1,2}([.,][0-9]{1,2})?)", true);
+        public static ValidityData Percent => new ValidityData("(100(" + DecimalSeparator + "0{1,2})?|[0-9]{1,2}(" + DecimalSeparator + "[0-9]{1,2})?)", true);
 
         /// <summary>
         /// A promotional code: letters and digits.
         /// </summary>
         public static readonly ValidityData PromoCode = new ValidityData("[A-Za-z0-9]{1,32}", true);
+
+        /// <summary>
+        /// The decimal separator the forms parse numbers by; the other one is refused.
+        /// </summary>
+        private static string DecimalSeparator => Regex.Escape(CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
     }
 }

@@ -40,6 +40,15 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC
             }
         }
 
+        /// <summary>
+        /// Closing without saving is never stopped by an editor that refuses its text.
+        /// </summary>
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            e.Cancel = false;
+            base.OnFormClosing(e);
+        }
+
         protected override void OnShown(EventArgs e)
         {
             base.OnShown(e);

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 
@@ -127,6 +128,43 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
         });
 
         [Fact]
+        public void AnAmountWithTheOtherSeparatorThanTheCulturesIsRefusedAndAFormWithRefusedTextStillCloses() => UiThread.Run(() =>
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var (server, explorer) = OpenJackpots();
+                var form = Edit<EditGoldJackpotForm>(explorer, "Gold rush");
+                var target = Field<TextEdit>(form, "targetAmountTextEdit");
+                var save = Field<SimpleButton>(form, "saveButton");
+                Type(target, "1200.5");
+                Click(save);
+                Assert.True(save.Enabled);
+                Type(target, "1200,5");
+                var saved = Changed(server);
+                Click(save);
+                Until(() => form.IsDisposed);
+                Wait(saved);
+
+                // Neither the Close button nor the window's own close is stopped by refused text.
+                var again = Edit<EditGoldJackpotForm>(explorer, "Gold rush");
+                Assert.Equal(1200.5m, again.EditedSettings.TargetAmount.Value);
+                Type(Field<TextEdit>(again, "percentTextEdit"), "two");
+                Click(Field<SimpleButton>(again, "closeButton"));
+                Assert.True(again.IsDisposed);
+                var third = Edit<EditGoldJackpotForm>(explorer, "Gold rush");
+                Type(Field<TextEdit>(third, "percentTextEdit"), "two");
+                third.Close();
+                Assert.True(third.IsDisposed);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+        });
+
+        [Fact]
         public void G10_AContestJackpotsAmountIsAdjustedWithACommentAndItOpensAgainWithItsContest() => UiThread.Run(() =>
         {
             var (server, explorer) = OpenJackpots();
@@ -157,6 +195,10 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
             var form = Edit<WindfallJackpotForm>(explorer, "Windfall $1 jackpot");
             Until(() => form.SaveButton.Enabled);
             Assert.Equal("Edit windfall settings", form.EditSettingsButton.Text);
+            // An amount that is not a number is refused, not saved as the one before.
+            Type(form.CurrentAmountTextEdit, "two");
+            Click(form.SaveButton);
+            Assert.True(form.SaveButton.Enabled);
             Type(form.CurrentAmountTextEdit, "300");
             form.CommentMemoEdit.Text = "Top up";
             var saved = Changed(server);

@@ -66,7 +66,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Comm
 
         public void SetBankAmount(decimal amount, string currencyCode)
         {
-            this.bankAmountBox.Text = amount.ToString(CultureInfo.InvariantCulture);
+            this.bankAmountBox.Text = amount.ToString(CultureInfo.CurrentCulture);
             this.bankCurrencyLabel.Text = currencyCode;
         }
 

@@ -91,7 +91,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Comm
             set
             {
                 this.totalJackpots = value;
-                this.totalJackpotsBox.Text = value.ToString(CultureInfo.InvariantCulture);
+                this.totalJackpotsBox.Text = value.ToString(CultureInfo.CurrentCulture);
                 JackpotChanged?.Invoke();
             }
         }

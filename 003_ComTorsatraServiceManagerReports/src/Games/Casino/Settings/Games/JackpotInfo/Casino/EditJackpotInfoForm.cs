@@ -26,7 +26,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Game
         private readonly TextEdit minJackpotForBotTextEdit = new TextEdit();
         private readonly TextEdit maxJackpotForBotTextEdit = new TextEdit();
         private readonly SimpleButton saveButton = new SimpleButton { Text = "Save" };
-        private readonly SimpleButton closeButton = new SimpleButton { Text = "Close" };
+        private readonly SimpleButton closeButton = new SimpleButton { Text = "Close", CausesValidation = false };
         private readonly TableLayoutPanel table = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 3, AutoSize = true };
 
         public EditJackpotInfoForm(JackpotBean bean)
@@ -43,7 +43,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Game
             AddRow("Bot period", botPeriodLabel, null);
             AddRow("Min jackpot for bot", minJackpotForBotTextEdit, bean.CurrencyCode);
             AddRow("Max jackpot for bot", maxJackpotForBotTextEdit, bean.CurrencyCode);
-            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 35 };
+            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 35, CausesValidation = false };
             buttons.Controls.Add(closeButton);
             buttons.Controls.Add(saveButton);
             Controls.Add(table);

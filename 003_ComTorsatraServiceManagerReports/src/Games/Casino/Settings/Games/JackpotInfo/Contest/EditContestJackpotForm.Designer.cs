@@ -59,6 +59,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Game
             // 
             // closeButton
             // 
+            this.closeButton.CausesValidation = false;
             this.closeButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
             this.closeButton.Location = new System.Drawing.Point(297, 268);
             this.closeButton.Name = "closeButton";

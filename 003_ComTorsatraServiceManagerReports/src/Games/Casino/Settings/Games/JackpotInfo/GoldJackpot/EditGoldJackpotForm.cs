@@ -27,7 +27,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Game
         private readonly TextEdit targetAmountTextEdit = new TextEdit();
         private readonly DataGridView gamesGrid = new DataGridView { Height = 150, AllowUserToAddRows = false, AutoGenerateColumns = false };
         private readonly SimpleButton saveButton = new SimpleButton { Text = "Save" };
-        private readonly SimpleButton closeButton = new SimpleButton { Text = "Close" };
+        private readonly SimpleButton closeButton = new SimpleButton { Text = "Close", CausesValidation = false };
         private readonly TableLayoutPanel table = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, AutoSize = true };
 
         public EditGoldJackpotForm(EditGoldJackpotBean bean)
@@ -47,7 +47,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Game
             DevExpressControlHelper.SetTextEditMask(percentTextEdit, LocalValidityMasks.Percent);
             DevExpressControlHelper.SetTextEditMask(initialAmountTextEdit, LocalValidityMasks.Currency);
             DevExpressControlHelper.SetTextEditMask(targetAmountTextEdit, LocalValidityMasks.Currency);
-            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 35 };
+            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 35, CausesValidation = false };
             buttons.Controls.Add(closeButton);
             buttons.Controls.Add(saveButton);
             Controls.Add(table);

@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using Com.Torsatra.ServiceManager.Reports.Base;
 using Com.Torsatra.ServiceManager.UIComponents.BaseUIC;
 using DevExpress.XtraEditors;
 
@@ -21,12 +22,13 @@ internal class WindfallJackpotForm : BaseForm
         AddRow("Current amount", CurrentAmountTextEdit);
         AddRow("Comment", CommentMemoEdit);
         AddRow(string.Empty, EditSettingsButton);
-        var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 35 };
+        var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 35, CausesValidation = false };
         buttons.Controls.Add(CloseButton);
         buttons.Controls.Add(SaveButton);
         Controls.Add(table);
         Controls.Add(buttons);
         CloseButton.Click += (sender, args) => Close();
+        DevExpressControlHelper.SetTextEditMask(CurrentAmountTextEdit, LocalValidityMasks.Currency);
     }
 
     public LabelControl NameLabel { get; } = new LabelControl();
@@ -41,7 +43,7 @@ internal class WindfallJackpotForm : BaseForm
 
     public SimpleButton SaveButton { get; } = new SimpleButton { Text = "Save", Enabled = false };
 
-    public SimpleButton CloseButton { get; } = new SimpleButton { Text = "Close" };
+    public SimpleButton CloseButton { get; } = new SimpleButton { Text = "Close", CausesValidation = false };
 
     /// <summary>
     /// Runs code on the form's thread.
