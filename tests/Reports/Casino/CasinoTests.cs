@@ -412,6 +412,18 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
             Assert.Equal("5.5, 20", options.TotalLossLimits.Values);
             Assert.True(options.TotalLossLimits.Required);
             Assert.False(options.SingleWinLimits.Required);
+
+            // A game whose options offer no payout percent is saved without one, and its wizard is reachable from its row.
+            Assert.Equal(ActionState.Normal, State(typeof(EditGameSettingsAction), explorer, rows["Token Slots"]));
+            var tokens = (RemoteGameSettingsViewModel)EditRemoteGameAction.CreateViewModel(rows["Token Slots"]);
+            await tokens.Load();
+            Assert.False(tokens.CasinoParameters.PayoutPercentVisible);
+            tokens.CasinoParameters.DoubleUpEnabled = true;
+            Assert.True(await Save(tokens));
+            tokens = (RemoteGameSettingsViewModel)EditRemoteGameAction.CreateViewModel(rows["Token Slots"]);
+            await tokens.Load();
+            Assert.False(tokens.CasinoParameters.PayoutPercentVisible);
+            Assert.True(tokens.CasinoParameters.DoubleUpEnabled);
             var roulette = (RemoteGameSettingsViewModel)EditRemoteGameAction.CreateViewModel(rows["Aggregated Roulette"]);
             await roulette.Load();
             Assert.Null(roulette.CasinoParameters);

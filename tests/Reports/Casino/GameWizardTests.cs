@@ -120,7 +120,8 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
 
         [Theory]
         [InlineData("100", true)]
-        [InlineData("99,5", true)]
+        [InlineData("99.5", true)]
+        [InlineData("99,5", false)]
         [InlineData("100.00", true)]
         [InlineData("100.5", false)]
         [InlineData("101", false)]
@@ -135,7 +136,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
         {
             Assert.True(Matches(LocalValidityMasks.Integer2, "12"));
             Assert.False(Matches(LocalValidityMasks.Integer2, "123"));
-            Assert.True(Matches(LocalValidityMasks.Currency, "500,25"));
+            Assert.True(Matches(LocalValidityMasks.Currency, "500.25"));
             Assert.False(Matches(LocalValidityMasks.Currency, "500.255"));
         }
 
