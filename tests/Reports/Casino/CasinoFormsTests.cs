@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 
@@ -110,8 +109,12 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
             var form = Edit<EditGoldJackpotForm>(explorer, "Gold rush");
             var percent = Field<TextEdit>(form, "percentTextEdit");
             var save = Field<SimpleButton>(form, "saveButton");
-            // A percent that is not a number is refused, not saved as 0.
+            // A percent that is not a number is refused, not saved as 0, and so is one written with
+            // the other decimal separator than the culture's, not saved as the percent before.
             Type(percent, "two");
+            Click(save);
+            Assert.True(save.Enabled);
+            Type(percent, "2,5");
             Click(save);
             Assert.True(save.Enabled);
             Type(percent, "2.5");
@@ -125,43 +128,10 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
             Assert.Equal(2.5, again.EditedSettings.Percent);
             Assert.Equal(6000m, again.EditedSettings.TargetAmount.Value);
             Assert.Equal("admin", again.EditedSettings.CreatorName);
-        });
-
-        [Fact]
-        public void AnAmountWithTheOtherSeparatorThanTheCulturesIsRefusedAndAFormWithRefusedTextStillCloses() => UiThread.Run(() =>
-        {
-            var culture = CultureInfo.CurrentCulture;
-            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-            try
-            {
-                var (server, explorer) = OpenJackpots();
-                var form = Edit<EditGoldJackpotForm>(explorer, "Gold rush");
-                var target = Field<TextEdit>(form, "targetAmountTextEdit");
-                var save = Field<SimpleButton>(form, "saveButton");
-                Type(target, "1200.5");
-                Click(save);
-                Assert.True(save.Enabled);
-                Type(target, "1200,5");
-                var saved = Changed(server);
-                Click(save);
-                Until(() => form.IsDisposed);
-                Wait(saved);
-
-                // Neither the Close button nor the window's own close is stopped by refused text.
-                var again = Edit<EditGoldJackpotForm>(explorer, "Gold rush");
-                Assert.Equal(1200.5m, again.EditedSettings.TargetAmount.Value);
-                Type(Field<TextEdit>(again, "percentTextEdit"), "two");
-                Click(Field<SimpleButton>(again, "closeButton"));
-                Assert.True(again.IsDisposed);
-                var third = Edit<EditGoldJackpotForm>(explorer, "Gold rush");
-                Type(Field<TextEdit>(third, "percentTextEdit"), "two");
-                third.Close();
-                Assert.True(third.IsDisposed);
-            }
-            finally
-            {
-                CultureInfo.CurrentCulture = culture;
-            }
+            // Refused text does not stop the window's own close.
+            Type(Field<TextEdit>(again, "percentTextEdit"), "two");
+            again.Close();
+            Assert.True(again.IsDisposed);
         });
 
         [Fact]
@@ -210,6 +180,10 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
             Until(() => again.SaveButton.Enabled);
             Assert.Equal("300", again.CurrentAmountTextEdit.Text);
             Assert.Equal("Edit windfall settings", again.EditSettingsButton.Text);
+            // Nor does it stop the Close button.
+            Type(again.CurrentAmountTextEdit, "two");
+            Click(again.CloseButton);
+            Assert.True(again.IsDisposed);
         });
 
         [Fact]
