@@ -77,7 +77,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Common
 
         /// <summary>
         /// The player options to send; the payout percents the game can be set to are the server's
-        /// and are not sent, nor a payout percent of 0: the editor's for a game that offers none.
+        /// and are not sent.
         /// </summary>
         internal static TCasinoGameParameters PrepareCasinoGameParameters(CasinoGameSettingsParameter parameters)
         {
@@ -89,7 +89,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Common
             var autoplay = parameters.Autoplay;
             return new TCasinoGameParameters
             {
-                payoutPercent = parameters.PayoutPercent == 0 ? null : parameters.PayoutPercent,
+                payoutPercent = parameters.PayoutPercent,
                 minimumReelSpinTime = parameters.MinimumReelSpinTime,
                 doubleUp = parameters.DoubleUp,
                 autoplay = autoplay == null ? null : new TCasinoAutoplayParameters

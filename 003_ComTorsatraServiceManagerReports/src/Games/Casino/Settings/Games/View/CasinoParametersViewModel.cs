@@ -156,7 +156,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Game
         }
 
         /// <summary>
-        /// PayoutPercent is always sent, as 0 when the section was hidden.
+        /// PayoutPercent is sent only when its section is shown: a hidden one (0) is none.
         /// </summary>
         public CasinoGameSettingsParameter GetParameters()
         {
@@ -165,7 +165,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Game
                 Autoplay = GetAutoplayParameters(),
                 DoubleUp = DoubleUpEnabled,
                 MinimumReelSpinTime = MinimumReelSpinTime,
-                PayoutPercent = SelectedPayoutPercent,
+                PayoutPercent = PayoutPercentVisible ? SelectedPayoutPercent : (int?)null,
                 WalletType = WalletType
             };
         }
