@@ -109,8 +109,12 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
             var form = Edit<EditGoldJackpotForm>(explorer, "Gold rush");
             var percent = Field<TextEdit>(form, "percentTextEdit");
             var save = Field<SimpleButton>(form, "saveButton");
-            // A percent that is not a number is refused, not saved as 0.
+            // A percent that is not a number is refused, not saved as 0, and so is one written with
+            // the other decimal separator than the culture's, not saved as the percent before.
             Type(percent, "two");
+            Click(save);
+            Assert.True(save.Enabled);
+            Type(percent, "2,5");
             Click(save);
             Assert.True(save.Enabled);
             Type(percent, "2.5");
@@ -124,6 +128,10 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
             Assert.Equal(2.5, again.EditedSettings.Percent);
             Assert.Equal(6000m, again.EditedSettings.TargetAmount.Value);
             Assert.Equal("admin", again.EditedSettings.CreatorName);
+            // Refused text does not stop the window's own close.
+            Type(Field<TextEdit>(again, "percentTextEdit"), "two");
+            again.Close();
+            Assert.True(again.IsDisposed);
         });
 
         [Fact]
@@ -157,6 +165,10 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
             var form = Edit<WindfallJackpotForm>(explorer, "Windfall $1 jackpot");
             Until(() => form.SaveButton.Enabled);
             Assert.Equal("Edit windfall settings", form.EditSettingsButton.Text);
+            // An amount that is not a number is refused, not saved as the one before.
+            Type(form.CurrentAmountTextEdit, "two");
+            Click(form.SaveButton);
+            Assert.True(form.SaveButton.Enabled);
             Type(form.CurrentAmountTextEdit, "300");
             form.CommentMemoEdit.Text = "Top up";
             var saved = Changed(server);
@@ -168,6 +180,10 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
             Until(() => again.SaveButton.Enabled);
             Assert.Equal("300", again.CurrentAmountTextEdit.Text);
             Assert.Equal("Edit windfall settings", again.EditSettingsButton.Text);
+            // Nor does it stop the Close button.
+            Type(again.CurrentAmountTextEdit, "two");
+            Click(again.CloseButton);
+            Assert.True(again.IsDisposed);
         });
 
         [Fact]
