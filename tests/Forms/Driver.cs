@@ -109,6 +109,17 @@ namespace Com.Torsatra.ServiceManager.Tests.Forms
         }
 
         /// <summary>
+        /// Types the text into the grid's cell as a user does, leaving the cell for the grid to take it.
+        /// </summary>
+        public static void Type(DataGridViewCell cell, string text)
+        {
+            cell.DataGridView.CurrentCell = cell;
+            cell.DataGridView.BeginEdit(true);
+            Type(cell.DataGridView.EditingControl, text);
+            cell.DataGridView.EndEdit();
+        }
+
+        /// <summary>
         /// Clicks the button as a user does: the focus leaves the box being edited first, and a box
         /// that refuses its text keeps the focus and the click is lost.
         /// </summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
@@ -115,13 +116,20 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
             var alice = (PlayersRestrictionsReport)Assert.Single(explorer.Rows);
             Assert.Equal("Loss limit, LimitsOnPokerSessions", alice.Limits);
 
-            // The form shows both kinds of limits.
+            // The form shows both kinds of limits, with the fields that they load and send.
             explorer.SetSelectedObjects(new[] { alice });
             node.DefaultAction.Call(new ActionArgs(explorer, false));
             var form = await UsersSession.Opened<GameRestrictionsForm>();
-            var grids = Dialogs.Controls(form).OfType<DataGridView>().OrderBy(grid => grid.Top).ToList();
+            var grids = Grids(form);
             Assert.Equal(100m, ((GameRestriction)grids[0].Rows[0].DataBoundItem).ChipsLimit.Value.Value);
             Assert.True((bool)grids[1].Rows[0].Cells[nameof(LimitsOnPokerSessionsGameRestriction.Cooldown)].Value);
+            Assert.Equal(new[] { "Cooldown", "CooldownPeriod", "LossAmount", "LossPeriod" }, grids[1].Columns.Cast<DataGridViewColumn>().Where(column => !column.ReadOnly).Select(column => column.Name));
+            // A time that is not a number is refused with the program's message; an amount is typed as a number.
+            var shown = Dialogs.Answer("OK");
+            Driver.Type(grids[0].Rows[0].Cells[nameof(GameRestriction.TimeLimit)], "abc");
+            Assert.StartsWith("Error\nabc is not a valid value", Assert.Single(shown));
+            Assert.Null(((GameRestriction)grids[0].Rows[0].DataBoundItem).TimeLimit);
+            Driver.Type(grids[1].Rows[0].Cells[nameof(LimitsOnPokerSessionsGameRestriction.LossAmount)], "150");
             grids[1].Rows[0].Cells[nameof(LimitsOnPokerSessionsGameRestriction.LossPeriod)].Value = 3600000L;
             // The loss limit's row is removed as the Delete key removes the selected rows.
             grids[0].Rows[0].Selected = true;
@@ -129,13 +137,22 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
             Dialogs.Controls(form).OfType<Button>().Single(button => button.Text == "Save").PerformClick();
             await UsersSession.Until(null, () => form.IsDisposed);
 
-            // Without its loss limit Alice is no longer listed under that limit.
+            // Without its loss limit Alice is no longer listed under that limit, but is by default: her limits on poker sessions are kept.
             await explorer.LoadReport();
             Assert.Empty(explorer.Rows);
-            var restrictions = await new GameRestrictionsActionLogic(alice.Player, server, explorer, false).Load();
-            Assert.Equal(3600000L, Assert.IsType<LimitsOnPokerSessionsGameRestriction>(Assert.Single(restrictions)).LossPeriod);
-            await Assert.ThrowsAsync<InvalidOperationException>(() => new GameRestrictionsActionLogic(alice.Player, server, explorer, true).Save(restrictions));
+            explorer = await UsersSession.Open(server, node);
+            alice = explorer.Rows.Cast<PlayersRestrictionsReport>().Single(row => row.Player.IdentifyName == alice.Player.IdentifyName);
+            Assert.Equal("LimitsOnPokerSessions", alice.Limits);
+            explorer.SetSelectedObjects(new[] { alice });
+            node.DefaultAction.Call(new ActionArgs(explorer, false));
+            form = await UsersSession.Opened<GameRestrictionsForm>();
+            var limits = (LimitsOnPokerSessionsGameRestriction)Assert.Single(Grids(form)[1].Rows.Cast<DataGridViewRow>()).DataBoundItem;
+            form.Close();
+            Assert.Equal((150m, "wallet-usd", 3600000L), (limits.LossAmount.Value.Value, limits.LossAmount.Value.WalletId.Value, limits.LossPeriod));
+            await Assert.ThrowsAsync<InvalidOperationException>(() => new GameRestrictionsActionLogic(alice.Player, server, explorer, true).Save(new[] { limits }));
         });
+
+        private static List<DataGridView> Grids(Form form) => Dialogs.Controls(form).OfType<DataGridView>().OrderBy(grid => grid.Top).ToList();
 
         [Fact]
         public async Task PseudonymsAreValidatedThenImportedReplacingTheOldOnes()

@@ -3,8 +3,11 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Users.Player.PlayersLimit.
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
+    using System.Globalization;
     using System.Linq;
     using System.Windows.Forms;
+    using Com.Torsatra.ServiceManager.Reports.Common;
+    using Helpers;
 
     /// <summary>
     /// The dialog of a player's game limits: a row per limit, the limits on poker sessions in a
@@ -33,11 +36,12 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Users.Player.PlayersLimit.
         }
 
         /// <summary>
-        /// A grid of the rows; only a binding list lets the grid remove them.
+        /// A grid of the rows; only a binding list lets the grid remove them. A value the grid
+        /// cannot take is refused with its message, and the cell keeps its value.
         /// </summary>
         private DataGridView CreateGrid(object rows, int height)
         {
-            return new DataGridView
+            var created = new DataGridView
             {
                 Dock = DockStyle.Top,
                 Height = height,
@@ -47,6 +51,19 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Users.Player.PlayersLimit.
                 AutoGenerateColumns = true,
                 DataSource = rows
             };
+            created.ColumnAdded += (sender, e) =>
+            {
+                if (e.Column.ValueType == typeof(Money?))
+                {
+                    e.Column.CellTemplate = new MoneyCell();
+                }
+            };
+            created.DataError += (sender, e) =>
+            {
+                MessageHelper.ShowErrorMessage(e.Exception.Message);
+                created.CancelEdit();
+            };
+            return created;
         }
 
         private async void OnSaveClick(object sender, EventArgs e)
@@ -60,6 +77,19 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Users.Player.PlayersLimit.
             }
 
             saveButton.Enabled = true;
+        }
+
+        /// <summary>
+        /// The cell of an amount: a number typed in it is money in the wallet of the amount it holds.
+        /// </summary>
+        private class MoneyCell : DataGridViewTextBoxCell
+        {
+            public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle, TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter)
+            {
+                return decimal.TryParse(formattedValue as string, NumberStyles.Number, cellStyle.FormatProvider, out var amount)
+                    ? new Money(amount, ((Money?)Value)?.WalletId)
+                    : base.ParseFormattedValue(formattedValue, cellStyle, formattedValueTypeConverter, valueTypeConverter);
+            }
         }
     }
 }
