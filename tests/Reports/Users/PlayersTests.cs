@@ -168,7 +168,8 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
             viewModel.Load();
             Assert.Equal("Validate", viewModel.OperationName);
             viewModel.SaveCommand.Execute(null);
-            await UsersSession.Until(viewModel, () => viewModel.VerificationComplete);
+            // The worker's completion runs on a pool thread here: it marks the verification complete before it turns to import.
+            await UsersSession.Until(viewModel, () => viewModel.VerificationComplete && viewModel.OperationName == "Import");
             Assert.False(viewModel.HasError);
             Assert.Equal("Import", viewModel.OperationName);
 
