@@ -4,10 +4,13 @@ using System.Threading.Tasks;
 
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.Reports.Registrators;
+using Com.Torsatra.ServiceManager.Reports.Reports.Common.Filters.Initiator;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.History.TablesHistory;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.History.GameSessions;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Games.JackpotInfo;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.History.Common;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.History.Windfall.TablesHistory;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Satellite.Cashier.TM_Adjustments;
 using Com.Torsatra.ServiceManager.Reports.Reports.Global.Cashier.Settings.PromotionalCodes;
 using Com.Torsatra.ServiceManager.Reports.Reports.Users.Common.Explorers;
 using Com.Torsatra.ServiceManager.Reports.Reports.Users.Player.PlayersLimit;
@@ -15,6 +18,7 @@ using Com.Torsatra.ServiceManager.Reports.Reports.Users.Player.Referring.Referre
 using Com.Torsatra.ServiceManager.ReportsBase;
 using Com.Torsatra.ServiceManager.Tests.Forms;
 using Com.Torsatra.ServiceManager.Tests.Reports.Casino;
+using Com.Torsatra.ServiceManager.Tests.Reports.ClubGames;
 using Com.Torsatra.ServiceManager.Tests.Reports.Global;
 using Com.Torsatra.ServiceManager.Tests.Reports.Poker;
 using Com.Torsatra.ServiceManager.Tests.Reports.Users;
@@ -22,6 +26,7 @@ using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Items;
 using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value;
 using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Choice;
 using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Range;
+using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Text;
 
 using Xunit;
 
@@ -115,6 +120,50 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports
             shortId.Value = "";
             await explorer.ApplyFilter();
             Assert.Null(((BLPokerWindfallTableFilter)explorer.CurrentFilter).PlayerShortId);
+        }
+
+        private static void OpenPeriod(BLControllerBase explorer, string caption)
+        {
+            var period = (RangeLayoutItemValueViewModel)Field(explorer, caption);
+            period.From = "";
+            period.To = "";
+        }
+
+        [Fact]
+        public async Task AttributesAndTagsTypedInThePanelLoadTheirTables()
+        {
+            var server = await ClubGamesSession.Login();
+            var explorer = await ReportsSession.Open(server, ClubGamesSession.Node("Poker history", "Poker table history"));
+            OpenPeriod(explorer, "Period");
+            ((TextListLayoutItemValueViewModel)Field(explorer, "Attributes")).Value = "Fast, Deep ";
+            await explorer.ApplyFilter();
+            Assert.Equal(new[] { "Fast", "Deep" }, ((PokerTableHistoryForServerReportFilter)explorer.CurrentFilter).Attributes);
+            Assert.Equal("Omaha 5/10 #1", ((PokerTableGroupHistoryReport)Assert.Single(explorer.Rows)).Name);
+
+            ((TextListLayoutItemValueViewModel)Field(explorer, "Attributes")).Value = " ";
+            ((TextListLayoutItemValueViewModel)Field(explorer, "Tags")).Value = "Featured";
+            await explorer.ApplyFilter();
+            Assert.Null(((PokerTableHistoryForServerReportFilter)explorer.CurrentFilter).Attributes);
+            Assert.Equal("Hold'em 1/2 #1", ((PokerTableGroupHistoryReport)Assert.Single(explorer.Rows)).Name);
+        }
+
+        [Fact]
+        public async Task AnInitiatorChosenInThePanelLoadsItsAdjustments()
+        {
+            var server = await PokerSession.LoginWithSatellites();
+            var explorer = await ReportsSession.Open(server, ReportsSession.Node(ServerExplorer.NAME, PokerRegistrator.FOLDER, PokerRegistrator.TM_ADJUSTMENTS));
+            OpenPeriod(explorer, "Reporting period");
+            await explorer.ApplyFilter();
+            Assert.Contains(explorer.Rows, row => ((BLTournamentMoneyAdjustment)row).Initiator == "admin");
+
+            // The filter starts with no initiator; only an admin is offered.
+            var initiator = (ChoiceTextLayoutItemValueViewModel)Field(explorer, "Initiator");
+            Assert.Equal(new[] { "Admin" }, initiator.Choice.Items.Items.Select(item => item.Value));
+            initiator.Choice.Items.Items.Single().IsSelected = true;
+            initiator.Text.Value = "siteadmin";
+            await explorer.ApplyFilter();
+            Assert.Equal("Admin: siteadmin", ((BLTournamentMoneyAdjustmentFilter)explorer.CurrentFilter).InitiatorFilters.ToString());
+            Assert.Equal("correction", ((BLTournamentMoneyAdjustment)Assert.Single(explorer.Rows)).Comment);
         }
 
         [Fact]

@@ -1,8 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.Reports.Common.ServerConstants;
+using Com.Torsatra.ServiceManager.Reports.Reports.Common.Attributes;
+using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Choice;
+using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Text;
 
 namespace Com.Torsatra.ServiceManager.Reports.Reports.Common.Filters.Initiator
 {
@@ -58,16 +62,52 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Common.Filters.Initiator
     /// The initiator conditions of a filter; a row matches when it matches any of them.
     /// </summary>
     [Serializable]
-    public class InitiatorFilters
+    public class InitiatorFilters : IChoiceValue, ITextValue
     {
         private readonly List<InitiatorFilter> items;
+        private readonly IReadOnlyList<InitiatorType> types = (InitiatorType[])Enum.GetValues(typeof(InitiatorType));
 
         public InitiatorFilters(IEnumerable<InitiatorFilter> items)
         {
             this.items = items.ToList();
         }
 
+        /// <summary>
+        /// No conditions yet, for a filter field with the attributes: the kinds offered are those its
+        /// InitiatorTypes allows (all without one).
+        /// </summary>
+        public InitiatorFilters(AttributeCollection attributes)
+            : this(new InitiatorFilter[0])
+        {
+            types = attributes.OfType<InitiatorTypesAttribute>().FirstOrDefault()?.Types ?? types;
+        }
+
         public IReadOnlyList<InitiatorFilter> Items => items;
+
+        IReadOnlyDictionary<object, string> IChoiceValue.Offered => types.ToDictionary(type => (object)type, type => type.ToString());
+
+        IReadOnlyList<object> IChoiceValue.Chosen => items.Select(item => (object)item.Type).Distinct().ToList();
+
+        /// <summary>
+        /// One condition for each kind chosen, with the login mask.
+        /// </summary>
+        void IChoiceValue.Choose(IReadOnlyList<object> values) => Set(values.Cast<InitiatorType>(), ((ITextValue)this).Text);
+
+        /// <summary>
+        /// The conditions' login mask; one typed while no kind is chosen is for each kind offered.
+        /// </summary>
+        string ITextValue.Text
+        {
+            get => items.FirstOrDefault()?.Login;
+            set => Set(items.Select(item => item.Type).Distinct().ToList(), value);
+        }
+
+        private void Set(IEnumerable<InitiatorType> kinds, string login)
+        {
+            var chosen = kinds.Any() || string.IsNullOrWhiteSpace(login) ? kinds.ToList() : types.ToList();
+            items.Clear();
+            items.AddRange(chosen.Select(type => new InitiatorFilter(type, login)));
+        }
 
         public override string ToString()
         {

@@ -9,10 +9,11 @@ using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Text;
 namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value
 {
     /// <summary>
-    /// Creates the editor of a field by its type: a check box for bool, the items to tick for a
-    /// choice, the ends of a range, the text of a value typed as text, a plain value emptied to none
-    /// for a nullable type (a bool? too), and a plain value editor for everything else. Reports
-    /// override Create for their own editors.
+    /// Creates the editor of a field by its type: a check box for bool, the items to tick and the
+    /// text for a choice that takes a text too, the items to tick for a choice, the ends of a range,
+    /// the text of a value typed as text, the texts separated by commas for a list of texts, a plain
+    /// value emptied to none for a nullable type (a bool? too), and a plain value editor for
+    /// everything else. Reports override Create for their own editors.
     /// </summary>
     public class LayoutItemValueViewModelFactory
     {
@@ -21,6 +22,11 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value
             if (propDesc.PropertyType == typeof(bool))
             {
                 return new BoolLayoutItemValueViewModel(propDesc.RightText);
+            }
+
+            if (typeof(IChoiceValue).IsAssignableFrom(propDesc.PropertyType) && typeof(ITextValue).IsAssignableFrom(propDesc.PropertyType))
+            {
+                return new ChoiceTextLayoutItemValueViewModel(propDesc);
             }
 
             if (typeof(IChoiceValue).IsAssignableFrom(propDesc.PropertyType))
@@ -36,6 +42,11 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value
             if (typeof(ITextValue).IsAssignableFrom(propDesc.PropertyType))
             {
                 return new TextLayoutItemValueViewModel();
+            }
+
+            if (propDesc.PropertyType == typeof(string[]))
+            {
+                return new TextListLayoutItemValueViewModel();
             }
 
             if (Nullable.GetUnderlyingType(propDesc.PropertyType) != null)
