@@ -7,7 +7,15 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value
     {
         public override object GetValue()
         {
-            return Value is string text && string.IsNullOrWhiteSpace(text) ? null : Value;
+            return Emptied(Value);
+        }
+
+        /// <summary>
+        /// The value typed, or none for an emptied box (a blank text).
+        /// </summary>
+        internal static object Emptied(object value)
+        {
+            return value is string text && string.IsNullOrWhiteSpace(text) ? null : value;
         }
     }
 }

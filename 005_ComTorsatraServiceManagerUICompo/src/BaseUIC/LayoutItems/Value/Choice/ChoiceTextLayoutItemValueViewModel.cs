@@ -20,8 +20,16 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Cho
         public ChoiceTextLayoutItemValueViewModel(DescWrapper propDesc)
         {
             this.propDesc = propDesc;
-            Choice.ValueChanged += (sender, changed) => RaiseValueChangedEvent(!(choiceChanged = changed) && !textChanged);
-            Text.ValueChanged += (sender, changed) => RaiseValueChangedEvent(!choiceChanged && !(textChanged = changed));
+            Choice.ValueChanged += (sender, changed) =>
+            {
+                choiceChanged = changed;
+                RaiseValueChangedEvent(!choiceChanged && !textChanged);
+            };
+            Text.ValueChanged += (sender, changed) =>
+            {
+                textChanged = changed;
+                RaiseValueChangedEvent(!choiceChanged && !textChanged);
+            };
         }
 
         public ChoiceLayoutItemValueViewModel Choice { get; } = new ChoiceLayoutItemValueViewModel();

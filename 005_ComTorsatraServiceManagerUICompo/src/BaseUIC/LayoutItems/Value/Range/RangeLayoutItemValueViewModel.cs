@@ -59,7 +59,7 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Ran
 
         public override object GetValue()
         {
-            if (range == null && (Clear(from) != null || Clear(to) != null))
+            if (range == null && (NullableValueLayoutItemValueViewModel.Emptied(from) != null || NullableValueLayoutItemValueViewModel.Emptied(to) != null))
             {
                 range = Activator.CreateInstance(type);
             }
@@ -85,12 +85,7 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Ran
         private void SetEnd(string name, object value)
         {
             var property = range.GetType().GetProperty(name);
-            property.SetValue(range, TypeHelper.ChangeType(Clear(value), property.PropertyType));
-        }
-
-        private static object Clear(object value)
-        {
-            return value is string text && string.IsNullOrWhiteSpace(text) ? null : value;
+            property.SetValue(range, TypeHelper.ChangeType(NullableValueLayoutItemValueViewModel.Emptied(value), property.PropertyType));
         }
     }
 }
