@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Com.Torsatra.ServiceManager.Reports.Common.Languages;
 using Com.Torsatra.ServiceManager.UIComponents.WPF.Validation;
 
@@ -29,6 +30,20 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Common.LocalizedText
         {
             get => hasName;
             set => SetPropertyValue(ref hasName, value);
+        }
+
+        /// <summary>
+        /// A name in any one language satisfies every row, so all rows are revalidated together and
+        /// their name errors appear and clear at once.
+        /// </summary>
+        public static void ValidateNames(IReadOnlyCollection<LocalizedParametersViewModel> rows)
+        {
+            var hasName = rows.Any(model => !string.IsNullOrEmpty(model.Name?.Trim()));
+            foreach (var model in rows)
+            {
+                model.HasName = hasName;
+                model.Validate(nameof(model.Name));
+            }
         }
 
         protected override void OnNameChanged()

@@ -223,17 +223,9 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.T
             SelectedLocalizedTextViewModel = LocalizedTextViewModels.FirstOrDefault(model => !string.IsNullOrEmpty(model.Name)) ?? SelectedLocalizedTextViewModel;
         }
 
-        /// <summary>
-        /// A name in any one language satisfies every row, so all rows are revalidated together.
-        /// </summary>
         private void OnNameChanged()
         {
-            var hasName = LocalizedTextViewModels.Any(model => !string.IsNullOrEmpty(model.Name?.Trim()));
-            foreach (var model in LocalizedTextViewModels)
-            {
-                model.HasName = hasName;
-                model.Validate(nameof(model.Name));
-            }
+            LocalizedParametersViewModel.ValidateNames(LocalizedTextViewModels);
         }
 
         /// <summary>

@@ -169,13 +169,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Se
 		}
 
 		private void OnNameChanged() {
-			// A name in any one language satisfies every row. So all rows are revalidated
-			// together, and their name errors appear and clear at once.
-			var hasName = localizedTextViewModels.Any(model => !string.IsNullOrEmpty(model.Name?.Trim()));
-			foreach (var model in LocalizedTextViewModels) {
-				model.HasName = hasName;
-				model.Validate(nameof(model.Name));
-			}
+			LocalizedParametersViewModel.ValidateNames(LocalizedTextViewModels);
 		}
 
 		public void SetTournamentSetting(BLBaseTournamentSetting setting) {
