@@ -12,9 +12,7 @@ using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Histor
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.History.Windfall.TablesHistory;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Satellite.Cashier.TM_Adjustments;
 using Com.Torsatra.ServiceManager.Reports.Reports.Global.Cashier.Settings.PromotionalCodes;
-using Com.Torsatra.ServiceManager.Reports.Reports.Users.Common.Explorers;
 using Com.Torsatra.ServiceManager.Reports.Reports.Users.Player.PlayersLimit;
-using Com.Torsatra.ServiceManager.Reports.Reports.Users.Player.Referring.ReferredPlayers;
 using Com.Torsatra.ServiceManager.ReportsBase;
 using Com.Torsatra.ServiceManager.Tests.Forms;
 using Com.Torsatra.ServiceManager.Tests.Reports.Casino;
@@ -184,18 +182,6 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports
             var gold = explorer.Rows.Cast<JackpotReport>().Single(row => row.Name == "Gold rush");
             Assert.Equal("jackpot-status-disabled", ((BLBaseGUID)gold.Status.Selected).Value);
         });
-
-        [Fact]
-        public async Task SummedMoneyIsWrittenAsTheReportsMoneyIs()
-        {
-            var server = await UsersSession.Login();
-            var node = UsersSession.Node(PlayerExplorer.NAME, "Player", "Referred players");
-            var explorer = await UsersSession.Open(server, node, UsersSession.Explorer<PlayerExplorer>("player-1"));
-            var referred = (BLReferredPlayer)Assert.Single(explorer.Rows);
-
-            // The grid writes a money cell, and a sum of money, by the report's format provider.
-            Assert.Equal("Cash bonus: " + 15m.ToString("N2") + " USD", string.Format(explorer.ReportData.FormatProvider, "{0}", referred.ReferredBonus));
-        }
 
         [Fact]
         public async Task TournamentPlayersStatisticsShowTheirValues()

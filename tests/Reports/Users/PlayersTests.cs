@@ -233,6 +233,8 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
             // The two cash bonuses of one wallet are one sum.
             Assert.Equal(15m, ((BLBonusReward)referred.ReferredBonus.Values.Single()).Amount.Value);
             Assert.Equal(20m, ((BLBonusReward)referred.ReferrerBonus.Values.Single()).Amount.Value);
+            // The grid writes a money cell, and a sum of money, by the report's format provider.
+            Assert.Equal("Cash bonus: " + 15m.ToString("N2") + " USD", string.Format(explorer.ReportData.FormatProvider, "{0}", referred.ReferredBonus));
         }
 
         [Fact]
