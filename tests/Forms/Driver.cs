@@ -72,6 +72,18 @@ namespace Com.Torsatra.ServiceManager.Tests.Forms
         }
 
         /// <summary>
+        /// Clicks the button that saves the form, as a user does, and waits for the form to close and
+        /// for what the save changed on the server.
+        /// </summary>
+        public static AsyncCallEventArgs Save(IServer server, Form form, Button button)
+        {
+            var saved = Changed(server);
+            Click(button);
+            Until(() => form.IsDisposed);
+            return Wait(saved);
+        }
+
+        /// <summary>
         /// The form of the type, once it opened.
         /// </summary>
         public static T Opened<T>() where T : Form

@@ -91,10 +91,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
             var form = Edit<EditJackpotInfoForm>(explorer, "Lucky sevens");
             Type(Field<TextEdit>(form, "currentAmountTextEdit"), "60");
             var shown = Dialogs.Answer("Yes");
-            var saved = Changed(server);
-            Click(Field<SimpleButton>(form, "saveButton"));
-            Until(() => form.IsDisposed);
-            Wait(saved);
+            Save(server, form, Field<SimpleButton>(form, "saveButton"));
             Assert.Contains("Jackpot", shown.Single());
 
             var again = Edit<EditJackpotInfoForm>(explorer, "Lucky sevens");
@@ -119,10 +116,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
             Assert.True(save.Enabled);
             Type(percent, "2.5");
             Type(Field<TextEdit>(form, "targetAmountTextEdit"), "6000");
-            var saved = Changed(server);
-            Click(save);
-            Until(() => form.IsDisposed);
-            Wait(saved);
+            Save(server, form, save);
 
             var again = Edit<EditGoldJackpotForm>(explorer, "Gold rush");
             Assert.Equal(2.5, again.EditedSettings.Percent);
@@ -148,10 +142,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
             Type(amount, "90");
             Assert.True(adjust.Enabled);
             Field<MemoEdit>(form, "commentMemoEdit").Text = "Top up";
-            var saved = Changed(server);
-            Click(adjust);
-            Until(() => form.IsDisposed);
-            Wait(saved);
+            Save(server, form, adjust);
 
             var again = Edit<EditContestJackpotForm>(explorer, "Weekly drop jackpot");
             Assert.Equal("90", Field<TextEdit>(again, "currentAmountTextEdit").Text);
@@ -171,10 +162,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
             Assert.True(form.SaveButton.Enabled);
             Type(form.CurrentAmountTextEdit, "300");
             form.CommentMemoEdit.Text = "Top up";
-            var saved = Changed(server);
-            Click(form.SaveButton);
-            Until(() => form.IsDisposed);
-            Wait(saved);
+            Save(server, form, form.SaveButton);
 
             var again = Edit<WindfallJackpotForm>(explorer, "Windfall $1 jackpot");
             Until(() => again.SaveButton.Enabled);
@@ -215,20 +203,14 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
             var explorer = Wait(ReportsSession.Open(server, ReportsSession.Node(ServerExplorer.NAME, "Casino", "Chat advertisements")));
             var form = EditAdvertisement(explorer);
             Type(Field<TextEdit>(form, "textEdit"), "Play Book of Gold tonight");
-            var saved = Changed(server);
-            Click(Field<SimpleButton>(form, "saveButton"));
-            Until(() => form.IsDisposed);
-            Wait(saved);
+            Save(server, form, Field<SimpleButton>(form, "saveButton"));
 
             ReportsSession.Node(ServerExplorer.NAME, "Casino").TreeActions.OfType<AddAdvertisementsAction>().Single().Call(new ActionArgs(explorer, true));
             var add = Opened<AdvertisementsForm>();
             var save = Field<SimpleButton>(add, "saveButton");
             Until(() => save.Enabled);
             Type(Field<TextEdit>(add, "textEdit"), "Poker tonight");
-            saved = Changed(server);
-            Click(save);
-            Until(() => add.IsDisposed);
-            Wait(saved);
+            Save(server, add, save);
 
             Wait(explorer.LoadReport());
             Assert.Equal(new[] { "Play Book of Gold tonight", "Poker tonight" }, explorer.Rows.Cast<AdvertisementReport>().Select(row => row.Text).OrderBy(text => text));

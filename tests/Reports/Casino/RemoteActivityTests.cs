@@ -51,11 +51,9 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
             Until(() => shown.Count == 1);
             Assert.Contains("Enter the activity.", shown[0]);
             Type(Field<TextBox>(form, "activityEdit"), " slots-session ");
-            var saved = Changed(server);
-            Click(save);
-            Until(() => form.IsDisposed);
+            var saved = Save(server, form, save);
 
-            var kept = (TRemoteActivityHistory)Assert.Single(Wait(saved).ChangedObjects);
+            var kept = (TRemoteActivityHistory)Assert.Single(saved.ChangedObjects);
             Assert.Equal("player-poker-1", kept.player.guid.value);
             Assert.Equal("remote-system-aggregator", kept.system.guid.value);
             Assert.Equal("slots-session", kept.activity.value);

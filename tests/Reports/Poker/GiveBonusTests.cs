@@ -42,11 +42,9 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
             Until(() => shown.Count == 1);
             Assert.Contains("The bonus amount must be above zero.", shown[0]);
             Type(Field<NumericUpDown>(form, "amountEdit"), "15");
-            var saved = Changed(server);
-            Click(give);
-            Until(() => form.IsDisposed);
+            var saved = Save(server, form, give);
 
-            var kept = Wait(saved).ChangedObjects.Cast<TPlayerBonus>().ToList();
+            var kept = saved.ChangedObjects.Cast<TPlayerBonus>().ToList();
             Assert.Equal(new[] { "player-history-1", "player-poker-1", "player-poker-2" }, kept.Select(row => row.player.value).OrderBy(id => id));
             Assert.All(kept, row => Assert.Equal(("wallet-usd", 15m, "Final table"), (row.amount.walletType.value, decimal.Parse(row.amount.value.value, CultureInfo.InvariantCulture), row.comment)));
             Assert.All(kept, row => Assert.NotNull(row.guid));
