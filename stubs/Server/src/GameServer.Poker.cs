@@ -120,7 +120,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
                     buyIn = setting.buyIn,
                     fee = setting.fee,
                     rebuyCost = setting.rebuyFee,
-                    addonCost = (DecimalOf(setting.addonChips) ?? 0) == 0 ? null : new TDecimal { value = ((DecimalOf(setting.addonPrizeFee) ?? 0) + (DecimalOf(setting.addonFee) ?? 0)).ToString(CultureInfo.InvariantCulture) },
+                    addonCost = Number(setting.addonChips) == 0 ? null : new TDecimal { value = (Number(setting.addonPrizeFee) + Number(setting.addonFee)).ToString(CultureInfo.InvariantCulture) },
                     guaranteedPrize = setting.guaranteedPrize,
                     chipsPerPlayer = setting.chipsPerPlayer,
                     payoutTableName = setting.payoutTableId == null ? null : store.Get<TPayoutStructure>(PAYOUT_TABLES, setting.payoutTableId)?.name

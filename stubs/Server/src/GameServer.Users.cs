@@ -346,14 +346,14 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
             var adjustments = store.List<TAccAffAdjustment>(AFFILIATE_ADJUSTMENTS, null).Where(row => row.webmaster?.guid?.value == webmaster.guid.value).ToList();
             var chargebacks = store.List<TWebmasterChargeback>(AFFILIATE_CHARGEBACKS, null).Where(row => row.webmaster?.guid?.value == webmaster.guid.value);
             var wallet = adjustments.FirstOrDefault()?.amount?.walletType ?? store.Rows("options").FirstOrDefault()?["defaultWalletId"]?.ToObject<TGuid>();
-            var sum = adjustments.Sum(row => DecimalOf(row.amount?.value) ?? 0m);
+            var sum = adjustments.Sum(row => Number(row.amount?.value));
             Func<decimal, TMoney> money = value => new TMoney { value = new TDecimal { value = value.ToString(CultureInfo.InvariantCulture) }, walletType = wallet };
             return new TWebmasterSummaryInfo
             {
                 guid = webmaster.guid,
                 webmaster = webmaster,
                 fullName = string.Join(" ", new[] { personal.firstName, personal.lastName }.Where(name => !string.IsNullOrEmpty(name))),
-                balance = money(sum - chargebacks.Sum(row => DecimalOf(row.amount?.value) ?? 0m)),
+                balance = money(sum - chargebacks.Sum(row => Number(row.amount?.value))),
                 adjustments = money(sum)
             };
         }
