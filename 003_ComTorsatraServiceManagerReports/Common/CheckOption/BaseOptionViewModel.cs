@@ -10,8 +10,9 @@ namespace Com.Torsatra.ServiceManager.Reports.Common.CheckOption
 {
     /// <summary>
     /// An option of an editor: a check box with fields that count only while it is checked. A
-    /// checked option saves its values, an unchecked one resets them; a disabled or hidden option is
-    /// never checked.
+    /// checked option saves its values, an unchecked one resets them; disabling or hiding an option
+    /// unchecks it, though an editor may check a hidden one after (a stored setting's knockout opens
+    /// checked without its licence).
     /// </summary>
     public abstract class BaseOptionViewModel : BaseValidateViewModel, IOptionViewModel
     {

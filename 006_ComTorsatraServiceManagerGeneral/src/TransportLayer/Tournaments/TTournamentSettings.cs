@@ -191,6 +191,12 @@ namespace Com.Torsatra.ServiceManager.TransportLayer
         /// </summary>
         public TGuid lateRegistrationType;
 
+        public bool shootout;
+
+        public bool timeLimited;
+
+        public TDealMakingSettings dealMakingSettings;
+
         public string[] passwords;
 
         public string[] tags;

@@ -10,6 +10,7 @@ using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Sched
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.PayoutTable;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.Tickets;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Settings.Windfall.Core.Transport;
 using Com.Torsatra.ServiceManager.TransportLayer;
 
 namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Settings.Common
@@ -107,6 +108,9 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Se
             AddonFee = GetDecimal(transport.addonFee);
             AddonChips = GetDecimal(transport.addonChips);
             LateRegistrationType = transport.lateRegistrationType.GetBaseGUID();
+            Shootout = transport.shootout;
+            TimeLimited = transport.timeLimited;
+            DealMakingSettings = PokerWindfallSettingTransportConverter.CreateDealMakingSettings(transport.dealMakingSettings);
 
             Passwords = transport.passwords;
             Tags = transport.tags ?? new string[0];
@@ -195,6 +199,9 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Se
                 addonFee = TLConverter.PrepareDecimal(AddonFee),
                 addonChips = TLConverter.PrepareDecimal(AddonChips),
                 lateRegistrationType = TLConverter.PrepareGuid(LateRegistrationType),
+                shootout = Shootout,
+                timeLimited = TimeLimited,
+                dealMakingSettings = PokerWindfallSettingTransportConverter.CreateDealMakingTransport(DealMakingSettings),
                 passwords = Passwords?.ToArray(),
                 tags = Tags?.ToArray(),
                 teenPattiGameParams = TeenPattiGameParams?.CreateTransport(),

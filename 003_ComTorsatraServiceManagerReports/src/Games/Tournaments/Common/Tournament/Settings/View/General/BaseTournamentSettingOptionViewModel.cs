@@ -35,9 +35,18 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.T
             OptionChecked = CalcCheckOption(tournamentSetting);
             if (OptionChecked)
             {
-                CheckOptionCommand.Execute(null);
+                TellStoredChecked();
                 InitCheckedOption(tournamentSetting);
             }
+        }
+
+        /// <summary>
+        /// Tells the other panels that the stored setting has the option on, as a click on its check
+        /// box does.
+        /// </summary>
+        protected virtual void TellStoredChecked()
+        {
+            CheckOptionCommand.Execute(null);
         }
 
         /// <summary>

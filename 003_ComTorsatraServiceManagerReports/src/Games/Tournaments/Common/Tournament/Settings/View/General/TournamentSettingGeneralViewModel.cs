@@ -7,6 +7,7 @@ using Com.Torsatra.ServiceManager.Reports.Reports.Common.LocalizedText;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.Common.NotifyPlayers;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.General.Bounty;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.General.BuyIn;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.General.DealMaking;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.General.GuaranteedPrize;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.General.Knockout;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.General.MoveBuyIn;
@@ -14,6 +15,8 @@ using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tourn
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.General.PauseOnFinalTable;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.General.Prize;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.General.Rebuys;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.General.Shootout;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.General.TimeLimited;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Settings.LiveTournaments;
 using Com.Torsatra.ServiceManager.UIComponents.WPF;
 
@@ -44,7 +47,10 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.T
             BountyViewModel bountyViewModel,
             MoveBuyInViewModel moveBuyInViewModel,
             PauseOnFinalTableViewModel pauseOnFinalTableViewModel,
-            PasswordViewModel passwordViewModel)
+            PasswordViewModel passwordViewModel,
+            ShootoutViewModel shootoutViewModel,
+            TimeLimitedViewModel timeLimitedViewModel,
+            DealMakingViewModel dealMakingViewModel)
         {
             BuyInViewModel = buyInViewModel;
             PrizeViewModel = prizeViewModel;
@@ -57,6 +63,8 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.T
             MoveBuyInViewModel = moveBuyInViewModel;
             PauseOnFinalTableViewModel = pauseOnFinalTableViewModel;
             PasswordViewModel = passwordViewModel;
+            ShootoutViewModel = shootoutViewModel;
+            TimeLimitedViewModel = timeLimitedViewModel;
 
             BuyInViewModel.RebuysViewModel = rebuysViewModel;
             BuyInViewModel.MoveBuyInViewModel = moveBuyInViewModel;
@@ -64,6 +72,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.T
             PrizeViewModel.SingleKnockoutViewModel = singleKnockoutViewModel;
             PrizeViewModel.MultipleKnockoutViewModel = multipleKnockoutViewModel;
             PrizeViewModel.BountyViewModel = bountyViewModel;
+            PrizeViewModel.DealMakingViewModel = dealMakingViewModel;
 
             // The games offered are those of the wallet chosen in the buy-in panel.
             GameSelectionSingleSelectViewModel = new GameTypeSingleSelectViewModel();
@@ -116,6 +125,10 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.T
 
         public PasswordViewModel PasswordViewModel { get; }
 
+        public ShootoutViewModel ShootoutViewModel { get; }
+
+        public TimeLimitedViewModel TimeLimitedViewModel { get; }
+
         private IEnumerable<BaseTournamentSettingViewModel> Panels =>
             new BaseTournamentSettingViewModel[] { BuyInViewModel, PrizeViewModel, NotifyPlayersViewModel };
 
@@ -124,7 +137,8 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.T
             {
                 RebuysViewModel, GuaranteedPrizeViewModel, SingleKnockoutViewModel, MultipleKnockoutViewModel,
                 BountyViewModel, MoveBuyInViewModel, PauseOnFinalTableViewModel, PasswordViewModel,
-                BuyInViewModel.LateRegistrationViewModel, BuyInViewModel.LateRegistrationProtectionViewModel, BuyInViewModel.AddonViewModel, BuyInViewModel.ReEntryViewModel, BuyInViewModel.MultiEntryViewModel
+                BuyInViewModel.LateRegistrationViewModel, BuyInViewModel.LateRegistrationProtectionViewModel, BuyInViewModel.AddonViewModel, BuyInViewModel.ReEntryViewModel, BuyInViewModel.MultiEntryViewModel,
+                ShootoutViewModel, TimeLimitedViewModel, PrizeViewModel.DealMakingViewModel
             };
 
         public void Load(TournamentSettingsBean bean)

@@ -82,7 +82,6 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Se
         /// </summary>
         public static TPokerWindfallSettings ConvertToTransport(PokerWindfallSetting setting)
         {
-            var dealMaking = setting.DealMakingSettings ?? new BLDealMakingSettings();
             return new TPokerWindfallSettings
             {
                 guid = setting.Id.PrepareGuid(),
@@ -124,16 +123,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Se
                 windfallJackpotAmount = setting.WindfallJackpotAmount.PrepareDecimal(),
                 jackpotId = setting.JackpotId.PrepareGuid(),
                 bountyJackpotId = setting.BountyJackpotId.PrepareGuid(),
-                dealMakingSettings = new TDealMakingSettings
-                {
-                    enabled = dealMaking.Enabled,
-                    icm = dealMaking.Icm,
-                    equal = dealMaking.Equal,
-                    byPlaces = dealMaking.ByPlaces,
-                    makeDealTimeoutMinutes = dealMaking.MakeDealTimeoutMinutes,
-                    proposedDealTimeoutSeconds = dealMaking.ProposedDealTimeoutSeconds,
-                    minPrizePoolBuyInRatio = dealMaking.MinPrizePoolBuyInRatio.PrepareDecimal()
-                },
+                dealMakingSettings = CreateDealMakingTransport(setting.DealMakingSettings),
                 showRecentWinnersMinMultiplier = setting.ShowRecentWinnersMinMultiplier,
                 chatAccessibility = setting.ChatAccessibility.PrepareGuid(),
                 accessRule = setting.AccessRule.PrepareGuid(),
@@ -147,7 +137,28 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Se
             return value == null ? 0 : value.GetDecimal();
         }
 
-        private static BLDealMakingSettings CreateDealMakingSettings(TDealMakingSettings transport)
+        /// <summary>
+        /// The transport of deal making (of a windfall or a tournament setting); none makes one that is off.
+        /// </summary>
+        public static TDealMakingSettings CreateDealMakingTransport(BLDealMakingSettings dealMaking)
+        {
+            dealMaking = dealMaking ?? new BLDealMakingSettings();
+            return new TDealMakingSettings
+            {
+                enabled = dealMaking.Enabled,
+                icm = dealMaking.Icm,
+                equal = dealMaking.Equal,
+                byPlaces = dealMaking.ByPlaces,
+                makeDealTimeoutMinutes = dealMaking.MakeDealTimeoutMinutes,
+                proposedDealTimeoutSeconds = dealMaking.ProposedDealTimeoutSeconds,
+                minPrizePoolBuyInRatio = dealMaking.MinPrizePoolBuyInRatio.PrepareDecimal()
+            };
+        }
+
+        /// <summary>
+        /// Deal making (of a windfall or a tournament setting) from its transport; none is off.
+        /// </summary>
+        public static BLDealMakingSettings CreateDealMakingSettings(TDealMakingSettings transport)
         {
             return transport == null
                 ? new BLDealMakingSettings()

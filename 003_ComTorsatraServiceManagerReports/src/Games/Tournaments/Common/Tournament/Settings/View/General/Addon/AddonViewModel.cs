@@ -57,6 +57,13 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.T
             AddonChips = tournamentSetting.AddonChips;
         }
 
+        /// <summary>
+        /// A stored add-on does not turn rebuys on as its click does: the setting has its rebuys as stored.
+        /// </summary>
+        protected override void TellStoredChecked()
+        {
+        }
+
         protected override void OnCheckOption(bool optionChecked)
         {
             messenger.Send(new AddonCheckedMessage(optionChecked));

@@ -3,7 +3,8 @@ using DevExpress.Mvvm;
 namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings.View.General.DealMaking
 {
     /// <summary>
-    /// The deal making option of a tournament setting; other panels hear when it is checked.
+    /// The deal making option of a tournament setting (whether players may make a deal); other panels
+    /// hear when it is checked.
     /// </summary>
     internal class DealMakingViewModel : BaseTournamentSettingOptionViewModel
     {
@@ -20,12 +21,9 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.T
             OptionChecked = false;
         }
 
-        /// <summary>
-        /// The setting keeps no values of the option, so it starts unchecked.
-        /// </summary>
         protected override bool CalcCheckOption(BLBaseTournamentSetting tournamentSetting)
         {
-            return false;
+            return tournamentSetting.DealMakingSettings.Enabled;
         }
 
         protected override void OnCheckOption(bool optionChecked)
@@ -35,10 +33,12 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.T
 
         protected override void SaveInternal()
         {
+            tournamentSetting.DealMakingSettings.Enabled = true;
         }
 
         protected override void Reset()
         {
+            tournamentSetting.DealMakingSettings.Enabled = false;
         }
     }
 }

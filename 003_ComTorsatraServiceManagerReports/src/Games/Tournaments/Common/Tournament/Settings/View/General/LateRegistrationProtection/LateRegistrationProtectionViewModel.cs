@@ -35,7 +35,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.T
 
         protected override bool CalcCheckOption(BLBaseTournamentSetting tournamentSetting)
         {
-            return bean.LateRegistrationTypes.WithProtection.Equals(tournamentSetting.LateRegistrationType);
+            return bean.LateRegistrationTypes.WithProtection?.Equals(tournamentSetting.LateRegistrationType) == true;
         }
 
         protected override void OnCheckOption(bool optionChecked)
@@ -57,7 +57,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.T
         private void OnLateRegistrationTypeChanged(LateRegistrationTypeChangedMessage message)
         {
             EnableOption(message.OptionChecked);
-            OptionChecked = message.OptionChecked && bean.LateRegistrationTypes.WithProtection.Equals(message.LateRegistrationType);
+            OptionChecked = message.OptionChecked && bean.LateRegistrationTypes.WithProtection?.Equals(message.LateRegistrationType) == true;
         }
     }
 }
