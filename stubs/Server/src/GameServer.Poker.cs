@@ -103,7 +103,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
 
         /// <summary>
         /// The Sit'n'Go settings the Tournaments area keeps that match the filter's name and statuses,
-        /// each with its game, its payout table's name and what an add-on costs (none without one).
+        /// each with its game, its payout table's name and what a rebuy and an add-on cost (none without one).
         /// </summary>
         private IReadOnlyList<object> ListSitNGoSettings(TSitNGoSettingsFilter filter)
         {
@@ -119,13 +119,21 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
                     game = setting.gameName,
                     buyIn = setting.buyIn,
                     fee = setting.fee,
-                    rebuyCost = setting.rebuyFee,
-                    addonCost = Number(setting.addonChips) == 0 ? null : new TDecimal { value = (Number(setting.addonPrizeFee) + Number(setting.addonFee)).ToString(CultureInfo.InvariantCulture) },
+                    rebuyCost = Cost(setting.rebuyChips, setting.rebuyPrizeFee, setting.rebuyFee),
+                    addonCost = Cost(setting.addonChips, setting.addonPrizeFee, setting.addonFee),
                     guaranteedPrize = setting.guaranteedPrize,
                     chipsPerPlayer = setting.chipsPerPlayer,
                     payoutTableName = setting.payoutTableId == null ? null : store.Get<TPayoutStructure>(PAYOUT_TABLES, setting.payoutTableId)?.name
                 })
                 .ToList<object>();
+        }
+
+        /// <summary>
+        /// What a rebuy or an add-on costs: its prize part plus its fee; none while it gives no chips.
+        /// </summary>
+        private static TDecimal Cost(TDecimal chips, TDecimal prizeFee, TDecimal fee)
+        {
+            return Number(chips) == 0 ? null : new TDecimal { value = (Number(prizeFee) + Number(fee)).ToString(CultureInfo.InvariantCulture) };
         }
 
         /// <summary>
