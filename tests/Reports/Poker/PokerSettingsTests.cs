@@ -77,7 +77,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
         /// A new Sit'n'Go setting in its editor (the tree action's logic), filled in as an admin does:
         /// a name in German only, the game, buy-in and fee (a payout table is made for it to pick).
         /// </summary>
-        private static async Task<TournamentSettingViewModel> NewSitNGo(IServer server, string name)
+        internal static async Task<TournamentSettingViewModel> NewSitNGo(IServer server, string name)
         {
             await new PokerPayoutTableRepository(server).CreatePayoutTable(
                 new BLFloatPayoutTable("Sit'n'Go table " + Guid.NewGuid(), BLFloatPayoutTable.GetDefaultColumns(), null));
@@ -144,7 +144,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
         /// <summary>
         /// Checks an option's box, as the editor's check box does.
         /// </summary>
-        private static void Check(IOptionViewModel option)
+        internal static void Check(IOptionViewModel option)
         {
             option.OptionChecked = true;
             option.CheckOptionCommand.Execute(null);
@@ -190,10 +190,10 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
             Check(buyIn.ReEntryViewModel);
             Assert.True(await ReportsSession.Save(create, TimeSpan.FromSeconds(10)));
 
-            // Listed with its game and what its add-on costs.
+            // Listed with its game and what its rebuy (prefilled with the buy-in and fee) and add-on cost.
             var explorer = await Open(server, PokerRegistrator.SIT_N_GO);
             var row = explorer.Rows.Cast<BLSitNGo>().Single(r => r.Name == name);
-            Assert.Equal(("TexasHoldemNL", "1.1"), (row.Game, row.AddonCostDetails));
+            Assert.Equal(("TexasHoldemNL", "11", "1.1"), (row.Game, row.RebuyCostDetails, row.AddonCostDetails));
 
             // Opened again: the add-on, late registration with its protection, and re-entry without multi-entry.
             var edit = await new TournamentSettingActionLogic(server, TourneyTypes.SitAndGo).CreateViewModel(OperationType.Edit, "Virgin", row.Guid);

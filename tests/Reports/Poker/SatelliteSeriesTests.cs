@@ -231,13 +231,14 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
                 await bean.Load();
 
                 // "Add Sit'n'Go" opens the editor, whose save hands the new setting (with no
-                // schedule) to the series.
+                // schedule) to the series; its info shows it a shootout.
                 var editor = await new TournamentSettingActionLogic(server, TourneyTypes.SitAndGo).CreateViewModel(OperationType.Create, null, null);
                 var name = "Step " + Guid.NewGuid();
                 editor.TournamentSettingGeneralViewModel.LocalizedTextViewModels.First().Name = name;
                 editor.TournamentSettingGeneralViewModel.GameSelectionSingleSelectViewModel.SelectedKey = "TexasHoldemNL";
                 editor.TournamentSettingGeneralViewModel.BuyInViewModel.BuyIn = 5m;
                 editor.TournamentSettingGeneralViewModel.BuyInViewModel.BuyInChangedCommand.Execute(null);
+                PokerSettingsTests.Check(editor.TournamentSettingGeneralViewModel.ShootoutViewModel);
                 BLBaseTournamentSetting made = null;
                 editor.SetSaver(edited => Task.FromResult((made = edited) != null));
                 Assert.True(await ReportsSession.Save(editor));
@@ -247,6 +248,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
 
                 Assert.Contains(name + ": ", presenter.GetNodeDisplayValue(form.SelectedNodeItem));
                 Assert.Contains("Texas Hold'em No Limit", presenter.GetNodeDisplayValue(form.SelectedNodeItem));
+                Assert.Equal("Event, Texas Hold'em No Limit, Shootout", Driver.Field<Label>(form, "additionalInfoLabel").Text);
                 form.Close();
             }
         });

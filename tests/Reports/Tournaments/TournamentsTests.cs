@@ -26,6 +26,7 @@ using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Settin
 using Com.Torsatra.ServiceManager.ReportsBase;
 using Com.Torsatra.ServiceManager.ReportsBase.Permissions;
 using Com.Torsatra.ServiceManager.Stubs.Server;
+using Com.Torsatra.ServiceManager.Tests.Reports.Poker;
 using Com.Torsatra.ServiceManager.TransportLayer;
 
 using NodaTime;
@@ -256,6 +257,53 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Tournaments
             Assert.StartsWith("Edit tournament setting", edit.Caption);
             Assert.Equal((3000m, false), (create.Setting.AddonChips, create.Setting.SingleEntry));
             Assert.True(edit.TournamentSettingGeneralViewModel.BuyInViewModel.ReEntryViewModel.OptionChecked);
+        }
+
+        [Fact]
+        public async Task ATimeLimitedMultiEntrySitNGoWithAProportionalTableShootoutAndDealMakingOpensAgainAsSaved()
+        {
+            var server = await Login();
+            var create = await PokerSettingsTests.NewSitNGo(server, "Multi-entry " + Guid.NewGuid());
+            var general = create.TournamentSettingGeneralViewModel;
+
+            // Multi-entry refuses a cash-by-place table; time limited lets the proportional one be picked.
+            PokerSettingsTests.Check(general.BuyInViewModel.MultiEntryViewModel);
+            Assert.False(create.Validate());
+            Assert.False(general.PrizeViewModel.PayoutTablesViewModel.TimeLimitedEnabled);
+            PokerSettingsTests.Check(general.TimeLimitedViewModel);
+            Assert.True(general.PrizeViewModel.PayoutTablesViewModel.TimeLimitedEnabled);
+            general.PrizeViewModel.PayoutTablesViewModel.SelectedKey = new BLBaseGUID("payout-proportional");
+            PokerSettingsTests.Check(general.ShootoutViewModel);
+            PokerSettingsTests.Check(general.PrizeViewModel.DealMakingViewModel);
+            Assert.False(general.RebuysViewModel.OptionEnabled);
+            Assert.True(await ReportsSession.Save(create, TimeSpan.FromSeconds(10)));
+
+            // Opened again with each option and the table, and saved unchanged.
+            var edit = await new TournamentSettingActionLogic(server, TourneyTypes.SitAndGo).CreateViewModel(OperationType.Edit, "Virgin", create.Setting.Guid);
+            general = edit.TournamentSettingGeneralViewModel;
+            Assert.Equal((true, true, true, true, true), (general.BuyInViewModel.MultiEntryViewModel.OptionChecked, general.TimeLimitedViewModel.OptionChecked,
+                general.ShootoutViewModel.OptionChecked, general.PrizeViewModel.DealMakingViewModel.OptionChecked, general.PrizeViewModel.PayoutTablesViewModel.TimeLimitedEnabled));
+            Assert.Equal(PayoutStructureType.CashProportionalToChips, general.PrizeViewModel.PayoutTablesViewModel.SelectedItem.StructureType);
+            Assert.True(await ReportsSession.Save(edit, TimeSpan.FromSeconds(10)));
+        }
+
+        [Fact]
+        public async Task AStoredAddonWithoutRebuysOpensAsStoredAndIsSavedUnchanged()
+        {
+            var server = await Login();
+            var create = await PokerSettingsTests.NewSitNGo(server, "Add-on alone " + Guid.NewGuid());
+            var general = create.TournamentSettingGeneralViewModel;
+            PokerSettingsTests.Check(general.BuyInViewModel.AddonViewModel);
+            general.BuyInViewModel.AddonViewModel.AddonChips = 1500m;
+            Assert.True(general.RebuysViewModel.OptionChecked);
+            general.RebuysViewModel.OptionChecked = false;
+            general.RebuysViewModel.CheckOptionCommand.Execute(null);
+            Assert.True(await ReportsSession.Save(create, TimeSpan.FromSeconds(10)));
+
+            var edit = await new TournamentSettingActionLogic(server, TourneyTypes.SitAndGo).CreateViewModel(OperationType.Edit, "Virgin", create.Setting.Guid);
+            general = edit.TournamentSettingGeneralViewModel;
+            Assert.Equal((true, false), (general.BuyInViewModel.AddonViewModel.OptionChecked, general.RebuysViewModel.OptionChecked));
+            Assert.True(await ReportsSession.Save(edit, TimeSpan.FromSeconds(10)));
         }
 
         [Fact]
