@@ -151,7 +151,8 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems
 
         protected virtual void RefreshDateTimes(DescWrapper descWrapper, ILayoutItemValueViewModel layoutItemValueViewModel)
         {
-            if (descWrapper.GetInnerProperty().IsDateTimeRange())
+            // A range the user changed keeps what was typed until it is written back (Update).
+            if (descWrapper.GetInnerProperty().IsDateTimeRange() && !changedLayoutItemValueViewModels.Contains(layoutItemValueViewModel))
             {
                 layoutItemValueViewModel.RefreshValue();
             }

@@ -1,12 +1,14 @@
 using System.Collections.Generic;
 using System.Linq;
 using Com.Torsatra.ServiceManager.UIComponents.WPF.CheckedListBox;
+using Com.Torsatra.ServiceManager.Utils;
 
 namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Choice
 {
     /// <summary>
     /// Editor of a choice: its offered items to tick in a checked list. The field keeps the choice's
-    /// own object, which takes the ticked items; a field left unset (null) offers nothing.
+    /// own object, which takes the ticked items once they differ from those it was loaded with (so
+    /// that another field of the same object keeps its choice); a field left unset (null) offers nothing.
     /// </summary>
     public class ChoiceLayoutItemValueViewModel : LayoutItemValueViewModel<IChoiceValue>
     {
@@ -30,7 +32,11 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Cho
 
         public override IChoiceValue GetValue()
         {
-            choice?.Choose(Ticked());
+            if (!CollectionUtils.AreIdentical(Ticked(), initialItems))
+            {
+                choice?.Choose(Ticked());
+            }
+
             return choice;
         }
 

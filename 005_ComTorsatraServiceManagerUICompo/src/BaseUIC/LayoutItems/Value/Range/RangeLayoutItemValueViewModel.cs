@@ -7,8 +7,9 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Ran
 {
     /// <summary>
     /// Editor of a range of dates, numbers or money: its From and To. The field keeps the range's own
-    /// object, which takes the ends (a field left unset gets a new range of its type once an end is
-    /// given); an emptied end is open, one that is not a value of the range's kind throws.
+    /// object, which takes the ends once they differ from those it was loaded with (a field left unset
+    /// gets a new range of its type once an end is given); an emptied end is open, one that is not a
+    /// value of the range's kind throws.
     /// </summary>
     public class RangeLayoutItemValueViewModel : LayoutItemValueViewModel<object>
     {
@@ -64,7 +65,7 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Ran
                 range = Activator.CreateInstance(type);
             }
 
-            if (range != null)
+            if (range != null && !(Equals(from, initialFrom) && Equals(to, initialTo)))
             {
                 SetEnd(nameof(From), from);
                 SetEnd(nameof(To), to);
