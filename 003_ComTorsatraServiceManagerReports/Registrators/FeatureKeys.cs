@@ -37,6 +37,11 @@ namespace Com.Torsatra.ServiceManager.Reports.Registrators
 
         GAME_ROOMS,
 
+        /// <summary>
+        /// What every server has: FeatureManager grants it without looking at the server.
+        /// </summary>
+        GENERAL,
+
         HUD,
 
         KNOCKOUT_TOURNAMENTS,

@@ -18,6 +18,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Common.Filters
     [Serializable]
     internal abstract class PlayerAdjustmentListFilter : BLBaseAdjustmentFilter, IGUIDListFilter
     {
+        [FaceSelector(FeatureKeys.GENERAL)]
         private FaceFilter networks;
 
         /// <summary>

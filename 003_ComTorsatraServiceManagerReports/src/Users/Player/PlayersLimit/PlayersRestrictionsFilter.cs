@@ -44,6 +44,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Users.Player.PlayersLimit
 
         [FilterCategory]
         [DisplayText("Face")]
+        [field: FaceSelector(FeatureKeys.GENERAL)]
         public FaceFilter Face { get; set; }
 
         [FilterCategory]

@@ -52,6 +52,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.History.GameS
 
 		private string machineName;
 
+		[FaceSelector(FeatureKeys.GENERAL)]
 		private FaceFilter faceNames;
 
 		[QueryFilterSelector(QueryFilterTypeKey.HistoryGamerNickname)]

@@ -24,6 +24,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Game
     [Serializable]
     internal class JackpotReportFilter : BLReportBaseFilter
     {
+        [FaceSelector(FeatureKeys.GENERAL)]
         private FaceFilter faceNames;
         private string name;
         [JackpotCurrencySelector]

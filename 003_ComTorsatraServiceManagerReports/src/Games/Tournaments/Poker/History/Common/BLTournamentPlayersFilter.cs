@@ -24,6 +24,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Hi
     [ClassVersion("1.8")]
     internal class BLTournamentPlayersFilter : BLReportBaseFilter, IGUIDListFilter
     {
+        [FaceSelector(FeatureKeys.GENERAL)]
         private FaceFilter faces;
 
         /// <summary>
