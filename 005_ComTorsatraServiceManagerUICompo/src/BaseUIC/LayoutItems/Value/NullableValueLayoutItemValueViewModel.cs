@@ -1,7 +1,7 @@
 namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value
 {
     /// <summary>
-    /// Editor of a value that may be none, such as a number or a yes/no: an emptied box is none.
+    /// Editor of a value that may be none, such as a number: an emptied box is none.
     /// </summary>
     public class NullableValueLayoutItemValueViewModel : SimpleValueLayoutItemValueViewModel<object>
     {
