@@ -36,6 +36,8 @@ namespace Com.Torsatra.ServiceManager.ReportsBase
         private FeatureManager()
         {
             serversFeaturesDictionary = new Dictionary<IServer, IDictionary<Enum, BLFeatureConfigItem>>();
+            // Properties marked [Feature] or [FeatureNot] are displayed by this rule; a null server is none.
+            ReflectionManager.FeatureRule = (feature, servers) => HasFeature(new Feature(feature.FeatureKey, feature.Visibility), servers.Where(server => server != null).ToList());
         }
 
         /// <summary>

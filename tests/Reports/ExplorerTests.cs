@@ -1,10 +1,12 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.Reports.Registrators;
 using Com.Torsatra.ServiceManager.Reports.Reports.Common.Filters.Initiator;
+using Com.Torsatra.ServiceManager.Reports.Reports.Global.Clans.Tables.History;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.History.TablesHistory;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.History.GameSessions;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Games.JackpotInfo;
@@ -22,9 +24,11 @@ using Com.Torsatra.ServiceManager.Tests.Reports.Poker;
 using Com.Torsatra.ServiceManager.Tests.Reports.Users;
 using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Items;
 using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value;
+using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Bool;
 using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Choice;
 using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Range;
 using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Text;
+using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.Time;
 
 using Xunit;
 
@@ -63,14 +67,21 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports
         private static ILayoutItemValueViewModel Field(BLControllerBase explorer, string caption) =>
             explorer.FilterLayout.Items.OfType<GroupLayoutItemViewModel>().Single().Items.Single(field => field.Caption == caption).ValueViewModel;
 
+        private static bool HasField(BLControllerBase explorer, string caption) =>
+            explorer.FilterLayout.Items.OfType<GroupLayoutItemViewModel>().Single().Items.Any(field => field.Caption == caption);
+
         [Fact]
-        public async Task APeriodChangedInThePanelLoadsItsRowsAndOnlyFilterFieldsAreShown()
+        public async Task APeriodChangedInThePanelLoadsItsRowsAndOnlyFilterFieldsTheServerIsLicensedForAreShown()
         {
             var server = await ReportsSession.LoginToOwnServer("casinoadmin");
-            var explorer = await ReportsSession.Open(server, ReportsSession.Node(ServerExplorer.NAME, "Casino", "Game sessions"));
+            var node = ReportsSession.Node(ServerExplorer.NAME, "Casino", "Game sessions");
+            var explorer = await ReportsSession.Open(server, node);
             Assert.Empty(explorer.Rows);
             Assert.Single(explorer.FilterLayout.Items);
-            Assert.DoesNotContain(explorer.FilterLayout.Items.OfType<GroupLayoutItemViewModel>().Single().Items, field => field.Caption == "Ids" || field.Caption == "PageSize");
+            Assert.False(HasField(explorer, "Ids") || HasField(explorer, "PageSize") || HasField(explorer, "Short ID"));
+            FeatureManager.Instance.AddFeature(FeatureKeys.SHORT_ID, new BLFeatureConfigItem(nameof(FeatureKeys.SHORT_ID), null), server);
+            await explorer.OpenNode(server, node);
+            Assert.True(HasField(explorer, "Short ID"));
 
             var period = (RangeLayoutItemValueViewModel)Field(explorer, "Start date");
             period.From = new System.DateTime(2026, 12, 1);
@@ -80,36 +91,70 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports
             Assert.Equal(2, explorer.Rows.Count);
             Assert.Equal(new System.DateTime(2026, 12, 31), ((CasinoGameSessionReportFilter)explorer.CurrentFilter).StartDatePeriod.To);
 
+            // A bad date typed stays as typed through the day's change, and only the Load refuses it.
+            var end = (RangeLayoutItemValueViewModel)Field(explorer, "End date");
+            end.From = "31/31/2026";
+            ((System.Action)typeof(SystemClock).GetField(nameof(SystemClock.DayChanged), BindingFlags.Instance | BindingFlags.NonPublic).GetValue(SystemClock.Instance))();
+            Assert.Equal("31/31/2026", end.From);
+            Assert.True(explorer.FilterLayout.IsChanged);
+            Assert.Contains("31/31/2026", (await Assert.ThrowsAnyAsync<System.Exception>(explorer.ApplyFilter)).Message);
+
             // The end date starts unset: a period typed in it is a new one; only finished sessions have one.
-            ((RangeLayoutItemValueViewModel)Field(explorer, "End date")).From = "2026-12-01";
+            end.From = "2026-12-01";
             await explorer.ApplyFilter();
             Assert.Equal("Book of Gold", ((BLGameSession)Assert.Single(explorer.Rows)).Game);
         }
 
+        private static void Tick(ILayoutItemValueViewModel choice, string name)
+        {
+            foreach (var item in ((ChoiceLayoutItemValueViewModel)choice).Items.Items)
+            {
+                item.IsSelected = item.Value == name;
+            }
+        }
+
         [Fact]
-        public async Task AStatusTickedInThePanelLoadsItsRows()
+        public async Task AStatusOrAFaceTickedInThePanelLoadsItsRows()
         {
             var server = await UsersSession.Login();
             var explorer = await UsersSession.Open(server, UsersSession.Node(ServerExplorer.NAME, "Players", "Players' limits"));
             Assert.Equal(2, explorer.Rows.Count);
 
-            var status = (ChoiceLayoutItemValueViewModel)Field(explorer, "Status");
-            foreach (var item in status.Items.Items)
-            {
-                item.IsSelected = item.Value == "Disabled";
-            }
-
+            Tick(Field(explorer, "Status"), "Disabled");
             Assert.True(explorer.FilterLayout.IsChanged);
             await explorer.ApplyFilter();
             Assert.Equal("bob", ((PlayersRestrictionsReport)Assert.Single(explorer.Rows)).Player.Account);
+
+            // The faces offered are the server's that the administrator may see.
+            Tick(Field(explorer, "Status"), null);
+            var face = (ChoiceLayoutItemValueViewModel)Field(explorer, "Face");
+            Assert.Equal(new[] { "demo", "casino" }, face.Items.Items.Select(item => item.Value));
+            Tick(face, "demo");
+            await explorer.ApplyFilter();
+            Assert.Equal("alice", ((PlayersRestrictionsReport)Assert.Single(explorer.Rows)).Player.Account);
+        }
+
+        [Fact]
+        public async Task ACurrencyTickedOnClanTablesNarrowsTheRowsThoughTheUntouchedWalletsFieldSharesItsChoice()
+        {
+            var server = await GlobalSession.Login();
+            var explorer = await GlobalSession.Open(server, GlobalSession.Node(ServerExplorer.NAME, "Clans", "Tables history"));
+            OpenPeriod(explorer, "Period");
+            Tick(Field(explorer, "Currency"), "Euro");
+            await explorer.ApplyFilter();
+            Assert.Equal(new[] { "Dolphins pool", "Omaha 5/10 #1" }, explorer.Rows.Cast<ClanTablesHistoryReport>().Select(row => row.Name).OrderBy(name => name));
         }
 
         [Fact]
         public async Task ABadNumberInThePanelIsTheLoadsErrorAndAnEmptiedOneClearsIt()
         {
             var server = await PokerSession.Login();
+            FeatureManager.Instance.AddFeature(FeatureKeys.SHORT_ID, new BLFeatureConfigItem(nameof(FeatureKeys.SHORT_ID), null), server);
             var explorer = await ReportsSession.Open(server, ReportsSession.Node(ServerExplorer.NAME, PokerRegistrator.FOLDER, PokerRegistrator.WINDFALL_TABLES));
             var shortId = (SimpleValueLayoutItemValueViewModel<object>)Field(explorer, "Short ID");
+            shortId.Value = "12";
+            await explorer.ApplyFilter();
+            Assert.Equal(12, ((BLPokerWindfallTableFilter)explorer.CurrentFilter).PlayerShortId);
 
             shortId.Value = "12x";
             var load = explorer.ApplyFilter();
@@ -128,7 +173,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports
         }
 
         [Fact]
-        public async Task AttributesAndTagsTypedInThePanelLoadTheirTables()
+        public async Task AttributesTagsAndOpenedSetInThePanelLoadTheirTables()
         {
             var server = await ClubGamesSession.Login();
             var explorer = await ReportsSession.Open(server, ClubGamesSession.Node("Poker history", "Poker table history"));
@@ -142,6 +187,14 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports
             ((TextListLayoutItemValueViewModel)Field(explorer, "Tags")).Value = "Featured";
             await explorer.ApplyFilter();
             Assert.Null(((PokerTableHistoryForServerReportFilter)explorer.CurrentFilter).Attributes);
+            Assert.Equal("Hold'em 1/2 #1", ((PokerTableGroupHistoryReport)Assert.Single(explorer.Rows)).Name);
+
+            // Opened is yes, no or either (three states).
+            ((TextListLayoutItemValueViewModel)Field(explorer, "Tags")).Value = "";
+            var opened = (BoolLayoutItemValueViewModel)Field(explorer, "Opened");
+            Assert.True(opened.IsThreeState);
+            opened.Value = true;
+            await explorer.ApplyFilter();
             Assert.Equal("Hold'em 1/2 #1", ((PokerTableGroupHistoryReport)Assert.Single(explorer.Rows)).Name);
         }
 
@@ -191,6 +244,8 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports
             ((BLTournamentPlayersFilter)explorer.CurrentFilter).Statistics.Select(new[] { "VPIP", "Aggression factor" });
             await explorer.LoadReport();
             var player = explorer.Rows.Cast<BLTournamentPlayers>().Single(row => row.Statistics.Items.Any());
+            // A column of a licensed feature is not shown without it.
+            Assert.DoesNotContain(nameof(BLTournamentPlayers.ShortId), explorer.ReportData.PropertyDescriptors.Keys);
 
             var statistics = explorer.ReportData.GetPropertyDescriptor(nameof(BLTournamentPlayers.Statistics));
             Assert.Equal(23.5m.ToString("N") + ", " + 2m.ToString("N"), statistics.ValueFormatter.Format(player.Statistics, player));

@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using Com.Torsatra.ServiceManager.BizLogic;
 
 namespace Com.Torsatra.ServiceManager.BaseUI
 {
@@ -10,9 +12,16 @@ namespace Com.Torsatra.ServiceManager.BaseUI
     /// </summary>
     public class DescWrapper
     {
-        public DescWrapper(PropertyDescriptor propDesc)
+        private readonly IReadOnlyList<IServer> servers;
+
+        /// <summary>
+        /// The servers decide whether a property marked [Feature] or [FeatureNot] is displayed; none
+        /// given is no server.
+        /// </summary>
+        public DescWrapper(PropertyDescriptor propDesc, IReadOnlyList<IServer> servers = null)
         {
             PropDesc = propDesc ?? throw new ArgumentNullException(nameof(propDesc));
+            this.servers = servers;
         }
 
         /// <summary>
@@ -49,9 +58,9 @@ namespace Com.Torsatra.ServiceManager.BaseUI
         public bool IsBrowsable => PropDesc.IsBrowsable;
 
         /// <summary>
-        /// Whether the property is shown at all; every browsable property is.
+        /// Whether the property is shown at all: only where the servers' licensed features allow it.
         /// </summary>
-        public bool IsDisplayed => true;
+        public bool IsDisplayed => ReflectionManager.IsDisplayed(PropDesc, servers);
 
         public bool IsShowAsMemo => GetAttribute<MemoStringAttribute>() != null;
 

@@ -31,11 +31,25 @@ namespace Com.Torsatra.ServiceManager.BaseUI
         }
 
         /// <summary>
-        /// The component model properties of the type.
+        /// Whether the servers meet a [Feature] or [FeatureNot]: FeatureManager's rule, which it gives
+        /// when it is made; before that no server has a licensed feature.
+        /// </summary>
+        public static Func<FeatureAttribute, IReadOnlyList<IServer>, bool> FeatureRule { get; set; } = (feature, servers) => !feature.Visibility;
+
+        /// <summary>
+        /// The component model properties of the type that are displayed on the servers.
         /// </summary>
         public static PropertyDescriptorCollection GetPropertyDescriptorCollection(Type type, IReadOnlyList<IServer> servers)
         {
-            return TypeDescriptor.GetProperties(type);
+            return new PropertyDescriptorCollection(TypeDescriptor.GetProperties(type).Cast<PropertyDescriptor>().Where(property => IsDisplayed(property, servers)).ToArray());
+        }
+
+        /// <summary>
+        /// True when the servers meet each [Feature] and [FeatureNot] of the property (FeatureRule).
+        /// </summary>
+        public static bool IsDisplayed(PropertyDescriptor property, IReadOnlyList<IServer> servers)
+        {
+            return property.Attributes.OfType<FeatureAttribute>().All(feature => FeatureRule(feature, servers ?? new IServer[0]));
         }
 
         /// <summary>

@@ -43,7 +43,8 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutEditorsControl
         public IServer Server => (OriginalObject as BLBase)?.Server ?? (OriginalObject as IViewObject)?.Server ?? (OriginalObject as BLBaseFilter)?.Server;
 
         /// <summary>
-        /// One wrapper per component model property of the object, in declaration order.
+        /// One wrapper per component model property of the object, in declaration order, displayed by
+        /// the features of the object's server.
         /// </summary>
         public virtual IReadOnlyList<DescWrapper> GetPropertyWrappers()
         {
@@ -53,7 +54,7 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutEditorsControl
             }
 
             return TypeDescriptor.GetProperties(OriginalObject).Cast<PropertyDescriptor>()
-                .Select(propertyDescriptor => new DescWrapper(propertyDescriptor))
+                .Select(propertyDescriptor => new DescWrapper(propertyDescriptor, new[] { Server }))
                 .ToList();
         }
 
