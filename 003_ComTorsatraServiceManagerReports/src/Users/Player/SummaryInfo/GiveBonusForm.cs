@@ -33,6 +33,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Users.Player.SummaryInfo
             this.giveButton = new Button { Left = 192, Top = 112, Width = 75, Text = "Give" };
             var cancelButton = new Button { Left = 273, Top = 112, Width = 75, Text = "Cancel", DialogResult = DialogResult.Cancel };
             this.giveButton.Click += this.OnGiveClick;
+            cancelButton.Click += (sender, e) => this.Close();
             this.CancelButton = cancelButton;
             this.Controls.AddRange(new Control[] { walletLabel, this.walletEdit, amountLabel, this.amountEdit, commentLabel, this.commentEdit, this.giveButton, cancelButton });
         }

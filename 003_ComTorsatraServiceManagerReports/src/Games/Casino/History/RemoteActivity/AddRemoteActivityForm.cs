@@ -46,6 +46,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.History.Remot
             this.saveButton = new Button { Left = 192, Top = this.top + 8, Width = 75, Text = "Save" };
             var cancelButton = new Button { Left = 273, Top = this.top + 8, Width = 75, Text = "Cancel", DialogResult = DialogResult.Cancel };
             this.saveButton.Click += this.OnSaveClick;
+            cancelButton.Click += (sender, e) => this.Close();
             this.CancelButton = cancelButton;
             this.Controls.AddRange(new Control[] { this.saveButton, cancelButton });
         }

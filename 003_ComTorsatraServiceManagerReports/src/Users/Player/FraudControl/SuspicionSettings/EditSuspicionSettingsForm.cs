@@ -27,6 +27,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Users.Player.FraudControl.
             saveButton = new Button { Left = 172, Top = 92, Width = 75, Text = "Save", Enabled = false };
             var cancelButton = new Button { Left = 253, Top = 92, Width = 75, Text = "Cancel", DialogResult = DialogResult.Cancel };
             saveButton.Click += OnSaveClick;
+            cancelButton.Click += (sender, e) => Close();
             CancelButton = cancelButton;
             Controls.AddRange(new Control[] { checkUserInBlackListEdit, maxRatioLabel, maxRatioEdit, saveButton, cancelButton });
 

@@ -31,6 +31,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Users.Player.PlayersLimit.
             saveButton = new Button { Left = 392, Top = 284, Width = 75, Text = "Save", Enabled = !logic.IsReadOnly };
             var closeButton = new Button { Left = 473, Top = 284, Width = 75, Text = "Close", DialogResult = DialogResult.Cancel };
             saveButton.Click += OnSaveClick;
+            closeButton.Click += (sender, e) => Close();
             CancelButton = closeButton;
             Controls.AddRange(new Control[] { pokerSessionsGrid, grid, saveButton, closeButton });
         }

@@ -28,6 +28,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Users.Webmaster.Cashier.Af
             this.saveButton = new Button { Left = 192, Top = 130, Width = 75, Text = "Save" };
             var cancelButton = new Button { Left = 273, Top = 130, Width = 75, Text = "Cancel", DialogResult = DialogResult.Cancel };
             this.saveButton.Click += this.OnSaveClick;
+            cancelButton.Click += (sender, e) => this.Close();
             this.CancelButton = cancelButton;
             this.Controls.AddRange(new Control[] { adjustments, amountLabel, this.amountEdit, commentLabel, this.commentEdit, this.saveButton, cancelButton });
         }
