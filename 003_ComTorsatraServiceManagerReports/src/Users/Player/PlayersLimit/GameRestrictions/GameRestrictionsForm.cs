@@ -81,14 +81,18 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Users.Player.PlayersLimit.
         }
 
         /// <summary>
-        /// The cell of an amount: a number typed in it is money in the wallet of the amount it holds.
+        /// The cell of an amount: a number typed in it, alone or followed by the wallet as the cell
+        /// shows it, is money in the wallet of the amount it holds.
         /// </summary>
         private class MoneyCell : DataGridViewTextBoxCell
         {
             public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle, TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter)
             {
-                return decimal.TryParse(formattedValue as string, NumberStyles.Number, cellStyle.FormatProvider, out var amount)
-                    ? new Money(amount, ((Money?)Value)?.WalletId)
+                var money = (Money?)Value;
+                var wallet = " " + money?.ToString("c", cellStyle.FormatProvider);
+                var text = formattedValue as string;
+                return decimal.TryParse(text != null && text.EndsWith(wallet) ? text.Substring(0, text.Length - wallet.Length) : text, NumberStyles.Number, cellStyle.FormatProvider, out var amount)
+                    ? new Money(amount, money?.WalletId)
                     : base.ParseFormattedValue(formattedValue, cellStyle, formattedValueTypeConverter, valueTypeConverter);
             }
         }
