@@ -507,8 +507,9 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
         }
 
         /// <summary>
-        /// Keeps the sections sent; the game math keeps the server's list of allowed payout
-        /// percents, and each jackpot sent is saved as SET_JACKPOT saves it. The kept wizard comes back.
+        /// Keeps the sections sent; of the game math only the payout percent and whether it is used
+        /// are sent, the rest (what the game supports, the allowed payout percents) stays the
+        /// server's. Each jackpot sent is saved as SET_JACKPOT saves it. The kept wizard comes back.
         /// </summary>
         private ServerCallReply SetGameParametersWizard(string gameName, TGameParametersWizard wizard)
         {
@@ -520,9 +521,9 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
 
             if (wizard.gameMath != null)
             {
-                var gameMath = JObject.FromObject(wizard.gameMath);
-                gameMath["allowedPayoutPercents"] = row["gameMath"]?["allowedPayoutPercents"]?.DeepClone() ?? JValue.CreateNull();
-                row["gameMath"] = gameMath;
+                var gameMath = (JObject)(row["gameMath"] ??= new JObject());
+                gameMath["payoutPercent"] = wizard.gameMath.payoutPercent;
+                gameMath["usePayoutPercent"] = wizard.gameMath.usePayoutPercent;
             }
 
             if (wizard.autocontrol != null)
