@@ -58,7 +58,13 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
             // A game the server sent no wizard config for has no wizard.
             Assert.Equal(ActionState.Disabled, State(explorer, rows["Aggregated Roulette"]));
 
+            // Cancel closes the wizard with nothing saved.
             var form = Edit(explorer, rows["Lucky Sevens"]);
+            Field<ComboBox>(form.GameMathSettingsControl, "payoutPercentsCombo").SelectedItem = 92d;
+            Click(Field<SimpleButton>(form, "cancelButton"));
+            Until(() => form.IsDisposed);
+
+            form = Edit(explorer, rows["Lucky Sevens"]);
             var percents = Field<ComboBox>(form.GameMathSettingsControl, "payoutPercentsCombo");
             Assert.Equal(new[] { 92d, 95d, 97d }, percents.Items.Cast<double>());
             Assert.Equal(95d, (double)percents.SelectedItem);
@@ -86,10 +92,20 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
             // The server keeps its own list of allowed percents, which the client does not send.
             Assert.Equal(new[] { 92d, 95d, 97d }, percents.Items.Cast<double>());
             Assert.Equal(97d, (double)percents.SelectedItem);
+            // What the game supports, which the client does not send, is kept.
+            Assert.True(Field<CheckBox>(again.GameMathSettingsControl, "usePayoutPercentCheck").Enabled);
             Assert.False(Field<CheckBox>(again.AutocontrolControl, "autoControlCheck").Checked);
             Assert.False(Field<CheckBox>(again.AutocontrolControl, "comfortablePlayCheck").Checked);
             Assert.Equal("60", Field<TextBox>(again.JackpotsSettingsControl, "totalJackpotsBox").Text);
             again.Dispose();
+
+            // An unchanged save keeps the game's natural game.
+            var tokens = Edit(explorer, rows["Token Slots"]);
+            Click(Field<SimpleButton>(tokens, "saveButton"));
+            Until(() => tokens.IsDisposed);
+            tokens = Edit(explorer, rows["Token Slots"]);
+            Assert.True(Field<CheckBox>(tokens.GameMathSettingsControl, "supportsNaturalGameCheck").Checked);
+            tokens.Dispose();
         });
 
         [Fact]

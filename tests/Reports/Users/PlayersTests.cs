@@ -124,12 +124,13 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
             Assert.Equal(100m, ((GameRestriction)grids[0].Rows[0].DataBoundItem).ChipsLimit.Value.Value);
             Assert.True((bool)grids[1].Rows[0].Cells[nameof(LimitsOnPokerSessionsGameRestriction.Cooldown)].Value);
             Assert.Equal(new[] { "Cooldown", "CooldownPeriod", "LossAmount", "LossPeriod" }, grids[1].Columns.Cast<DataGridViewColumn>().Where(column => !column.ReadOnly).Select(column => column.Name));
-            // A time that is not a number is refused with the program's message; an amount is typed as a number.
+            // A time that is not a number is refused with the program's message; an amount is edited as the cell shows it.
             var shown = Dialogs.Answer("OK");
             Driver.Type(grids[0].Rows[0].Cells[nameof(GameRestriction.TimeLimit)], "abc");
             Assert.StartsWith("Error\nabc is not a valid value", Assert.Single(shown));
             Assert.Null(((GameRestriction)grids[0].Rows[0].DataBoundItem).TimeLimit);
-            Driver.Type(grids[1].Rows[0].Cells[nameof(LimitsOnPokerSessionsGameRestriction.LossAmount)], "150");
+            var amount = grids[1].Rows[0].Cells[nameof(LimitsOnPokerSessionsGameRestriction.LossAmount)];
+            Driver.Type(amount, ((string)amount.FormattedValue).Replace("50", "150"));
             grids[1].Rows[0].Cells[nameof(LimitsOnPokerSessionsGameRestriction.LossPeriod)].Value = 3600000L;
             // The loss limit's row is removed as the Delete key removes the selected rows.
             grids[0].Rows[0].Selected = true;
@@ -147,8 +148,13 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
             node.DefaultAction.Call(new ActionArgs(explorer, false));
             form = await UsersSession.Opened<GameRestrictionsForm>();
             var limits = (LimitsOnPokerSessionsGameRestriction)Assert.Single(Grids(form)[1].Rows.Cast<DataGridViewRow>()).DataBoundItem;
-            form.Close();
             Assert.Equal((150m, "wallet-usd", 3600000L), (limits.LossAmount.Value.Value, limits.LossAmount.Value.WalletId.Value, limits.LossPeriod));
+            // Escape closes the form with nothing saved.
+            Driver.Type(Grids(form)[1].Rows[0].Cells[nameof(LimitsOnPokerSessionsGameRestriction.LossPeriod)], "1");
+            typeof(Control).GetMethod("ProcessDialogKey", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Grids(form)[1], new object[] { Keys.Escape });
+            await UsersSession.Until(null, () => form.IsDisposed);
+            limits = (LimitsOnPokerSessionsGameRestriction)(await new GameRestrictionsActionLogic(alice.Player, server, explorer, true).Load()).Single();
+            Assert.Equal((true, 3600000L), (form.IsDisposed, limits.LossPeriod));
             await Assert.ThrowsAsync<InvalidOperationException>(() => new GameRestrictionsActionLogic(alice.Player, server, explorer, true).Save(new[] { limits }));
         });
 
