@@ -36,6 +36,9 @@ namespace Com.Torsatra.ServiceManager
         protected override async void OnStartup(StartupEventArgs e)
         {
             base.OnStartup(e);
+            // The WinForms forms the reports open without an owner take their keys (Escape, Tab)
+            // from this WPF message loop.
+            System.Windows.Forms.Integration.WindowsFormsHost.EnableWindowsFormsInterop();
             AutoUpdateManager.Instance.NeedRestart += OnNeedRestart;
 
             var settings = ClientSettingsConfig.Instance;
