@@ -103,6 +103,11 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports
             end.From = "2026-12-01";
             await explorer.ApplyFilter();
             Assert.Equal("Book of Gold", ((BLGameSession)Assert.Single(explorer.Rows)).Game);
+
+            // Emptied again as it was loaded, the end is given to the filter open.
+            end.From = null;
+            await explorer.ApplyFilter();
+            Assert.Equal(2, explorer.Rows.Count);
         }
 
         private static void Tick(ILayoutItemValueViewModel choice, string name)
@@ -124,6 +129,15 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports
             Assert.True(explorer.FilterLayout.IsChanged);
             await explorer.ApplyFilter();
             Assert.Equal("bob", ((PlayersRestrictionsReport)Assert.Single(explorer.Rows)).Player.Account);
+
+            // Ticked back as it was loaded, the statuses are given to the filter again.
+            foreach (var item in ((ChoiceLayoutItemValueViewModel)Field(explorer, "Status")).Items.Items)
+            {
+                item.IsSelected = true;
+            }
+
+            await explorer.ApplyFilter();
+            Assert.Equal(2, explorer.Rows.Count);
 
             // The faces offered are the server's that the administrator may see.
             Tick(Field(explorer, "Status"), null);

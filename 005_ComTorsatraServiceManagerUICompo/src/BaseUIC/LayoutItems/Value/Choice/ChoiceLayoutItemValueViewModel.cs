@@ -7,8 +7,9 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Cho
 {
     /// <summary>
     /// Editor of a choice: its offered items to tick in a checked list. The field keeps the choice's
-    /// own object, which takes the ticked items once they differ from those it was loaded with (so
-    /// that another field of the same object keeps its choice); a field left unset (null) offers nothing.
+    /// own object, which takes the ticked items once they differ from those it was loaded with or last
+    /// gave it (so that another field of the same object keeps its choice); a field left unset (null)
+    /// offers nothing.
     /// </summary>
     public class ChoiceLayoutItemValueViewModel : LayoutItemValueViewModel<IChoiceValue>
     {
@@ -32,9 +33,11 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Cho
 
         public override IChoiceValue GetValue()
         {
-            if (!CollectionUtils.AreIdentical(Ticked(), initialItems))
+            var ticked = Ticked();
+            if (!CollectionUtils.AreIdentical(ticked, initialItems))
             {
-                choice?.Choose(Ticked());
+                choice?.Choose(ticked);
+                initialItems = ticked.ToList();
             }
 
             return choice;

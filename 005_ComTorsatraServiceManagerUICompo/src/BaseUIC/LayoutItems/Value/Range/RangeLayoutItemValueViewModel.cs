@@ -7,9 +7,9 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Ran
 {
     /// <summary>
     /// Editor of a range of dates, numbers or money: its From and To. The field keeps the range's own
-    /// object, which takes the ends once they differ from those it was loaded with (a field left unset
-    /// gets a new range of its type once an end is given); an emptied end is open, one that is not a
-    /// value of the range's kind throws.
+    /// object, which takes the ends once they differ from those it was loaded with or last gave it (a
+    /// field left unset gets a new range of its type once an end is given); an emptied end is open,
+    /// one that is not a value of the range's kind throws.
     /// </summary>
     public class RangeLayoutItemValueViewModel : LayoutItemValueViewModel<object>
     {
@@ -69,6 +69,8 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Ran
             {
                 SetEnd(nameof(From), from);
                 SetEnd(nameof(To), to);
+                initialFrom = from;
+                initialTo = to;
             }
 
             return range;
