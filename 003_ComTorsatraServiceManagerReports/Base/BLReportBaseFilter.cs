@@ -19,10 +19,11 @@ namespace Com.Torsatra.ServiceManager.Reports.Base
     /// The base of the reports' filters: the server the report is loaded from, the selectors its
     /// fields get for that server, the transport the server gets (GetTransport, which a filter
     /// builds and hands to InitFilter for the common fields) and saving with the user's layout. A
-    /// saved filter is restored for the server with the same address, if one is logged in to.
+    /// saved filter is restored for the server with the same address, if one is logged in to. Its
+    /// panel shows the properties its lists name (IViewObject), in their order.
     /// </summary>
     [Serializable]
-    public abstract class BLReportBaseFilter : BLBaseFilter, ITransportable, ISerializable
+    public abstract class BLReportBaseFilter : BLBaseFilter, ITransportable, ISerializable, IViewObject
     {
         private const string SERVER_URL = "Server.Url";
 
@@ -90,13 +91,23 @@ namespace Com.Torsatra.ServiceManager.Reports.Base
         /// </summary>
         public abstract object GetTransport();
 
+        public virtual string[] GetCommonTopProperties()
+        {
+            return new string[0];
+        }
+
         /// <summary>
-        /// The names of the filter's properties in the order its editor shows them; null for the
-        /// order they are declared in.
+        /// The names of the filter's properties in the order its editor shows them, the others not
+        /// shown; null for all, in the order they are declared in.
         /// </summary>
         public virtual string[] GetOrderProperties()
         {
             return null;
+        }
+
+        public virtual string[] GetCommonBottomProperties()
+        {
+            return new string[0];
         }
 
         /// <summary>

@@ -22,6 +22,7 @@ using Com.Torsatra.ServiceManager.Tests.Reports.ClubGames;
 using Com.Torsatra.ServiceManager.Tests.Reports.Global;
 using Com.Torsatra.ServiceManager.Tests.Reports.Poker;
 using Com.Torsatra.ServiceManager.Tests.Reports.Users;
+using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.GridNavigators.Base;
 using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Items;
 using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value;
 using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Bool;
@@ -71,17 +72,20 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports
             explorer.FilterLayout.Items.OfType<GroupLayoutItemViewModel>().Single().Items.Any(field => field.Caption == caption);
 
         [Fact]
-        public async Task APeriodChangedInThePanelLoadsItsRowsAndOnlyFilterFieldsTheServerIsLicensedForAreShown()
+        public async Task APeriodChangedInThePanelLoadsItsRowsAndOnlyFieldsAndColumnsTheServerIsLicensedForAreShown()
         {
             var server = await ReportsSession.LoginToOwnServer("casinoadmin");
             var node = ReportsSession.Node(ServerExplorer.NAME, "Casino", "Game sessions");
             var explorer = await ReportsSession.Open(server, node);
             Assert.Empty(explorer.Rows);
             Assert.Single(explorer.FilterLayout.Items);
-            Assert.False(HasField(explorer, "Ids") || HasField(explorer, "PageSize") || HasField(explorer, "Short ID"));
+            // Comment is not in the filter's list.
+            Assert.False(HasField(explorer, "Ids") || HasField(explorer, "PageSize") || HasField(explorer, "Short ID") || HasField(explorer, "Comment"));
+            Assert.DoesNotContain(explorer.ReportData.ReportDescriptors, column => column.Name == nameof(BLGameSession.PlayerShortId));
             FeatureManager.Instance.AddFeature(FeatureKeys.SHORT_ID, new BLFeatureConfigItem(nameof(FeatureKeys.SHORT_ID), null), server);
             await explorer.OpenNode(server, node);
             Assert.True(HasField(explorer, "Short ID"));
+            Assert.Contains(explorer.ReportData.ReportDescriptors, column => column.Name == nameof(BLGameSession.PlayerShortId));
 
             var period = (RangeLayoutItemValueViewModel)Field(explorer, "Start date");
             period.From = new System.DateTime(2026, 12, 1);
@@ -149,14 +153,21 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports
         }
 
         [Fact]
-        public async Task ACurrencyTickedOnClanTablesNarrowsTheRowsThoughTheUntouchedWalletsFieldSharesItsChoice()
+        public async Task ClanTablesShowTheFieldsAndColumnsOfTheirListsInTheirOrderAndACurrencyTickedNarrowsTheRows()
         {
             var server = await GlobalSession.Login();
             var explorer = await GlobalSession.Open(server, GlobalSession.Node(ServerExplorer.NAME, "Clans", "Tables history"));
+            // Wallets, a second editor of the same choice, is not in the list.
+            Assert.Equal(new[] { "Period", "Currency", "Game type", "High stakes", "Creator", "Clan", "Table name", "Attributes", "Tags", "Jackpot", "Hand", "Nickname", "Player login", "Opened" },
+                explorer.FilterLayout.Items.OfType<GroupLayoutItemViewModel>().Single().Items.Select(field => field.Caption));
             OpenPeriod(explorer, "Period");
             Tick(Field(explorer, "Currency"), "Euro");
             await explorer.ApplyFilter();
-            Assert.Equal(new[] { "Dolphins pool", "Omaha 5/10 #1" }, explorer.Rows.Cast<ClanTablesHistoryReport>().Select(row => row.Name).OrderBy(name => name));
+            var rows = explorer.Rows.Cast<ClanTablesHistoryReport>().ToList();
+            Assert.Equal(new[] { "Dolphins pool", "Omaha 5/10 #1" }, rows.Select(row => row.Name).OrderBy(name => name));
+
+            // The grid's hidden GuidString, then the row's list: no Server, Guid, WalletId or other column left out.
+            Assert.Equal(new[] { BaseReportData.GUID_STRING }.Concat(rows[0].GetOrderProperties()), explorer.ReportData.ReportDescriptors.Select(column => column.Name));
         }
 
         [Fact]
@@ -260,6 +271,8 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports
             var player = explorer.Rows.Cast<BLTournamentPlayers>().Single(row => row.Statistics.Items.Any());
             // A column of a licensed feature is not shown without it.
             Assert.DoesNotContain(nameof(BLTournamentPlayers.ShortId), explorer.ReportData.PropertyDescriptors.Keys);
+            // A grid without a list shows no property marked [Browsable(false)] but its own GuidString.
+            Assert.Equal(new[] { BaseReportData.GUID_STRING }, explorer.ReportData.ReportDescriptors.Where(column => !column.IsBrowsable).Select(column => column.Name));
 
             var statistics = explorer.ReportData.GetPropertyDescriptor(nameof(BLTournamentPlayers.Statistics));
             Assert.Equal(23.5m.ToString("N") + ", " + 2m.ToString("N"), statistics.ValueFormatter.Format(player.Statistics, player));

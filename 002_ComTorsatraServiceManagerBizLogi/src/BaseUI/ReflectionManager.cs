@@ -45,6 +45,24 @@ namespace Com.Torsatra.ServiceManager.BaseUI
         }
 
         /// <summary>
+        /// The wrappers the view object names in its top, ordered and bottom lists, in their order,
+        /// after the kept ones; all wrappers as they come when it names none (no view object, or its
+        /// lists null or empty).
+        /// </summary>
+        public static IEnumerable<T> OrderByView<T>(IEnumerable<T> wrappers, IViewObject view, params string[] kept) where T : DescWrapper
+        {
+            var names = new[] { view?.GetCommonTopProperties(), view?.GetOrderProperties(), view?.GetCommonBottomProperties() }
+                .Where(list => list != null).SelectMany(list => list).ToList();
+            if (names.Count == 0)
+            {
+                return wrappers;
+            }
+
+            names.InsertRange(0, kept);
+            return wrappers.Where(wrapper => names.Contains(wrapper.Name)).OrderBy(wrapper => names.IndexOf(wrapper.Name));
+        }
+
+        /// <summary>
         /// True when the servers meet each [Feature] and [FeatureNot] of the property (FeatureRule).
         /// </summary>
         public static bool IsDisplayed(PropertyDescriptor property, IReadOnlyList<IServer> servers)

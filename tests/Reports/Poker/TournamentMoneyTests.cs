@@ -18,6 +18,7 @@ using Com.Torsatra.ServiceManager.ReportsBase;
 using Com.Torsatra.ServiceManager.ReportsBase.Nodes;
 using Com.Torsatra.ServiceManager.Stubs.Server;
 using Com.Torsatra.ServiceManager.TransportLayer;
+using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Items;
 
 using Xunit;
 
@@ -119,6 +120,8 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
             var explorer = new PlayerExplorer();
             explorer.Load(new BLGUIDList(new[] { player.Guid }));
             await explorer.OpenNode(server, ReportNodesManager.Instance.GetNodes(PlayerExplorer.NAME).Single(n => n.Caption == PokerRegistrator.TM_ADJUSTMENTS));
+            // The report is fixed to the player: its panel offers no player field.
+            Assert.DoesNotContain(explorer.FilterLayout.Items.OfType<GroupLayoutItemViewModel>().Single().Items, field => field.Caption == "Player");
             var row = (BLPlayerTournamentMoneyAdjustment)Assert.Single(explorer.Rows, r => ((BLTournamentMoneyAdjustment)r).Comment == "one player");
             Assert.Equal("Withdrawal", row.Type.ToString());
             Assert.Equal(-10m, row.Amount.Value);

@@ -19,6 +19,7 @@ using Com.Torsatra.ServiceManager.Reports.Reports.Users.Webmaster.Common;
 using Com.Torsatra.ServiceManager.Reports.Reports.Users.Webmaster.PersonalInfo;
 using Com.Torsatra.ServiceManager.ReportsBase;
 using Com.Torsatra.ServiceManager.Tests.Forms;
+using Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutEditorsControl;
 
 using NodaTime;
 
@@ -183,6 +184,12 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
             Assert.Equal("partner1", personal.LoginReadonly);
             Assert.Equal("Summer promo", personal.RefCampaign);
             Assert.Equal("en", personal.Language.Selected.ToString());
+            // Its card (the model CardViewModel.SetObject makes) shows the row's list: the login read-only, no password.
+            var card = new ObjectLayoutEditorsModel(personal);
+            var fields = card.GetPropertyWrappers();
+            Assert.Equal(nameof(BLWebmasterPersonal.LoginReadonly), fields[0].Name);
+            Assert.True(card.IsReadOnlyProperty(fields[0]));
+            Assert.DoesNotContain(fields, field => field.Name == nameof(BLWebmasterPersonal.Password) || field.Name == nameof(BLWebmasterPersonal.Login));
             personal.City = "York";
             Assert.Empty(personal.Verify());
             Assert.True(await ActionManager.Instance.SaveAction.DoSave(personal));

@@ -44,7 +44,8 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutEditorsControl
 
         /// <summary>
         /// One wrapper per component model property of the object, in declaration order, displayed by
-        /// the features of the object's server.
+        /// the features of the object's server; of a view object that lists its properties, just
+        /// those, in the list's order.
         /// </summary>
         public virtual IReadOnlyList<DescWrapper> GetPropertyWrappers()
         {
@@ -53,9 +54,9 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutEditorsControl
                 return new List<DescWrapper>();
             }
 
-            return TypeDescriptor.GetProperties(OriginalObject).Cast<PropertyDescriptor>()
-                .Select(propertyDescriptor => new DescWrapper(propertyDescriptor, new[] { Server }))
-                .ToList();
+            var wrappers = TypeDescriptor.GetProperties(OriginalObject).Cast<PropertyDescriptor>()
+                .Select(propertyDescriptor => new DescWrapper(propertyDescriptor, new[] { Server }));
+            return ReflectionManager.OrderByView(wrappers, OriginalObject as IViewObject).ToList();
         }
 
         public object GetValue(DescWrapper propDesc)

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization;
 using Com.Torsatra.ServiceManager.BaseUI;
 using Com.Torsatra.ServiceManager.BaseUI.Property;
 using Com.Torsatra.ServiceManager.BizLogic;
@@ -44,6 +45,11 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.GridNavigators.Base
         private readonly Dictionary<string, PropDescWrapper> propertyDescriptors;
 
         /// <summary>
+        /// The row type's lists of its columns; null for a type that is no view object.
+        /// </summary>
+        private readonly IViewObject viewObject;
+
+        /// <summary>
         /// Конструктор
         /// </summary>
         /// <param name="typeObject"></param>
@@ -71,6 +77,8 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.GridNavigators.Base
                 }
             }
 
+            // The lists are constant, so an object of the row type that no constructor filled gives them.
+            viewObject = typeof(IViewObject).IsAssignableFrom(typeObject) ? (IViewObject)FormatterServices.GetUninitializedObject(typeObject) : null;
             this.navigationService = navigationService;
             this.sessionEnvironment = sessionEnvironment;
         }
@@ -88,7 +96,10 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.GridNavigators.Base
         /// <summary>
         /// Описания столбцов грида
         /// </summary>
-        public virtual IReadOnlyList<PropDescWrapper> ReportDescriptors => PropertyDescriptors.Values.ToList();
+        /// <remarks>The browsable properties and the grid's own GuidString; of a row type that lists its
+        /// columns, just those, in the list's order, after GuidString and Selection.</remarks>
+        public virtual IReadOnlyList<PropDescWrapper> ReportDescriptors => ReflectionManager.OrderByView(
+            PropertyDescriptors.Values.Where(descriptor => descriptor.IsBrowsable || descriptor.Name == GUID_STRING), viewObject, GUID_STRING, SELECTION_COLUMN_NAME).ToList();
 
         /// <summary>
         /// Получить описание свойства объектной модели по имени поля

@@ -4,6 +4,7 @@ using Com.Torsatra.ServiceManager.BaseUI;
 using Com.Torsatra.ServiceManager.BizLogic;
 using Com.Torsatra.ServiceManager.Reports.Base;
 using Com.Torsatra.ServiceManager.Reports.Common;
+using Com.Torsatra.ServiceManager.Reports.Registrators;
 using Com.Torsatra.ServiceManager.TransportLayer;
 
 namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.History.GameSessions
@@ -100,6 +101,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.History.GameS
 
         [CommonCategory]
         [DisplayText("Short ID")]
+        [Feature(FeatureKeys.SHORT_ID)]
         public int? PlayerShortId { get; }
 
         [CommonCategory]
