@@ -58,9 +58,11 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
             // A game the server sent no wizard config for has no wizard.
             Assert.Equal(ActionState.Disabled, State(explorer, rows["Aggregated Roulette"]));
 
-            // Cancel closes the wizard with nothing saved.
+            // Cancel closes the wizard with nothing saved, even while a box holds text it refuses.
             var form = Edit(explorer, rows["Lucky Sevens"]);
             Field<ComboBox>(form.GameMathSettingsControl, "payoutPercentsCombo").SelectedItem = 92d;
+            Click(Field<SimpleButton>(form, "nextButton"));
+            Type(Field<TextBox>(form.AutocontrolControl, "bankAmountBox"), "7,5");
             Click(Field<SimpleButton>(form, "cancelButton"));
             Until(() => form.IsDisposed);
 
