@@ -11,6 +11,7 @@ using Com.Torsatra.ServiceManager.Reports.Common.ServerConstants;
 using Com.Torsatra.ServiceManager.Reports.Registrators;
 using Com.Torsatra.ServiceManager.Reports.Reports.Common.CurrencyFilter;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.PayoutTable;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.PayoutTable;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Tournament.Settings;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Satellite.Settings.SatelliteSeries;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Settings.Common;
@@ -249,6 +250,13 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
                 Assert.Contains(name + ": ", presenter.GetNodeDisplayValue(form.SelectedNodeItem));
                 Assert.Contains("Texas Hold'em No Limit", presenter.GetNodeDisplayValue(form.SelectedNodeItem));
                 Assert.Equal("Event, Texas Hold'em No Limit, Shootout", Driver.Field<Label>(form, "additionalInfoLabel").Text);
+
+                // The step is not time limited: a proportional table is refused and the step keeps its own.
+                var payoutTables = Driver.Field<ComboBox>(form, "payoutTableComboBox");
+                var kept = payoutTables.SelectedItem;
+                payoutTables.SelectedItem = payoutTables.Items.Cast<PayoutTableItemViewModel>().Single(item => item.StructureType == PayoutStructureType.CashProportionalToChips);
+                Assert.Same(kept, payoutTables.SelectedItem);
+                Assert.Equal(PayoutStructureType.CashByPlace, made.PayoutStructureType);
                 form.Close();
             }
         });

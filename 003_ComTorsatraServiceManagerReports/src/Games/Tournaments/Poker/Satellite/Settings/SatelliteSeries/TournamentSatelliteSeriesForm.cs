@@ -414,7 +414,15 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Sa
                 return;
             }
 
-            payoutTablesViewModel.SelectedItem = (PayoutTableItemViewModel)payoutTableComboBox.SelectedItem;
+            var item = (PayoutTableItemViewModel)payoutTableComboBox.SelectedItem;
+            // As the tournament window's list: a time-limited table only on a step with time limited.
+            if (!payoutTablesViewModel.TimeLimitedEnabled && PayoutTablesViewModel.IsTimeLimitedPayoutTable(item))
+            {
+                Run(() => payoutTableComboBox.SelectedItem = payoutTablesViewModel.SelectedItem);
+                return;
+            }
+
+            payoutTablesViewModel.SelectedItem = item;
             presenter.PayoutTableChanged();
         }
 
