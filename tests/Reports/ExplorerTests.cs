@@ -258,8 +258,11 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports
             ((BLTournamentPlayersFilter)explorer.CurrentFilter).Statistics.Select(new[] { "VPIP", "Aggression factor" });
             await explorer.LoadReport();
             var player = explorer.Rows.Cast<BLTournamentPlayers>().Single(row => row.Statistics.Items.Any());
-            // A column of a licensed feature is not shown without it.
+            // A column of a licensed feature is shown only with it.
             Assert.DoesNotContain(nameof(BLTournamentPlayers.ShortId), explorer.ReportData.PropertyDescriptors.Keys);
+            FeatureManager.Instance.AddFeature(FeatureKeys.SHORT_ID, new BLFeatureConfigItem(nameof(FeatureKeys.SHORT_ID), null), server);
+            await explorer.OpenNode(server, ReportsSession.Node(ServerExplorer.NAME, PokerRegistrator.FOLDER, PokerRegistrator.TOURNAMENT_PLAYERS));
+            Assert.Contains(nameof(BLTournamentPlayers.ShortId), explorer.ReportData.PropertyDescriptors.Keys);
 
             var statistics = explorer.ReportData.GetPropertyDescriptor(nameof(BLTournamentPlayers.Statistics));
             Assert.Equal(23.5m.ToString("N") + ", " + 2m.ToString("N"), statistics.ValueFormatter.Format(player.Statistics, player));
