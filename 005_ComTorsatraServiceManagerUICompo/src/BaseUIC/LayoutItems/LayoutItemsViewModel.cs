@@ -151,7 +151,7 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems
 
         protected virtual void RefreshDateTimes(DescWrapper descWrapper, ILayoutItemValueViewModel layoutItemValueViewModel)
         {
-            // A range the user changed keeps what was typed until it is written back (Update).
+            // A range the user changed keeps what was typed until Save clears its mark.
             if (descWrapper.GetInnerProperty().IsDateTimeRange() && !changedLayoutItemValueViewModels.Contains(layoutItemValueViewModel))
             {
                 layoutItemValueViewModel.RefreshValue();

@@ -16,7 +16,7 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Cho
         private static readonly object[] None = new object[0];
 
         private IChoiceValue choice;
-        private IReadOnlyList<object> initialItems = None;
+        private IReadOnlyList<object> givenItems = None;
 
         public ChoiceLayoutItemValueViewModel()
         {
@@ -24,7 +24,7 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Cho
             {
                 if (e.PropertyName == nameof(Items.SelectedItems))
                 {
-                    RaiseValueChangedEvent(Ticked(), initialItems);
+                    RaiseValueChangedEvent(Ticked(), givenItems);
                 }
             };
         }
@@ -34,10 +34,10 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Cho
         public override IChoiceValue GetValue()
         {
             var ticked = Ticked();
-            if (!CollectionUtils.AreIdentical(ticked, initialItems))
+            if (!CollectionUtils.AreIdentical(ticked, givenItems))
             {
                 choice?.Choose(ticked);
-                initialItems = ticked.ToList();
+                givenItems = ticked.ToList();
             }
 
             return choice;
@@ -46,9 +46,9 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Cho
         public override void SetValue(IChoiceValue value)
         {
             choice = value;
-            initialItems = value?.Chosen.ToList() ?? (IReadOnlyList<object>)None;
+            givenItems = value?.Chosen.ToList() ?? (IReadOnlyList<object>)None;
             Items.Init(value?.Offered ?? new Dictionary<object, string>());
-            Items.SelectedItems = initialItems.ToList();
+            Items.SelectedItems = givenItems.ToList();
         }
 
         private IReadOnlyList<object> Ticked()

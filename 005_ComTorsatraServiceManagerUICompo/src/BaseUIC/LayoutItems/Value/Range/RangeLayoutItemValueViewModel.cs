@@ -17,8 +17,8 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Ran
         private object range;
         private object from;
         private object to;
-        private object initialFrom;
-        private object initialTo;
+        private object givenFrom;
+        private object givenTo;
 
         public RangeLayoutItemValueViewModel(Type type)
         {
@@ -41,7 +41,7 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Ran
             {
                 if (SetPropertyValue(ref from, value))
                 {
-                    RaiseValueChangedEvent(Equals(from, initialFrom) && Equals(to, initialTo));
+                    RaiseValueChangedEvent(Equals(from, givenFrom) && Equals(to, givenTo));
                 }
             }
         }
@@ -53,7 +53,7 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Ran
             {
                 if (SetPropertyValue(ref to, value))
                 {
-                    RaiseValueChangedEvent(Equals(from, initialFrom) && Equals(to, initialTo));
+                    RaiseValueChangedEvent(Equals(from, givenFrom) && Equals(to, givenTo));
                 }
             }
         }
@@ -65,12 +65,12 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Ran
                 range = Activator.CreateInstance(type);
             }
 
-            if (range != null && !(Equals(from, initialFrom) && Equals(to, initialTo)))
+            if (range != null && !(Equals(from, givenFrom) && Equals(to, givenTo)))
             {
                 SetEnd(nameof(From), from);
                 SetEnd(nameof(To), to);
-                initialFrom = from;
-                initialTo = to;
+                givenFrom = from;
+                givenTo = to;
             }
 
             return range;
@@ -79,10 +79,10 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.LayoutItems.Value.Ran
         public override void SetValue(object value)
         {
             range = value;
-            initialFrom = value == null ? null : TypeHelper.GetPropertyValue(value.GetType(), nameof(From), value);
-            initialTo = value == null ? null : TypeHelper.GetPropertyValue(value.GetType(), nameof(To), value);
-            From = initialFrom;
-            To = initialTo;
+            givenFrom = value == null ? null : TypeHelper.GetPropertyValue(value.GetType(), nameof(From), value);
+            givenTo = value == null ? null : TypeHelper.GetPropertyValue(value.GetType(), nameof(To), value);
+            From = givenFrom;
+            To = givenTo;
         }
 
         private void SetEnd(string name, object value)

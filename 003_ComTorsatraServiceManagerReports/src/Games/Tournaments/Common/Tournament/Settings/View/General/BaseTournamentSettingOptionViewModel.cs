@@ -27,8 +27,8 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.T
         public abstract void SetDefault();
 
         /// <summary>
-        /// Checks the option when the setting has it on, tells the other panels as a click on its
-        /// check box does, and then fills its fields from the setting.
+        /// Checks the option when the setting has it on, tells the other panels of it unless the
+        /// option keeps that to its click (TellStoredChecked), and then fills its fields from the setting.
         /// </summary>
         public void Init(BLBaseTournamentSetting tournamentSetting)
         {
