@@ -38,6 +38,10 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.History.GameS
         [DisplayText("Session ID")]
         public BLBaseGUID GameSessionId { get; }
 
+        /// <summary>
+        /// Whether the game keeps a round history that can be opened.
+        /// </summary>
+        [System.ComponentModel.Browsable(false)]
         public bool ShowRoundsHistory { get; }
 
         public override string GetCaption()
