@@ -45,9 +45,9 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.GridNavigators.Base
         private readonly Dictionary<string, PropDescWrapper> propertyDescriptors;
 
         /// <summary>
-        /// The row type's lists of its columns; null for a type that is no view object.
+        /// The grid's columns, chosen and ordered once (ReportDescriptors).
         /// </summary>
-        private readonly IViewObject viewObject;
+        private readonly List<PropDescWrapper> reportDescriptors;
 
         /// <summary>
         /// Конструктор
@@ -78,7 +78,9 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.GridNavigators.Base
             }
 
             // The lists are constant, so an object of the row type that no constructor filled gives them.
-            viewObject = typeof(IViewObject).IsAssignableFrom(typeObject) ? (IViewObject)FormatterServices.GetUninitializedObject(typeObject) : null;
+            var viewObject = typeof(IViewObject).IsAssignableFrom(typeObject) ? (IViewObject)FormatterServices.GetUninitializedObject(typeObject) : null;
+            reportDescriptors = ReflectionManager.OrderByView(
+                propertyDescriptors.Values.Where(descriptor => descriptor.IsBrowsable || descriptor.Name == GUID_STRING), viewObject, GUID_STRING, SELECTION_COLUMN_NAME).ToList();
             this.navigationService = navigationService;
             this.sessionEnvironment = sessionEnvironment;
         }
@@ -98,8 +100,7 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.GridNavigators.Base
         /// </summary>
         /// <remarks>The browsable properties and the grid's own GuidString; of a row type that lists its
         /// columns, just those, in the list's order, after GuidString and Selection.</remarks>
-        public virtual IReadOnlyList<PropDescWrapper> ReportDescriptors => ReflectionManager.OrderByView(
-            PropertyDescriptors.Values.Where(descriptor => descriptor.IsBrowsable || descriptor.Name == GUID_STRING), viewObject, GUID_STRING, SELECTION_COLUMN_NAME).ToList();
+        public virtual IReadOnlyList<PropDescWrapper> ReportDescriptors => reportDescriptors;
 
         /// <summary>
         /// Получить описание свойства объектной модели по имени поля
@@ -137,6 +138,7 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.GridNavigators.Base
         public virtual void Clear()
         {
             propertyDescriptors.Clear();
+            reportDescriptors.Clear();
         }
 
         #region Функции работы с ссылками на объекты и классами
