@@ -47,14 +47,21 @@ namespace Com.Torsatra.ServiceManager.Reports.Base
         }
 
         /// <summary>
-        /// The problems that keep the values from being saved; empty for none. By default: a
-        /// [Required] property without a value, an [ASCII] one with other characters.
+        /// The problems that keep the values from being saved; empty for none. By default: a shown
+        /// [Required] property without a value, an [ASCII] one with other characters; shown are those
+        /// the lists name, all where they name none.
         /// </summary>
         public virtual ICollection<string> Verify()
         {
             var problems = new List<string>();
+            var shown = ReflectionManager.ViewNames(this);
             foreach (var property in GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public))
             {
+                if (shown.Count > 0 && !shown.Contains(property.Name))
+                {
+                    continue;
+                }
+
                 var required = property.IsDefined(typeof(RequiredAttribute), true);
                 var ascii = property.IsDefined(typeof(ASCIIAttribute), true);
                 if (!required && !ascii)

@@ -51,8 +51,7 @@ namespace Com.Torsatra.ServiceManager.BaseUI
         /// </summary>
         public static IEnumerable<T> OrderByView<T>(IEnumerable<T> wrappers, IViewObject view, params string[] kept) where T : DescWrapper
         {
-            var names = new[] { view?.GetCommonTopProperties(), view?.GetOrderProperties(), view?.GetCommonBottomProperties() }
-                .Where(list => list != null).SelectMany(list => list).ToList();
+            var names = ViewNames(view);
             if (names.Count == 0)
             {
                 return wrappers;
@@ -60,6 +59,16 @@ namespace Com.Torsatra.ServiceManager.BaseUI
 
             names.InsertRange(0, kept);
             return wrappers.Where(wrapper => names.Contains(wrapper.Name)).OrderBy(wrapper => names.IndexOf(wrapper.Name));
+        }
+
+        /// <summary>
+        /// The names the view object's top, ordered and bottom lists give, in their order; empty when
+        /// it names none.
+        /// </summary>
+        public static List<string> ViewNames(IViewObject view)
+        {
+            return new[] { view?.GetCommonTopProperties(), view?.GetOrderProperties(), view?.GetCommonBottomProperties() }
+                .Where(list => list != null).SelectMany(list => list).ToList();
         }
 
         /// <summary>

@@ -207,6 +207,11 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
 
             ReportsSession.Node(ServerExplorer.NAME, "Casino").TreeActions.OfType<AddAdvertisementsAction>().Single().Call(new ActionArgs(explorer, true));
             var add = Opened<AdvertisementsForm>();
+            foreach (var button in new[] { "addButton", "loadImageButton" }.Select(name => Field<SimpleButton>(add, name)))
+            {
+                Assert.True(add.ClientRectangle.Contains(add.RectangleToClient(button.RectangleToScreen(button.ClientRectangle))), button.Text);
+            }
+
             var save = Field<SimpleButton>(add, "saveButton");
             Until(() => save.Enabled);
             Type(Field<TextEdit>(add, "textEdit"), "Poker tonight");

@@ -190,6 +190,9 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
             Assert.Equal(nameof(BLWebmasterPersonal.LoginReadonly), fields[0].Name);
             Assert.True(card.IsReadOnlyProperty(fields[0]));
             Assert.DoesNotContain(fields, field => field.Name == nameof(BLWebmasterPersonal.Password) || field.Name == nameof(BLWebmasterPersonal.Login));
+            personal.Email = " ";
+            Assert.Equal(new[] { "Email can't be empty." }, personal.Verify());
+            personal.Email = "paul@partner1.example";
             personal.City = "York";
             Assert.Empty(personal.Verify());
             Assert.True(await ActionManager.Instance.SaveAction.DoSave(personal));
@@ -197,6 +200,15 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
             Assert.Equal("York", ((BLWebmasterPersonal)Assert.Single(affiliate.Rows)).City);
             await UsersSession.Open(server, UsersSession.Node(AffiliateExplorer.NAME, "Campaigns"), affiliate);
             Assert.Equal("Summer promo", ((BLCampaign)Assert.Single(affiliate.Rows)).Name);
+
+            // partner2 has no campaign, which its card neither shows nor asks for.
+            var other = await UsersSession.Open(server, UsersSession.Node(AffiliateExplorer.NAME, "Personal data"), UsersSession.Explorer<AffiliateExplorer>("webmaster-2"));
+            var personal2 = (BLWebmasterPersonal)Assert.Single(other.Rows);
+            personal2.City = "Berlin";
+            Assert.Empty(personal2.Verify());
+            Assert.True(await ActionManager.Instance.SaveAction.DoSave(personal2));
+            await other.LoadReport();
+            Assert.Equal("Berlin", ((BLWebmasterPersonal)Assert.Single(other.Rows)).City);
 
             var newcomer = new BLNewWebmasterPersonal(server);
             Assert.Equal(new[] { "Campaign name can't be empty.", "Email can't be empty.", "Login name can't be empty.", "Password can't be empty." }, newcomer.Verify().OrderBy(p => p));

@@ -35,6 +35,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Play
         {
             this.bean = bean;
             Text = "Chat advertisements";
+            ClientSize = new Size(560, 360);
             bean.OnLoad = OnLoad;
             bean.OnLoadImages = OnLoadImages;
             bean.OnSave = OnSave;
