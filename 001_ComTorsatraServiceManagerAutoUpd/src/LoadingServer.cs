@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Text;
 using System.Xml.Serialization;
 
 using Com.Torsatra.ServiceManager.CommManagers;
@@ -51,7 +50,17 @@ namespace Com.Torsatra.ServiceManager.AutoUpdater
         /// </summary>
         public void SetData(byte[] data)
         {
-            this.versionInfo = this.ParseUpdateInfo(data);
+            try
+            {
+                this.versionInfo = this.ParseUpdateInfo(data);
+            }
+            catch (Exception e)
+            {
+                UpdateLogHelper.LogError(
+                    "Unable to read versions from server '" + this.server.Url + "'", this.GetType(), e, "SetData");
+                this.versionInfo = null;
+            }
+
             if (this.versionInfo == null)
             {
                 this.status = LoadingServerStatus.failed;
@@ -73,7 +82,7 @@ namespace Com.Torsatra.ServiceManager.AutoUpdater
             ClientUpdateInfo updateConfig;
             try
             {
-                StringReader sr = new StringReader(Encoding.ASCII.GetString(data));
+                Stream sr = new MemoryStream(data);
                 var ser = new XmlSerializer(typeof(ClientUpdateInfo));
                 updateConfig = (ClientUpdateInfo)ser.Deserialize(sr);
             }
@@ -85,8 +94,8 @@ namespace Com.Torsatra.ServiceManager.AutoUpdater
             }
 
             // Launcher and framework versions become System.Version here, outside the try above,
-            // so a malformed one throws out of SetData. Application and components versions stay
-            // strings.
+            // so a malformed one throws out of this method and SetData marks the server failed.
+            // Application and components versions stay strings.
             ServerClientUpdateInfo info = new ServerClientUpdateInfo
             {
                 Server = server,
