@@ -27,7 +27,21 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Common.Filters
         {
             // A null Value in the source becomes a fresh empty one, so Value stays non-null after
             // Clone.
-            Value = selector.Value ?? new BLAliasFilterValue();
+            Value = new BLAliasFilterValue();
+            var source = selector.Value;
+            if (source == null)
+            {
+                return;
+            }
+
+            if (source.AliasIsSet.HasValue)
+            {
+                Value.SetIsSet(source.AliasIsSet.Value);
+            }
+            else if (source.AliasMask != null)
+            {
+                Value.SetMask(source.AliasMask);
+            }
         }
 
         public BLAliasFilterValue Value { get; private set; }
