@@ -300,7 +300,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Common.Rules
 
             if (pos_ == len_ || !char.IsDigit(chars_[pos_]))
             {
-                pos_--;
+                pos_ -= 2;
                 return new String(chars_, start, pos_ - start + 1);
             }
 
