@@ -142,8 +142,8 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Common.UploadImageControl
         /// </summary>
         public void SetImageFromFile(string fileName)
         {
-            Image image = System.Drawing.Image.FromFile(fileName);
-            ReplaceImage(image.ToByteArray(image.RawFormat));
+            using (Image image = System.Drawing.Image.FromFile(fileName))
+                ReplaceImage(image.ToByteArray(image.RawFormat));
         }
 
         private void LoadFromUrl()
