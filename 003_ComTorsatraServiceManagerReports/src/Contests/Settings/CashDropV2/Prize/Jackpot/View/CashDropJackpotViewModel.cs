@@ -91,7 +91,13 @@ class CashDropJackpotViewModel : CashDropPrizeViewModel
 
     public ICommand EditJackpotCommand { get; }
 
-    public MultipliersByStakesViewModel MultipliersByStakesViewModel { get; private set; }
+    private MultipliersByStakesViewModel multipliersByStakesViewModel;
+
+    public MultipliersByStakesViewModel MultipliersByStakesViewModel
+    {
+        get => multipliersByStakesViewModel;
+        private set => SetPropertyValue(ref multipliersByStakesViewModel, value);
+    }
 
     public override void Init(ContestSettingBean bean)
     {

@@ -18,6 +18,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDrop
         private readonly SessionContext context;
 
         private decimal amount;
+        private MultipliersByStakesViewModel multipliersByStakesViewModel;
         private readonly IValueSpecification multiplierSpecification = new AnyValueSpecification();
         private readonly RangedValue[] defaultMultipliers = new[] { new RangedValue(0.01m, 0m) };
 
@@ -49,7 +50,11 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.CashDrop
             set { WalletsViewModel.SelectWallet(value); }
         }
 
-        public MultipliersByStakesViewModel MultipliersByStakesViewModel { get; private set; }
+        public MultipliersByStakesViewModel MultipliersByStakesViewModel
+        {
+            get { return multipliersByStakesViewModel; }
+            private set { SetPropertyValue(ref multipliersByStakesViewModel, value); }
+        }
 
         public override void Init(ContestSettingBean bean)
         {
