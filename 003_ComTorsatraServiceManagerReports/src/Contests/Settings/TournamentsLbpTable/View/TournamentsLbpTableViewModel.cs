@@ -66,8 +66,8 @@ internal class TournamentsLbpTableViewModel : ContestParametersViewModel, IGames
         GamesFilterViewModel = gamesFilterViewModel;
         AccessRulesViewModel = playersFilterViewModel;
         Conditions = new ObservableCollection<ExtendedConditionsControl.ExtendedCondition>();
-        // Only the collection created here is watched; a collection assigned later through
-        // SetParameters raises no validation on change.
+        // The collection created here is watched; a collection assigned later through
+        // SetParameters is watched there too.
         Conditions.CollectionChanged += (_, _) => Validate("Conditions");
         
         OpenMultipliersCommand = new DelegateCommand(OpenMultipliers);
@@ -171,6 +171,7 @@ internal class TournamentsLbpTableViewModel : ContestParametersViewModel, IGames
         else
         {
             Conditions = new ObservableCollection<ExtendedConditionsControl.ExtendedCondition>(tables.Select(CreateCondition));
+            Conditions.CollectionChanged += (_, _) => Validate("Conditions");
         }
 
         // Saved multipliers switch the option on; the wallet ranges are replaced even when empty.
