@@ -59,7 +59,13 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.View
         public bool AutomaticPrizePaymentEnabled
         {
             get => automaticPrizePaymentEnabled;
-            set => SetPropertyValue(ref automaticPrizePaymentEnabled, value);
+            set
+            {
+                if (SetPropertyValue(ref automaticPrizePaymentEnabled, value))
+                {
+                    ValidatePayoutLimit();
+                }
+            }
         }
 
         public bool PayoutLimitEnabled
