@@ -26,7 +26,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Comm
 
             // The label starts blank, black and hidden. TotalWarningText is what turns it red.
             TotalText = string.Empty;
-            EnableSaving = false;
+            saveButton.Enabled = false;
             ShowWarning = false;
         }
 
