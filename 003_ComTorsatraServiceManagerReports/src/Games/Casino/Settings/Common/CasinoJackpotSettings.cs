@@ -53,6 +53,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Comm
             return new TRANS.TCasinoJackpotSettings()
             {
                 percent = Percent * 100d,
+                simulated = Simulated,
                 simulatedAmount = TLConverter.PrepareMoney(SimulatedAmount),
                 singleIncreaseByBots = TLConverter.PrepareDecimal(SingleIncreaseByBots),
                 botPeriodSeconds = BotPeriodSeconds,
