@@ -4,6 +4,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Interop;
 using System.Windows.Media;
@@ -162,8 +163,19 @@ class AppearanceViewModel : BaseValidateViewModel
             }
         }
 
-        // The HBITMAP from GetHbitmap is a GDI handle that this code never releases.
-        return Imaging.CreateBitmapSourceFromHBitmap(bannerBase.GetHbitmap(), IntPtr.Zero, Int32Rect.Empty,
-            BitmapSizeOptions.FromEmptyOptions());
+        // The HBITMAP from GetHbitmap is a GDI handle that is released once the source is built.
+        var hBitmap = bannerBase.GetHbitmap();
+        try
+        {
+            return Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty,
+                BitmapSizeOptions.FromEmptyOptions());
+        }
+        finally
+        {
+            DeleteObject(hBitmap);
+        }
     }
+
+    [DllImport("gdi32.dll")]
+    private static extern bool DeleteObject(IntPtr hObject);
 }
