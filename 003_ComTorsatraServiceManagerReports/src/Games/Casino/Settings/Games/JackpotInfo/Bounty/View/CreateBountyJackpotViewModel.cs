@@ -36,10 +36,11 @@ class CreateBountyJackpotViewModel : BountyJackpotViewModel
         var jackpot = new BountyJackpot(generalSettings, bountySettings);
 
         var result = await repository.CreateBountyJackpot(jackpot);
-        // The item is built from result.Value even when the call failed, which relies on Value
-        // being set in that case.
+        // The item is built from result.Value only when the call succeeded.
         OnSave(result.IsLoaded);
-        var item = new BountyJackpotItem(result.Value.Id, result.Value.Name, IsPrizesByBuyIn);
+        var item = result.IsLoaded
+            ? new BountyJackpotItem(result.Value.Id, result.Value.Name, IsPrizesByBuyIn)
+            : null!;
         onSave?.Invoke(result.IsLoaded, item);
     }
 }
