@@ -63,7 +63,9 @@ class EditBountyJackpotViewModel : BountyJackpotViewModel
         
         var result = await repository.SetJackpot(jackpot, null);
         OnSave(result.IsLoaded);
-        var item = new BountyJackpotItem(result.Value.Id, result.Value.Name, IsPrizesByBuyIn);
+        var item = result.IsLoaded
+            ? new BountyJackpotItem(result.Value.Id, result.Value.Name, IsPrizesByBuyIn)
+            : null!;
         onSave?.Invoke(result.IsLoaded, item);
     }
 }
