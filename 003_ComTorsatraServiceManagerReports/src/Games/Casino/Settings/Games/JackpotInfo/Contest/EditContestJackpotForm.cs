@@ -12,6 +12,8 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Game
     {
         private readonly EditContestJackpotBean bean;
 
+        private Money previousAmount;
+
 
         public EditContestJackpotForm()
         {
@@ -33,12 +35,11 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Game
         #region Private
 
         /// <summary>
-        /// The getter unboxes EditValue as decimal, so it throws if the editor holds null or any
-        /// other type.
+        /// The getter returns the stored amount if the editor holds null or any type other than decimal.
         /// </summary>
         private decimal CurrentAmount
         {
-            get => (decimal)currentAmountTextEdit.EditValue;
+            get => currentAmountTextEdit.EditValue is decimal amount ? amount : bean.Jackpot.CurrentAmount.Value;
             set => currentAmountTextEdit.EditValue = value;
         }
 
@@ -76,6 +77,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Game
             var jackpot = bean.Jackpot;
             // The new amount goes into the shared jackpot object, because Save sends bean.Jackpot
             // as it is.
+            previousAmount = jackpot.CurrentAmount;
             jackpot.CurrentAmount = new Money(CurrentAmount, jackpot.MoneyType, false);
             bean.Comment = commentMemoEdit.Text;
             bean.Save?.Invoke();
@@ -92,6 +94,16 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Game
 
         private void AfterSave(bool isLoaded)
         {
+            if (!isLoaded)
+            {
+                bean.Jackpot.CurrentAmount = previousAmount;
+            }
+
+            if (this.IsDisposed || !this.IsHandleCreated)
+            {
+                return;
+            }
+
             // Invoke runs the update on the form's UI thread, whichever thread reports the result.
             this.Invoke(new MethodInvoker(() =>
             {

@@ -96,6 +96,11 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Game
 
         private void UpdateAfterSaving(bool saved)
         {
+            if (IsDisposed || !IsHandleCreated)
+            {
+                return;
+            }
+
             Invoke(new MethodInvoker(() =>
             {
                 if (saved)

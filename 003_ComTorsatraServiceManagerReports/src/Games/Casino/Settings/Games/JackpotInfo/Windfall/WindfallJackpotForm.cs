@@ -50,6 +50,11 @@ internal class WindfallJackpotForm : BaseForm
     /// </summary>
     public void RunOnForm(Action action)
     {
+        if (IsDisposed || !IsHandleCreated)
+        {
+            return;
+        }
+
         Invoke(new MethodInvoker(action));
     }
 
