@@ -41,25 +41,27 @@ public class IntRangeConverter : IValueConverter
             return null;
         }
 
-        // Both a hyphen and an en dash are accepted as the separator.
-        var ranges = value.ToString().Split(new[] { '-', '–' }, StringSplitOptions.RemoveEmptyEntries);
+        // Both a hyphen and an en dash are accepted as the separator; a trailing plus, as Convert
+        // writes for an open-ended range, leaves To empty.
+        var text = value.ToString();
+        var ranges = text.TrimEnd('+').Split(new[] { '-', '–' }, StringSplitOptions.RemoveEmptyEntries);
         if (ranges.Length is < 1 or > 2)
         {
             return null;
         }
 
-        // int.TryParse with default styles rejects group separators, so "1,000" gives null.
-        var parsedFrom = int.TryParse(ranges[0], out var from);
+        // Group separators of the current culture are accepted, matching the N0 output of Convert.
+        var parsedFrom = int.TryParse(ranges[0], NumberStyles.Integer | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out var from);
         if (ranges.Length == 1)
         {
             if (parsedFrom)
             {
-                return new LinkedRange(from);
+                return text.EndsWith("+") ? new LinkedRange(from, null) : new LinkedRange(from);
             }
         }
         else
         {
-            var parsedTo = int.TryParse(ranges[1], out var to);
+            var parsedTo = int.TryParse(ranges[1], NumberStyles.Integer | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out var to);
             if (parsedFrom && parsedTo)
             {
                 return new LinkedRange(from, to);
