@@ -82,6 +82,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Play
                     // An empty result still gives an empty list so the form can add items; on
                     // failure the list is left unset.
                     bean.Advertisements = new List<BLAdvertisementEditable>();
+                    bean.InitialAdvertisements = new Dictionary<BLBaseGUID, BLAdvertisementEditable>();
                 }
             }
 
