@@ -15,7 +15,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Sett
     /// No selection-state check here; every single selection enables the action.
     /// </summary>
     protected override ActionState CheckActionState (BLBase selectedObject) {
-      return ActionState.ENABLE_WITHOUT_PERMISSION_CHECK;
+      return ActionState.Normal;
     }
 
     protected override void Execute (BLBase selectedObject) {
