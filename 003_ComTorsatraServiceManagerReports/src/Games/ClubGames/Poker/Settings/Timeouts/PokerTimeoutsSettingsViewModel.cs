@@ -323,17 +323,24 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Sett
         }
 
         /// <summary>
-        /// Reads the template from the loaded settings, so Load must have set settings with a
-        /// reminder config first.
+        /// Reads the template from the loaded settings, and does nothing until Load has set
+        /// settings with a reminder config.
         /// </summary>
         private void OpenEmailTemplate()
         {
-            var templateId = settings.TicketExpirationReminderConfig.Template.Id;
+            var config = settings?.TicketExpirationReminderConfig;
+            if (config == null)
+            {
+                return;
+            }
+
+            var templateId = config.Template.Id;
             messageTemplateNavigationService.Open(templateId);
         }
 
         /// <summary>
-        /// When the load fails, settings keeps its previous value, and Init then runs on it.
+        /// When the load fails, settings keeps its previous value, and Init then runs on it if
+        /// there is one.
         /// </summary>
         public async Task Load()
         {
@@ -344,6 +351,12 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Sett
             if (resultSettings.IsLoaded)
             {
                 settings = resultSettings.Value;
+            }
+
+            if (settings == null)
+            {
+                IsLoading = false;
+                return;
             }
 
             Init();
@@ -454,6 +467,10 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Sett
             ChineseDelayBetweenRounds = GetSeconds(settings.ChineseDelayBetweenRounds);
             ChineseShowWinnersCombination = GetSeconds(settings.ChineseShowWinnerCombination);
 
+            BustedPlayerAnimationKoTournamentsViewModel.Init(settings.BustedPlayerAnimationKoTournaments);
+            BustedPlayerAnimationNonKoTournamentsViewModel.Init(settings.BustedPlayerAnimationNonKoTournaments);
+            BombPotAnimationViewModel.Init(settings.BombPotAnimation);
+
             var periodDictionary = sessionContext.Dictionaries.GetDictionary("DYID_TICKET_EXPIRATION_REMINDER_PERIOD");
             PeriodTypes = ComboUtils.GetGuidItemViewModels(periodDictionary);
             // Reminder fields are filled only when both the email and ticket features are on. Save
@@ -463,9 +480,8 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Sett
                 var config = settings.TicketExpirationReminderConfig;
                 if (config == null)
                 {
-                    // Returning here skips the three animation sub-model Init calls below, so
-                    // those sub-models keep their defaults when the ticket reminder config is
-                    // null.
+                    // Returning here leaves the reminder fields at their defaults when the ticket
+                    // reminder config is null.
                     return;
                 }
 
@@ -485,10 +501,6 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Sett
                     PeriodType = sessionContext.Constants.DatePeriodIds.Daily;
                 }
             }
-
-            BustedPlayerAnimationKoTournamentsViewModel.Init(settings.BustedPlayerAnimationKoTournaments);
-            BustedPlayerAnimationNonKoTournamentsViewModel.Init(settings.BustedPlayerAnimationNonKoTournaments);
-            BombPotAnimationViewModel.Init(settings.BombPotAnimation);
         }
 
         /// <summary>
@@ -596,12 +608,12 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Sett
                 settings.ChineseShowWinnerCombination = null;
             }
 
-            if (EmailNotificationEnabled && TicketEnabled)
+            if (EmailNotificationEnabled && TicketEnabled && settings.TicketExpirationReminderConfig != null)
             {
                 if (SendNotification)
                 {
-                    // Assumes a reminder config is present. Init returns early without one, so
-                    // this path relies on the loaded settings carrying it.
+                    // Runs only when a reminder config is present. Init returns early without
+                    // one.
                     settings.TicketExpirationReminderConfig.Period = PeriodCount;
                     settings.TicketExpirationReminderConfig.PeriodType = PeriodType;
                 }
@@ -647,13 +659,6 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Sett
                         break;
                     case nameof(TimeToShowMuckPocketCards):
                         if (TimeToShowMuckPocketCards == 0)
-                        {
-                            yield return new ValidationError(Resources.VALUE_MUST_BE_POSITIVE);
-                        }
-
-                        break;
-                    case nameof(TimeoutToShowCanceledTournaments):
-                        if (TimeoutToShowCanceledTournaments == 0)
                         {
                             yield return new ValidationError(Resources.VALUE_MUST_BE_POSITIVE);
                         }
@@ -752,6 +757,13 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Sett
                         // No handler revalidates this when RematchHuSng changes, so an error can
                         // stay until the field itself is edited.
                         if (RematchHuSng && TimeToAcceptRejectRematch == 0)
+                        {
+                            yield return new ValidationError(Resources.VALUE_MUST_BE_POSITIVE);
+                        }
+
+                        break;
+                    case nameof(TimeoutToShowCanceledTournaments):
+                        if (TimeoutToShowCanceledTournaments == 0)
                         {
                             yield return new ValidationError(Resources.VALUE_MUST_BE_POSITIVE);
                         }
