@@ -154,6 +154,16 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.P
                 this.SetColumnValue(columnName, columnViewModel.Range);
             }
 
+            if (e.Action == NotifyCollectionChangedAction.Reset) {
+                foreach (FloatPayoutStructureColumnViewModel oldColumn in this.playersRangesColumnViewModels.Values) {
+                    oldColumn.PropertyChanged -= this.OnColumnViewModelPropertyChanged;
+                    this.headerItemViewModel?.RemoveValue(oldColumn.Name);
+                }
+
+                this.playersRangesColumnViewModels.Clear();
+                this.TotalSummaryItems.Clear();
+            }
+
             if (e.Action == NotifyCollectionChangedAction.Remove) {
                 var columnViewModel = (FloatPayoutStructureColumnViewModel)e.OldItems[0];
                 columnViewModel.PropertyChanged -= this.OnColumnViewModelPropertyChanged;
@@ -543,10 +553,10 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.P
                 return noValidation;
             }
 
-            // Scanning starts at the edited row and moves down. A null cell ends the scan because
+            // Scanning starts below the edited row and moves down. A null cell ends the scan because
             // later rows are disabled for this column. Any non-zero value below the zero means a
             // gap, and the check fails.
-            for (int i = index; i < count; i++) {
+            for (int i = index + 1; i < count; i++) {
                 FloatPayoutStructureItemViewModel itemViewModel = this.PlacesRangeItems[i];
                 object value = itemViewModel.GetValue(fieldName);
 
