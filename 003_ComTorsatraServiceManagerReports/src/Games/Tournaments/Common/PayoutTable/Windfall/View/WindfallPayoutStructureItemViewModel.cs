@@ -99,9 +99,9 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.P
                     "Prize for the 1st place must be greater than or equal to prize for the 2nd place", false);
             }
             
-            // Checked only when the second place changes, so editing third place alone does not
-            // raise this error.
-            if (propertyName == nameof(SecondPlacePercents) && ThirdPlacePercents > SecondPlacePercents)
+            // Checked when either the second or the third place changes.
+            if ((propertyName == nameof(SecondPlacePercents) || propertyName == nameof(ThirdPlacePercents)) &&
+                ThirdPlacePercents > SecondPlacePercents)
             {
                 yield return new ValidationError(
                     "Prize for the 2nd place must be greater than or equal to prize for the 3rd place", false);
