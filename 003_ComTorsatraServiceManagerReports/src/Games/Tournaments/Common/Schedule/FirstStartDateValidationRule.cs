@@ -30,7 +30,12 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.S
                 return true;
             }
 
-            // The cast assumes the editor value is a DateTime; a null or other value throws here.
+            // A null or non-date editor value is not compared with the first start date.
+            if (!(value is DateTime))
+            {
+                return true;
+            }
+
             var valueDate = (DateTime)value;
             if (extendsToEndDate)
             {
@@ -68,6 +73,11 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.S
 
             // The editor value has not yet been moved into the back-end time zone, so the first
             // start date is shifted by the back-end offset before comparing.
+            if (!(value is DateTime))
+            {
+                return true;
+            }
+
             var valueDate = (DateTime)value;
             if (extendsToEndDate)
             {
