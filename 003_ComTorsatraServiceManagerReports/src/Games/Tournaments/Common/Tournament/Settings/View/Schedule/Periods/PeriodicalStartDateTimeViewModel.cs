@@ -83,10 +83,6 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.T
             var message = new StartScheduleChangedMessage(
                 new List<LocalDateTime> { startDate.ToLocalDateTime().TruncateToMinute() }, !HasErrors);
             messenger.Send(message, SchedulePeriodTypes.Periodical);
-
-            // This runs before UpdateNearest has finished, so it compares against the previous
-            // nearestDate.
-            NotificateIfFinishDateEarlierThanNearest();
         }
 
         private void OnFinishdateChanged(DisableScheduleChangedMessage obj)
@@ -95,8 +91,6 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.T
             // sees the current finish rules.
             DisableViewModel.Save(schedule);
             UpdateNearest();
-
-            NotificateIfFinishDateEarlierThanNearest();
         }
 
         private void NotificateIfFinishDateEarlierThanNearest()
@@ -126,6 +120,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.T
                 // Single throws if more than one start comes back, and the catch below reports it.
                 nearestDate = result.Objects.Single().Instant.InZone(TimeZone).LocalDateTime.ToDateTimeUnspecified();
                 Nearest = string.Format("Nearest {0:dd MMM yyyy, HH:mm}", nearestDate);
+                NotificateIfFinishDateEarlierThanNearest();
             }
             catch (Exception ex)
             {
