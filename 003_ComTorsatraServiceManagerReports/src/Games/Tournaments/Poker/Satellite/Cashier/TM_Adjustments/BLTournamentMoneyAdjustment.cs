@@ -54,7 +54,7 @@ internal class BLTournamentMoneyAdjustment : BLBaseAdjustment
     {
         // The player is resolved first because ShortId on the next line is read from it.
         player = TLConverter.GetPlayer(transport.player, server);
-        ShortId = player.ShortId;
+        ShortId = player == null ? default : player.ShortId;
         // The type code is mapped through the same dictionary the filter uses. Display names
         // therefore match the filter's choices.
         Type = TLConverter.GetTypesSelector("DYID_TOURNAMENT_MONEY_CHANGE_TYPE", server, transport.type);
