@@ -323,13 +323,13 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Sa
         }
 
         /// <summary>
-        /// Whether the chosen setting opens for editing (true) or for viewing only.
+        /// Whether the chosen setting opens for viewing only (true) or for editing.
         /// </summary>
-        public void SetEditTournamentSettingReadonly(bool editable)
+        public void SetEditTournamentSettingReadonly(bool readOnly)
         {
-            editTournamentSettingEditable = editable;
-            ticketUpComboBox.Enabled = editable;
-            ticketDownComboBox.Enabled = editable;
+            editTournamentSettingEditable = !readOnly;
+            ticketUpComboBox.Enabled = !readOnly;
+            ticketDownComboBox.Enabled = !readOnly;
         }
 
         public void SetTournamentSettingInfoGroupControl(string text)

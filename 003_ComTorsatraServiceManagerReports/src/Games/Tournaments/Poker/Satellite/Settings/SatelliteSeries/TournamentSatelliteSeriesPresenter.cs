@@ -68,13 +68,18 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Sa
                 return;
             }
 
-            if (bean.LoadPayoutTable != null) {
-                form.EnablePayoutTableSelection(false);
-                await bean.LoadPayoutTable(message.PayoutTableId);
-                form.EnablePayoutTableSelection(true);
-            }
+            try {
+                if (bean.LoadPayoutTable != null) {
+                    form.EnablePayoutTableSelection(false);
+                    await bean.LoadPayoutTable(message.PayoutTableId);
+                    form.EnablePayoutTableSelection(true);
+                }
 
-            PayoutTableChanged();
+                PayoutTableChanged();
+            } catch (Exception ex) {
+                form.EnablePayoutTableSelection(true);
+                MessageHelper.ProcessError(ex);
+            }
         }
 
         /// <summary>
@@ -443,7 +448,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Sa
                 var editable = IsTournamentEditable(tournamentSetting);
                 form.SetEditTournamentSettingText(editable ? "Edit" : "View");
                 form.SetDeleteTournamentEnabled(IsTournamentDeletable(tournamentSetting));
-                form.SetEditTournamentSettingReadonly(editable);
+                form.SetEditTournamentSettingReadonly(!editable);
                 bean.PayoutTablesViewModel.IsReadOnly = !editable;
             }
 
@@ -718,8 +723,8 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Sa
         /// are trimmed after any needed table has loaded.
         /// </summary>
         public void PayoutTableChanged() {
-            var tournamentSetting = SelectedTournamentLink.CurrentTournamentSetting;
-            if (TourneyTypes.Live == tournamentSetting.TourneyType) {
+            var tournamentSetting = SelectedTournamentLink?.CurrentTournamentSetting;
+            if (tournamentSetting == null || TourneyTypes.Live == tournamentSetting.TourneyType) {
                 return;
             }
             var payoutTableItem = bean.PayoutTablesViewModel.SelectedItem;
