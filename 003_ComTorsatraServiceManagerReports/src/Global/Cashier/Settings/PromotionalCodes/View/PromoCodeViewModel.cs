@@ -509,15 +509,32 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Global.Cashier.Settings.Pr
         }
 
         /// <summary>
-        /// IsLoading brackets only the request. result.Value is read without a failure check.
+        /// IsLoading brackets only the request; a failed export shows no file dialog and a thrown
+        /// one is reported through MessageHelper.ProcessError.
         /// </summary>
         private async Task ExportAliases(bool exportActive, bool exportUsed)
         {
             IsLoading = true;
-            var result = await service.PromoCodeRepository.ExportAliases(bean.PromoCode.Guid, exportActive, exportUsed);
-            IsLoading = false;
+            try
+            {
+                var result = await service.PromoCodeRepository.ExportAliases(bean.PromoCode.Guid, exportActive, exportUsed);
+                IsLoading = false;
 
-            GUIUtils.ShowSaveCSVFileDialog(result.Value.Data);
+                if (result.IsFailure)
+                {
+                    return;
+                }
+
+                GUIUtils.ShowSaveCSVFileDialog(result.Value.Data);
+            }
+            catch (Exception e)
+            {
+                MessageHelper.ProcessError(e);
+            }
+            finally
+            {
+                IsLoading = false;
+            }
         }
 
         /// <summary>
@@ -905,8 +922,6 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Global.Cashier.Settings.Pr
             {
                 promoCode.Descriptions = DescriptionViewModel.GetContent();
                 promoCode.TileColor = TileColor;
-                // TileColor is reset after it has been copied into the promo code.
-                TileColor = default;
             }
 
             var keyConverter = new PromoUsageTypeEnumConverter(bean.TransactionPromoCodeType);
