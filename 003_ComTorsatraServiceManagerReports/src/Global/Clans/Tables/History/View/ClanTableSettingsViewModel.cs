@@ -156,8 +156,8 @@ internal class ClanTableSettingsViewModel : BaseLoadingViewModel, IAsyncLoadView
 		// Status text is fixed here rather than looked up in a dictionary.
 		this.Status = settings.Opened ? "Opened" : "Closed";
 		this.CreationDate = settings.CreationDate;
-		this.CreatorType = this.data.InitiatorTypeNames[settings.Creator.Type];
-		this.CreatorName = settings.Creator.Name;
+		this.CreatorType = settings.Creator is null ? null : this.data.InitiatorTypeNames[settings.Creator.Type];
+		this.CreatorName = settings.Creator?.Name;
 		this.ExpirationDate = settings.ExpirationDate;
 	}
 }
