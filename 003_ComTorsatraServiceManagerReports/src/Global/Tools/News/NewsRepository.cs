@@ -39,17 +39,15 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Global.Tools.News
         }
 
         /// <summary>
-        /// The first object is taken before IsLoaded is checked, so First() throws when the call
-        /// returns no objects. An empty result is returned only when objects came back but IsLoaded
-        /// is false.
+        /// IsLoaded is checked before the first object is taken; an empty result is returned when
+        /// IsLoaded is false.
         /// </summary>
         public async Task<CallResult<News>> GeNews(BLBaseGUID newsId)
         {
             var asyncCallEventArgs = await SimplifiedServiceCall.AsyncCallTask(MethodIdCM.GET_NEWS, server,
                 newsId, typeof(Transport.NewsTransportConverter));
-            var newsTransport = asyncCallEventArgs.Objects.Cast<Transport.NewsTransportConverter>().First();
             return asyncCallEventArgs.IsLoaded
-                ? new CallResult<News>(newsTransport.News)
+                ? new CallResult<News>(asyncCallEventArgs.Objects.Cast<Transport.NewsTransportConverter>().First().News)
                 : CallResult<News>.Empty;
         }
 
