@@ -58,7 +58,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Users.Player.Pseudonyms
 
             // The constructor throws if the file cannot be decoded as an image, for example when a
             // renamed file only has a .png extension.
-            var bitmap = new Bitmap(filePath);
+            using var bitmap = new Bitmap(filePath);
 
             // Only 208 by 208 images pass; for example 208x210 and 416x416 are both rejected.
             if (bitmap.Width != bitmap.Height || bitmap.Width != 208)
@@ -87,7 +87,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Users.Player.Pseudonyms
 
         private async Task<string> SetPseudonym(string filePath)
         {
-            var bitmap = new Bitmap(filePath);
+            using var bitmap = new Bitmap(filePath);
             var byteArray = ImageUtils.ToByteArray(bitmap, ByteImageConverter.GetImageFormatByPixelFormat(bitmap));
             // The file name without its extension becomes the pseudonym, so "Fox.png" is sent as
             // "Fox".

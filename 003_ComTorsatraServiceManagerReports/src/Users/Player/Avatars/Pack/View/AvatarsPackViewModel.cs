@@ -237,7 +237,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Users.Player.Avatars.Pack.
 		{
 			try
 			{
-				var image = Image.FromFile(fileName);
+				using var image = Image.FromFile(fileName);
 				if (image.Size == avatarSize)
 					return ImageUtils.ToByteArray(image, image.RawFormat);
 				MessageHelper.ShowErrorMessage("Image size must be 208x208.");
