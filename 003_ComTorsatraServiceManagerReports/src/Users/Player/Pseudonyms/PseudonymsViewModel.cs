@@ -209,6 +209,12 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Users.Player.Pseudonyms
         {
             ProcessingStarted = false;
 
+            if (e.Error != null)
+            {
+                HasError = true;
+                ErrorText = e.Error.Message;
+            }
+
             if (HasError)
             {
                 return;
