@@ -53,8 +53,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Users.Webmaster.Common
         /// <param name="server">server</param>
         public BLCampaign(TCampaign campaign, IServer server) : base(campaign, server)
         {
-            // The webmaster may be null here, but ConverToTransport dereferences it, so saving a
-            // campaign loaded without a webmaster throws.
+            // The webmaster may be null here; ConverToTransport allows for that.
             this.webmaster = TLConverter.GetWebmaster(campaign.webMaster, server);
             this.name = campaign.name;
             this.url = campaign.url;
@@ -178,7 +177,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Users.Webmaster.Common
                 name = this.name,
                 url = this.url,
                 startDate = this.startDate,
-                webMaster = this.webmaster.CreateTransport(),
+                webMaster = this.webmaster?.CreateTransport(),
                 type = TLConverter.PrepareSelected(this.campaignTypeSelector)
             };
         }

@@ -40,8 +40,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Users.Webmaster.PersonalIn
         /// <param name="server">server</param>
         public BLWebmasterPersonal(TWebmasterPersonal info, IServer server) : base(info, server)
         {
-            // The converted webmaster may be null. GetCaption and ConverToTransport use it without
-            // a check.
+            // The converted webmaster may be null. GetCaption and ConverToTransport allow for that.
             this.webmaster = TLConverter.GetWebmaster(info.webmaster, server);
             // An affiliate may have no referral campaign. The three campaign properties then read
             // as empty or null and ignore writes.
@@ -318,9 +317,9 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Users.Webmaster.PersonalIn
         /// <returns>Caption</returns>
         public override string GetCaption()
         {
-            // The caption is delegated to the webmaster and throws if the loaded transport had
+            // The caption is delegated to the webmaster and is empty if the loaded transport had
             // none.
-            return this.webmaster.GetCaption();
+            return this.webmaster == null ? string.Empty : this.webmaster.GetCaption();
         }
 
         /// <summary>
@@ -333,7 +332,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Users.Webmaster.PersonalIn
             // new affiliate.
             var result = new TWebmasterPersonal
             {
-                webmaster = this.webmaster.CreateTransport(), 
+                webmaster = this.webmaster?.CreateTransport(), 
                 firstName = this.FirstName,
                 lastName = this.LastName,
                 dnpAccount = this.dnpAccount,
