@@ -215,7 +215,7 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.CustomExport
             if (isNormalGrid)
             {
                 // Only the normal layout has a single caption row on which a filter makes sense.
-                CreateAutoFilterForAllColumns(worksheet);
+                CreateAutoFilterForAllColumns(worksheet, localOffset);
             }
             // Written after the loop so these cells replace whatever the loop put at the top-left.
             if (settings.IsSingleReportCurrency)
@@ -349,12 +349,12 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.CustomExport
             return worksheet.Cells[row, column];
         }
 
-        private static void CreateAutoFilterForAllColumns(Worksheet worksheet)
+        private static void CreateAutoFilterForAllColumns(Worksheet worksheet, int captionRow)
         {
-            // The filter covers the printable range, so it includes the currency header rows when
-            // they are present.
+            // The filter covers the printable range from the caption row down, so the currency
+            // header rows above it are left out.
             CellRange usedRange = worksheet.GetPrintableRange();
-            worksheet.AutoFilter.Apply(usedRange);
+            worksheet.AutoFilter.Apply(worksheet.Range.FromLTRB(usedRange.LeftColumnIndex, captionRow, usedRange.RightColumnIndex, usedRange.BottomRowIndex));
         }
 
         private static void AutoFitAllColumns(Worksheet worksheet)

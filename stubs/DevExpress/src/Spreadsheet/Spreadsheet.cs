@@ -355,6 +355,27 @@ namespace DevExpress.Spreadsheet
     }
 
     /// <summary>
+    /// Makes ranges of a worksheet.
+    /// </summary>
+    public class RangeProvider
+    {
+        private readonly Worksheet worksheet;
+
+        internal RangeProvider(Worksheet worksheet)
+        {
+            this.worksheet = worksheet;
+        }
+
+        /// <summary>
+        /// The range from the left column and top row to the right column and bottom row.
+        /// </summary>
+        public CellRange FromLTRB(int leftColumn, int topRow, int rightColumn, int bottomRow)
+        {
+            return new CellRange(this.worksheet, topRow, leftColumn, bottomRow, rightColumn, new CellFormat());
+        }
+    }
+
+    /// <summary>
     /// One sheet of cells.
     /// </summary>
     public class Worksheet
@@ -367,6 +388,7 @@ namespace DevExpress.Spreadsheet
             Cells = new CellCollection(this);
             Rows = new RowCollection(this);
             Columns = new ColumnCollection(this);
+            Range = new RangeProvider(this);
         }
 
         /// <summary>
@@ -388,6 +410,11 @@ namespace DevExpress.Spreadsheet
         /// The columns.
         /// </summary>
         public ColumnCollection Columns { get; }
+
+        /// <summary>
+        /// Makes ranges of this sheet.
+        /// </summary>
+        public RangeProvider Range { get; }
 
         /// <summary>
         /// The auto filter.
