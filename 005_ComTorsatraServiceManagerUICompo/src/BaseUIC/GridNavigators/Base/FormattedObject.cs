@@ -85,17 +85,21 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.GridNavigators.Base
 
         public override int GetHashCode()
         {
-            // The hash uses only the raw value, while Equals may compare formatted values, so
-            // objects equal by formatted value can hash differently.
-            return value == null ? 0 : value.GetHashCode();
+            // Values that are not IEquatable<T> are hashed by their formatted form, matching Equals.
+            if (!(value is IEquatable<T>))
+                return formattedValue == null ? 0 : formattedValue.GetHashCode();
+            return value.GetHashCode();
         }
 
         public int CompareTo(FormattedObject<T> other)
         {
+            // A missing object (null or DBNull) sorts before any present one.
+            if (other == null)
+            {
+                return 1;
+            }
             if (value is IComparable c)
             {
-                // other is dereferenced without a null check, so comparing against null or DBNull
-                // throws here when value is comparable.
                 var otherValue = other.value; 
                 if (value is LinkValue valueLV
                     && otherValue is LinkValue otherValueLV)
