@@ -49,7 +49,8 @@ namespace Com.Torsatra.ServiceManager.UIComponents.UserGUI.Common
         /// </summary>
         private static Image ScaleImage(Image image, int width, int height)
         {
-            var bmp = new Bitmap(width, height, image.PixelFormat);
+            var bmp = new Bitmap(width, height,
+                (image.PixelFormat & PixelFormat.Indexed) != 0 ? PixelFormat.Format32bppArgb : image.PixelFormat);
             bmp.SetResolution(image.HorizontalResolution, image.VerticalResolution);
             foreach (var propertyItem in image.PropertyItems)
             {
@@ -122,8 +123,8 @@ namespace Com.Torsatra.ServiceManager.UIComponents.UserGUI.Common
         }
 
         /// <summary>
-        /// The chosen format only selects the dialog filter; the file is then saved by
-        /// Image.Save(path), which takes its encoding from the image rather than from imageFormat.
+        /// The chosen format selects the dialog filter, and the file is then saved by
+        /// Image.Save(path, imageFormat), which encodes it in that format.
         /// </summary>
         public static void SaveDialogImage(this Image image, ImageFormat imageFormat, string fileName = null)
         {
@@ -172,7 +173,7 @@ namespace Com.Torsatra.ServiceManager.UIComponents.UserGUI.Common
 
             if (saveFileDialog.ShowDialog() == DialogResult.OK)
             {
-                image.Save(saveFileDialog.FileName);
+                image.Save(saveFileDialog.FileName, imageFormat);
             }
         }
     }
