@@ -34,6 +34,7 @@ namespace Com.Torsatra.ServiceManager.UIComponents.WPF {
         }
 
         private bool isValid;
+        private bool isValidating;
         public bool IsValid {
             get => isValid;
             private set => SetPropertyValue(ref isValid, value);
@@ -184,19 +185,28 @@ namespace Com.Torsatra.ServiceManager.UIComponents.WPF {
         /// it true.
         /// </summary>
         public virtual bool Validate() {
-            var properties = GetProperties(this);
-
-            var validationSucceeded = true;
-            foreach (var property in properties) {
-                var value = property.GetValue(this);
-                Validate(property.Name, value, this);
-                if (!ValidatePropertyValue(value)) {
-                    validationSucceeded = false;
-                }
+            // A model already being validated further up the chain reports its result there.
+            if (isValidating) {
+                return true;
             }
+            isValidating = true;
+            try {
+                var properties = GetProperties(this);
 
-            IsValid = validationSucceeded && !HasCriticalErrors;
-            return IsValid;
+                var validationSucceeded = true;
+                foreach (var property in properties) {
+                    var value = property.GetValue(this);
+                    Validate(property.Name, value, this);
+                    if (!ValidatePropertyValue(value)) {
+                        validationSucceeded = false;
+                    }
+                }
+
+                IsValid = validationSucceeded && !HasCriticalErrors;
+                return IsValid;
+            } finally {
+                isValidating = false;
+            }
         }
 
         private static bool ValidatePropertyValue(object value) {
