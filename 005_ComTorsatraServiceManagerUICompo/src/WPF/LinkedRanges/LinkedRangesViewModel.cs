@@ -213,6 +213,7 @@ namespace Com.Torsatra.ServiceManager.UIComponents.WPF.LinkedRanges
             if (!prevRange.To.HasValue)
             {
                 prevItem.SetSingleRange();
+                prevRange = prevItem.Range;
             }
 
             var shift = prevRange.To.GetValueOrDefault() + this.Step - item.Range.From;
