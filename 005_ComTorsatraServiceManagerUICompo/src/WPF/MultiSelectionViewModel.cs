@@ -124,16 +124,17 @@ namespace Com.Torsatra.ServiceManager.UIComponents.WPF {
         }
 
         /// <summary>
-        /// Uses first and last in selection order, not list order. Example: rows A B C D with B,C
+        /// Uses first and last in list order, not selection order. Example: rows A B C D with B,C
         /// selected gives A; with A,B selected gives C; with all selected gives null. A null result
         /// makes the caller fall back to the first remaining row.
         /// </summary>
         private T GetSelectedItemAfterDelete(IReadOnlyList<T> selectedItems) {
-            var firstSelectedItem = selectedItems.First();
+            var orderedSelectedItems = selectedItems.OrderBy(item => Items.IndexOf(item)).ToList();
+            var firstSelectedItem = orderedSelectedItems.First();
             if (!Items.IsFirst(firstSelectedItem)) {
                 return Items.PrevItem(firstSelectedItem);
             }
-            var lastSelectedItem = selectedItems.Last();
+            var lastSelectedItem = orderedSelectedItems.Last();
             if (!Items.IsLast(lastSelectedItem)) {
                 return Items.NextItem(lastSelectedItem);
             }
