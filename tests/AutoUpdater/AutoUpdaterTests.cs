@@ -148,7 +148,7 @@ namespace Com.Torsatra.ServiceManager.Tests.AutoUpdater
                     }
                     else
                     {
-                        loading.SetData(server, Encoding.ASCII.GetBytes(info));
+                        loading.SetData(server, Encoding.UTF8.GetBytes(info));
                     }
                 }
                 Assert.False(loading.InProgress());
@@ -161,6 +161,9 @@ namespace Com.Torsatra.ServiceManager.Tests.AutoUpdater
             Assert.Equal("0.8.0.0", Choose(Info("0.9.0.0", "main"), Info("0.8.0.0", "stable")).ApplicationVersion);
             // One unparsable version spoils the whole choice.
             Assert.Null(Choose(Info("1.2.0.0", "main"), Info("1.x", "stable")));
+            // A file saved as UTF-8 with a byte order mark is read; a non-numeric framework version fails only its server.
+            Assert.Equal("1.2.0.0", Choose("\uFEFF" + Info("1.2.0.0", "main")).ApplicationVersion);
+            Assert.Equal("1.1.0.0", Choose(Info("1.1.0.0", "main"), Info("1.2.0.0", "main").Replace("</SiriusConfig>", "<FrameworkVersion>4.x</FrameworkVersion></SiriusConfig>")).ApplicationVersion);
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 
@@ -129,6 +130,11 @@ namespace Com.Torsatra.ServiceManager.Tests.UIComponents
                 var resized = ImageUtils.Resize(image, 500, 500);
                 Assert.Equal(new Size(500, 200), resized.Size);
                 Assert.Same(image, ImageUtils.Resize(image, 1000, 1000));
+            }
+            using (var indexed = new Bitmap(1000, 400, PixelFormat.Format8bppIndexed))
+            {
+                indexed.SetResolution(96, 96);
+                Assert.Equal(new Size(500, 200), ImageUtils.Resize(indexed, 500, 500).Size);
             }
         }
 

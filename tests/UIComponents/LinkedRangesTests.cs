@@ -4,6 +4,7 @@ using Com.Torsatra.ServiceManager.BizLogic.LinkedRanges;
 using Com.Torsatra.ServiceManager.UIComponents.WPF.LinkedRanges;
 using Com.Torsatra.ServiceManager.UIComponents.WPF.LinkedRanges.MinInfinity;
 using Com.Torsatra.ServiceManager.UIComponents.WPF.LinkedRanges.MinMax;
+using Com.Torsatra.ServiceManager.UIComponents.WPF.LinkedRanges.MinOptional;
 
 using Xunit;
 
@@ -26,6 +27,15 @@ namespace Com.Torsatra.ServiceManager.Tests.UIComponents
         private class OpenThresholds : MinInfinityLinkedRangesViewModel<LinkedRangeItemViewModel>
         {
             public OpenThresholds() : base(0, 0)
+            {
+            }
+
+            protected override LinkedRangeItemViewModel CreateItem() => new LinkedRangeItemViewModel();
+        }
+
+        private class Places : MinOptionalLinkedRangesViewModel<LinkedRangeItemViewModel>
+        {
+            public Places() : base(1, 0)
             {
             }
 
@@ -99,6 +109,16 @@ namespace Com.Torsatra.ServiceManager.Tests.UIComponents
 
             Assert.Equal("0-0 1-", Text(model));
             Assert.True(model.Items[1].ValidateRange());
+        }
+
+        [Fact]
+        public void InsertAfterAStoredOpenRangeClosesItAndStartsAfterIt()
+        {
+            var model = new Places();
+            model.AddItems(new[] { new LinkedRangeItemViewModel { Range = new LinkedRange(1, null) } });
+            model.InsertItemCommand.Execute(null);
+
+            Assert.Equal("1-1 2-2", Text(model));
         }
     }
 }

@@ -90,6 +90,14 @@ namespace Com.Torsatra.ServiceManager.Tests.UIComponents
             Assert.Equal(9, FormattedObjectUtils.GetValue(sorted[0]));
             Assert.Equal(typeof(int), FormattedObjectUtils.GetFormattedObjectInnerType(cells[0].GetType()));
             Assert.Equal(FormattedObjectUtils.CreateFormattedObject(typeof(int), 10, "x"), cells[0]);
+
+            // An empty (DBNull) cell sorts first, and cells equal by their text hash alike.
+            Assert.Equal(1, ((IComparable)cells[0]).CompareTo(DBNull.Value));
+            Assert.Single(new HashSet<object>
+            {
+                FormattedObjectUtils.CreateFormattedObject(typeof(object), new object(), "x"),
+                FormattedObjectUtils.CreateFormattedObject(typeof(object), new object(), "x")
+            });
         }
 
         [Fact]

@@ -104,6 +104,14 @@ namespace Com.Torsatra.ServiceManager.Tests.UIComponents
             public void Delete() => DeleteSelectedItemsCommand.Execute(null);
         }
 
+        private class Node : BaseValidateViewModel
+        {
+            [Required]
+            public string Name { get; set; }
+
+            public Node Other { get; set; }
+        }
+
         private class SingleRows : SingleSelectionViewModel<Row>
         {
         }
@@ -183,6 +191,19 @@ namespace Com.Torsatra.ServiceManager.Tests.UIComponents
         }
 
         [Fact]
+        public void NestedModelsReferringToEachOtherAreValidatedOnceEach()
+        {
+            var parent = new Node { Name = "parent" };
+            var child = new Node { Other = parent };
+            parent.Other = child;
+
+            Assert.False(parent.Validate());
+            Assert.False(child.IsValid);
+            child.Name = "child";
+            Assert.True(parent.Validate());
+        }
+
+        [Fact]
         public void AsyncValidateSaveRunsBothChecksAndSavesOnlyWhenBothPass()
         {
             var model = new CheckedNames { ServerAnswer = false };
@@ -247,6 +268,13 @@ namespace Com.Torsatra.ServiceManager.Tests.UIComponents
             rows.Delete();
             Assert.Empty(rows.Items);
             Assert.False(rows.DeleteSelectedItemsCommand.CanExecute(null));
+
+            // Selected bottom first, the neighbour is still the row above the topmost one.
+            var d = new Row("d");
+            rows.AddItems(new[] { a, b, c, d });
+            rows.SelectItems(new[] { c, b });
+            rows.Delete();
+            Assert.Equal(new[] { a }, rows.SelectedItems);
         }
 
         [Fact]
