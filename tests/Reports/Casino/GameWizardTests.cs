@@ -11,6 +11,7 @@ using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Common;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Games;
 using Com.Torsatra.ServiceManager.ReportsBase;
 using Com.Torsatra.ServiceManager.Tests.Forms;
+using Com.Torsatra.ServiceManager.TransportLayer;
 
 using DevExpress.XtraEditors;
 
@@ -125,6 +126,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
             jackpot.CurrentAmount = jackpot.CurrentAmount;
             jackpot.Simulated = true;
             var simulated = Assert.Single(wizard.CreateTransport().jackpots.jackpots);
+            Assert.True(((TCasinoJackpotSettings)simulated.settings.Single()).simulated);
             // The server's own growth of the current amount is not overwritten.
             Assert.Null(simulated.currentAmount);
             jackpot.CurrentAmount = new Money(jackpot.CurrentAmount.Value + 1, jackpot.WalletId);

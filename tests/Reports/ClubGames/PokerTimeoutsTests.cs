@@ -122,6 +122,16 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
                 Assert.Equal(TimeSpan.FromSeconds(2), config.DelayBetweenHands);
                 // Without the tickets and email features the reminder is not read.
                 Assert.Null(config.TicketExpirationReminderConfig);
+
+                // Canceled tournaments are shown only where tournaments are licensed.
+                var tournaments = PokerTimeoutsSettingsAction.CreateViewModel(await Login(files, FeatureKeys.POKER_TOURNAMENTS));
+                await tournaments.Load();
+                tournaments.TimeoutToShowCanceledTournaments = 0;
+                Assert.True(tournaments.HasErrors);
+                var ringGames = PokerTimeoutsSettingsAction.CreateViewModel(await Login(files, FeatureKeys.POKER_RING_GAMES));
+                await ringGames.Load();
+                ringGames.TimeoutToShowCanceledTournaments = 0;
+                Assert.False(ringGames.HasErrors);
             }
         }
 

@@ -96,6 +96,8 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
             var (_, explorer) = await Open();
             var delete = ActionManager.Instance.GetAction(typeof(DeleteQuickSeatAction));
             explorer.SetSelectedObjects(new[] { Row(explorer, "Old banner") });
+            // Normal, so the explorer enables it only for an admin with its permission.
+            Assert.Equal(ActionState.Normal, delete.CheckActionState(new ActionArgs(explorer, false)));
 
             var shown = Dialogs.Answer("No");
             delete.Call(new ActionArgs(explorer, false));

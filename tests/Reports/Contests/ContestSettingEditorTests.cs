@@ -272,6 +272,10 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
             Assert.True(prizes.AutomaticPrizePaymentEnabled);
             prizes.PayoutLimitEnabled = true;
             Assert.True(prizes.HasErrors);
+            // Without automatic payment the limit is not stored, so its empty amount is no error.
+            prizes.AutomaticPrizePaymentEnabled = false;
+            Assert.False(prizes.HasErrors);
+            prizes.AutomaticPrizePaymentEnabled = true;
             prizes.PayoutLimit = 250m;
             prizes.PayoutCurrencyCode = ContestsSession.Guid("wallet-eur");
             Assert.True(await logic.Save());
@@ -305,6 +309,14 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
             var parameters = (CashDropV2ContestSettingParameters)(await Stored(server, (await ContestsSession.FindByName(server, name)).Guid)).ContestSettingParameters;
             var jackpot = Assert.IsType<CashDropJackpotPrize>(parameters.PrizeSettings);
             Assert.Equal((CashDropPrizeType.Jackpot, 0.01m, 0.02m, "wallet-usd", 4), (jackpot.PrizeType, jackpot.Fee, jackpot.PartOfPot, jackpot.WalletId.Value, parameters.PrizeDropsNumber));
+
+            // Loading a jackpot that differs by stakes hands the view its new multipliers.
+            cashDrop.PrizeViewModel.IsDifferByStakes = true;
+            var byStakes = cashDrop.Save();
+            var changed = new List<string>();
+            cashDrop.PrizeViewModel.PropertyChanged += (_, e) => changed.Add(e.PropertyName);
+            cashDrop.SetParameters(byStakes);
+            Assert.Contains(nameof(CashDropJackpotViewModel.MultipliersByStakesViewModel), changed);
         }
 
         [Fact]

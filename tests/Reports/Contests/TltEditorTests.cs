@@ -62,6 +62,13 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
             var tables = ((TournamentLbpTableContestSettingParameters)(await new ContestSettingRepository(server).GetContestSetting(id)).Value.ContestSettingParameters).Tables;
             Assert.Equal(new[] { "tournament.buyIn > 10", "tournament.buyIn <= 10" }, tables.Select(t => t.Condition));
             Assert.Empty(tables[1].Rows);
+
+            // Reopened conditional tables are checked again once their list is emptied.
+            var again = new TestContestSettingActionLogic(server);
+            await again.Edit(id, ContestType.Tlt, ContestSchedulePeriod.OnlyOnce);
+            var conditional = (TournamentsLbpTableViewModel)again.ViewModel.ParametersViewModel;
+            conditional.Conditions.Clear();
+            Assert.True(conditional.HasErrors);
         }
 
         [Fact]

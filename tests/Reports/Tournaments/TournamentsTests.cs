@@ -13,6 +13,7 @@ using Com.Torsatra.ServiceManager.General;
 using Com.Torsatra.ServiceManager.Reports.Common.ServerConstants;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.PayoutTable;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.PayoutTable.Float;
+using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.PayoutTable.Float.View;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.PayoutTable.View;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.PayoutTable.Windfall;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.Schedule;
@@ -28,6 +29,8 @@ using Com.Torsatra.ServiceManager.ReportsBase.Permissions;
 using Com.Torsatra.ServiceManager.Stubs.Server;
 using Com.Torsatra.ServiceManager.Tests.Reports.Poker;
 using Com.Torsatra.ServiceManager.TransportLayer;
+
+using DevExpress.Mvvm.Xpf;
 
 using NodaTime;
 
@@ -122,6 +125,13 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Tournaments
             await edit.Edit(PayoutStructureType.CashByPlace, row.Guid.GetBase());
             Assert.Equal(create.Name, edit.Name);
             Assert.True(edit.PayoutStructureViewModel.ContainsItems);
+            // Loading another table leaves one total per column, and a zero may follow down a column of zeros.
+            var structure = (FloatPayoutStructureViewModel)edit.PayoutStructureViewModel;
+            structure.SetItems(new BLFloatPayoutTable(edit.Name, new[] { new FloatPayoutStructureColumn(new BLIntRangeFilter(2, -1),
+                new[] { new BLIntRangeFilter(1, 1), new BLIntRangeFilter(2, 2) }, new[] { 100m, 0m }) }, null));
+            var cell = new RowCellValidationArgs(1, Assert.Single(structure.TotalSummaryItems).Name, 0m);
+            structure.ValidateCellCommand.Execute(cell);
+            Assert.Null(cell.Result);
 
             // T18: viewing shows the stored table read-only and offers no save.
             var view = CreatePayoutTableViewModel(server);
