@@ -3,6 +3,8 @@ using System.Linq;
 using System.Windows.Forms;
 
 using Com.Torsatra.ServiceManager.BizLogic;
+using Com.Torsatra.ServiceManager.CommManagers;
+using Com.Torsatra.ServiceManager.CommManagers.DictionaryService;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Common;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Games.JackpotInfo;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Games.JackpotInfo.Casino;
@@ -11,7 +13,9 @@ using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Games.Ja
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Games.JackpotInfo.Windfall;
 using Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.PlayersChat.Advertisements;
 using Com.Torsatra.ServiceManager.ReportsBase;
+using Com.Torsatra.ServiceManager.Stubs.Server;
 using Com.Torsatra.ServiceManager.Tests.Forms;
+using Com.Torsatra.ServiceManager.TransportLayer;
 
 using DevExpress.XtraEditors;
 
@@ -147,6 +151,37 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
             var again = Edit<EditContestJackpotForm>(explorer, "Weekly drop jackpot");
             Assert.Equal("90", Field<TextEdit>(again, "currentAmountTextEdit").Text);
             Assert.Equal("For every 10.00 of pot pay 0.10 USD jackpot fee", Field<LabelControl>(again, "feeLabelControl").Text);
+        });
+
+        /// <summary>
+        /// The stand-in server, refusing each jackpot save with a logic error.
+        /// </summary>
+        private class JackpotSavesRefused : IServerChannel
+        {
+            private readonly GameServer server = new GameServer();
+
+            public ServerCallReply Call(MethodId methodId, object[] arguments) => methodId.Name == MethodIdCM.SET_JACKPOT.Name
+                ? new ServerCallReply(logicErrors: new[] { new TLogicError { code = "JACKPOT_BUSY" } })
+                : server.Call(methodId, arguments);
+
+            public ServerCallReply CallDictionary(DictionaryServiceMethodId methodId, object[] arguments) => server.CallDictionary(methodId, arguments);
+        }
+
+        [Fact]
+        public void G10_AContestJackpotsAdjustmentTheServerRefusesMayBeMadeAgain() => UiThread.Run(() =>
+        {
+            var url = "http://refusing-" + Guid.NewGuid().ToString("N") + ".test/";
+            ServerManager.Instance.SetChannel(url, new JackpotSavesRefused());
+            var server = Wait(ReportsSession.LoginAt(url, "casinoadmin"));
+            var explorer = Wait(ReportsSession.Open(server, ReportsSession.Node(ServerExplorer.NAME, "Casino", "Jackpots")));
+            var form = Edit<EditContestJackpotForm>(explorer, "Weekly drop jackpot");
+            var amount = Field<TextEdit>(form, "currentAmountTextEdit");
+            var adjust = Field<SimpleButton>(form, "adjustButton");
+            Type(amount, "90");
+            Click(adjust);
+            Until(() => amount.Enabled);
+            // The refused amount is not kept as the jackpot's, so the typed one still differs from it.
+            Assert.True(adjust.Enabled);
         });
 
         [Fact]

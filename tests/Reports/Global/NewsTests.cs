@@ -124,6 +124,8 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
             var loaded = await new NewsRepository(server).GeNews(row.Guid);
             var content = Assert.IsType<TextNewsContent>(loaded.Value.Content);
             Assert.Equal("Hello", Assert.Single(content.LocalizedContents).Title);
+            // A record that is not there comes back not loaded.
+            Assert.False((await new NewsRepository(server).GeNews(new BLBaseGUID("no-such-news"))).IsLoaded);
         }
 
         [Fact]

@@ -260,5 +260,36 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
                 form.Close();
             }
         });
+
+        [Fact]
+        public void InTheEditFormOnlyEditableStepsOfferTheirTicketLinks() => UiThread.Run(async () =>
+        {
+            var server = await PokerSession.LoginWithSatellites();
+            var logic = new SatelliteSeriesActionLogic(server);
+            var messenger = new Messenger();
+            var bean = logic.CreateBean(OperationType.Edit, new BLBaseGUID(StoredId), messenger);
+            using (var form = new TournamentSatelliteSeriesForm())
+            {
+                var presenter = new TournamentSatelliteSeriesPresenter(messenger, form, logic.CreatePocketWalletCategories(), bean);
+                presenter.Load();
+                presenter.Show();
+                await bean.Load();
+                Application.DoEvents();
+
+                // With no step chosen a changed payout table has nothing to go to.
+                Assert.Null(form.SelectedNodeItem);
+                presenter.PayoutTableChanged();
+
+                // The running step is only viewed, so its ticket links are locked; a virgin step's are not.
+                var ticketUp = Driver.Field<ComboBox>(form, "ticketUpComboBox");
+                var ticketDown = Driver.Field<ComboBox>(form, "ticketDownComboBox");
+                var nodes = Driver.Field<ListBox>(form, "nodesListBox").Items.Cast<TournamentSeriesLinkNodeItem>().ToList();
+                form.SelectedNodeItem = nodes[1];
+                Assert.False(ticketUp.Enabled || ticketDown.Enabled);
+                form.SelectedNodeItem = nodes[0];
+                Assert.True(ticketUp.Enabled && ticketDown.Enabled);
+                form.Close();
+            }
+        });
     }
 }

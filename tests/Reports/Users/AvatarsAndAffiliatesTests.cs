@@ -198,6 +198,13 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
             Assert.True(await ActionManager.Instance.SaveAction.DoSave(personal));
             await affiliate.LoadReport();
             Assert.Equal("York", ((BLWebmasterPersonal)Assert.Single(affiliate.Rows)).City);
+            // Personal data loaded without its webmaster (nor its campaign's) has an empty caption and still converts for a save.
+            var transport = personal.CreateTransport();
+            transport.webmaster = null;
+            transport.refCampaign.webMaster = null;
+            var withoutWebmaster = new BLWebmasterPersonal(transport, server);
+            Assert.Equal(string.Empty, withoutWebmaster.GetCaption());
+            Assert.Null(withoutWebmaster.CreateTransport().webmaster);
             await UsersSession.Open(server, UsersSession.Node(AffiliateExplorer.NAME, "Campaigns"), affiliate);
             Assert.Equal("Summer promo", ((BLCampaign)Assert.Single(affiliate.Rows)).Name);
 

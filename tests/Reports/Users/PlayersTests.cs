@@ -184,6 +184,17 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Users
             await UsersSession.Until(viewModel, () => viewModel.ImportComplete);
             var explorer = await UsersSession.Open(server, node);
             Assert.Equal(new[] { "Bear", "Lynx" }, explorer.Rows.Cast<BLPseudonym>().Select(row => row.Pseudonym).OrderBy(name => name));
+
+            // A .png file that is no image ends the validation with an error, and the wizard stays in validation.
+            var textFolder = Path.Combine(Path.GetTempPath(), "pseudonyms-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(textFolder);
+            File.WriteAllText(Path.Combine(textFolder, "Text.png"), "x");
+            var failing = new PseudonymsViewModel(new PseudonymsService(server)) { FolderPath = textFolder, FolderSelected = true };
+            failing.Load();
+            failing.SaveCommand.Execute(null);
+            await UsersSession.Until(failing, () => failing.HasError || failing.VerificationComplete);
+            Assert.True(failing.HasError);
+            Assert.Equal("Validate", failing.OperationName);
         }
 
         [Fact]
