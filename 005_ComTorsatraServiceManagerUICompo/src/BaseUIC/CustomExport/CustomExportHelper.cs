@@ -301,20 +301,20 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.CustomExport
 
         /// <summary>
         /// When isNormalGrid is false the sheet is transposed: records run across columns and
-        /// fields run down rows. The +1 leaves room for the caption row or caption column.
+        /// fields run down rows. CAPTION_SHIFT leaves room for the caption row or caption column.
         /// </summary>
         private Cell GetWorksheetCell(Worksheet worksheet, int rowIndex, int columnIndex, int globalOffset, int localOffset, int headerOffset)
         {
             int row, column;
             if (isNormalGrid)
             {
-                row = rowIndex + 1 + headerOffset;
+                row = rowIndex + CAPTION_SHIFT + headerOffset;
                 column = columnIndex + globalOffset + localOffset;
             }
             else
             {
                 row = columnIndex + globalOffset + localOffset + headerOffset;
-                column = rowIndex + 1;
+                column = rowIndex + CAPTION_SHIFT;
             }
             return worksheet.Cells[row, column];
         }

@@ -21,8 +21,8 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Game
         public Requirements(BLBaseGUID gameTypeId, IReadOnlyDictionary<BLBaseGUID, BadBeatMinCombinationConfig> minCombinationsConfig, SessionContext context)
         {
             GameTypeId = gameTypeId ?? context.Constants.ClubGameTypes.TexasHoldem;
-            // This matches MinActivePlayersMinValue, so the default is the smallest allowed count.
-            MinActivePlayers = 2;
+            // The default is the smallest allowed count.
+            MinActivePlayers = MinActivePlayersMinValue;
             MinCombinationId = minCombinationsConfig[GameTypeId].Combinations.Keys.First();
         }
 

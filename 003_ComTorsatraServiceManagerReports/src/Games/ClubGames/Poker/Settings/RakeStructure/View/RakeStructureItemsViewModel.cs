@@ -28,7 +28,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Sett
         private readonly DialogService dialogService;
 
         public RakeStructureItemsViewModel(RakeStructureRepository rakeStructureRepository, AdminPermissionService adminPermissionService, DialogService dialogService)
-            : base(2, 10, 0)
+            : base(BLRakeSettings.MIN_PLAYERS, BLRakeSettings.MAX_PLAYERS, 0)
         {
             this.rakeStructureRepository = rakeStructureRepository;
             this.dialogService = dialogService;
@@ -56,8 +56,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Sett
         public void CreateDefaultItems()
         {
             // One default tier from 2 to 10, matching the base constructor arguments.
-            var to = 10;
-            Items.Add(new RakeStructureItemViewModel { Range = new LinkedRange(2, to) });
+            Items.Add(new RakeStructureItemViewModel { Range = new LinkedRange(BLRakeSettings.MIN_PLAYERS, BLRakeSettings.MAX_PLAYERS) });
         }
         
 

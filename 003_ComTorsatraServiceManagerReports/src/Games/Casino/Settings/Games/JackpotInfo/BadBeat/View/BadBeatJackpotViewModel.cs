@@ -228,7 +228,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Game
 			}
 			// Inclusive range: 2 and 10 pass, 1 and 11 fail.
 			if (propertyName == nameof(MinActivePlayers) &&
-			    MinActivePlayers is < 2 or > 10) {
+			    MinActivePlayers is < Requirements.MinActivePlayersMinValue or > Requirements.MinActivePlayersMaxValue) {
 				yield return new ValidationError("Value must be between 2 and 10");
 			}
 			if (propertyName == nameof(MinRake) && MinRake < decimal.Zero) {
