@@ -166,7 +166,7 @@ namespace Com.Torsatra.ServiceManager.Stubs.Server
 
         /// <summary>
         /// Answers a method by storing its one transport argument in table; the stored row comes back
-        /// as the changed object. For the save methods the later issues add.
+        /// as the changed object.
         /// </summary>
         private void AnswerSave<T>(MethodId method, string table) where T : TBaseTransportObject
         {

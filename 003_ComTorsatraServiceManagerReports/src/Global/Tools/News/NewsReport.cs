@@ -36,8 +36,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Global.Tools.News
             // An actual publish date wins over a planned one; see PrepareDate.
             PublishDate = PrepareDate(transport.publishDate, transport.plannedPublishDate);
             CreationDate = BizLogic.TLConverterBase.GetDateTime(transport.creationDate);
-            var temp = TLConverter.GetInitiator(transport.creator);
-            Creator = Users.Common.UserHelper.GetLoginOrSystem(temp);
+            Creator = Users.Common.UserHelper.GetLoginOrSystem(TLConverter.GetInitiator(transport.creator));
             NewsName = transport.newsName;
             Category = TLConverter.GetTypesSelector("DYID_NEWS_TYPE", server, transport.category);
             Status = TLConverter.GetTypesSelector("DYID_NEWS_STATUS", server, transport.status);

@@ -126,8 +126,7 @@ class AppearanceViewModel : BaseValidateViewModel
         // The range check only applies while the minimum tier is switched on.
         if (propertyName == nameof(MinTier) && HasMinTier)
         {
-            var rtp = MinTier;
-            if (rtp < 1 || rtp > 99)
+            if (MinTier < 1 || MinTier > 99)
             {
                 yield return new ValidationError("Value must be between 1 and 99", false);
             }

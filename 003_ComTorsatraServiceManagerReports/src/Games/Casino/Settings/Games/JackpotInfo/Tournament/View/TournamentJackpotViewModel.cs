@@ -86,17 +86,15 @@ public abstract class TournamentJackpotViewModel : AsyncSaveViewModel
     {
         var payoutSettings = PayoutSettingsViewModel.GetWalletRangedValues();
         var prizePoolDistribution = PrizePoolDistributionViewModel.GetDistribution();
-        var settings = new TournamentJackpotSettings(ChanceToWin, prizePoolDistribution, DifferPayouts, payoutSettings);
-        return settings;
+        return new TournamentJackpotSettings(ChanceToWin, prizePoolDistribution, DifferPayouts, payoutSettings);
     }
 
     protected override IEnumerable<ValidationError> ValidateProperty(string propertyName)
     {
         if (propertyName == nameof(ChanceToWin))
         {
-            var v = ChanceToWin;
             // Both bounds are exclusive: 0 and 100 fail, while 0.01 and 99.99 pass.
-            if (v <= 0 || v >= 100)
+            if (ChanceToWin <= 0 || ChanceToWin >= 100)
             {
                 yield return new ValidationError("Value must be positive and less than 100");
             }

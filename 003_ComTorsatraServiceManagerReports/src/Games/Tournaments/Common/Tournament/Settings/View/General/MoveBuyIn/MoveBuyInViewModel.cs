@@ -90,8 +90,8 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.T
         {
             // A wallet that is not a PocketWallet, or is null, is treated as no wallet, so
             // IsPlayMoney becomes false.
-            var p = message.PocketWallet as PocketWallet;
-            BLWalletType wallet = (p != null) ? bean.Wallets[p.Wallet] : null;
+            var pocketWallet = message.PocketWallet;
+            BLWalletType wallet = (pocketWallet != null) ? bean.Wallets[pocketWallet.Wallet] : null;
 
             IsPlayMoney = wallet != null && wallet.WalletAttribute.HasFlag(WalletAttribute.PlayMoney);
 
