@@ -20,7 +20,7 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.CustomExport
         /// </summary>
         public override IReadOnlyList<ExportData> GetData(object objValue)
         {
-            var value = PrepareString((object)objValue);
+            var value = PrepareString(objValue);
             return new List<ExportData> { new ExportData { Value = value } };
         }
         #endregion

@@ -55,7 +55,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Global.Cashier.Settings.Pr
                 throw new TorsatraException("The campaigns are not loaded");
             }
 
-            return result.Objects.Cast<TEntityItem>().ToDictionary(item => (BLBaseGUID)new BLBaseGUID(item.guid), item => item.name);
+            return result.Objects.Cast<TEntityItem>().ToDictionary(item => new BLBaseGUID(item.guid), item => item.name);
         }
 
         public async Task<Result<BLAliasesExport>> ExportAliases(BLBaseGUID promoCodeId, bool exportActive, bool exportUsed)

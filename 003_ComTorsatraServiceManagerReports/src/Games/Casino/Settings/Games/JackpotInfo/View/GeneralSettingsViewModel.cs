@@ -152,7 +152,7 @@ public class GeneralSettingsViewModel : BaseValidateViewModel
     private void OnWalletIdChanged(GuidItemViewModel walletItem)
     {
         // Amounts are shown in the Cash pocket format of the chosen wallet.
-        MoneyFormat = (IMoneyFormat)context.ServerFormatProvider.GetWalletFormat(PocketType.Cash, walletItem.Key);
+        MoneyFormat = context.ServerFormatProvider.GetWalletFormat(PocketType.Cash, walletItem.Key);
         OnPropertyChanged(nameof(InitialAmountTooltip));
     }
 }

@@ -88,7 +88,7 @@ internal class FloatPayoutStructurePasteFormClipboardCommand : BasePasteFromClip
             // example, "x\t1-10\t11-20" yields two columns.
             if (counter != 0)
             {
-                var range = ((LinkedRangeConverter)new PlayersRangeConverter()).ConvertBack(value, null);
+                var range = new PlayersRangeConverter().ConvertBack(value, null);
 
                 var columnViewModel = new FloatPayoutStructureColumnViewModel
                 {
@@ -124,7 +124,7 @@ internal class FloatPayoutStructurePasteFormClipboardCommand : BasePasteFromClip
                 // percentages.
                 if (columnIndex == 0)
                 {
-                    item.Range = ((LinkedRangeConverter)new MinInfinityLinkedRangeConverter()).ConvertBack(stringValue, null);
+                    item.Range = new MinInfinityLinkedRangeConverter().ConvertBack(stringValue, null);
                 }
                 else
                 {

@@ -89,7 +89,7 @@ public partial class FloatPayoutStructureView : UserControl
         // percentage.
         if (e.RowHandle == 0)
         {
-            e.Value = ((LinkedRangeConverter)new PlayersRangeConverter()).ConvertBack(value, null);
+            e.Value = new PlayersRangeConverter().ConvertBack(value, null);
             return;
         }
 

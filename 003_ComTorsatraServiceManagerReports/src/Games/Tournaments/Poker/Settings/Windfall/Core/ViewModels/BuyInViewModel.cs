@@ -67,16 +67,16 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Se
         {
             this.messenger = messenger;
             this.provider = provider;
-            this.ClickAllowCashCommand = (ICommand)new DelegateCommand(new Action(this.OnClickAllowCash));
-            this.ClickAllowTournamentMoneyCommand = (ICommand)new DelegateCommand(new Action(this.OnClickAllowTournamentMoney));
-            this.ClickAllowCompPointsCommand = (ICommand)new DelegateCommand(new Action(this.OnClickAllowCompPoints));
-            this.ClickAllowTicketsCommand = (ICommand)new DelegateCommand(new Action(this.OnClickAllowTickets));
-            this.BuyInChangedCommand = (ICommand)new DelegateCommand(new Action(this.OnBuyInChanged));
+            this.ClickAllowCashCommand = new DelegateCommand(new Action(this.OnClickAllowCash));
+            this.ClickAllowTournamentMoneyCommand = new DelegateCommand(new Action(this.OnClickAllowTournamentMoney));
+            this.ClickAllowCompPointsCommand = new DelegateCommand(new Action(this.OnClickAllowCompPoints));
+            this.ClickAllowTicketsCommand = new DelegateCommand(new Action(this.OnClickAllowTickets));
+            this.BuyInChangedCommand = new DelegateCommand(new Action(this.OnBuyInChanged));
             this.CurrencySingleSelectViewModel = new CurrencySingleSelectViewModel();
             this.CurrencySingleSelectViewModel.SelectedItemChanged += new Action<PocketWallet>(this.OnSelectedPocketWallet);
-            MessengerExtensions.Register<Jackpot.JackpotOptionCheckedMessage>(this.messenger, (object)this, new Action<Jackpot.JackpotOptionCheckedMessage>(this.OnJackpotOptionChecked));
-            MessengerExtensions.Register<BountyJackpotCheckedMessage>(this.messenger, (object)this, new Action<BountyJackpotCheckedMessage>(this.OnBountyJackpotChecked));
-            this.TicketUnregPolicyList = (ICollection<ItemViewModel<TicketUnregPolicy>>)new List<ItemViewModel<TicketUnregPolicy>>()
+            MessengerExtensions.Register<Jackpot.JackpotOptionCheckedMessage>(this.messenger, this, new Action<Jackpot.JackpotOptionCheckedMessage>(this.OnJackpotOptionChecked));
+            MessengerExtensions.Register<BountyJackpotCheckedMessage>(this.messenger, this, new Action<BountyJackpotCheckedMessage>(this.OnBountyJackpotChecked));
+            this.TicketUnregPolicyList = new List<ItemViewModel<TicketUnregPolicy>>()
             {
                 new ItemViewModel<TicketUnregPolicy>(TicketUnregPolicy.Denied, "denied", true, true),
                 new ItemViewModel<TicketUnregPolicy>(TicketUnregPolicy.ReturnTicket, "return ticket", true, true),
@@ -320,7 +320,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Se
                 yield return new ValidationError(ErrorType.Warning, (object)Resources.COMP_POINTS_ARE_DISABLED_ON_SERVER, true, false);
         }
 
-        private void SetCurrencyFormat() => this.MoneyFormat = (IMoneyFormat)this.provider.GetWalletFormat(this.SelectedPocketWallet.Pocket, this.SelectedPocketWallet.Wallet);
+        private void SetCurrencyFormat() => this.MoneyFormat = this.provider.GetWalletFormat(this.SelectedPocketWallet.Pocket, this.SelectedPocketWallet.Wallet);
 
         private void OnSelectedPocketWallet(PocketWallet pocketWallet)
         {
@@ -383,7 +383,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Se
             // Max entries per player are offered from 1 to 20 inclusive. The default of 4 and any
             // loaded value are expected to fall in that range.
             IEnumerable<int> source = Enumerable.Range(1, 20);
-            this.MaxEntriesPerPlayer = new ObservableCollection<int>((IEnumerable<int>)source);
+            this.MaxEntriesPerPlayer = new ObservableCollection<int>(source);
         }
 
         public void SetSettings(PokerWindfallSetting windfallSetting, OperationType operationType)
