@@ -95,8 +95,7 @@ namespace Com.Torsatra.ServiceManager.UIComponents.WPF.CheckedListBox
         {
             if (this.AllItemsSelected != null)
             {
-                IReadOnlyList<T> emptyList = new List<T>();
-                return emptyList;
+                return new List<T>();
             }
 
             return this.SelectedItems;

@@ -30,8 +30,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Common.FileStorage.Transpo
                 // The relative path is resolved against the server Url set as BaseAddress.
                 byte[] data = client.DownloadData("storage/" + transport.clientFileId);
 
-                var item = new FileStorageItem(id, fileName, data);
-                return item;
+                return new FileStorageItem(id, fileName, data);
             }
             catch (Exception e)
             {

@@ -283,8 +283,7 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.GridNavigators.Base
                 var dateTime = (DateTime)value;
                 // DateTime.MinValue is treated as "no date" and becomes null so the cell stays
                 // empty; other dates are shifted to local time.
-                var nullableDateTime = dateTime == DateTime.MinValue ? new DateTime?() : ConvertDateTime(dateTime);
-                return nullableDateTime;
+                return dateTime == DateTime.MinValue ? new DateTime?() : ConvertDateTime(dateTime);
             }
             if (value is BasePair<DateTime> dateTimePair)
                 return GetLocalDateTimePair(dateTimePair);

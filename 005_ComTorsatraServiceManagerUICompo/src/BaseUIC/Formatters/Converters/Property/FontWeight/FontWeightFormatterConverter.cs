@@ -23,8 +23,7 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.Formatters.Converters
       {
         throw new ArgumentNullException(nameof(value));
       }
-      System.Windows.FontWeight fontWeight = value.Value.ConvertFontStyleToFontWeight();
-      return fontWeight;
+      return value.Value.ConvertFontStyleToFontWeight();
     }
   }
 }

@@ -34,8 +34,7 @@ namespace Com.Torsatra.ServiceManager.UIComponents.BaseUIC.Formatters.Converters
       GradientStop gradient2 = new GradientStop(Colors.Transparent, offset);
       GradientStopCollection gradientStopCollection = new GradientStopCollection(new[] {gradient1, gradient2});
       // Angle 0 runs the gradient left to right.
-      LinearGradientBrush gradientBrush = new LinearGradientBrush(gradientStopCollection, 0);
-      return gradientBrush;
+      return new LinearGradientBrush(gradientStopCollection, 0);
     }
   }
 }

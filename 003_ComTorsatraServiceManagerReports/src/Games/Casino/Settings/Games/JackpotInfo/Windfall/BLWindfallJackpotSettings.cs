@@ -23,7 +23,6 @@ public class BLWindfallJackpotSettings : BLAbstractJackpotSettings
     public override TAbstractJackpotSettings CreateTransport()
     {
         // Only the settings id is written back. WindfallStatus is never sent.
-        var result = new TWindfallJackpotSettings { windfallSettingsId = TLConverter.PrepareGuid(windfallSettingsId) };
-        return result;
+        return new TWindfallJackpotSettings { windfallSettingsId = TLConverter.PrepareGuid(windfallSettingsId) };
     }
 }

@@ -449,8 +449,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Common.P
         
         public BLBasePayoutTable SaveStructure(string name, BLBaseGUID structureId) {
             var columns = this.GetColumns();
-            var floatPayoutTable = new BLFloatPayoutTable(name, columns, structureId);
-            return floatPayoutTable;
+            return new BLFloatPayoutTable(name, columns, structureId);
         }
 
         private static void SetDefaultPercents(FloatPayoutStructureItemViewModel itemViewModel, string name) {

@@ -93,8 +93,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Contests.Settings.MissionB
         /// </summary>
         protected override PlayTournamentsMission CreateMission(IReadOnlyList<Name.MissionName> names)
         {
-            var mission = new PlayTournamentsMission(names, Tournaments);
-            return mission;
+            return new PlayTournamentsMission(names, Tournaments);
         }
         
         protected override void SetMission(PlayTournamentsMission mission)
