@@ -340,7 +340,7 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Tournaments.Poker.Se
             BlindPosition = bean.BlindPositionTypes.SmallBig;
             LevelLength = TimeSpan.FromMinutes(3);
             SeatingPeriodInSeconds = 5;
-            Players = 3;
+            Players = MIN_PLAYERS;
         }
 
         protected override IEnumerable<ValidationError> ValidateProperty(string propertyName)
