@@ -17,7 +17,7 @@ using Xunit;
 namespace Com.Torsatra.ServiceManager.Tests.UIComponents
 {
     /// <summary>
-    /// L8 custom XLS export helpers, L9 cell formatters, L13 WinForms helpers.
+    /// Custom XLS export helpers, cell formatters, WinForms helpers.
     /// </summary>
     public class FormattingAndExportTests
     {

@@ -22,7 +22,7 @@ using Xunit;
 namespace Com.Torsatra.ServiceManager.Tests.UIComponents
 {
     /// <summary>
-    /// L6 filter and layout panels, L1 object card, L5 card lists.
+    /// Filter and layout panels, object card, card lists.
     /// </summary>
     public class LayoutItemsTests
     {

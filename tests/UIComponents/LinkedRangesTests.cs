@@ -11,7 +11,7 @@ using Xunit;
 namespace Com.Torsatra.ServiceManager.Tests.UIComponents
 {
     /// <summary>
-    /// L11: linked-range editors (threshold tables).
+    /// Linked-range editors (threshold tables).
     /// </summary>
     public class LinkedRangesTests
     {

@@ -13,7 +13,7 @@ using Xunit;
 namespace Com.Torsatra.ServiceManager.Tests.UIComponents
 {
     /// <summary>
-    /// L2 report grid data and cell values, L4 timeline data.
+    /// Report grid data and cell values, timeline data.
     /// </summary>
     public class ReportDataTests
     {

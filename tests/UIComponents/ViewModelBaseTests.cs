@@ -16,7 +16,7 @@ using ValidationError = Com.Torsatra.ServiceManager.UIComponents.WPF.Validation.
 namespace Com.Torsatra.ServiceManager.Tests.UIComponents
 {
     /// <summary>
-    /// L10: the MVVM bases (validation, save, dialogs, selection grids, checked lists).
+    /// The MVVM bases (validation, save, dialogs, selection grids, checked lists).
     /// </summary>
     public class ViewModelBaseTests
     {

@@ -26,7 +26,7 @@ using static Com.Torsatra.ServiceManager.Tests.Forms.Driver;
 namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
 {
     /// <summary>
-    /// The casino jobs done in WinForms forms (G7, G9-G11, G14, G15, G25, G26), from the row or tree
+    /// The casino jobs done in WinForms forms, from the row or tree
     /// action through the form, the save and opening again. The jobs run on the UI thread, whose loop
     /// the tests turn while they wait.
     /// </summary>
@@ -89,7 +89,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
         });
 
         [Fact]
-        public void G7_ASlotJackpotBelowItsInitialAmountIsRaisedToItOnceTheUserAgrees() => UiThread.Run(() =>
+        public void ASlotJackpotBelowItsInitialAmountIsRaisedToItOnceTheUserAgrees() => UiThread.Run(() =>
         {
             var (server, explorer) = OpenJackpots();
             var form = Edit<EditJackpotInfoForm>(explorer, "Lucky sevens");
@@ -104,7 +104,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
         });
 
         [Fact]
-        public void G9_AGoldJackpotsSettingsAreSavedFromItsFormAndItOpensAgainWithTheirStatus() => UiThread.Run(() =>
+        public void AGoldJackpotsSettingsAreSavedFromItsFormAndItOpensAgainWithTheirStatus() => UiThread.Run(() =>
         {
             var (server, explorer) = OpenJackpots();
             var form = Edit<EditGoldJackpotForm>(explorer, "Gold rush");
@@ -133,7 +133,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
         });
 
         [Fact]
-        public void G10_AContestJackpotsAmountIsAdjustedWithACommentAndItOpensAgainWithItsContest() => UiThread.Run(() =>
+        public void AContestJackpotsAmountIsAdjustedWithACommentAndItOpensAgainWithItsContest() => UiThread.Run(() =>
         {
             var (server, explorer) = OpenJackpots();
             var form = Edit<EditContestJackpotForm>(explorer, "Weekly drop jackpot");
@@ -168,7 +168,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
         }
 
         [Fact]
-        public void G10_AContestJackpotsAdjustmentTheServerRefusesMayBeMadeAgain() => UiThread.Run(() =>
+        public void AContestJackpotsAdjustmentTheServerRefusesMayBeMadeAgain() => UiThread.Run(() =>
         {
             var url = "http://refusing-" + Guid.NewGuid().ToString("N") + ".test/";
             ServerManager.Instance.SetChannel(url, new JackpotSavesRefused());
@@ -185,7 +185,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
         });
 
         [Fact]
-        public void G11_AWindfallJackpotsAmountIsSavedWithACommentAndKeepsItsWindfallSettings() => UiThread.Run(() =>
+        public void AWindfallJackpotsAmountIsSavedWithACommentAndKeepsItsWindfallSettings() => UiThread.Run(() =>
         {
             var (server, explorer) = OpenJackpots();
             var form = Edit<WindfallJackpotForm>(explorer, "Windfall $1 jackpot");
@@ -210,7 +210,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
         });
 
         [Fact]
-        public void G14_G15_AJackpotInUseIsNotDisabledAndTheMessageSaysWhereAnUnusedOneIsDisabledAndEnabledOnceConfirmed() => UiThread.Run(() =>
+        public void AJackpotInUseIsNotDisabledAndTheMessageSaysWhereAnUnusedOneIsDisabledAndEnabledOnceConfirmed() => UiThread.Run(() =>
         {
             var (server, explorer) = OpenJackpots();
             var shown = Dialogs.Answer("OK", "OK");
@@ -232,7 +232,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
         });
 
         [Fact]
-        public void G25_G26_AnAdvertisementIsEditedFromItsRowWithItsImageKeptAndAnotherAddedFromTheTree() => UiThread.Run(() =>
+        public void AnAdvertisementIsEditedFromItsRowWithItsImageKeptAndAnotherAddedFromTheTree() => UiThread.Run(() =>
         {
             var server = Wait(ReportsSession.LoginToOwnServer("casinoadmin"));
             var explorer = Wait(ReportsSession.Open(server, ReportsSession.Node(ServerExplorer.NAME, "Casino", "Chat advertisements")));

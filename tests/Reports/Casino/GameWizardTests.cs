@@ -22,7 +22,7 @@ using static Com.Torsatra.ServiceManager.Tests.Forms.Driver;
 namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
 {
     /// <summary>
-    /// G23: a game's parameters wizard (game math, autocontrol, comfortable play, jackpot shares),
+    /// A game's parameters wizard (game math, autocontrol, comfortable play, jackpot shares),
     /// from the "Edit game settings" row of the remote games list through the WinForms wizard to the
     /// server stand-in and back.
     /// </summary>
@@ -51,7 +51,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
         }
 
         [Fact]
-        public void G23_TheGamesWizardSavesItsPagesAndOpensAgainWithThem() => UiThread.Run(() =>
+        public void TheGamesWizardSavesItsPagesAndOpensAgainWithThem() => UiThread.Run(() =>
         {
             var server = Wait(ReportsSession.LoginToOwnServer());
             var explorer = Wait(ReportsSession.Open(server, ReportsSession.Node(ServerExplorer.NAME, "Casino", "Remote games")));

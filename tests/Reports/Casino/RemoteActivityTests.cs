@@ -23,7 +23,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
     public class RemoteActivityTests
     {
         [Fact]
-        public void G5_ARemoteActivityTypedInTheDialogOfTheSummaryRowIsRecordedForItsPlayer() => UiThread.Run(() =>
+        public void ARemoteActivityTypedInTheDialogOfTheSummaryRowIsRecordedForItsPlayer() => UiThread.Run(() =>
         {
             var server = Wait(PokerSession.Login());
             var explorer = new PlayerExplorer();

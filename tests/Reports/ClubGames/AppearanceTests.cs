@@ -68,7 +68,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
         private static IEnumerable<string> Tags(Control section) => Grid(section).Rows.Cast<DataGridViewRow>().Select(row => (string)row.Cells["Tag"].Value);
 
         [Fact]
-        public void P26_P28_TheSectionsAreEditedInTheEditorOfPokerSettingsSavedAndOpenedAgain() => UiThread.Run(() =>
+        public void TheSectionsAreEditedInTheEditorOfPokerSettingsSavedAndOpenedAgain() => UiThread.Run(() =>
         {
             // Stored images are served, as the editor downloads a tile's image.
             using var files = new UpdateFilesServer();

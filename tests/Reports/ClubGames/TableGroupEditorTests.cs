@@ -43,7 +43,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
     }
 
     /// <summary>
-    /// The table group editor (P1-P4, P8, P9, P12, P13): its view model as the action logic makes
+    /// The table group editor: its view model as the action logic makes
     /// it, filled as the window's fields are, saved through the repository to the stand-in.
     /// </summary>
     public class TableGroupEditorTests

@@ -18,8 +18,8 @@ using Xunit;
 namespace Com.Torsatra.ServiceManager.Tests.Reports.ClubGames
 {
     /// <summary>
-    /// The tags of several table groups (P7) and the additional options of the table group editor
-    /// (P10, P11): bad beat jackpots, the options that exclude each other, the cap.
+    /// The tags of several table groups and the additional options of the table group editor:
+    /// bad beat jackpots, the options that exclude each other, the cap.
     /// </summary>
     public class TableGroupTagsAndOptionsTests
     {

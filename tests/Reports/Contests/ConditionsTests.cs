@@ -16,13 +16,13 @@ using Xunit;
 namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
 {
     /// <summary>
-    /// C18: TLT conditions built with the formula parameters menu the server supplies, and the
+    /// TLT conditions built with the formula parameters menu the server supplies, and the
     /// rules the conditions builder checks.
     /// </summary>
     public class ConditionsTests
     {
         [Fact]
-        public async Task C18_AConditionBuiltWithTheMenuIsCheckedSavedAndReopened()
+        public async Task AConditionBuiltWithTheMenuIsCheckedSavedAndReopened()
         {
             var server = await ContestsSession.Login();
             var create = new TestContestSettingActionLogic(server);

@@ -92,8 +92,8 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
     }
 
     /// <summary>
-    /// C1-C3: creating, editing and cloning a contest setting through the editor's logic, its view
-    /// model and the server stand-in; the editor's tabs, forms and notices (C5, C8-C12, C19).
+    /// Creating, editing and cloning a contest setting through the editor's logic, its view
+    /// model and the server stand-in; the editor's tabs, forms and notices.
     /// </summary>
     public class ContestSettingEditorTests
     {
@@ -111,7 +111,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
         }
 
         [Fact]
-        public async Task C1_CreatedCashDropSettingIsSavedWithItsContentParametersAndSchedule()
+        public async Task CreatedCashDropSettingIsSavedWithItsContentParametersAndSchedule()
         {
             var server = await ContestsSession.Login();
             var logic = new TestContestSettingActionLogic(server);
@@ -147,7 +147,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
         }
 
         [Fact]
-        public async Task C2_EditingKeepsTheIdAndChangesTheStoredSetting()
+        public async Task EditingKeepsTheIdAndChangesTheStoredSetting()
         {
             var server = await ContestsSession.Login();
             var create = new TestContestSettingActionLogic(server);
@@ -180,7 +180,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
         }
 
         [Fact]
-        public async Task C2_AOneOffContestBeingPaidOpensWithItsParametersAndFinalPrizesLocked()
+        public async Task AOneOffContestBeingPaidOpensWithItsParametersAndFinalPrizesLocked()
         {
             var server = await ContestsSession.Login();
             var logic = new TestContestSettingActionLogic(server);
@@ -197,7 +197,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
         }
 
         [Fact]
-        public async Task C3_CloneIsSavedAsANewSettingAndLeavesTheOriginal()
+        public async Task CloneIsSavedAsANewSettingAndLeavesTheOriginal()
         {
             var server = await ContestsSession.Login();
             var original = ContestsSession.Guid("contest-setting-spring-lottery");
@@ -224,7 +224,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
         }
 
         [Fact]
-        public void C2_ASaveTheServerRefusesShowsItsErrorsAndMayBeMadeAgain()
+        public void ASaveTheServerRefusesShowsItsErrorsAndMayBeMadeAgain()
         {
             UiThread.Run(async () =>
             {
@@ -258,7 +258,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
         }
 
         [Fact]
-        public async Task C5_AutomaticFinalPrizePaymentIsSavedWithItsPaytableAndPayoutLimit()
+        public async Task AutomaticFinalPrizePaymentIsSavedWithItsPaytableAndPayoutLimit()
         {
             var server = await ContestsSession.Login();
             var logic = new TestContestSettingActionLogic(server);
@@ -288,7 +288,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
         }
 
         [Fact]
-        public async Task C8_AJackpotCashDropV2IsSavedThroughTheEditor()
+        public async Task AJackpotCashDropV2IsSavedThroughTheEditor()
         {
             var server = await ContestsSession.Login();
             var logic = new TestContestSettingActionLogic(server);
@@ -320,7 +320,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
         }
 
         [Fact]
-        public void C11_C12_ALotteryIsSavedWithItsTicketsDrawDayAndThePointsTableOverTheCombinations()
+        public void ALotteryIsSavedWithItsTicketsDrawDayAndThePointsTableOverTheCombinations()
         {
             UiThread.Run(async () =>
             {
@@ -339,7 +339,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
                 lottery.TicketNumberPrefix = "LT";
                 lottery.MinRake = 0.5m;
                 lottery.NearestWeekDay = lottery.WeekDays.Last().Key;
-                // C12: the points table form lists every combination at zero points; OK hands the typed points back.
+                // The points table form lists every combination at zero points; OK hands the typed points back.
                 lottery.CombinationAndRewardsEditCommand.Execute(null);
                 using (var form = Application.OpenForms.OfType<LotteryPointsStructureForm>().Single())
                 {
@@ -365,7 +365,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
         }
 
         [Fact]
-        public void C19_AHighCombinationLeaderboardIsSavedWithTheRewardsTableOfItsGameType()
+        public void AHighCombinationLeaderboardIsSavedWithTheRewardsTableOfItsGameType()
         {
             UiThread.Run(async () =>
             {
@@ -405,7 +405,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
         }
 
         [Fact]
-        public async Task C9_JackpotSettingsDialogTakesANewSettingsCurrencyAndKeepsTheFeeWithinThePartOfPotAndTheMaximum()
+        public async Task JackpotSettingsDialogTakesANewSettingsCurrencyAndKeepsTheFeeWithinThePartOfPotAndTheMaximum()
         {
             var server = await ContestsSession.Login();
             var logic = new TestContestSettingActionLogic(server);
@@ -434,7 +434,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
         }
 
         [Fact]
-        public void C10_SavedCashDropV2SettingsTellOfChangedDropsAndOfAStartInsideAPastPeriod()
+        public void SavedCashDropV2SettingsTellOfChangedDropsAndOfAStartInsideAPastPeriod()
         {
             UiThread.Run(async () =>
             {

@@ -82,9 +82,9 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
     }
 
     /// <summary>
-    /// The parts of the contest setting editor that are in the build: the schedule tab (C4), the
-    /// multipliers dialog (C13), and the parameters of cash drop (C7), cash drop V2 prizes (C8) and
-    /// poker high-hand bonus (C20) contests to and from the server's transport.
+    /// The parts of the contest setting editor that are in the build: the schedule tab, the
+    /// multipliers dialog, and the parameters of cash drop, cash drop V2 prizes and
+    /// poker high-hand bonus contests to and from the server's transport.
     /// </summary>
     public class ContestSettingsPartsTests
     {
@@ -96,7 +96,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
         }
 
         [Fact]
-        public async Task C4_ScheduleTabLoadsAStoredWeeklyScheduleAndSavesItToTheServersForm()
+        public async Task ScheduleTabLoadsAStoredWeeklyScheduleAndSavesItToTheServersForm()
         {
             var server = await ContestsSession.Login();
             var setting = new ContestSetting
@@ -137,7 +137,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
         }
 
         [Fact]
-        public async Task C4_DailyActivityWindowTravelsToTheMinuteAndAnUnknownPeriodIdIsRefused()
+        public async Task DailyActivityWindowTravelsToTheMinuteAndAnUnknownPeriodIdIsRefused()
         {
             var server = await ContestsSession.Login();
             var schedule = new ContestSchedule(ContestSchedulePeriod.Daily)
@@ -162,7 +162,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
         }
 
         [Fact]
-        public void C4_PeriodsRoundDatesToTheirCalendar()
+        public void PeriodsRoundDatesToTheirCalendar()
         {
             var wednesday = new DateTime(2031, 3, 5, 14, 30, 0);
 
@@ -177,7 +177,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
         }
 
         [Fact]
-        public void C4_ScheduleRulesWarnOfShortContestsAndRefuseAFinishBeforeTheStart()
+        public void ScheduleRulesWarnOfShortContestsAndRefuseAFinishBeforeTheStart()
         {
             var viewModel = new ScheduleViewModel(TimeZones, new Messenger());
             viewModel.Init(Bean(OperationType.Create, new ContestSetting()));
@@ -233,7 +233,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
         }
 
         [Fact]
-        public void C6_RestrictionsDefaultToAllSitesAndHideFinishedContestsForOnePeriod()
+        public void RestrictionsDefaultToAllSitesAndHideFinishedContestsForOnePeriod()
         {
             var faces = new GroupedMultiSelectViewModel<string>();
             faces.Init(new Dictionary<string, IReadOnlyList<string>> { { "Sites", new[] { "main", "mobile" } } });
@@ -277,7 +277,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
         }
 
         [Fact]
-        public async Task C13_MultipliersDialogKeepsATableForEachGeneralWalletAndSendsThem()
+        public async Task MultipliersDialogKeepsATableForEachGeneralWalletAndSendsThem()
         {
             var server = await ContestsSession.Login();
             var context = new SessionContext(server);
@@ -297,7 +297,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
         }
 
         [Fact]
-        public async Task C7_CashDropParametersGoToTheServerAndBack()
+        public async Task CashDropParametersGoToTheServerAndBack()
         {
             var server = await ContestsSession.Login();
             var constants = SessionDataCache.Instance[server].Constants;
@@ -327,7 +327,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
         }
 
         [Fact]
-        public async Task C8_CashDropV2PrizesKeepTheirKindAndDropEmptyMultiplierTables()
+        public async Task CashDropV2PrizesKeepTheirKindAndDropEmptyMultiplierTables()
         {
             var server = await ContestsSession.Login();
             var converter = new CashDropPrizeTypeEnumConverter(SessionDataCache.Instance[server].Constants.CashDropPrizeTypeIds);
@@ -368,7 +368,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
         }
 
         [Fact]
-        public async Task C18_TournamentsLeaderboardTablesKeepTheirRowsAndConditions()
+        public async Task TournamentsLeaderboardTablesKeepTheirRowsAndConditions()
         {
             var server = await ContestsSession.Login();
             var tables = new[]
@@ -389,7 +389,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
         }
 
         [Fact]
-        public async Task C19_HighCombinationRewardsGoToTheServerAndBack()
+        public async Task HighCombinationRewardsGoToTheServerAndBack()
         {
             var server = await ContestsSession.Login();
             var rows = new[]
@@ -413,7 +413,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
         }
 
         [Fact]
-        public async Task C20_HighHandBonusParametersAndGameTypeConfigComeFromTheServersForm()
+        public async Task HighHandBonusParametersAndGameTypeConfigComeFromTheServersForm()
         {
             var server = await ContestsSession.Login();
             var parameters = new PokerHighHandBonusContestSettingParameters(ContestsSession.Guid("game-names-omaha"), ContestsSession.Guid("combination-flush"), true)

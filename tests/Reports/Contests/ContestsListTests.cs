@@ -10,7 +10,7 @@ using Xunit;
 namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
 {
     /// <summary>
-    /// The contests list (C10): the contest settings' "View contests list" link opens it for the
+    /// The contests list: the contest settings' "View contests list" link opens it for the
     /// settings; its status filter.
     /// </summary>
     public class ContestsListTests

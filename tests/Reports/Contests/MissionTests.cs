@@ -29,7 +29,7 @@ using Xunit;
 namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
 {
     /// <summary>
-    /// C14-C17: the mission-based contest parameters in the contest setting editor, the mission
+    /// The mission-based contest parameters in the contest setting editor, the mission
     /// window's view model (built by the editor's navigation service, stopping before the window
     /// opens) and the missions' transports through the server stand-in.
     /// </summary>
@@ -57,7 +57,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
         }
 
         [Fact]
-        public async Task C14_C15_AMissionBasedContestIsCreatedWithTheMissionsAddedInTheMissionWindow()
+        public async Task AMissionBasedContestIsCreatedWithTheMissionsAddedInTheMissionWindow()
         {
             var server = await ContestsSession.Login();
             var logic = new TestContestSettingActionLogic(server);
@@ -69,7 +69,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
             Assert.False(missions.Validate());
             missions.HideLeaderboard = true;
 
-            // C15: a win-hands mission; its game types and combinations come from GET_SCL_GAME_TYPE_CONFIGS.
+            // A win-hands mission; its game types and combinations come from GET_SCL_GAME_TYPE_CONFIGS.
             var (window, bean) = MissionWindow(missions);
             window.Create(bean);
             Assert.True(window.IsCreateMode);
@@ -121,7 +121,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
         }
 
         [Fact]
-        public async Task C16_C17_AStoredMissionIsEditedInItsWindowAndALockedOneIsPausedInsteadOfRemoved()
+        public async Task AStoredMissionIsEditedInItsWindowAndALockedOneIsPausedInsteadOfRemoved()
         {
             var server = await ContestsSession.Login();
             var logic = new TestContestSettingActionLogic(server);
@@ -131,14 +131,14 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
             Assert.Equal(new[] { ("Play 100 hands", false, false, 10m), ("Knock out 5 players", false, true, 25m) },
                 missions.Missions.Select(row => (row.Description, row.Editable, row.Paused, row.Points)));
 
-            // C17: a mission of an edited contest is locked, so the row action resumes it.
+            // A mission of an edited contest is locked, so the row action resumes it.
             missions.SelectedMission = missions.Missions[1];
             missions.ActionCommand.Execute(null);
             Assert.Equal(2, missions.Missions.Count);
             Assert.False(missions.Missions[1].Paused);
             missions.Missions[0].Points = 15m;
 
-            // C16: the locked mission opens with its own settings read-only; its names stay editable.
+            // The locked mission opens with its own settings read-only; its names stay editable.
             var (window, bean) = MissionWindow(missions);
             window.Edit(missions.Missions[0].Mission, missions.Missions[0].Editable, bean);
             Assert.False(window.IsCreateMode);
@@ -167,7 +167,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
         }
 
         [Fact]
-        public async Task C17_AnEditableMissionIsRemovedOnlyWhenConfirmedAndTheListMayNotBeEmpty()
+        public async Task AnEditableMissionIsRemovedOnlyWhenConfirmedAndTheListMayNotBeEmpty()
         {
             var server = await ContestsSession.Login();
             var sessionData = SessionDataCache.Instance[server];

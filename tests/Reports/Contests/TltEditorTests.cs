@@ -15,12 +15,12 @@ using Xunit;
 namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
 {
     /// <summary>
-    /// C18: the TLT parameters editor through the contest setting editor and the server stand-in.
+    /// The TLT parameters editor through the contest setting editor and the server stand-in.
     /// </summary>
     public class TltEditorTests
     {
         [Fact]
-        public async Task C18_ATltContestIsSavedWithItsTableAndReopensWithItsConditions()
+        public async Task ATltContestIsSavedWithItsTableAndReopensWithItsConditions()
         {
             var server = await ContestsSession.Login();
             var create = new TestContestSettingActionLogic(server);
@@ -72,7 +72,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Contests
         }
 
         [Fact]
-        public void C18_TheTableDialogKeepsTheTableUntilOk()
+        public void TheTableDialogKeepsTheTableUntilOk()
         {
             var table = new TltPointsTable(new[] { new TltPointsTableRow(1, null, 5) }, 0, "c");
             var dialog = new LbpTableWindowViewModel(table);

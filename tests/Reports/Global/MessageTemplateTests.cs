@@ -24,7 +24,7 @@ using Xunit;
 namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
 {
     /// <summary>
-    /// The message templates the editors pick (T12, GL2, U1, P25): their lists loaded from the server,
+    /// The message templates the editors pick: their lists loaded from the server,
     /// and the template editor the pickers open, up to its window. A server stand-in of their own, as
     /// they keep templates.
     /// </summary>

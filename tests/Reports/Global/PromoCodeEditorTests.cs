@@ -24,7 +24,7 @@ using Xunit;
 namespace Com.Torsatra.ServiceManager.Tests.Reports.Global
 {
     /// <summary>
-    /// The promotional code editor (GL4-GL6, U20-U21) against a server stand-in of its own, so
+    /// The promotional code editor against a server stand-in of its own, so
     /// the codes it saves stay out of the other Global tests' lists.
     /// </summary>
     public class PromoCodeEditorTests

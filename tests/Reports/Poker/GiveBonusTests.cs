@@ -21,7 +21,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
     public class GiveBonusTests
     {
         [Fact]
-        public void T22_TheSelectedTournamentPlayersGetTheBonusTypedInTheDialogOnceEach() => UiThread.Run(() =>
+        public void TheSelectedTournamentPlayersGetTheBonusTypedInTheDialogOnceEach() => UiThread.Run(() =>
         {
             var server = Wait(PokerSession.Login());
             var node = ReportsSession.Node(ServerExplorer.NAME, PokerRegistrator.FOLDER, PokerRegistrator.TOURNAMENT_PLAYERS);

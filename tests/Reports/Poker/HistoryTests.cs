@@ -166,7 +166,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
         }
 
         [Fact]
-        public async Task T19_T20_TheCanceledTournamentsPrizesAreDistributedFromItsPlayersRowsOnceByAnAllowedRule()
+        public async Task TheCanceledTournamentsPrizesAreDistributedFromItsPlayersRowsOnceByAnAllowedRule()
         {
             var server = await PokerSession.Login();
             var node = ReportsSession.Node(ServerExplorer.NAME, PokerRegistrator.FOLDER, PokerRegistrator.TOURNAMENT_PLAYERS);
@@ -179,7 +179,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
             explorer.SetSelectedObjects(new BLBase[] { canceled });
             Assert.Equal(ActionState.Normal, action.CheckActionState(new ActionArgs(explorer, false)));
 
-            // T19: the state loads with its allowed rules; without the prize zone the default rule is
+            // The state loads with its allowed rules; without the prize zone the default rule is
             // half equally, half by chips; the lobby timeout is the server's.
             var viewModel = DistributePrizesAction.CreateViewModel(canceled.ContextId, server);
             await viewModel.Load();
@@ -188,7 +188,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
             Assert.True(viewModel.TournamentIsVisible);
             viewModel.RuleChangedCommand.Execute(null);
 
-            // T20: each rule pays the players out of the pool of their contributions (2 x 110) and
+            // Each rule pays the players out of the pool of their contributions (2 x 110) and
             // the overlay left (1200): half of it equally and half by chips (30000 and 10000), or each
             // his contribution back.
             async Task<string> Payouts(PrizesDistributionRule rule)

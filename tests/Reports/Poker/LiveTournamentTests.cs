@@ -25,7 +25,7 @@ using Xunit;
 namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
 {
     /// <summary>
-    /// T13: the live tournaments list and editor, from the registered node and actions through the
+    /// The live tournaments list and editor, from the registered node and actions through the
     /// action logic, the editor's view models, the repository and CommManagers to the stand-in and
     /// back; the editor's window is not opened.
     /// </summary>

@@ -53,7 +53,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
                 new BLFloatPayoutTable(name, BLFloatPayoutTable.GetDefaultColumns(), null));
             Assert.True(created.IsLoaded);
 
-            // T16-T18: the list, its tree action (create) and row actions (view by default, edit).
+            // The list, its tree action (create) and row actions (view by default, edit).
             var node = Node(PokerRegistrator.PAYOUT_TABLES);
             Assert.IsType<CreatePayoutTableAction>(node.TreeActions.Single());
             Assert.IsType<ViewPayoutTableAction>(node.DefaultAction);
@@ -92,7 +92,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
         }
 
         [Fact]
-        public async Task T1_T2_T3_ASitNGoMadeInItsEditorIsListedOpensForEditingAndIsSavedAgainAndCloned()
+        public async Task ASitNGoMadeInItsEditorIsListedOpensForEditingAndIsSavedAgainAndCloned()
         {
             var server = await PokerSession.Login();
             var node = Node(PokerRegistrator.SIT_N_GO);
@@ -100,7 +100,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
             Assert.IsType<OpenSitNGoSettingAction>(node.DefaultAction);
             Assert.Contains(node.RowActions, action => action is CloneSitNGoSettingAction);
 
-            // T3 (create): a name is needed in some language.
+            // Creating: a name is needed in some language.
             var name = "SnG " + Guid.NewGuid();
             var create = await NewSitNGo(server, "");
             Assert.Equal("Create Sit'n'Go setting", create.Caption);
@@ -108,7 +108,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
             create.TournamentSettingGeneralViewModel.LocalizedTextViewModels.Single(text => text.LanguageCode.Code == "de").Name = name;
             Assert.True(await ReportsSession.Save(create, TimeSpan.FromSeconds(10)));
 
-            // T1: listed under its name as a new (virgin) setting with "buy-in + fee"; T2: it opens for
+            // Listed under its name as a new (virgin) setting with "buy-in + fee"; it opens for
             // editing, the running one of the server for viewing only, and not at all for an admin with
             // neither permission.
             var explorer = await Open(server, PokerRegistrator.SIT_N_GO);
@@ -120,7 +120,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
             var siteAdmin = await ServerManager.Instance.Login(PokerSession.Url, "siteadmin", "siteadmin");
             Assert.Throws<TorsatraException>(() => new OpenTournamentSettingActionLogic(siteAdmin, TourneyTypes.SitAndGo).Call(row));
 
-            // T3 (edit): the name and the game come back (the game is kept), and a change is saved.
+            // Editing: the name and the game come back (the game is kept), and a change is saved.
             var editor = new TournamentSettingActionLogic(server, TourneyTypes.SitAndGo);
             var edit = await editor.CreateViewModel(OperationType.Edit, row.Status.GetCurrentItemText, row.Guid);
             var general = edit.TournamentSettingGeneralViewModel;
@@ -129,7 +129,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
             general.BuyInViewModel.BuyIn = 20m;
             Assert.True(await ReportsSession.Save(edit, TimeSpan.FromSeconds(10)));
 
-            // T3 (clone): a new virgin setting under its own name; the stored one stays as it was.
+            // Cloning: a new virgin setting under its own name; the stored one stays as it was.
             var clone = await editor.CreateViewModel(OperationType.Clone, null, row.Guid);
             Assert.Equal(("Clone Sit'n'Go setting", null, false), (clone.Caption, clone.SettingId, clone.TournamentSettingGeneralViewModel.GamesIsReadOnly));
             clone.TournamentSettingGeneralViewModel.LocalizedTextViewModels.Single(text => text.LanguageCode.Code == "de").Name = name + " copy";

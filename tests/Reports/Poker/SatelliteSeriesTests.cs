@@ -27,7 +27,7 @@ using Xunit;
 namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
 {
     /// <summary>
-    /// T29: the satellite series form's bean through the registered actions' logic, the repository
+    /// The satellite series form's bean through the registered actions' logic, the repository
     /// and CommManagers to the stand-in and back, and the series' rules (ticket links, wallet);
     /// the WinForms form is not built.
     /// </summary>

@@ -23,7 +23,7 @@ using Xunit;
 namespace Com.Torsatra.ServiceManager.Tests.Reports.Poker
 {
     /// <summary>
-    /// The poker windfall settings (T14, T15) as the windfall jackpot's button opens them: loaded
+    /// The poker windfall settings as the windfall jackpot's button opens them: loaded
     /// through the action logic from the server stand-in, edited in their sections and saved back.
     /// </summary>
     public class WindfallSettingsTests

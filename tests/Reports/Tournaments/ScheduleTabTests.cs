@@ -22,7 +22,7 @@ using Xunit;
 namespace Com.Torsatra.ServiceManager.Tests.Reports.Tournaments
 {
     /// <summary>
-    /// The schedule tab of the regular tournament editor (T9-T11), as the editor's action logic builds
+    /// The schedule tab of the regular tournament editor, as the editor's action logic builds
     /// it, against a server stand-in of its own.
     /// </summary>
     public class ScheduleTabTests
@@ -62,13 +62,13 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Tournaments
         }
 
         [Fact]
-        public async Task T9_T10_T11_AWeeklyScheduleWithItsStopAndReminderIsSavedWithTheSettingAndComesBack()
+        public async Task AWeeklyScheduleWithItsStopAndReminderIsSavedWithTheSettingAndComesBack()
         {
             var logic = await Open();
             var create = await logic.CreateViewModel(OperationType.Create, null, null);
             var tab = create.ScheduleViewModel;
 
-            // A new setting repeats daily in the first zone offered, and shows its nearest start (T10).
+            // A new setting repeats daily in the first zone offered, and shows its nearest start.
             var daily = Assert.IsType<DailyScheduleViewModel>(tab.SelectedScheduleViewModel);
             Assert.True(daily.Selected);
             Assert.NotNull(daily.Schedule.TimeZone);
@@ -107,7 +107,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Tournaments
             Assert.True(edit.ScheduleViewModel.NotifyParticipantsViewModel.NotifyParticipants);
             Assert.Equal(PeriodType.Hour, edit.ScheduleViewModel.NotifyParticipantsViewModel.NotifyParticipantsPeriodType);
 
-            // T11: the stored schedule's coming starts are loaded, on Tuesdays and Thursdays only.
+            // The stored schedule's coming starts are loaded, on Tuesdays and Thursdays only.
             var timeline = edit.ScheduleViewModel.TimelineViewModel;
             for (var wait = 0; timeline.Starts.Count == 0 && wait < 100; wait++)
             {
@@ -122,7 +122,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Tournaments
         }
 
         [Fact]
-        public async Task T9_SingleStartsAreKeptAndTheGeneralPartIsToldTheScheduleStartsOnce()
+        public async Task SingleStartsAreKeptAndTheGeneralPartIsToldTheScheduleStartsOnce()
         {
             var logic = await Open();
             var create = await logic.CreateViewModel(OperationType.Create, null, null);

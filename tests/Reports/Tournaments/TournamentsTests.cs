@@ -102,7 +102,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Tournaments
         {
             var server = await Login(FeatureKeys.POKER_TOURNAMENTS);
 
-            // T16: only the kinds whose features the server has are offered; a new table starts with
+            // Only the kinds whose features the server has are offered; a new table starts with
             // one column in which the first place takes everything.
             var create = CreatePayoutTableViewModel(server);
             create.Create(new[] { PayoutStructureType.CashByPlace, PayoutStructureType.TicketsByPrizePool, PayoutStructureType.Windfall });
@@ -115,7 +115,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Tournaments
             Assert.True(row.Editable);
             Assert.Equal(PayoutStructureType.CashByPlace, row.StructureTypeId);
 
-            // T17: editing loads the stored rows back into the editor.
+            // Editing loads the stored rows back into the editor.
             var repository = new PokerPayoutTableRepository(server);
             var stored = (BLFloatPayoutTable)(await repository.GetPayoutTableById(row.Guid.GetBase())).Value;
             var column = stored.Columns.Single();
@@ -133,7 +133,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Tournaments
             structure.ValidateCellCommand.Execute(cell);
             Assert.Null(cell.Result);
 
-            // T18: viewing shows the stored table read-only and offers no save.
+            // Viewing shows the stored table read-only and offers no save.
             var view = CreatePayoutTableViewModel(server);
             await view.View(PayoutStructureType.CashByPlace, row.Guid.GetBase());
             Assert.Equal((create.Name, true, true), (view.Name, view.IsReadOnly, view.PayoutStructureViewModel.IsReadOnly));
@@ -214,7 +214,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Tournaments
             Assert.True(table.IsLoaded);
             var logic = new TournamentSettingActionLogic(server, TourneyTypes.Regular);
 
-            // T4 (create) and T5: a new regular tournament starts with cash buy-ins, 2000 chips and a
+            // A new regular tournament starts with cash buy-ins, 2000 chips and a
             // guaranteed prize, and the first cash-by-place table.
             var create = await logic.CreateViewModel(OperationType.Create, null, null);
             var general = create.TournamentSettingGeneralViewModel;
@@ -256,7 +256,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Tournaments
             create.SaveCommand.Execute(null);
             Assert.True(await saved.Task);
 
-            // T4 (edit): the stored setting reopens with what was saved.
+            // Editing: the stored setting reopens with what was saved.
             Assert.NotNull(create.Setting.Guid);
             var edit = await logic.CreateViewModel(OperationType.Edit, "Virgin", create.Setting.Guid);
             Assert.Equal(10m, edit.TournamentSettingGeneralViewModel.BuyInViewModel.BuyIn);
@@ -317,7 +317,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Tournaments
         }
 
         [Fact]
-        public async Task T7_ABountyJackpotIsPickedFromTheServersListAndKeptWithTheSetting()
+        public async Task ABountyJackpotIsPickedFromTheServersListAndKeptWithTheSetting()
         {
             var server = await Login(FeatureKeys.POKER_TOURNAMENTS, FeatureKeys.BOUNTY_JACKPOT);
             await new PokerPayoutTableRepository(server).CreatePayoutTable(
@@ -387,17 +387,17 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Tournaments
             };
             var repository = new ScheduleTimelineRepository(server);
 
-            // T10: the nearest start after a moment.
+            // The nearest start after a moment.
             var next = await repository.GetNextStart(Instant.FromUtc(2027, 3, 2, 0, 0), daily);
             Assert.Equal(Instant.FromUtc(2027, 3, 3, 18, 30), next.Objects.Single().Instant);
 
-            // T11: the timeline ends with the maximum of starts.
+            // The timeline ends with the maximum of starts.
             var timeline = (await repository.Get(new DateTime(2027, 1, 1), daily, 500)).Objects.Single();
             Assert.Equal(new[] { Instant.FromUtc(2027, 3, 1, 18, 30), Instant.FromUtc(2027, 3, 3, 18, 30), Instant.FromUtc(2027, 3, 5, 18, 30) }, timeline.Rows);
             Assert.Equal(3, timeline.StartsCount);
             Assert.Equal(Instant.FromUtc(2027, 3, 5, 18, 30), timeline.LastStartDate);
 
-            // T10 in the schedule tab: the nearest start is shown from now on.
+            // In the schedule tab, the nearest start is shown from now on.
             var future = new BLDailySchedule(server)
             {
                 TimeZone = DateTimeZoneProviders.Tzdb["Etc/UTC"],
@@ -439,7 +439,7 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Tournaments
         }
 
         [Fact]
-        public async Task T6_AGeneratedPasswordIsKeptWithTheSettingAndAnUncheckedOneNeedsNone()
+        public async Task AGeneratedPasswordIsKeptWithTheSettingAndAnUncheckedOneNeedsNone()
         {
             var server = await Login(FeatureKeys.POKER_TOURNAMENTS);
             await new PokerPayoutTableRepository(server).CreatePayoutTable(
