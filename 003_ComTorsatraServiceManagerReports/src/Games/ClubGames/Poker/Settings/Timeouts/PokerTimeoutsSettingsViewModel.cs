@@ -353,13 +353,10 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.ClubGames.Poker.Sett
                 settings = resultSettings.Value;
             }
 
-            if (settings == null)
+            if (settings != null)
             {
-                IsLoading = false;
-                return;
+                Init();
             }
-
-            Init();
 
             IsLoading = false;
         }
