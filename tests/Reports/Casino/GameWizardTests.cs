@@ -126,7 +126,10 @@ namespace Com.Torsatra.ServiceManager.Tests.Reports.Casino
             jackpot.CurrentAmount = jackpot.CurrentAmount;
             jackpot.Simulated = true;
             var simulated = Assert.Single(wizard.CreateTransport().jackpots.jackpots);
-            Assert.True(((TCasinoJackpotSettings)simulated.settings.Single()).simulated);
+            var sentSettings = (TCasinoJackpotSettings)simulated.settings.Single();
+            Assert.True(sentSettings.simulated);
+            // The percent goes back as the server's percentage it came as, not as a fraction.
+            Assert.Equal(2.5, sentSettings.percent);
             // The server's own growth of the current amount is not overwritten.
             Assert.Null(simulated.currentAmount);
             jackpot.CurrentAmount = new Money(jackpot.CurrentAmount.Value + 1, jackpot.WalletId);

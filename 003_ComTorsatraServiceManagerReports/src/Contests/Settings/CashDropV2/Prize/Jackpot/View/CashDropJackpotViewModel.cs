@@ -190,8 +190,8 @@ class CashDropJackpotViewModel : CashDropPrizeViewModel
             PartOfPot = partOfPot,
             WalletId = walletId
         };
-        // Multipliers are saved only when prizes differ by stakes; a TableTotal prize keeps an
-        // empty list.
+        // Multipliers are saved only when prizes differ by stakes; a Jackpot prize keeps an empty
+        // list.
         if (IsDifferByStakes)
         {
             var walletRangedValues = MultipliersByStakesViewModel.GetWalletRangedValues();

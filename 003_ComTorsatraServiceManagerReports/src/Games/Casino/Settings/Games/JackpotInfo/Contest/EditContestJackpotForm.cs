@@ -80,11 +80,10 @@ namespace Com.Torsatra.ServiceManager.Reports.Reports.Games.Casino.Settings.Game
             previousAmount = jackpot.CurrentAmount;
             jackpot.CurrentAmount = new Money(CurrentAmount, jackpot.MoneyType, false);
             bean.Comment = commentMemoEdit.Text;
-            bean.Save?.Invoke();
-
-            // Editing is locked while the save runs. AfterSave closes the form on success or
-            // unlocks it on failure.
+            // Editing is locked before the save starts, whose answer may come back at once.
+            // AfterSave closes the form on success or unlocks it on failure.
             SetEditEnabled(false);
+            bean.Save?.Invoke();
         }
 
         private void closeButton_Click(object sender, EventArgs e)
